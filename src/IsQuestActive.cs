@@ -1,0 +1,27 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+using PixelCrushers.DialogueSystem;
+
+[TaskCategory("Dialogue System")]
+[TaskIcon("DialogueSystemIcon.png")]
+public class IsQuestActive : Conditional
+{
+    public SharedString questName;
+    public SharedBool result;
+
+    public override TaskStatus OnUpdate()
+    {
+        if (questName.IsNone)
+        {
+            return TaskStatus.Failure;
+        }
+        if (QuestLog.GetQuestState(questName.Value) == QuestState.Active)
+        {
+            result = true;
+            return TaskStatus.Success;
+        }
+        result = false;
+        return TaskStatus.Failure;
+    }
+}

@@ -1,0 +1,28 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+using PixelCrushers.DialogueSystem;
+
+[TaskCategory("Dialogue System")]
+[TaskIcon("DialogueSystemIcon.png")]
+public class IsQuestEntryActive : Conditional
+{
+    public SharedString questName;
+    public SharedInt questEntry;
+    public SharedBool result;
+
+    public override TaskStatus OnUpdate()
+    {
+        if (questName.IsNone)
+        {
+            return TaskStatus.Failure;
+        }
+        if (QuestLog.GetQuestEntryState(questName.Value, questEntry.Value) == QuestState.Active)
+        {
+            result = true;
+            return TaskStatus.Success;
+        }
+        result = false;
+        return TaskStatus.Failure;
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+[TaskCategory("Welravia")]
+public class ObjectGenerator : Action
+{
+
+    public SharedGameObject targetObject;
+    public SharedRect targetZone;
+    public int amount;
+    public SharedGameObjectList generatedObjectList;
+
+    public override void OnStart()
+    {
+        generatedObjectList.Value.Clear();
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+        if (targetObject.Value == null)
+        {
+            return TaskStatus.Failure;
+        }
+
+        for (int i = 0; i < amount; i++)
+        {
+            var obj = Instantiate(targetObject.Value);
+            obj.transform.SetParent(transform, false);
+            var iso = obj.GetComponent<IsoTransform>();
+
+            if (iso == null)
+            {
+                iso = obj.AddComponent<IsoTransform>();
+            }
+
+            Vector3 temp = Vector3.zero;
+            temp.x = Random.Range(targetZone.Value.xMin, targetZone.Value.xMax);
+            temp.y = Random.Range(targetZone.Value.yMin, targetZone.Value.yMax);
+            iso.Position = temp;
+
+            generatedObjectList.Value.Add(obj);
+        }
+
+        return TaskStatus.Success;
+    }
+}

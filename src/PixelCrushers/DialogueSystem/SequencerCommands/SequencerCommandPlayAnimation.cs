@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using PixelCrushers.DialogueSystem;
+using DG.Tweening;
+using Welravia;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+
+namespace PixelCrushers.DialogueSystem.SequencerCommands
+{
+  public class SequencerCommandPlayAnimation : SequencerCommand
+  {
+    //==============================================================================// 
+    // Constructors / Destructors                                                   //
+    //==============================================================================// 
+    public SequencerCommandPlayAnimation(){}
+    
+    //==============================================================================// 
+    // Public Methods                                                               //
+    //==============================================================================// 
+    //==============================================================================// 
+    public void Start()
+    {
+      Debug.Log("[PlayAnimation]");
+      string characterName = GetParameter(0);
+      string clipName = GetParameter(1);
+      float recoverDelay = GetParameterAsFloat(2, 1.2f);
+      bool doWait = GetParameterAsBool(3);
+      
+      Debug.LogFormat("CharacterName : {0}, clipName : {1}", characterName, clipName);
+      
+      GameObject characterObj = MMTools.GetObject(ObjectType.Character, characterName);
+      
+      if (characterObj == null)
+      {
+        Debug.LogError("character not exist : " + characterName);
+        base.Stop();
+        return;
+      }
+      
+      Anima2dCharacterAutoAction charController = characterObj.GetComponentInChildren<Anima2dCharacterAutoAction>();
+      
+      if (charController == null)
+      {
+        Debug.LogError("no AutoAction component : " + characterObj);
+        base.Stop();
+        return;
+      }
+
+      UnityAction act = null;
+      if(doWait)
+      {
+        act = new UnityAction(base.Stop);
+      }
+
+      charController.PlayAnimation(clipName, recoverDelay, act);
+
+      if(!doWait)
+      {
+        base.Stop();
+      }
+    }
+  }
+}

@@ -1,0 +1,30 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+
+[TaskCategory("Welravia")]
+public class SetSpriteParent : Action
+{
+    public Sprite newSprite;
+
+    private SpriteRenderer renderer;
+
+    public override void OnAwake()
+    {
+        if(transform.parent != null)
+        {
+            renderer = transform.parent.GetComponent<SpriteRenderer>();
+        }
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+        if(renderer == null)
+        {
+            return TaskStatus.Failure;
+        }
+
+        renderer.sprite = newSprite;
+        return TaskStatus.Success;
+    }
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+
+[TaskCategory("Welravia")]
+public class StopBoneAnimation : Action {
+
+    public SharedGameObject target;
+
+
+    Anima2dCharacterAutoAction _anim;
+    GameObject _oldTarget;
+
+    public override void OnAwake()
+    {
+        _oldTarget = target.Value;
+        GetComponentsFromTarget();
+    }
+
+    public override void OnStart()
+    {
+        if (_oldTarget != target.Value)
+        {
+            _oldTarget = target.Value;
+            GetComponentsFromTarget();
+        }
+    }
+
+    public override TaskStatus OnUpdate()
+    {
+        if (_anim == null)
+        {
+            return TaskStatus.Failure;
+        }
+
+        return TaskStatus.Success;
+    }
+
+
+    void GetComponentsFromTarget()
+    {
+        if (_oldTarget != null)
+        {
+            _anim = _oldTarget.GetComponent<Anima2dCharacterAutoAction>();
+            if (_anim == null)
+            {
+                _anim = _oldTarget.GetComponentInChildren<Anima2dCharacterAutoAction>();
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public class AddActionToMainMenuStatusActionCommand : AddActionToMainMenuStatusActionCommandBase
+    {
+        public AddActionToMainMenuStatusActionCommand()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public class AddActionToNormalStatusActionCommand : AddActionToNormalStatusActionCommandBase
+    {
+        public AddActionToNormalStatusActionCommand()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public class BaseGameMessageUIViewModel : BaseGameMessageUIViewModelBase
+    {
+        public BaseGameMessageUIViewModel(global::uFrame.Kernel.IEventAggregator aggregator) 
+            : 
+                base(aggregator)
+        {
+        }
+    }
+}

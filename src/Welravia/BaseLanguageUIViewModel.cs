@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public class BaseLanguageUIViewModel : BaseLanguageUIViewModelBase
+    {
+        public BaseLanguageUIViewModel(global::uFrame.Kernel.IEventAggregator aggregator) 
+            : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.Commands;
+using uFrame.MVVM.Services;
+using uFrame.MVVM.ViewModels;
+using uFrame.Attributes;
+using UniRx;
+
+namespace Welravia {
+    public class BaseLevelManagerController : BaseLevelManagerControllerBase {
+        public override void InitializeBaseLevelManager(BaseLevelManagerViewModel viewModel) {
+            base.InitializeBaseLevelManager(viewModel);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using uFrame.IOC;
+using uFrame.Kernel.Serialization;
+using uFrame.Attributes;
+using uFrame.MVVM.Services;
+using uFrame.MVVM.ViewModels;
+using uFrame.Serialization;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Welravia {
+    public partial class BaseLevelManagerViewModel : BaseLevelManagerViewModelBase {
+        
+        public BaseLevelManagerViewModel(IEventAggregator aggregator) : 
+                base(aggregator) {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public class BaseModalPopupUIViewModel : BaseModalPopupUIViewModelBase
+    {
+        public BaseModalPopupUIViewModel(global::uFrame.Kernel.IEventAggregator aggregator) 
+            : 
+                base(aggregator)
+        {
+        }
+    }
+}

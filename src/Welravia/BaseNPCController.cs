@@ -1,0 +1,16 @@
+namespace Welravia
+{
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    using UniRx;
+    using uFrame.Kernel;
+    using uFrame.MVVM.Services;
+    using uFrame.IOC;
+    using uFrame.MVVM;
+    
+    
+    public partial class BaseNPCController : BaseNPCControllerBase
+    {
+       
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Welravia;
+
+namespace Welravia
+{
+    public class BaseNonInteractableItemView : BaseNonInteractableItemViewBase
+    {
+    }
+}

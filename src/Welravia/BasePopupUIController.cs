@@ -1,0 +1,16 @@
+using uFrame.Attributes;
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+using uFrame.MVVM.ViewModels;
+using Welravia;
+
+namespace Welravia
+{
+	public  class BasePopupUIController : BasePopupUIControllerBase
+	{
+		 
+	 
+	}
+}

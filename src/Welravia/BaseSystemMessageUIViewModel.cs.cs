@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public class BaseSystemMessageUIViewModel : BaseSystemMessageUIViewModelBase
+    {
+        public BaseSystemMessageUIViewModel(global::uFrame.Kernel.IEventAggregator aggregator) 
+            : 
+                base(aggregator)
+        {
+        }
+    }
+}

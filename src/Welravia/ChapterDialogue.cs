@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace Welravia
+{
+	public class ChapterDialogue : ChapterDialogueBase
+	{
+		 
+		public ChapterDialogue()
+		{
+			QuestDialogueList = new List<QuestDialogue>();
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using uFrame.Kernel;
+using uFrame.MVVM;
+using UniRx;
+using uFrame.MVVM.Services;
+using uFrame.IOC;
+using strange.extensions.signal.impl;
+using strange.extensions.injector.api;
+using strange.extensions.command.impl;
+using uFrame.Unity.Framework;
+using uFrame.Attributes;
+using UnityEngine.UI;
+using TMPro;
+using uFrame.Json;
+
+namespace Welravia {
+    ///uFrame Command. Command data uses the CheckAndUnlockPurchasedIllusts structure.
+    [uFrame.Serialization.uFrameStructure()]
+    [System.ComponentModel.DisplayName("CheckAndUnlockPurchasedIllusts")]
+public struct CheckAndUnlockPurchasedIllusts  : uFrame.MVVM.IJSonSerializable {
+    
+        public string Serialize() {
+            var jsonObject = new uFrame.Json.JSONClass();
+			//No properties to add.
+
+            return jsonObject.ToString();
+        }
+
+        public void Deserialize(string json) {
+			//No properties to load
+
+        }
+    
+    }
+}

@@ -1,0 +1,19 @@
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using uFrame.Serialization;
+using UniRx;
+using UniRx.Triggers;
+using UnityEngine;
+using uFrame.EventSourcing;
+
+namespace Welravia
+{
+    public class DialogueScriptServiceBase : uFrame.Kernel.SystemServiceMonoBehavior
+    {
+        public override void Setup()
+        {
+            base.Setup();
+        }
+    }
+}

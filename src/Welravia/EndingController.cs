@@ -1,0 +1,25 @@
+/*
+ * Calls only the base InitializeEnding, which registers the view model with
+ * EndingViewModelManager; without that call, EndingViewModels would miss it.
+ */
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+using uFrame.IOC;
+using uFrame.MVVM.ViewModels;
+using UniRx;
+using UnityEngine;
+using TPM;
+using uFrame.MVVM.Models;
+
+namespace Welravia
+{
+    public partial class EndingController : EndingControllerBase
+    {
+        public override void InitializeEnding(EndingViewModel viewModel)
+        {
+            base.InitializeEnding(viewModel);
+
+        }
+    }
+}

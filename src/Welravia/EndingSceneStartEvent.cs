@@ -1,0 +1,16 @@
+using System.Linq;
+using UnityEngine;
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.ViewModels;
+using TPM;
+
+namespace Welravia
+{
+    /// <summary>
+    /// Event Class Generated from EndingSceneStartEvent
+    /// </summary>
+    public partial class EndingSceneStartEvent : EndingSceneStartEventBase
+    {
+    }
+}

@@ -1,0 +1,65 @@
+namespace Welravia
+{
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    using UniRx;
+    using uFrame.Kernel;
+    using uFrame.MVVM.Services;
+    using uFrame.IOC;
+    using uFrame.MVVM;
+    
+    public partial struct FollowTargetCommand: uFrame.MVVM.IJSonSerializable
+    {
+        
+        private string _SubjectNameInUnity;
+
+        private string _TargetNameInUnity;
+
+        public string SubjectNameInUnity
+        {
+            get
+            {
+                return _SubjectNameInUnity;
+            }
+            set
+            {
+                _SubjectNameInUnity = value;
+            }
+        }
+
+        public string TargetNameInUnity
+        {
+            get
+            {
+                return _TargetNameInUnity;
+            }
+            set
+            {
+                _TargetNameInUnity = value;
+            }
+        }
+
+        public string Serialize()
+        {
+            uFrame.Json.JSONClass classObj = new uFrame.Json.JSONClass();
+            classObj.Add("SubjectNameInUnity",new uFrame.Json.JSONData(this.SubjectNameInUnity));
+            classObj.Add("TargetNameInUnity",new uFrame.Json.JSONData(this.TargetNameInUnity));
+            return classObj.ToString();
+        }
+
+        public void Deserialize(string json)
+        {
+            var jsonData = uFrame.Json.JSON.Parse(json);
+            if(jsonData["SubjectNameInUnity"] != null)
+            {
+                this.SubjectNameInUnity = jsonData["SubjectNameInUnity"].AsString;
+            }
+
+            if(jsonData["TargetNameInUnity"] != null)
+            {
+                this.TargetNameInUnity = jsonData["TargetNameInUnity"].AsString;
+            }
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using uFrame.Attributes;
+
+namespace Welravia {
+    public partial class GameEndReadyEvent : GameEndReadyEventBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Welravia;
+using UnityEngine;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+public class GameManagerView : GameManagerViewBase
+{
+}
+}

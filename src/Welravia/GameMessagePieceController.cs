@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Welravia
+{
+
+    public class GameMessagePieceController : GameMessagePieceControllerBase
+    {
+        public GameMessagePieceController() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Welravia
+{
+    public class KeywordBarController : KeywordBarControllerBase
+    {
+        public KeywordBarController() : base()
+        {
+
+        }
+
+        public override void InitializeKeywordBar(KeywordBarViewModel viewModel)
+        {
+            base.InitializeKeywordBar(viewModel);
+        }
+    }
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Welravia {
+    public class LoadCharacterJournalCommand
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using uFrame.MVVM;
+using uFrame.MVVM.ViewModels;
+
+
+namespace Welravia
+{
+    public class LoadIllustItemsCommand : ViewModelCommand
+    {
+        
+    }
+}

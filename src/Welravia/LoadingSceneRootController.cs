@@ -1,0 +1,25 @@
+/*
+ * Calls only the base InitializeLoadingSceneRoot, which adds the view model to its manager;
+ * dropping that call would keep it out of LoadingSceneRootViewModels.
+ */
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+using uFrame.IOC;
+using uFrame.MVVM.ViewModels;
+using UniRx;
+using UnityEngine;
+using TPM;
+using uFrame.MVVM.Models;
+
+namespace Welravia
+{
+    public partial class LoadingSceneRootController : LoadingSceneRootControllerBase
+    {
+        public override void InitializeLoadingSceneRoot(LoadingSceneRootViewModel viewModel)
+        {
+            base.InitializeLoadingSceneRoot(viewModel);
+
+        }
+    }
+}

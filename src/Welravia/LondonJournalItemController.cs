@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Welravia
+{
+    public class LondonJournalItemController : LondonJournalItemControllerBase
+    {
+        public LondonJournalItemController() : base()
+        {
+        }
+    }
+}

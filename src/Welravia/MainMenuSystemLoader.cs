@@ -1,0 +1,20 @@
+namespace Welravia {
+    using uFrame.MVVM;
+    using uFrame.IOC;
+    using uFrame.Kernel;
+    using uFrame.MVVM.Services;
+    using uFrame.MVVM.ViewModels;
+    using UnityEngine;
+    using Welravia.Controllers;
+    using Welravia.Services;
+    using Welravia.ViewModels;
+    using Welravia.Views;
+    
+    
+    public class MainMenuSystemLoader : MainMenuSystemLoaderBase {
+        
+        public override void Load() {
+            base.Load();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Welravia {
+    using uFrame.MVVM;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.Kernel;
+    using uFrame.Kernel.Serialization;
+    using uFrame.MVVM.Services;
+    using uFrame.IOC;
+    using Welravia.Views;
+    using Welravia.ViewModels;
+    using Welravia.Controllers;
+    using Welravia.Services;
+    
+    public class QuestNodeController : QuestNodeControllerBase {
+
+        public override void InitializeQuestNode(QuestNodeViewModel viewModel) {
+            base.InitializeQuestNode(viewModel);
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using uFrame.MVVM;
+using uFrame.Kernel;
+using uFrame.Attributes;
+using uFrame.IOC;
+using Welravia;
+
+namespace Welravia
+{
+	public struct RefreshIAPShopUICommand : IJSonSerializable
+	{
+	    public string Serialize()
+	    {
+	    	var json = new uFrame.Json.JSONClass();
+	    	
+	            return json.ToString();
+	    }
+	    
+	    public void Deserialize(string json)
+	    {
+	    }
+	}
+}

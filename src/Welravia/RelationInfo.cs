@@ -1,0 +1,20 @@
+using UnityEngine;
+using uFrame.MVVM;
+using uFrame.Kernel;
+using uFrame.Attributes;
+using uFrame.IOC;
+using Welravia;
+
+namespace Welravia
+{
+	public class RelationInfo : RelationInfoBase
+	{
+		public RelationInfo()
+		{
+		    	StoneNum = -1;
+		    	QuestMainName = null;
+		    	IsUnlocked = false;
+		    	GDEData = null;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using uFrame.MVVM;
+
+
+namespace Welravia
+{
+    public class ResetIllustCommand
+    {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using uFrame.Attributes;
+using uFrame.MVVM;
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+using uFrame.IOC;
+
+
+namespace Welravia
+{
+    public class RestoreLondonJournalItemCommand : ViewModelCommand
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using uFrame.Json;
+using uFrame.MVVM;
+using uFrame.Attributes;
+
+namespace Welravia
+{
+    public partial struct SceneStartReadyEvent : IJSonSerializable
+    {
+        public string Serialize()
+        {
+            var __json = new JSONClass();
+
+            return __json.ToString();
+        }
+
+        public void Deserialize(string json)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Welravia {
+    using uFrame.Kernel;
+    using uFrame.Kernel.Serialization;
+    using uFrame.MVVM;
+    using uFrame.MVVM.Services;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.Attributes;
+    using UnityEngine;
+    
+    
+    /// <summary>
+    ///  ViewModel Command Invoation <para/>
+    /// 
+    /// </summary>
+    public class SelectNewGameCommand : ViewModelCommand {
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace Welravia
+{
+
+    public class SettingsUIController : SettingsUIControllerBase
+    {
+        public SettingsUIController() : base()
+        {
+
+        }
+
+        public override void InitializeSettingsUI(SettingsUIViewModel viewModel)
+        {
+            base.InitializeSettingsUI(viewModel);
+        }
+
+
+    }
+}

@@ -1,0 +1,5 @@
+namespace Welravia {
+    public partial class SetupLevelSceneCommand : SetupLevelSceneCommandBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using uFrame.MVVM;
+using PixelCrushers.DialogueSystem;
+
+namespace Welravia
+{
+    public class ShowSystemMessageCommand : ShowSystemMessageCommandBase
+    {
+    }
+}

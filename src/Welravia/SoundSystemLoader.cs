@@ -1,0 +1,10 @@
+namespace Welravia {
+    
+    
+    public class SoundSystemLoader : SoundSystemLoaderBase {
+        
+        public override void Load() {
+            base.Load();
+        }
+    }
+}

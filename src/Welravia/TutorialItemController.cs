@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Welravia
+{
+    public class TutorialItemController : TutorialItemControllerBase
+    {
+        public TutorialItemController() : base()
+        {
+        }
+
+        public override void InitializeTutorialItem(TutorialItemViewModel viewModel)
+        {
+            base.InitializeTutorialItem(viewModel);
+        }
+    }
+}
