@@ -9,7 +9,6 @@ using UnityEngine;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
-using MMTools.Player;
 
 [TaskCategory("Welravia")]
 [RequireComponent(typeof(IsoTransform))]

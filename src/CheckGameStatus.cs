@@ -5,7 +5,6 @@
 using UnityEngine;
 using BD = BehaviorDesigner.Runtime;
 using BDT = BehaviorDesigner.Runtime.Tasks;
-using MMTools;
 
 [BDT.TaskCategory("Welravia")]
 public class CheckGameStatus : BDT.Conditional

@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using PixelCrushers.DialogueSystem;	
-using MMTools;
 using Welravia;
 
 public class DebugContinue : UnityEngine.MonoBehaviour
@@ -13,7 +12,7 @@ public class DebugContinue : UnityEngine.MonoBehaviour
     public void OnContinueClick()
     {
 		var dialogue = FindObjectOfType<MMDialogueUI>();
-		if(GameManager.GameStatus == GameStatus.Event)
+		if(MMTools.GameManager.GameStatus == GameStatus.Event)
 		{
 			dialogue.dialogue.panel.gameObject.SetActive(true);
 			dialogue.OnContinue();

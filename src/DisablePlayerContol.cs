@@ -5,7 +5,6 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using MMTools.Player;
 
 [TaskCategory("Welravia")]
 public class DisablePlayerContol : BehaviorDesigner.Runtime.Tasks.Action
@@ -22,7 +21,7 @@ public class DisablePlayerContol : BehaviorDesigner.Runtime.Tasks.Action
 
     public override TaskStatus OnUpdate()
     {
-        BasePlayer.ForceBlockControl = true;
+        MMTools.Player.BasePlayer.ForceBlockControl = true;
         MMTools.Player.StopMove();
 		return TaskStatus.Success;
     }

@@ -8,7 +8,6 @@ using GameDataEditor;
 using Welravia;
 using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.SequencerCommands;
-using PixelCrushers.DialogueSystem.UnityGUI;
 using TMPro;
 using UniRx;
 using UnityEngine;

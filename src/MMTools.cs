@@ -13,7 +13,6 @@ using Assets.UltimateIsometricToolkit.Scripts.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.Articy;
 
 
 public static class MMTools 
@@ -109,7 +108,7 @@ public static class MMTools
 
 
 
-	public static T ConvertStringToEnum<T>(string value)
+	public static T ConvertStringToEnum<T>(this string value)
 	{
 		return (T)Enum.Parse(typeof(T), value);
 	}
@@ -128,7 +127,7 @@ public static class MMTools
 	    return result;
 	}
 
-	public static string ReplaceLastOccurrence (string Source, string Find, string Replace )
+	public static string ReplaceLastOccurrence (this string Source, string Find, string Replace )
 	{
 	    int Place = Source.LastIndexOf( Find );
 		string result = Source.Remove( Place, Find.Length ).Insert( Place, Replace );

@@ -7,7 +7,6 @@ using UniRx;
 
 using PixelCrushers.DialogueSystem;
 
-using MMTools.ConversationManager;
 
 using Welravia;
 
@@ -57,9 +56,9 @@ public class MinigameState: Conditional
 
         _analyticsMinigameClearEvent.FailCount = _failCount;
 
-        if(QuestManager.CurQuestInfo != null)
+        if(MMTools.ConversationManager.QuestManager.CurQuestInfo != null)
         {
-            _analyticsMinigameClearEvent.GameName = QuestManager.CurQuestInfo.FullName;
+            _analyticsMinigameClearEvent.GameName = MMTools.ConversationManager.QuestManager.CurQuestInfo.FullName;
         }
 
         _analyticsMinigameClearEvent.ClearTimespan

@@ -3,7 +3,6 @@
  * either smoothed or instantly, and cycles the chosen target with an on-screen Swap button.
  */
 using UnityEngine;
-using MMTools;
 
 public class SwapCamE : UnityEngine.MonoBehaviour
 {

@@ -12,8 +12,6 @@ using System.Linq;
 using System.Text;
 using DG.Tweening;
 using GameDataEditor;
-using MMTools;
-using MoreMountains.NiceVibrations;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
 using TMPro;

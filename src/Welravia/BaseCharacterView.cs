@@ -450,7 +450,7 @@ namespace Welravia
             base.OnLevelEndReadyEvent(data);
 
             // 레벨이 끝나면 BarkUI 숨김
-            if (data.State == LevelEndReadyEvent.LevelEndState.BeforeReady && _barkUI != null)
+            if (data.State == LevelEndReadyEventState.Start && _barkUI != null)
             {
                 _barkUI.Hide();
             }

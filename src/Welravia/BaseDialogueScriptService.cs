@@ -1,17 +1,12 @@
 using System;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.UnityGUI;
-using ServiceMessages;
 using uFrame.Kernel;
 using uFrame.IOC;
-using uFrame.ServiceClient.Unity;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;
-using uFrame.Platform;
 using uFrame.Serialization;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 

@@ -1,4 +1,3 @@
-using AOT;
 using UniRx;
 using uFrame.Kernel;
 using UnityEngine;

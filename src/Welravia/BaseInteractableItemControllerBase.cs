@@ -11,8 +11,6 @@ using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Logging;
 using uFrame.Serialization;
-using Subjects = Welravia.Subjects;
-using ViewModels = Welravia.ViewModels;
 using uFrame.MVVM.ViewModels;
 
 

@@ -1,4 +1,3 @@
-using MMTools;
 using UnityEngine;
 using Welravia;
 using GameDataEditor;

@@ -1,10 +1,8 @@
 using UnityEngine;
 using GameDataEditor;
-using DarkTonic.MasterAudio;
 using PixelCrushers.DialogueSystem;
 using System.Collections;
 using Anima2D;
-using QuestSystem;
 
 namespace Welravia
 {
@@ -115,7 +113,7 @@ namespace Welravia
 
         public void SetDirection(ObjectDirection direction)
         {
-            FlipToRight(direction == ObjectDirection.East || direction == ObjectDirection.North_East);
+            FlipToRight(direction == ObjectDirection.Right || direction == ObjectDirection.RightUp);
         }
 
         public void SetPosition(Vector3 targetIsoPosition)

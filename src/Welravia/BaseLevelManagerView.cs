@@ -168,7 +168,7 @@ namespace Welravia
         }
         private void SetPlayerCharacter()
         {
-            if (_levelScene.Settings != null && _levelScene.Settings.playerCharacter != PlayerCharacter.None)
+            if (_levelScene.Settings != null && _levelScene.Settings.playerCharacter != PlayableCharacter.None)
             {
                 Debug.Log("playerCharacter : " + _levelScene.Settings.playerCharacter);
                 

@@ -7,7 +7,6 @@ using uFrame.Kernel;
 using uFrame.IOC;
 using uFrame.MVVM;
 using uFrame.MVVM.Models;
-using uFrame.ECS;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Services;
 using UnityEngine;

@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MMTools;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using PixelCrushers.DialogueSystem;
 using Anima2D;
 using Welravia;
 using TMPro;
-using QuestSystem;
 
 namespace Welravia
 {

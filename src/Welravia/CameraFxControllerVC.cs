@@ -98,7 +98,7 @@ namespace Welravia
                 this.screenFilterBrokenGlass_material = new Material(this.screenFilterBrokenGlass_shader);
         }
 
-        public override void Bind(ViewBase view)
+        public override void Bind(uFrame.MVVM.Views.ViewBase view)
         {
             base.Bind(view);
             _cameraManagerView.OnEvent<SetColorFilterCommand>().Subscribe(a => this.SetColorFilter(a.Type, a.Color, a.Duration, a.EndCallback)).DisposeWith(_cameraManagerView);

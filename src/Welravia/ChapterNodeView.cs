@@ -11,7 +11,6 @@ namespace Welravia
     using PixelCrushers.DialogueSystem;
     using GameDataEditor;
     using uFrame.Kernel;
-    using GameDataEditor.UI;
     
     public class ChapterNodeView : ChapterNodeViewBase
     {

@@ -9,7 +9,6 @@ namespace Welravia
     using UnityEngine.UI;
     using UnityEngine;
     using UnityEngine.EventSystems;
-    using Welravia.GameOption;
     
     public class ChapterSelectionScreenView : ChapterSelectionScreenViewBase
     {

@@ -4,9 +4,6 @@ using uFrame.MVVM;
 using UniRx;
 using uFrame.MVVM.Services;
 using uFrame.IOC;
-using strange.extensions.signal.impl;
-using strange.extensions.injector.api;
-using strange.extensions.command.impl;
 using uFrame.Unity.Framework;
 using uFrame.Attributes;
 using UnityEngine.UI;
@@ -16,7 +13,6 @@ using uFrame.Json;
 namespace Welravia {
     ///uFrame Command. Command data uses the CheckAndUnlockPurchasedIllusts structure.
     [uFrame.Serialization.uFrameStructure()]
-    [System.ComponentModel.DisplayName("CheckAndUnlockPurchasedIllusts")]
 public struct CheckAndUnlockPurchasedIllusts  : uFrame.MVVM.IJSonSerializable {
     
         public string Serialize() {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using GameDataEditor;
-using IndieNoTH.PopInObjects;
 using PixelCrushers.DialogueSystem;
 using uFrame.Attributes;
 using uFrame.Kernel;

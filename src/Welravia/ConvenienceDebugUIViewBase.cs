@@ -1,5 +1,4 @@
 using System;
-using IndieNoTH.PopInObjects;
 using PixelCrushers.DialogueSystem;
 using uFrame.Attributes;
 using uFrame.IOC;

@@ -5,7 +5,6 @@ using uFrame.Serialization;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
-using uFrame.EventSourcing;
 
 namespace Welravia
 {

@@ -9,7 +9,6 @@ using uFrame.IOC;
 using uFrame.MVVM.ViewModels;
 using UniRx;
 using UnityEngine;
-using TPM;
 using uFrame.MVVM.Models;
 
 namespace Welravia

@@ -3,7 +3,6 @@ using UnityEngine;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using TPM;
 
 namespace Welravia
 {

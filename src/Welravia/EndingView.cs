@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using uFrame.Kernel;
 using UnityEngine;
-using TPM;
 using System.Linq;
 using System.Collections;
 using uFrame.MVVM.Views;
@@ -24,7 +23,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using uFrame.Attributes;
 using TMPro;
-using UnityEngine.Scripting;
 using DG.Tweening;
 
 /*

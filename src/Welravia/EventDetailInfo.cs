@@ -1,7 +1,6 @@
 namespace Welravia
 {
     using PixelCrushers.DialogueSystem;
-    using PixelCrushers.DialogueSystem.Lua;
     using System;
     using System.Linq;
 

@@ -202,7 +202,7 @@ namespace Welravia
             
             Debug.Log("OnLevelEndReadyEvent");
             
-            if (data.State == OnOff.ON)
+            if (data.State == LevelEndReadyEventState.Start)
             { 
                 if (data.SceneTransitionType == SceneTransitionType.LevelToLevel)
                 {

@@ -1,5 +1,4 @@
 using System;
-using AOT;
 using UniRx;
 using uFrame.Kernel;
 using UnityEngine;

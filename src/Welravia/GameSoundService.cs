@@ -983,7 +983,7 @@ namespace Welravia
         private void OnLevelStartReady(LevelStartReadyEvent data)
         {
             UnityEngine.Debug.Log("LevelName : " + data.LevelScene.levelName);
-            if (data.State == UIChangeState.Start)
+            if (data.State == LevelStartReadyEventState.Start)
             {
                 SetMusic(GetLevelPlayPoint(data.LevelScene.levelName), SoundLayer.Level);
                 SetMusic(GetLastSavedEventMusicPlayPoint(), SoundLayer.Event);
@@ -994,7 +994,7 @@ namespace Welravia
 
         private void OnLevelEndReady(LevelEndReadyEvent data)
         {
-            if (data.State == UIChangeState.Start)
+            if (data.State == LevelEndReadyEventState.Start)
             {
                 if (data.SceneTransitionType == SceneTransitionType.LevelToMenu || data.SceneTransitionType == SceneTransitionType.LevelToEnding)
                 {

@@ -1,12 +1,8 @@
 using uFrame.Kernel;
-using uFrame.Kernel.MVP;
 using uFrame.IOC;
 using uFrame.Injection;
-using uFrame.Kernel.WorkspaceProviders;
 using uFrame.MVVM.Services;
 using uFrame.Serialization;
-using Neptune.Odin.Services;
-using Neptune.Odin.Serialization;
 using Welravia;
 using DG.Tweening;
 using uFrame.MVVM;

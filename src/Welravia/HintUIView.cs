@@ -239,7 +239,7 @@ namespace Welravia
         protected override void OnLevelEndReadyEvent(LevelEndReadyEvent data)
         {
             base.OnLevelEndReadyEvent(data);
-            if (data.State == OnOff.ON && IsUsingHint())
+            if (data.State == LevelEndReadyEventState.Start && IsUsingHint())
             {
                 HideHintUI();
             }

@@ -1,7 +1,6 @@
 using System.Linq;
 using DoozyUI;
 using GameDataEditor;
-using MMTools;
 using PixelCrushers.DialogueSystem;
 using UniRx;
 using uFrame.MVVM.Bindings;
@@ -10,8 +9,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using TMPro;
-using UnityEngine.PlayerLoop;
-using Hellmade.Sound;
 using DG.Tweening;
 using System;
 using System.Collections;
@@ -150,7 +147,7 @@ namespace Welravia
 
             _illustTypeToggleGroup.SetAllTogglesOff();
 
-            if (GameManager.GameStatus != GameStatus.MainMenu)
+            if (MMTools.GameManager.GameStatus != GameStatus.MainMenu)
             {
                 Publish(new HideCurrencyUICommand());
             }
@@ -423,7 +420,7 @@ namespace Welravia
             Debug.Log("PlaySequence");
             _illustPopupCloseButton.gameObject.SetActive(false);
             Publish(new HideCurrencyUICommand());
-            if (GameManager.GameStatus != GameStatus.Event)
+            if (MMTools.GameManager.GameStatus != GameStatus.Event)
             {
                 //BackButton관련 이벤트 처리
                 Publish(new UIDepthChangedEvent(UIDepthChangeType.Push, OnIllustPopupCloseButtonClicked));
@@ -692,7 +689,7 @@ namespace Welravia
 
         private void OnIllustPopupCloseButtonClicked()
         {
-            if (GameManager.GameStatus == GameStatus.Event)
+            if (MMTools.GameManager.GameStatus == GameStatus.Event)
             {
                 _illustImage.DOFade(0f, 2.0f).OnComplete(() =>
                 {

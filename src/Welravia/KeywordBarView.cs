@@ -7,7 +7,6 @@ namespace Welravia
 	using DG.Tweening;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using StrangeIoC.scripts.strange.extensions.mediation.impl;
 	using TMPro;
 
 	public class KeywordBarView : KeywordBarViewBase

@@ -10,7 +10,6 @@ namespace Welravia
 	using HedgehogTeam.EasyTouch;
 	using UnityEngine;
 	using UnityEngine.UI;
-	using StrangeIoC.scripts.strange.extensions.mediation.impl;
 
 	public class LetterCursorView : LetterCursorViewBase
 	{

@@ -11,7 +11,6 @@ using uFrame.MVVM.ViewModels;
 using uFrame.Attributes;
 using uFrame.Serialization;
 using uFrame.Serialization.Surrogates;
-using TPM;
 
 namespace Welravia
 {

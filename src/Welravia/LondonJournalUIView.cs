@@ -2,7 +2,6 @@
 
 namespace Welravia
 {
-	using StrangeIoC.scripts.strange.extensions.mediation.impl;
 	
 	public class LondonJournalUIView : LondonJournalUIViewBase
 	{

@@ -9,8 +9,6 @@ namespace Welravia {
     using uFrame.MVVM.Views;
     using uFrame.Attributes;
     using UnityEngine;
-    using Welravia.ViewModels;
-    using Welravia.Views;
     
     
     /// <summary>

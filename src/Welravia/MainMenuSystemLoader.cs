@@ -5,10 +5,6 @@ namespace Welravia {
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
     using UnityEngine;
-    using Welravia.Controllers;
-    using Welravia.Services;
-    using Welravia.ViewModels;
-    using Welravia.Views;
     
     
     public class MainMenuSystemLoader : MainMenuSystemLoaderBase {

@@ -4,8 +4,6 @@ namespace Welravia {
     using uFrame.Kernel.Attributes;
     using uFrame.MVVM;
     using uFrame.MVVM.ViewModels;
-    using Welravia.Views;
-    using Welravia.ViewModels;
     using UnityEngine;
     
     
@@ -108,17 +106,17 @@ namespace Welravia {
         /// </summary>
         public override void Load() {
             #region ViewModel Registration
-            this.RegisterViewModelManager<QuestNodeViewModel>(@Container, new ViewModelManager<QuestNodeViewModel>());
-            this.RegisterController<QuestNodeController>(@Container, this.QuestNodeController);
-            this.RegisterViewModelManager<MainMenuRootViewModel>(@Container, new ViewModelManager<MainMenuRootViewModel>());
-            this.RegisterController<MainMenuRootController>(@Container, this.MainMenuRootController);
-            this.RegisterViewModelManager<BasePopupUIViewModel>(@Container, new ViewModelManager<BasePopupUIViewModel>());
-            this.RegisterController<BasePopupUIController>(@Container, this.BasePopupUIController);
-            this.RegisterViewModelManager<QuestSummaryPopupUIViewModel>(@Container, new ViewModelManager<QuestSummaryPopupUIViewModel>());
-            this.RegisterController<QuestSummaryPopupUIController>(@Container, this.QuestSummaryPopupUIController);
-            this.RegisterViewModelManager<BaseUIViewModel>(@Container, new ViewModelManager<BaseUIViewModel>());
-            this.RegisterController<BaseUIController>(@Container, this.BaseUIController);
-            this.RegisterViewModel<MainMenuRootViewModel>(@Container, this.MainMenuRoot, "MainMenuRoot");
+            this.Container.RegisterViewModelManager<QuestNodeViewModel>(new ViewModelManager<QuestNodeViewModel>());
+            this.Container.RegisterController<QuestNodeController>(this.QuestNodeController);
+            this.Container.RegisterViewModelManager<MainMenuRootViewModel>(new ViewModelManager<MainMenuRootViewModel>());
+            this.Container.RegisterController<MainMenuRootController>(this.MainMenuRootController);
+            this.Container.RegisterViewModelManager<BasePopupUIViewModel>(new ViewModelManager<BasePopupUIViewModel>());
+            this.Container.RegisterController<BasePopupUIController>(this.BasePopupUIController);
+            this.Container.RegisterViewModelManager<QuestSummaryPopupUIViewModel>(new ViewModelManager<QuestSummaryPopupUIViewModel>());
+            this.Container.RegisterController<QuestSummaryPopupUIController>(this.QuestSummaryPopupUIController);
+            this.Container.RegisterViewModelManager<BaseUIViewModel>(new ViewModelManager<BaseUIViewModel>());
+            this.Container.RegisterController<BaseUIController>(this.BaseUIController);
+            this.Container.RegisterViewModel<MainMenuRootViewModel>(this.MainMenuRoot, "MainMenuRoot");
             #endregion
         }
     }

@@ -363,7 +363,7 @@ namespace Welravia
         {
             base.OnLevelEndReadyEvent(data);
 
-            if (data.State == LevelState.End)
+            if (data.State == LevelEndReadyEventState.End)
             {
                 if (data.SceneTransitionType == SceneTransitionType.LevelToMenu ||
                     data.SceneTransitionType == SceneTransitionType.LevelToEnding)

@@ -107,7 +107,7 @@ namespace Welravia
         {
             base.OnLevelStartReadyEvent(data);
 
-            if(data.State == LevelStartEventState.Started)
+            if(data.State == LevelStartReadyEventState.End)
             {
                 var curLevelName = DialogueLua.GetVariable("CurLevelName").AsString;
                 _levelNameText.text = DialogueManager.MasterDatabase.GetLocation(curLevelName).LocalizedName;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Text;
-using EasyMobile;
 using GameDataEditor;
 using TMPro;
 using uFrame.MVVM.Bindings;

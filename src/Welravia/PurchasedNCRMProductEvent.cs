@@ -4,9 +4,6 @@ using uFrame.MVVM;
 using UniRx;
 using uFrame.MVVM.Services;
 using uFrame.IOC;
-using strange.extensions.signal.impl;
-using strange.extensions.injector.api;
-using strange.extensions.command.impl;
 using uFrame.Unity.Framework;
 using uFrame.Attributes;
 using UnityEngine.UI;
@@ -17,7 +14,6 @@ namespace Welravia
 {
     ///uFrame Event. Event data uses the PurchasedNCRMProductEvent structure.
     [uFrame.Serialization.uFrameStructure()]
-    [System.ComponentModel.DisplayName("PurchasedNCRMProductEvent")]
     public struct PurchasedNCRMProductEvent : uFrame.MVVM.IJSonSerializable
     {
         [SerializeField]

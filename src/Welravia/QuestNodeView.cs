@@ -9,12 +9,9 @@ namespace Welravia
     using UnityEngine;
     using TMPro;
     using DG.Tweening;
-    using System.Collections.Generic.LinqExtension;
-    using Welravia.GameOption;
     using PixelCrushers.DialogueSystem;
     using GameDataEditor;
     using uFrame.Kernel;
-    using GameDataEditor.UI;
 
     public class QuestNodeView : QuestNodeViewBase
     {

@@ -8,13 +8,10 @@ namespace Welravia
     using UniRx;
     using uFrame.MVVM.Services;
     using UnityEngine.UI;
-    using Welravia.GameOption;
     using UnityEngine;
     using TMPro;
     using DG.Tweening;
-    using System.Collections.Generic.LinqExtension;
     using PixelCrushers.DialogueSystem;
-    using Welravia.DB;
     
     public class QuestSelectionScreenView : QuestSelectionScreenViewBase
     {

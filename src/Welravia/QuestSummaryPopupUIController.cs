@@ -5,10 +5,6 @@ namespace Welravia {
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM.Services;
     using uFrame.IOC;
-    using Welravia.Views;
-    using Welravia.ViewModels;
-    using Welravia.Controllers;
-    using Welravia.Services;
     
     public class QuestSummaryPopupUIController : QuestSummaryPopupUIControllerBase {
 

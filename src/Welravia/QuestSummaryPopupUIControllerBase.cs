@@ -1,9 +1,5 @@
 namespace Welravia {
     using Welravia;
-    using Welravia.Controllers;
-    using Welravia.Services;
-    using Welravia.ViewModels;
-    using Welravia.Views;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.Lua;
 
 namespace Welravia
 {

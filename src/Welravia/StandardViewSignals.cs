@@ -5,10 +5,7 @@ using uFrame.MVVM.Commands;
 using uFrame.MVVM.Events;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Services;
-using uFrame.ECS;
-using uFrame.ECS.Events;
 using uFrame.Serialization;
-using Signals;
 using uFrame.IOC;
 
 

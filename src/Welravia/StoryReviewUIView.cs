@@ -15,7 +15,6 @@ namespace Welravia
 	using uFrame.Kernel;
 	using UniRx;
 	
-	using Utilities;
 	using System.Collections;
 	using TMPro;
 	using DG.Tweening;
@@ -127,7 +126,7 @@ namespace Welravia
 		/// </summary>
 		private void SetChapterToggleActive()
 		{
-			if (MMTools.HaveSeenEndingMoreThan(TrueEndingIndex.Chap1True))
+			if (MMTools.HaveSeenEndingMoreThan((int)TrueEndingIndex.Chap1True))
 			{
 				for (var i = 0; i < _chapterToggleArray.Length; i++)
 				{

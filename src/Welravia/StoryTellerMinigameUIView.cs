@@ -1,7 +1,5 @@
 using DG.Tweening;
 using HedgehogTeam.EasyTouch;
-using AlvoLin;
-using AlvoLin.Player;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -100,7 +98,7 @@ namespace Welravia
         {
 			_curMinigameNumber = minigameNumber;
 			_answerHitCount = 0;
-			BasePlayer.ForceBlockControl = true;
+			MMTools.Player.BasePlayer.ForceBlockControl = true;
 			InitializeImages();
 			SetAllQuickDragActive(true);
 			_startGuidePopup.SetActive(true);
@@ -186,7 +184,7 @@ namespace Welravia
 			Publish(new ClearUIColorFilterCommand { Duration = 1.5f });
 			yield return new WaitForSeconds(1.5f);
 			Publish(new FinishMinigameCommand());
-			BasePlayer.ForceBlockControl = false;
+			MMTools.Player.BasePlayer.ForceBlockControl = false;
         }
 
 		private void SetAllQuickDragActive(bool active)

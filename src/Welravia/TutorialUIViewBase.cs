@@ -13,7 +13,6 @@ using Firebase.Analytics;
 using uFrame.MVVM.Services;
 using UnityEngine.Events;
 using DG.Tweening;
-using MoreMountains.NiceVibrations;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;

@@ -6,7 +6,6 @@
 using UnityEngine;
 using BD = BehaviorDesigner.Runtime;
 using BDT = BehaviorDesigner.Runtime.Tasks;
-using MMTools;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {

@@ -6,7 +6,6 @@
 using UnityEngine;
 using BD = BehaviorDesigner.Runtime;
 using BDT = BehaviorDesigner.Runtime.Tasks;
-using MMTools;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
@@ -37,7 +36,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 				return TaskStatus.Failure;
 			}
 
-			var targetGo = MMTools.GameManager.GetObject(Welravia.ObjectType.Character, targetName.Value);
+			var targetGo = MMTools.GetObject(Welravia.ObjectType.Character, targetName.Value);
 			if (targetGo == null)
 			{
 				Debug.LogError("character not exist : " + targetName.Value);

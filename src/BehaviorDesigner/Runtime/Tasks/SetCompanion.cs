@@ -2,7 +2,6 @@ using System;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
-using Welravia.PublishedLanguage;
 using PixelCrushers.DialogueSystem;
 
 namespace BehaviorDesigner.Runtime.Tasks

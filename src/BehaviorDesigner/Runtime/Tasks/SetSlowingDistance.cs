@@ -5,7 +5,6 @@
 using UnityEngine;
 using BD = BehaviorDesigner.Runtime;
 using BDT = BehaviorDesigner.Runtime.Tasks;
-using MMTools;
 using PolyNav;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 

@@ -34,7 +34,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             }
         }
 
-        public UniRx.IObservable<TEvent> OnEvent<TEvent>()
+        public IObservable<TEvent> OnEvent<TEvent>()
         {
             return EventAggregator.GetEvent<TEvent>();
         }

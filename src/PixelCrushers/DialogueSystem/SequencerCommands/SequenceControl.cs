@@ -1,8 +1,6 @@
 using GameDataEditor;
 using Welravia;
-using MoreMountains.NiceVibrations;
 using PixelCrushers.DialogueSystem;
-using Spine.Unity;
 using uFrame.Kernel;
 using UnityEngine;
 

@@ -2,7 +2,6 @@
  * Dialogue sequencer command ActivateBehaviorTree: it finds an object by type name (first
  * parameter) and object name (second parameter) and enables every BehaviorTree on it.
  */
-using MMTools;
 using UnityEngine;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands
@@ -16,11 +15,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 		public void Start()
 		{
 			Debug.Log("ActivateBehaviorTree");
-			var targetType = MMTools.GameManager.ConvertStringToEnum<Welravia.ObjectType>(GetParameter(0));
+			var targetType = MMTools.ConvertStringToEnum<Welravia.ObjectType>(GetParameter(0));
 			var targetName = GetParameter(1);
 			Debug.LogFormat("type : {0}, name : {1}", targetType.ToString(), targetName);
 
-			var targetGo = MMTools.GameManager.GetObject(targetType, targetName);
+			var targetGo = MMTools.GetObject(targetType, targetName);
 			if(targetGo != null)
 			{
 				var behaveTrees = targetGo.GetComponents<BehaviorDesigner.Runtime.BehaviorTree>();

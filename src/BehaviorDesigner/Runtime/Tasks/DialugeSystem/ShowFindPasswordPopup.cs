@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using Welravia.PublishedLanguage;
 
 namespace BehaviorDesigner.Runtime.Tasks.DialugeSystem
 {

@@ -1,0 +1,14 @@
+using uFrame.MVVM;
+
+public struct ShowEndingGossipCommand : IJSonSerializable
+{
+    public string Serialize()
+    {
+        var json = new uFrame.Json.JSONClass();
+        return json.ToString();
+    }
+
+    public void Deserialize(string json)
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum AcquisitionType
+    {
+        None,
+        Gold,
+        Achievement,
+        Ending
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum AlignmentType
+    {
+        Left,
+        Center,
+        Right
+    }
+}

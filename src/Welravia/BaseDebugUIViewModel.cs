@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class BaseDebugUIViewModel : BaseDebugUIViewModelBase
+    {
+        
+        public BaseDebugUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

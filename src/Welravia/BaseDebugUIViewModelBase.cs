@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class BaseDebugUIViewModelBase : BaseUIViewModel
+    {
+        
+        public BaseDebugUIViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class CameraManagerViewModel : CameraManagerViewModelBase
+    {
+        
+        public CameraManagerViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum ColorFilterType
+    {
+        Full,
+        Top,
+        Corner
+    }
+}

@@ -1,0 +1,12 @@
+namespace Welravia
+{
+    public enum ConversationEventState
+    {
+        Start,
+        Cancel,
+        CompleteEvent,
+        End,
+        Save,
+        PostEnd
+    }
+}

@@ -1,0 +1,13 @@
+namespace Welravia
+{
+    public enum ConversationType
+    {
+        Action,
+        Minigame,
+        Quest,
+        Direction,
+        Tutorial,
+        GossipTouch,
+        GossipTouchPlayer
+    }
+}

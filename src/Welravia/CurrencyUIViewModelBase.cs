@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class CurrencyUIViewModelBase : BaseUIViewModel
+    {
+        
+        public CurrencyUIViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum EventProgressType
+    {
+        Linear,
+        Optional,
+        Loop
+    }
+}

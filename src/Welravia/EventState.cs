@@ -1,0 +1,8 @@
+namespace Welravia
+{
+    public enum EventState
+    {
+        Ready,
+        Completed
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum EventType
+    {
+        None,
+        Quest,
+        Direction,
+        Minigame
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum GameMessageType
+    {
+        Achievement,
+        CharacterInfo,
+        WorldGroup,
+        LevelGroup
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class GameMessageUIViewModel : GameMessageUIViewModelBase
+    {
+        
+        public GameMessageUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

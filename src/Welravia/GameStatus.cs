@@ -1,0 +1,17 @@
+namespace Welravia
+{
+    public enum GameStatus
+    {
+        None,
+        MainMenu,
+        LevelLoading,
+        LevelLoaded,
+        Normal,
+        Event,
+        EventEnd,
+        Minigame,
+        Popup,
+        ChapterDirection,
+        Ending
+    }
+}

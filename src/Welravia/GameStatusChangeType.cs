@@ -1,0 +1,8 @@
+namespace Welravia
+{
+    public enum GameStatusChangeType
+    {
+        Push,
+        Pop
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welravia
+{
+    public enum GossipType
+    {
+        GossipTouch,
+        GossipTouchPlayer
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum IllustType
+    {
+        Story,
+        Level,
+        Achievement
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum LevelSceneSetupEventState
+    {
+        SetupStart,
+        SetupEnd,
+        Instantiating,
+        Instantiated
+    }
+}

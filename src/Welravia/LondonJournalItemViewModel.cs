@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class LondonJournalItemViewModel : LondonJournalItemViewModelBase
+    {
+        
+        public LondonJournalItemViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

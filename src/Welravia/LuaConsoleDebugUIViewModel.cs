@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class LuaConsoleDebugUIViewModel : LuaConsoleDebugUIViewModelBase
+    {
+        
+        public LuaConsoleDebugUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

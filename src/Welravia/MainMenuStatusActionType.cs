@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum MainMenuStatusActionType
+    {
+        IllustOpen,
+        IAPQuestOpen,
+        RateApp
+    }
+}

@@ -1,0 +1,12 @@
+namespace Welravia
+{
+    public enum MinigameCategory
+    {
+        Tap,
+        Swipe,
+        ReadLetter,
+        Runaway,
+        SecretDoor,
+        StoryTeller
+    }
+}

@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public enum MinigameResult
+    {
+        None,
+        Success,
+        Over,
+        Finish,
+        Prepare
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welravia
+{
+    public struct MoveNarrationHeightCommand
+    {
+        public float height;
+    }
+}

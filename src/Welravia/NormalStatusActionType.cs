@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum NormalStatusActionType
+    {
+        LevelChange,
+        Tutorial,
+        RateApp
+    }
+}

@@ -1,0 +1,15 @@
+namespace Welravia
+{
+    public enum ObjectType
+    {
+        None,
+        Character,
+        Item,
+        Position,
+        Entrance,
+        Tile,
+        EventTile,
+        Portal,
+        Minigame
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class PatchServiceBase : SystemServiceMonoBehavior
+    {
+        public override void Setup()
+        {
+            base.Setup();
+        }
+    }
+}

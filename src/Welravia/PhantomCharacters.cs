@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum PhantomCharacters
+    {
+        Erik,
+        Raoul,
+        Daroga,
+        Angel
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum PopupType
+    {
+        None,
+        OnScreen,
+        NewScreen
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum PredefinedPopupType
+    {
+        Notification,
+        Warning,
+        ShortageOfCurrency,
+        QuitGame
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welravia
+{
+    public enum SceneSetupEventState
+    {
+        End
+    }
+}

@@ -1,0 +1,9 @@
+using uFrame.MVVM;
+using uFrame.MVVM.ViewModels;
+
+namespace Welravia
+{
+    public class SelectLevelSelectionCommand : ViewModelCommand
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welravia
+{
+    public struct SetCameraTargetTrackingCommand
+    {
+        public bool active;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welravia
+{
+    public struct SetDialogueBackgroundCommand
+    {
+        public string spriteKey;
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class SettingsUIViewModelBase : BasePopupUIViewModel
+    {
+        
+        public SettingsUIViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

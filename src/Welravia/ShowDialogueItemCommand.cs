@@ -1,0 +1,8 @@
+namespace Welravia
+{
+    public struct ShowDialogueItemCommand
+    {
+        public string dialogueItemName;
+        public float duration;
+    }
+}

@@ -1,0 +1,10 @@
+namespace Welravia
+{
+    public enum SoundLayer
+    {
+        Menu,
+        Level,
+        Event,
+        Entry
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class StoryReviewUIViewModel : StoryReviewUIViewModelBase
+    {
+        
+        public StoryReviewUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

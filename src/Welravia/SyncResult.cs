@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum SyncResult
+    {
+        None,
+        Success,
+        Failed
+    }
+}

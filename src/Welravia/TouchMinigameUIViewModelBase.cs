@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class TouchMinigameUIViewModelBase : BaseUIViewModel
+    {
+        
+        public TouchMinigameUIViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for Ultimate Isometric Toolkit's core (Assets.UltimateIsometricToolkit.Scripts.Core/.Utils):
+// IsoTransform holds an isometric Position and Size and keeps transform.position in sync (through the active
+// SortingStrategy's Resolve, else by Isometric.IsoToUnitySpace keeping z); Depth is the Unity z used for drawing
+// order. SortingStrategy (the game's IsoSizeSorting/IsoTopologicalSorting derive from it) sorts its entities
+// each frame after a change. Isometric converts iso space to Unity space.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.UltimateIsometricToolkit.Scripts.Utils
+{
+    public static class Isometric
+    {
+        static readonly float Cos30 = (float)Math.Cos(Math.PI / 6), Sin30 = 0.5f;
+
+        // Iso (x, y up, z) to Unity space: x across the screen, y up the screen, z the depth (further back = larger).
+        public static Vector3 IsoToUnitySpace(this Vector3 isoVector)
+        {
+            return new Vector3((isoVector.x - isoVector.z) * Cos30,
+                               isoVector.y + (isoVector.x + isoVector.z) * Sin30,
+                               isoVector.x + isoVector.z - isoVector.y);
+        }
+
+        public static Vector3 UnityToIsoSpace(this Vector3 unityVector, float isoY = 0f)
+        {
+            float diff = unityVector.x / Cos30;                       // x - z
+            float sum = (unityVector.y - isoY) / Sin30;               // x + z
+            return new Vector3((sum + diff) / 2f, isoY, (sum - diff) / 2f);
+        }
+    }
+}
+
+namespace Assets.UltimateIsometricToolkit.Scripts.Core
+{
+    using Assets.UltimateIsometricToolkit.Scripts.Utils;
+
+    public class IsoTransform : MonoBehaviour
+    {
+        [SerializeField] Vector3 _position;
+        [SerializeField] Vector3 _size = new Vector3(1, 1, 1);
+        SortingStrategy resolvedBy;
+
+        public Vector3 Position
+        {
+            get { return _position; }
+            set { _position = value; Resolve(); }
+        }
+
+        public Vector3 Size
+        {
+            get { return _size; }
+            set { _size = new Vector3(Math.Max(0f, value.x), Math.Max(0f, value.y), Math.Max(0f, value.z)); Resolve(); }
+        }
+
+        public Vector3 Min { get { return _position - _size / 2f; } }
+        public Vector3 Max { get { return _position + _size / 2f; } }
+
+        // Drawing depth: the Unity z of the transform.
+        public float Depth
+        {
+            get { return transform.position.z; }
+            set { var p = transform.position; p.z = value; transform.position = p; }
+        }
+
+        void OnEnable() { Resolve(); }
+
+        void OnDisable()
+        {
+            if (resolvedBy != null) { resolvedBy.Remove(this); resolvedBy.MarkDirty(); }
+            resolvedBy = null;
+        }
+
+        void Resolve()
+        {
+            var strategy = SortingStrategy.Current;
+            if (strategy != null && isActiveAndEnabled)
+            {
+                if (resolvedBy != null && resolvedBy != strategy) resolvedBy.Remove(this);
+                strategy.Resolve(this);
+                resolvedBy = strategy;
+                strategy.MarkDirty();
+                return;
+            }
+            var pos = Isometric.IsoToUnitySpace(_position);
+            pos.z = transform.position.z;
+            transform.position = pos;
+        }
+    }
+
+    public abstract class SortingStrategy : MonoBehaviour
+    {
+        static readonly List<SortingStrategy> active = new List<SortingStrategy>();
+        bool dirty;
+
+        internal static SortingStrategy Current
+        {
+            get { active.RemoveAll(s => s == null); return active.Count > 0 ? active[active.Count - 1] : null; }
+        }
+
+        public abstract void Resolve(IsoTransform isoTransform);
+        public abstract void Remove(IsoTransform isoTransform);
+        public abstract IEnumerable<IsoTransform> Entities { get; }
+        public abstract void Sort();
+
+        internal void MarkDirty() { dirty = true; }
+
+        protected virtual void OnEnable()
+        {
+            active.Add(this);
+            foreach (var iso in FindObjectsOfType<IsoTransform>()) iso.Position = iso.Position;
+        }
+
+        protected virtual void OnDisable() { active.Remove(this); }
+
+        protected virtual void Update()
+        {
+            if (!dirty) return;
+            dirty = false;
+            Sort();
+        }
+    }
+}
