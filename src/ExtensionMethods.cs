@@ -1,10 +1,11 @@
 /*
- * Extension methods the game's scripts call on strings and lists. ConvertStringToEnum and
+ * Extension methods the game's scripts call on strings, lists, components and toggles. ConvertStringToEnum and
  * ReplaceLastOccurrence are MMTools' own methods, called as extensions.
  */
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class ExtensionMethods
 {
@@ -32,5 +33,19 @@ public static class ExtensionMethods
     public static bool IsValidIndex<T>(this IList<T> list, int index)
     {
         return list != null && index >= 0 && index < list.Count;
+    }
+
+    /// <summary>
+    /// The component of type T on the same object, added first when there is none.
+    /// </summary>
+    public static T GetOrAddComponent<T>(this Component component) where T : Component
+    {
+        T found = component.GetComponent<T>();
+        return found != null ? found : component.gameObject.AddComponent<T>();
+    }
+
+    public static void SetValue(this Toggle toggle, bool value)
+    {
+        toggle.isOn = value;
     }
 }

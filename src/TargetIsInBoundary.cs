@@ -1,7 +1,6 @@
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using BehaviorDesigner.Runtime.Tasks.Unity.UnityGameObject;
 
 using UnityEngine;
 

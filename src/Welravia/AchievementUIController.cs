@@ -1,6 +1,5 @@
 namespace Welravia
 {
-    using uFrame.Attributes;
     using uFrame.IOC;
     using uFrame.Kernel;
     using uFrame.MVVM;

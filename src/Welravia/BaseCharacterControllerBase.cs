@@ -5,11 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;
-using uFrame.Attributes;
-using uFrame.Actions;
 using uFrame.IOC;
 using uFrame.Kernel;
-using uFrame.Logging;
 using uFrame.Serialization;
 using uFrame.MVVM.ViewModels;
 

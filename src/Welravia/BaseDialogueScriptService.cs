@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
 
-using uFrame.Attributes;
 using UnityEngine.UI;
 
 

@@ -2,13 +2,10 @@ namespace Welravia {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using uFrame.Attributes;
     using uFrame.IOC;
     using uFrame.Kernel;
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM;
-    using uFrame.MVVM.Data;
-    using uFrame.MVVM.Events;
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
     using Welravia;

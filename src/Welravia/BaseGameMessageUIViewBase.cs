@@ -2,7 +2,6 @@ using TMPro;
 using uFrame.MVVM;
 using uFrame.MVVM.Attributes;
 using uFrame.MVVM.Bindings;
-using uFrame.MVVM.Events;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Services;
 using uFrame.MVVM.Views;

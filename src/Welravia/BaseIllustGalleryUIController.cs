@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;

@@ -9,8 +9,6 @@ namespace Welravia
     using UnityEngine.UI;
     using UniRx;
     using UnityEngine.Events;
-    using uFrame.Kernel.UnityAnimator;
-    using uFrame.MVVM.Extension;
     using uFrame.MVVM.Views;
     public class BaseLanguageUIView : BaseLanguageUIViewBase
     {

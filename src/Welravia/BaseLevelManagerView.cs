@@ -8,7 +8,6 @@ using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Databinding;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using Welravia;

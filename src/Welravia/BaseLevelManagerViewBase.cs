@@ -4,7 +4,6 @@ using UnityEngine;
 using uFrame.MVVM.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Databinding;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using uFrame.IOC;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.Attributes;
 using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.Serialization;

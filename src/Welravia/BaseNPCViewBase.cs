@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel.Serialization;
-using uFrame.MVVM.Serializers;
 namespace Welravia
 {
     public class BaseNPCViewBase : Welravia.BaseCharacterView

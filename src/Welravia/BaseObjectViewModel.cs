@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel.Serialization;
-using uFrame.MVVM.Serializers;
 namespace Welravia
 {
     public class BaseObjectViewModel : BaseObjectViewModelBase

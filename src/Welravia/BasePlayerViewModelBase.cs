@@ -7,7 +7,6 @@ using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel.Serialization;
 using System.Collections.Generic;
-using uFrame.MVVM.Serializers;
 namespace Welravia
 {
     public class BasePlayerViewModelBase : Welravia.BaseCharacterViewModel

@@ -8,8 +8,6 @@ namespace Welravia
     using UnityEngine.UI;
     using UniRx;
     using UnityEngine.Events;
-    using uFrame.Kernel.UnityAnimator;
-    using uFrame.MVVM.Extension;
     using uFrame.MVVM.Views;
     public class BasePopupUIView : BasePopupUIViewBase
     {

@@ -1,4 +1,3 @@
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.Attributes;
 using UniRx;
 using DG.Tweening;
 

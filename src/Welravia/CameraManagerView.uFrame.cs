@@ -6,7 +6,6 @@ namespace Welravia
 	using uFrame.IOC;
 	using uFrame.Kernel;
 	using uFrame.MVVM;
-	using uFrame.MVVM.Events;
 	using uFrame.MVVM.Services;
 	using uFrame.MVVM.Bindings;
 	using uFrame.MVVM.ViewModels;

@@ -1,4 +1,3 @@
-using uFrame.Attributes;
 
 namespace Welravia {
     public partial class ChapterDirectionEndEvent : ChapterDirectionEndEventBase

@@ -7,7 +7,6 @@ namespace Welravia {
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Views;
-    using uFrame.Attributes;
     using UnityEngine;
     
     

@@ -6,10 +6,8 @@ using UnityEngine.UI;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Commands;
 using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
-using uFrame.Attributes;
 using UniRx;
 
 namespace Welravia {

@@ -7,7 +7,6 @@ using TMPro;
 using uFrame.MVVM.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Databinding;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using UnityEngine.UI;

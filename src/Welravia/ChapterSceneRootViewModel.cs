@@ -1,6 +1,5 @@
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.Attributes;
 using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.Serialization;

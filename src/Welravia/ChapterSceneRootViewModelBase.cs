@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.Attributes;
 using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.Serialization;

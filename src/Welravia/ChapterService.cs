@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using PixelCrushers.DialogueSystem;
 using UniRx;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;

@@ -1,6 +1,5 @@
 using System;
 using PixelCrushers.DialogueSystem;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;

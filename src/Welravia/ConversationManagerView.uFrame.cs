@@ -7,7 +7,6 @@ namespace Welravia
 	using uFrame.Kernel;
 	using uFrame.MVVM;
 	using uFrame.MVVM.Attributes;
-	using uFrame.MVVM.Events;
 	using uFrame.MVVM.Services;
 	using uFrame.MVVM.Bindings;
 	using uFrame.MVVM.ViewModels;

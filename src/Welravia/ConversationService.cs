@@ -4,13 +4,9 @@ using UnityEngine.UI;
 using DG.Tweening;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;
-using uFrame.Attributes;
 using uFrame.Kernel;
-using uFrame.Injection;
 using uFrame.IOC;
 using uFrame.Serialization;
-using uFrame.Serialization.Utils;
-using uFrame.Unity.MVVM.Services;
 using UniRx;
 using PixelCrushers.DialogueSystem;
 

@@ -21,7 +21,6 @@ using uFrame.MVVM.Bindings;
 using UniRx;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using uFrame.Attributes;
 using TMPro;
 using DG.Tweening;
 

@@ -1,8 +1,6 @@
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Models;
 using uFrame.MVVM.Services;
 using uFrame.Serialization;
 using System;

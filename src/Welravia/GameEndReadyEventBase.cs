@@ -2,7 +2,6 @@ using uFrame.Json;
 using uFrame.MVVM;
 using uFrame.IOC;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using UnityEngine;
 
 namespace Welravia

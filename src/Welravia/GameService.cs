@@ -4,8 +4,6 @@ using UnityEngine;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;
 using uFrame.Serialization;
-using uFrame.Serialization.Utils;
-using uFrame.Unity.MVVM.Services;
 using uFrame.Kernel;
 using uFrame.IOC;
 using UniRx;

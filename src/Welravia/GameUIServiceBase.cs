@@ -1,6 +1,5 @@
 using uFrame.Kernel;
 using uFrame.IOC;
-using uFrame.Injection;
 using uFrame.MVVM.Services;
 using uFrame.Serialization;
 using Welravia;

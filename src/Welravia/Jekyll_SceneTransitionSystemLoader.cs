@@ -1,7 +1,6 @@
 /*
  * Adds nothing to the base Load, which it calls to perform all of the container registration.
  */
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;

@@ -7,7 +7,6 @@
  * registers the single LevelManager instance under "LevelManager", the key the controllers'
  * LevelManager injections name.
  */
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;

@@ -9,7 +9,6 @@ using uFrame.IOC;
 using uFrame.MVVM.ViewModels;
 using UniRx;
 using UnityEngine;
-using uFrame.MVVM.Models;
 
 namespace Welravia
 {

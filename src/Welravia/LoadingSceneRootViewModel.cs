@@ -8,9 +8,7 @@ using UnityEngine;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.Attributes;
 using uFrame.Serialization;
-using uFrame.Serialization.Surrogates;
 
 namespace Welravia
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.Attributes;
 
 namespace Welravia
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using uFrame.MVVM;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.IOC;
 using Welravia;
 

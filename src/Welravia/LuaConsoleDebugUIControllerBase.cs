@@ -6,12 +6,9 @@ namespace Welravia {
     using System.Linq;
     using UniRx;
     using uFrame.IOC;
-    using uFrame.Attributes;
     using uFrame.MVVM;
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
-    using uFrame.MVVM.States;
-    using uFrame.MVVM.Commands;
 
 
     /// <summary>

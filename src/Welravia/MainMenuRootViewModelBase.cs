@@ -5,8 +5,6 @@ namespace Welravia {
     using uFrame.MVVM;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Services;
-    using uFrame.MVVM.Models;
-    using uFrame.MVVM.Commands;
     
     
     public class MainMenuRootViewModelBase : BaseUIViewModel {

@@ -1,7 +1,6 @@
 namespace Welravia {
     using uFrame.IOC;
     using uFrame.Kernel;
-    using uFrame.Kernel.Attributes;
     using uFrame.MVVM;
     using uFrame.MVVM.ViewModels;
     using UnityEngine;

@@ -2,7 +2,6 @@ namespace Welravia
 {    
     using System;
     using uFrame.MVVM;
-    using uFrame.Attributes;
     using uFrame.Serialization;
     using uFrame.Json;
     using UnityEngine;

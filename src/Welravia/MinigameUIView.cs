@@ -11,7 +11,6 @@ using TMPro;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.Views;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.IOC;
 using System.Linq;

@@ -4,8 +4,6 @@ using uFrame.MVVM;
 using UniRx;
 using uFrame.MVVM.Services;
 using uFrame.IOC;
-using uFrame.Unity.Framework;
-using uFrame.Attributes;
 using UnityEngine.UI;
 using TMPro;
 using uFrame.Json;

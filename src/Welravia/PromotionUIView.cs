@@ -4,7 +4,6 @@ using System.Text;
 using GameDataEditor;
 using TMPro;
 using uFrame.MVVM.Bindings;
-using uFrame.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

@@ -6,7 +6,6 @@ using EasyTouchGesture = HedgehogTeam.EasyTouch.Gesture;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using uFrame.Unity;
 
 namespace Welravia
 {

@@ -5,7 +5,6 @@ namespace Welravia {
     using System.Linq;
     using uFrame.IOC;
     using uFrame.Kernel;
-    using uFrame.Kernel.Attributes;
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM;
     using uFrame.MVVM.ViewModels;

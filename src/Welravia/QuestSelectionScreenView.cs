@@ -62,7 +62,7 @@ namespace Welravia
                 .DisposeWith(this);                
 
             this.OnEvent<FocusQuestNodeCommand>()
-                .Where(_ => IsActive)
+                .Where(_ => MainMenuRoot.IsActive)
                 .Subscribe(a=> MoveScrollToFocusedQuestNode(a.QuestMainName))
                 .DisposeWith(this);
 
@@ -183,7 +183,7 @@ namespace Welravia
         {
             base.OnGameStatusMainMenuChanged(data);
 
-            if (data.PrevStatus == GameStatus.Popup && IsActive)
+            if (data.PrevStatus == GameStatus.Popup && MainMenuRoot.IsActive)
             {
                 Publish(new ShowCurrencyUICommand());
             }

@@ -8,7 +8,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using uFrame.MVVM.Bindings;
-using uFrame.Unity;
 
 namespace Welravia
 {

@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 using UnityEngine;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
 using uFrame.MVVM.Services;

@@ -1,6 +1,5 @@
 using uFrame.Json;
 using uFrame.MVVM;
-using uFrame.Attributes;
 
 namespace Welravia
 {

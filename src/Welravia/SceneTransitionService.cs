@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using PixelCrushers.DialogueSystem;

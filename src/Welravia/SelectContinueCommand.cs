@@ -4,7 +4,6 @@ namespace Welravia {
     using uFrame.MVVM;
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
-    using uFrame.Attributes;
     using UnityEngine;
     
     

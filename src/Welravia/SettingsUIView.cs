@@ -10,7 +10,6 @@ namespace Welravia
     using TMPro;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.Views;
-    using uFrame.Injection;
     using uFrame.Kernel;
     using UniRx;
 	

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using uFrame.MVVM;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.IOC;
 using Welravia;
 

@@ -3,8 +3,6 @@ namespace Welravia {
     using uFrame.IOC;
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM;
-    using uFrame.MVVM.Data;
-    using uFrame.MVVM.Events;
     using uFrame.MVVM.Services;
     using uFrame.MVVM.ViewModels;
     

@@ -1,8 +1,6 @@
 using UnityEngine;
 using uFrame;
 using uFrame.MVVM;
-using uFrame.MVVM.Commands;
-using uFrame.MVVM.Events;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Services;
 using uFrame.Serialization;

@@ -11,7 +11,6 @@ namespace Welravia
 	using UnityEngine.Events;
 	using uFrame.MVVM.Bindings;
 	using uFrame.MVVM.Views;
-	using uFrame.Injection;
 	using uFrame.Kernel;
 	using UniRx;
 	

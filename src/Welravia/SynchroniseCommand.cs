@@ -1,5 +1,4 @@
 using UnityEngine;
-using uFrame.Attributes;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel;

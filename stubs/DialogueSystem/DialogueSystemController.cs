@@ -25,12 +25,13 @@ namespace PixelCrushers.DialogueSystem
         public DialogueDatabase MasterDatabase { get { EnsureDatabase(); return _master; } }
         public bool IsConversationActive { get { return _conversation != null && _conversation.IsActive; } }
 
-        /// <summary>The dialogue UI: the one set here, else the one on displaySettings.dialogueUI, else one in the scene.</summary>
+        /// <summary>The dialogue UI: the one on displaySettings.dialogueUI (set here or by the UI itself), else one under this object, else one in the scene.</summary>
         public AbstractDialogueUI DialogueUI
         {
             get
             {
-                if (_dialogueUI == null && displaySettings.dialogueUI != null) _dialogueUI = displaySettings.dialogueUI.GetComponentInChildren<AbstractDialogueUI>(true);
+                if (displaySettings.dialogueUI != null && (_dialogueUI == null || _dialogueUI.gameObject != displaySettings.dialogueUI))
+                    _dialogueUI = displaySettings.dialogueUI.GetComponentInChildren<AbstractDialogueUI>(true);
                 if (_dialogueUI == null) _dialogueUI = GetComponentInChildren<AbstractDialogueUI>(true);
                 if (_dialogueUI == null) _dialogueUI = FindObjectOfType<AbstractDialogueUI>();
                 return _dialogueUI;

@@ -16,11 +16,6 @@ namespace PixelCrushers.DialogueSystem
             public Result(DynValue value) { luaValue = value; }
 
             public bool IsNull { get { return luaValue == null || luaValue.IsNil(); } }
-            public bool IsString { get { return !IsNull && luaValue.Type == DataType.String; } }
-            public bool IsBool { get { return !IsNull && luaValue.Type == DataType.Boolean; } }
-            public bool IsNumber { get { return !IsNull && luaValue.Type == DataType.Number; } }
-            public bool IsTable { get { return !IsNull && luaValue.Type == DataType.Table; } }
-            public Table AsTable { get { return IsTable ? luaValue.Table : null; } }
 
             public string AsString
             {
@@ -118,16 +113,16 @@ namespace PixelCrushers.DialogueSystem
             var parameters = method.GetParameters();
             Environment.Globals[functionName] = new CallbackFunction((context, args) =>
             {
-                var values = new object[parameters.Length];
-                for (int i = 0; i < parameters.Length; i++)
+                try
                 {
-                    var arg = i < args.Count ? args[i] : DynValue.Nil;
-                    values[i] = FromLua(arg, parameters[i].ParameterType);
+                    var values = new object[parameters.Length];
+                    for (int i = 0; i < parameters.Length; i++)
+                        values[i] = FromLua(i < args.Count ? args[i] : DynValue.Nil, parameters[i].ParameterType);
+                    var returned = method.Invoke(method.IsStatic ? null : target, values);
+                    return method.ReturnType == typeof(void) ? DynValue.Void : ToLua(returned);
                 }
-                object returned;
-                try { returned = method.Invoke(method.IsStatic ? null : target, values); }
                 catch (TargetInvocationException e) { throw new ScriptRuntimeException(e.InnerException); }
-                return method.ReturnType == typeof(void) ? DynValue.Void : ToLua(returned);
+                catch (Exception e) when (!(e is InterpreterException)) { throw new ScriptRuntimeException(e); }
             }, functionName);
         }
 

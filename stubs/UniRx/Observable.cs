@@ -17,7 +17,6 @@ namespace UniRx
     public static class Observable
     {
         public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate) { return Rx.Where(source, predicate); }
-        public static IObservable<TR> Select<T, TR>(this IObservable<T> source, Func<T, TR> selector) { return Rx.Select(source, selector); }
         /// UniRx's First is the first value as a one-value stream (Rx.NET's FirstAsync), not a blocking wait.
         public static IObservable<T> First<T>(this IObservable<T> source) { return Rx.FirstAsync(source); }
         public static IObservable<T> Repeat<T>(this IObservable<T> source) { return Rx.Repeat(source); }

@@ -55,7 +55,7 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        static float Norm(float a) { a %= 360f; if (a < 0f) a += 360f; if (a >= 359.9999f) a = 0f; return a; }
+        static float Norm(float a) { a %= 360f; if (a < 0f) a += 360f; if (a >= 359.9999f || a == 0f) a = 0f; return a; }
 
         public static Quaternion Inverse(Quaternion q)
         {

@@ -114,6 +114,7 @@ namespace UnityEngine
     {
         public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
+        static AudioListener() { Engine.Resetting += () => { volume = 1f; pause = false; }; }
     }
 }
 

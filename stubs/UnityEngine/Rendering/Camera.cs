@@ -12,6 +12,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         static readonly List<Camera> enabledCameras = new List<Camera>();
+        static Camera() { Engine.Resetting += () => enabledCameras.Clear(); }
 
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;

@@ -207,6 +207,7 @@ namespace UnityEngine.EventSystems
     {
         static readonly List<EventSystem> systems = new List<EventSystem>();
         static EventSystem currentSystem;
+        static EventSystem() { Engine.Resetting += ResetAll; }
         public static EventSystem current
         {
             get { if (currentSystem == null) currentSystem = systems.FirstOrDefault(s => s != null); return currentSystem; }

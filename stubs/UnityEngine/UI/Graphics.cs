@@ -53,6 +53,7 @@ namespace UnityEngine.UI
         public static UIVertex simpleVert { get { return new UIVertex { color = new Color32(255, 255, 255, 255), normal = Vector3.back }; } }
     }
 
+    [RequireComponent(typeof(CanvasRenderer))]
     public abstract class Graphic : UIBehaviour, ICanvasElement
     {
         protected Material m_Material;

@@ -47,6 +47,7 @@ namespace UnityEngine.UI
         protected enum SelectionState { Normal = 0, Highlighted = 1, Pressed = 2, Selected = 3, Disabled = 4 }
 
         static readonly List<Selectable> s_Selectables = new List<Selectable>();
+        static Selectable() { Engine.Resetting += () => s_Selectables.Clear(); }
         public static List<Selectable> allSelectablesArray { get { return new List<Selectable>(s_Selectables); } }
         public static int allSelectableCount { get { return s_Selectables.Count; } }
 

@@ -1,4 +1,4 @@
-// Stand-in for uFrame.IOC: the container (instances by type and name, type mappings, [Inject]/[Inject("name")] on fields
+// Stand-in for uFrame.IOC: the container (instances by type and name, [Inject]/[Inject("name")] on fields
 // and properties, CreateInstance with constructor arguments resolved from the container) and the MVVM registrations
 // the system loaders call (view-model managers by name, controllers, named view models).
 using System;
@@ -22,10 +22,8 @@ namespace uFrame.IOC
     {
         void RegisterInstance(Type baseType, object instance, string name = null, bool injectNow = true);
         void RegisterInstance<TBase>(TBase instance, string name = null, bool injectNow = true);
-        void Register(Type source, Type target, string name = null);
-        void Register<TSource, TTarget>(string name = null);
-        object Resolve(Type baseType, string name = null, bool requireInstance = false);
-        T Resolve<T>(string name = null, bool requireInstance = false) where T : class;
+        object Resolve(Type baseType, string name = null);
+        T Resolve<T>(string name = null) where T : class;
         IEnumerable<object> ResolveAll(Type type);
         IEnumerable<T> ResolveAll<T>();
         void Inject(object obj);
@@ -41,7 +39,6 @@ namespace uFrame.IOC
     {
         // Registration order is kept so ResolveAll answers in the order things were registered.
         readonly List<KeyValuePair<KeyValuePair<Type, string>, object>> instances = new List<KeyValuePair<KeyValuePair<Type, string>, object>>();
-        readonly Dictionary<KeyValuePair<Type, string>, Type> mappings = new Dictionary<KeyValuePair<Type, string>, Type>();
 
         static KeyValuePair<Type, string> Key(Type t, string name) { return new KeyValuePair<Type, string>(t, name); }
 
@@ -63,24 +60,15 @@ namespace uFrame.IOC
             RegisterInstance(typeof(TBase), instance, name, injectNow);
         }
 
-        public void Register(Type source, Type target, string name = null) { mappings[Key(source, name)] = target; }
-        public void Register<TSource, TTarget>(string name = null) { Register(typeof(TSource), typeof(TTarget), name); }
-
-        /// A registered instance of exactly that type and name; else a new object of a mapped type; else null.
-        public object Resolve(Type baseType, string name = null, bool requireInstance = false)
+        /// The instance registered for exactly that type and name, else null.
+        public object Resolve(Type baseType, string name = null)
         {
             var key = Key(baseType, name);
             foreach (var p in instances) if (p.Key.Equals(key)) return p.Value;
-            if (requireInstance) return null;
-            Type target;
-            if (mappings.TryGetValue(key, out target)) return CreateInstance(target);
             return null;
         }
 
-        public T Resolve<T>(string name = null, bool requireInstance = false) where T : class
-        {
-            return (T)Resolve(typeof(T), name, requireInstance);
-        }
+        public T Resolve<T>(string name = null) where T : class { return (T)Resolve(typeof(T), name); }
 
         public IEnumerable<object> ResolveAll(Type type)
         {

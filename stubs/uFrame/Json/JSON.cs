@@ -15,15 +15,12 @@ namespace uFrame.Json
     public class JSONNode
     {
         public virtual JSONNode this[string key] { get { return new JSONLazyCreator(this, key); } set { } }
-        public virtual JSONNode this[int index] { get { return null; } set { } }
-        public virtual int Count { get { return 0; } }
         public virtual void Add(string key, JSONNode item) { }
         public virtual string Value { get { return ""; } set { } }
 
         public virtual string AsString { get { return Value; } }
         public virtual int AsInt { get { int v; return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (int)AsFloat; } }
         public virtual float AsFloat { get { float v; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f; } }
-        public virtual double AsDouble { get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0d; } }
         public virtual bool AsBool { get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value) && Value != "0"; } }
         public virtual Vector3 AsVector3
         {
@@ -34,8 +31,6 @@ namespace uFrame.Json
                 return p.Length >= 3 ? new Vector3(f(0), f(1), f(2)) : Vector3.zero;
             }
         }
-        public virtual JSONClass AsObject { get { return this as JSONClass; } }
-        public virtual JSONArray AsArray { get { return this as JSONArray; } }
 
         public static bool operator ==(JSONNode a, object b)
         {
@@ -49,7 +44,8 @@ namespace uFrame.Json
         internal virtual void Write(StringBuilder sb) { sb.Append("null"); }
         public override string ToString() { var sb = new StringBuilder(); Write(sb); return sb.ToString(); }
 
-        internal static void Quote(StringBuilder sb, string s) { sb.Append(JsonSerializer.Serialize(s)); }
+        static readonly JsonSerializerOptions Plain = new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        internal static void Quote(StringBuilder sb, string s) { sb.Append(JsonSerializer.Serialize(s, Plain)); }
     }
 
     public class JSONClass : JSONNode, IEnumerable
@@ -61,8 +57,6 @@ namespace uFrame.Json
             get { foreach (var p in items) if (p.Key == key) return p.Value; return new JSONLazyCreator(this, key); }
             set { Add(key, value); }
         }
-        public override int Count { get { return items.Count; } }
-
         public override void Add(string key, JSONNode item)
         {
             var i = items.FindIndex(p => p.Key == key);
@@ -90,14 +84,7 @@ namespace uFrame.Json
     {
         readonly List<JSONNode> items = new List<JSONNode>();
 
-        public override JSONNode this[int index]
-        {
-            get { return index >= 0 && index < items.Count ? items[index] : null; }
-            set { if (index >= 0 && index < items.Count) items[index] = value; else items.Add(value); }
-        }
-        public override int Count { get { return items.Count; } }
         public override void Add(string key, JSONNode item) { items.Add(item); }
-        public void Add(JSONNode item) { items.Add(item); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
 
         internal override void Write(StringBuilder sb)
@@ -121,7 +108,6 @@ namespace uFrame.Json
         public JSONData(string value) { data = value; kind = value == null ? Kind.Null : Kind.String; }
         public JSONData(int value) { data = value.ToString(CultureInfo.InvariantCulture); kind = Kind.Number; }
         public JSONData(float value) { data = value.ToString("R", CultureInfo.InvariantCulture); kind = Kind.Number; }
-        public JSONData(double value) { data = value.ToString("R", CultureInfo.InvariantCulture); kind = Kind.Number; }
         public JSONData(bool value) { data = value ? "true" : "false"; kind = Kind.Bool; }
         JSONData(string number, bool isNumber) { data = number; kind = Kind.Number; }
         internal static JSONData Number(string text) { return new JSONData(text, true); }
@@ -170,7 +156,7 @@ namespace uFrame.Json
                     return c;
                 case JsonValueKind.Array:
                     var a = new JSONArray();
-                    foreach (var item in e.EnumerateArray()) a.Add(From(item));
+                    foreach (var item in e.EnumerateArray()) a.Add(null, From(item));
                     return a;
                 case JsonValueKind.String: return new JSONData(e.GetString());
                 case JsonValueKind.Number: return JSONData.Number(e.GetRawText());

@@ -17,8 +17,6 @@ namespace uFrame.Kernel
         readonly Dictionary<string, ISceneSettings> pendingSettings = new Dictionary<string, ISceneSettings>();
         readonly List<IScene> loadedScenes = new List<IScene>();
 
-        public List<IScene> LoadedScenes { get { return loadedScenes; } }
-
         public override void Setup()
         {
             base.Setup();

@@ -14,7 +14,6 @@ namespace uFrame.Kernel
     {
         string Name { get; set; }
         ISceneSettings _SettingsObject { get; set; }
-        Transform Transform { get; }
     }
 
     public enum SceneState { Instantiating, Instantiated, Loading, Update, Loaded, Unloading, Unloaded, Destructing, Destructed }
@@ -47,15 +46,14 @@ namespace uFrame.Kernel
         public virtual string DefaultKernelScene { get { return null; } }
         public string KernelScene { get { return string.IsNullOrEmpty(_KernelScene) ? DefaultKernelScene : _KernelScene; } }
 
-        /// The uFrame scene's name: the Unity scene it was loaded as, unless set.
+        /// The uFrame scene's name: the Unity scene it was loaded as (kept once read, so it outlives the scene), unless set.
         public string Name
         {
-            get { return string.IsNullOrEmpty(_name) ? gameObject.scene.name : _name; }
+            get { if (string.IsNullOrEmpty(_name) && gameObject != null) _name = gameObject.scene.name; return _name; }
             set { _name = value; }
         }
 
         public ISceneSettings _SettingsObject { get; set; }
-        public Transform Transform { get { return transform; } }
 
         /// A scene opened without the kernel loads the kernel scene beside it first (as uFrame does).
         protected override void Start()

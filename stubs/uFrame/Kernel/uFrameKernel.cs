@@ -1,7 +1,7 @@
 // Stand-in for uFrame.Kernel.uFrameKernel: the kernel object (kept across scenes) that boots on Start: it hands its
 // SystemLoaders the container and aggregator and runs Load(), registers and injects the services under it (plus its own
-// SceneManagementService), calls Setup() then Loaded() on controllers and services, lets the controllers initialise the
-// named view models, and reports the kernel loaded. Also the kernel events and the Publish/OnEvent extensions.
+// SceneManagementService), lets the controllers initialise the named view models, calls Setup() then Loaded() on
+// controllers and services, and reports the kernel loaded. Also the kernel events and the Publish/OnEvent extensions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -77,10 +77,12 @@ namespace uFrame.Kernel
             }
             c.InjectAll();
 
-            var services = c.ResolveAll<ISystemService>().ToList();
-            foreach (var s in services) s.Setup();
+            // The named view models are initialised by their controllers before any Setup (controllers' Setup
+            // subscribes on the child view models the others' Initialize makes).
             foreach (var vm in c.ResolveAll<ViewModel>().ToList())
                 MVVMKernelExtensions.InitializeViewModel(vm);
+            var services = c.ResolveAll<ISystemService>().ToList();
+            foreach (var s in services) s.Setup();
             foreach (var s in services) s.Loaded();
 
             IsKernelLoaded = true;

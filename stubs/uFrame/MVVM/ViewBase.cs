@@ -20,7 +20,7 @@ namespace uFrame.MVVM.Views
 
         /// The identifier the view model is registered under (null: the view gets a view model of its own).
         public virtual string DefaultIdentifier { get { return null; } }
-        public string Identifier { get { return string.IsNullOrEmpty(_id) ? DefaultIdentifier : _id; } set { _id = value; } }
+        public string Identifier { get { return string.IsNullOrEmpty(_id) ? DefaultIdentifier : _id; } }
         public virtual Type ViewModelType { get { return typeof(ViewModel); } }
         public ViewModel ViewModelObject { get; set; }
         public bool IsBound { get; private set; }
@@ -150,7 +150,7 @@ namespace uFrame.MVVM.Services
                 var controller = MVVMKernelExtensions.ControllerFor(view.ViewModelType);
                 vm = controller != null ? controller.CreateEmpty() : null;
                 if (vm == null) vm = MVVMKernelExtensions.CreateViewModel(view.ViewModelType, id, uFrameKernel.EventAggregator);
-                vm.Identifier = id ?? Guid.NewGuid().ToString();
+                vm.Identifier = string.IsNullOrEmpty(id) ? Guid.NewGuid().ToString() : id;
                 view.ViewModelObject = vm;
                 view.ownsViewModel = string.IsNullOrEmpty(id);
                 if (controller != null) controller.Initialize(vm);

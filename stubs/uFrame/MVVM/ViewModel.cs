@@ -43,8 +43,6 @@ namespace uFrame.MVVM.ViewModels
         protected virtual void FillCommands(List<ViewModelCommandInfo> list) { }
         protected virtual void FillProperties(List<ViewModelPropertyInfo> list) { }
 
-        public List<ViewModelPropertyInfo> GetViewModelProperties() { var l = new List<ViewModelPropertyInfo>(); FillProperties(l); return l; }
-        public List<ViewModelCommandInfo> GetViewModelCommands() { var l = new List<ViewModelCommandInfo>(); FillCommands(l); return l; }
 
         /// Lets the controller that initialised it drop it, then disposes what was tied to it.
         public virtual void Dispose()
@@ -71,8 +69,6 @@ namespace uFrame.MVVM.ViewModels
         readonly Subject<T> changed = new Subject<T>();
         T value;
 
-        public P() { }
-        public P(T value) { this.value = value; }
         public P(ViewModel owner, string propertyName) { Owner = owner; PropertyName = propertyName; }
 
         public ViewModel Owner { get; set; }
@@ -110,7 +106,6 @@ namespace uFrame.MVVM.ViewModels
 
     public class ModelCollection<T> : ObservableCollection<T>
     {
-        public ModelCollection() { }
         public ModelCollection(ViewModel owner, string propertyName) { Owner = owner; PropertyName = propertyName; }
 
         public ViewModel Owner { get; set; }

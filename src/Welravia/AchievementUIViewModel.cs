@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class AchievementUIViewModel : AchievementUIViewModelBase
+    {
+        
+        public AchievementUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

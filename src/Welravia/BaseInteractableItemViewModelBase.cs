@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class BaseInteractableItemViewModelBase : BaseItemViewModel
+    {
+        
+        public BaseInteractableItemViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using uFrame.Kernel;
+using GameDataEditor;
+
+namespace Welravia
+{
+    public class ChapterSceneSettings : ISceneSettings
+    {
+        public GDEChapterDirectionData gdeChapterDirectionData;
+    }
+}

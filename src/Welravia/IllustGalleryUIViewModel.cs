@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class IllustGalleryUIViewModel : IllustGalleryUIViewModelBase
+    {
+        
+        public IllustGalleryUIViewModel(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using uFrame.Kernel;
+namespace Welravia
+{
+    public class IllustGalleryUIViewModelBase : BaseIllustGalleryUIViewModel
+    {
+        
+        public IllustGalleryUIViewModelBase(IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace Welravia {
+    
+    
+    public class PrivacyPolicyPopupViewBase : BasePopupUIView {
+        
+        public override string DefaultIdentifier {
+            get {
+                return base.DefaultIdentifier;
+            }
+        }
+        
+        public override System.Type ViewModelType {
+            get {
+                return typeof(BasePopupUIViewModel);
+            }
+        }
+        
+        protected override void InitializeViewModel(uFrame.MVVM.ViewModels.ViewModel model) {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind() {
+            base.Bind();
+        }
+    }
+}
