@@ -225,17 +225,14 @@ namespace BehaviorDesigner.Runtime
         static SharedVariable NewVariableFor(object value)
         {
             if (value is GameObject) return new SharedGameObject();
-            if (value is Transform) return new SharedTransform();
             if (value is string) return new SharedString();
             if (value is float) return new SharedFloat();
             if (value is int) return new SharedInt();
             if (value is bool) return new SharedBool();
-            if (value is Vector2) return new SharedVector2();
             if (value is Vector3) return new SharedVector3();
             if (value is Color) return new SharedColor();
             if (value is Rect) return new SharedRect();
             if (value is List<GameObject>) return new SharedGameObjectList();
-            if (value is UnityEngine.Object) return new SharedObject();
             return null;
         }
 

@@ -32,13 +32,10 @@ namespace BehaviorDesigner.Runtime
 
     public class SharedGameObject : SharedVariable<GameObject> { public static implicit operator SharedGameObject(GameObject value) { return new SharedGameObject { mValue = value }; } }
     public class SharedGameObjectList : SharedVariable<List<GameObject>> { public static implicit operator SharedGameObjectList(List<GameObject> value) { return new SharedGameObjectList { mValue = value }; } }
-    public class SharedTransform : SharedVariable<Transform> { public static implicit operator SharedTransform(Transform value) { return new SharedTransform { mValue = value }; } }
-    public class SharedObject : SharedVariable<Object> { public static implicit operator SharedObject(Object value) { return new SharedObject { mValue = value }; } }
     public class SharedString : SharedVariable<string> { public static implicit operator SharedString(string value) { return new SharedString { mValue = value }; } }
     public class SharedFloat : SharedVariable<float> { public static implicit operator SharedFloat(float value) { return new SharedFloat { mValue = value }; } }
     public class SharedInt : SharedVariable<int> { public static implicit operator SharedInt(int value) { return new SharedInt { mValue = value }; } }
     public class SharedBool : SharedVariable<bool> { public static implicit operator SharedBool(bool value) { return new SharedBool { mValue = value }; } }
-    public class SharedVector2 : SharedVariable<Vector2> { public static implicit operator SharedVector2(Vector2 value) { return new SharedVector2 { mValue = value }; } }
     public class SharedVector3 : SharedVariable<Vector3> { public static implicit operator SharedVector3(Vector3 value) { return new SharedVector3 { mValue = value }; } }
     public class SharedColor : SharedVariable<Color> { public static implicit operator SharedColor(Color value) { return new SharedColor { mValue = value }; } }
     public class SharedRect : SharedVariable<Rect> { public static implicit operator SharedRect(Rect value) { return new SharedRect { mValue = value }; } }

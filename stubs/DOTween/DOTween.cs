@@ -59,13 +59,7 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return new Sequence(); }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-        { return Tweening.To(getter, setter, endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b); }
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-        { return Tweening.To(getter, setter, endValue, duration, (a, b, f) => (int)Math.Round(a + (b - a) * f), (a, b) => a + b); }
         public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        { return Tweening.To(getter, setter, endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b); }
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         { return Tweening.To(getter, setter, endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b); }
         public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
         { return Tweening.To(getter, setter, endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b); }

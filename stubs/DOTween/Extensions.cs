@@ -17,7 +17,6 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
@@ -29,7 +28,6 @@ namespace DG.Tweening
         public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
         public static Sequence PrependInterval(this Sequence s, float interval) { s.AddPrependInterval(interval); return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.AddCallback(s.duration, callback); return s; }
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.AddCallback(atPosition, callback); return s; }
     }
 
     public static class TweenExtensions
@@ -42,9 +40,6 @@ namespace DG.Tweening
         public static void Kill(this Tween t, bool complete = false) { t.Kill(complete); }
         public static bool IsActive(this Tween t) { return t.active; }
         public static bool IsPlaying(this Tween t) { return t.active && t.playing && !t.complete; }
-        public static bool IsComplete(this Tween t) { return t.complete; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops && t.loops > 0 ? t.duration * t.loops : t.duration; }
-        public static float Elapsed(this Tween t, bool includeLoops = true) { return includeLoops ? t.completedLoops * t.duration + t.elapsed : t.elapsed; }
 
         // Yielded from a coroutine: waits until the tween is killed or complete.
         public static CustomYieldInstruction WaitForCompletion(this Tween t) { return new WaitForTween(t); }

@@ -116,20 +116,12 @@ namespace DG.Tweening
         { return F(m, () => m.GetFloat(property), v => m.SetFloat(property, v), endValue, duration); }
         public static Tweener DOColor(this Material m, Color endValue, string property, float duration)
         { return C(m, () => m.GetColor(property), v => m.SetColor(property, v), endValue, duration); }
-        public static Tweener DOColor(this Material m, Color endValue, float duration)
-        { return C(m, () => m.color, v => m.color = v, endValue, duration); }
 
-        // UI: Graphic (Image, Text, TextMeshProUGUI), CanvasGroup, ScrollRect
+        // UI: Graphic (Image, TextMeshProUGUI), CanvasGroup, ScrollRect
         public static Tweener DOFade(this Graphic g, float endValue, float duration)
         { return F(g, () => g.color.a, a => { var c = g.color; c.a = a; g.color = c; }, endValue, duration); }
-        public static Tweener DOColor(this Graphic g, Color endValue, float duration)
-        { return C(g, () => g.color, v => g.color = v, endValue, duration); }
         public static Tweener DOFade(this CanvasGroup g, float endValue, float duration)
         { return F(g, () => g.alpha, a => g.alpha = a, endValue, duration); }
-        public static Tweener DOFade(this SpriteRenderer r, float endValue, float duration)
-        { return F(r, () => r.color.a, a => { var c = r.color; c.a = a; r.color = c; }, endValue, duration); }
-        public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
-        { return C(r, () => r.color, v => r.color = v, endValue, duration); }
         public static Tweener DOVerticalNormalizedPos(this ScrollRect s, float endValue, float duration, bool snapping = false)
         { return F(s, () => s.verticalNormalizedPosition, v => s.verticalNormalizedPosition = v, endValue, duration); }
         public static Tweener DOHorizontalNormalizedPos(this ScrollRect s, float endValue, float duration, bool snapping = false)

@@ -31,11 +31,10 @@ namespace DG.Tweening
         internal bool autoKill = DOTween.defaultAutoKill, isIndependentUpdate, isRelative;
         internal bool active = true, playing = true, started, complete;
         internal Sequence parent;
-        public TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete, onKill;
+        public TweenCallback onStart, onUpdate, onStepComplete, onComplete, onKill;
 
         internal Tween() { DOTween.Add(this); }
 
-        internal float LoopDuration { get { return duration; } }
         // Length inside a parent sequence (delay plus every loop; an endless loop counts once).
         internal float FullDuration { get { return delay + duration * (loops < 0 ? 1 : loops); } }
 
@@ -102,7 +101,7 @@ namespace DG.Tweening
             if (autoKill && active && parent == null) Kill(false);
         }
 
-        internal void PlayNow() { if (active) { bool was = playing; playing = true; if (!was && onPlay != null) onPlay(); } }
+        internal void PlayNow() { if (active) playing = true; }
 
         internal void Kill(bool completeFirst)
         {
@@ -156,7 +155,7 @@ namespace DG.Tweening
             PlayNow();
         }
 
-        // Brings a tween nested in a sequence to local time t (0..FullDuration); returns nothing.
+        // Brings a tween nested in a sequence to local time t (0..FullDuration).
         internal void GotoLocal(float t)
         {
             if (t < delay) return;

@@ -76,12 +76,9 @@ namespace PolyNav
     {
         public PolyNav2D map;
         public float maxSpeed = 3.5f;
-        public float mass = 20f;
         public float stoppingDistance = 0.1f;
         public float slowingDistance = 1f;
-        public bool repath = true;
 
-        public event System.Action OnNavigationStarted;
         public event System.Action OnDestinationReached;
         public event System.Action OnDestinationInvalid;
 
@@ -97,10 +94,7 @@ namespace PolyNav
         }
 
         public bool hasPath { get { return hasGoal; } }
-        public bool pathPending { get { return false; } }
-        public Vector2 nextPoint { get { return hasGoal ? primeGoal : position; } }
         public float remainingDistance { get { return hasGoal ? Vector2.Distance(position, primeGoal) : 0f; } }
-        public Vector2 currentVelocity { get { return velocity; } }
         public float currentSpeed { get { return velocity.magnitude; } }
         public Vector2 movingDirection { get { return hasGoal ? (primeGoal - position).normalized : Vector2.zero; } }
 
@@ -117,7 +111,6 @@ namespace PolyNav
             reachedCallback = callback;
             if (Vector2.Distance(position, goal) <= stoppingDistance) { Arrive(); return true; }
             hasGoal = true;
-            if (OnNavigationStarted != null) OnNavigationStarted();
             return true;
         }
 

@@ -73,9 +73,7 @@ namespace UnityEngine.Purchasing
         readonly List<Product> products;
         internal ProductCollection(List<Product> products) { this.products = products; }
         public Product[] all { get { return products.ToArray(); } }
-        public HashSet<Product> set { get { return new HashSet<Product>(products); } }
         public Product WithID(string id) { return products.Find(p => p.definition.id == id); }
-        public Product WithStoreSpecificID(string id) { return products.Find(p => p.definition.storeSpecificId == id); }
     }
 
     public class PurchaseEventArgs

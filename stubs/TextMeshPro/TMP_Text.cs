@@ -10,22 +10,14 @@ namespace TMPro
     {
         TopLeft = 257, Top = 258, TopRight = 260, TopJustified = 264,
         Left = 513, Center = 514, Right = 516, Justified = 520,
-        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028,
-        BaselineLeft = 2049, Baseline = 2050, BaselineRight = 2052,
-        MidlineLeft = 4097, Midline = 4098, MidlineRight = 4100,
-        CaplineLeft = 8193, Capline = 8194, CaplineRight = 8196
+        BottomLeft = 1025, Bottom = 1026, BottomRight = 1028
     }
-
-    [System.Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
 
     public class TMP_FontAsset : ScriptableObject { }
 
     public class TMP_TextInfo
     {
         public int characterCount;
-        public int wordCount;
-        public int lineCount;
         public int pageCount;
     }
 
@@ -42,13 +34,11 @@ namespace TMPro
         }
 
         public TMP_FontAsset font { get; set; }
-        public virtual Material fontSharedMaterial { get; set; }
         public virtual Material fontMaterial { get; set; }
         public float fontSize { get; set; } = 36f;
         public float fontSizeMin { get; set; } = 18f;
         public float fontSizeMax { get; set; } = 72f;
         public bool enableAutoSizing { get; set; }
-        public FontStyles fontStyle { get; set; }
         public float lineSpacing { get; set; }
         public float characterSpacing { get; set; }
         public float wordSpacing { get; set; }
@@ -60,7 +50,6 @@ namespace TMPro
         public virtual Vector4 margin { get; set; }
         public int pageToDisplay { get; set; } = 1;
         public int maxVisibleCharacters { get; set; } = 99999;
-        public int maxVisibleLines { get; set; } = 99999;
         public bool havePropertiesChanged { get; set; }
 
         public float alpha
@@ -82,18 +71,9 @@ namespace TMPro
             int pages = 1, from = 0, at;
             while (m_richText && (at = raw.IndexOf("<page>", from, System.StringComparison.OrdinalIgnoreCase)) >= 0) { pages++; from = at + 6; }
             string parsed = GetParsedText();
-            int visible = 0, words = 0, lines = parsed.Length > 0 ? 1 : 0;
-            bool inWord = false;
-            foreach (char c in parsed)
-            {
-                if (c == '\n') lines++;
-                if (char.IsWhiteSpace(c)) { inWord = false; continue; }
-                visible++;
-                if (!inWord) { words++; inWord = true; }
-            }
+            int visible = 0;
+            foreach (char c in parsed) if (!char.IsWhiteSpace(c)) visible++;
             m_textInfo.characterCount = visible;
-            m_textInfo.wordCount = words;
-            m_textInfo.lineCount = lines;
             m_textInfo.pageCount = parsed.Length > 0 || pages > 1 ? pages : 0;
         }
 

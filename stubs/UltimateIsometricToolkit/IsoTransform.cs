@@ -20,13 +20,6 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Utils
                                isoVector.y + (isoVector.x + isoVector.z) * Sin30,
                                isoVector.x + isoVector.z - isoVector.y);
         }
-
-        public static Vector3 UnityToIsoSpace(this Vector3 unityVector, float isoY = 0f)
-        {
-            float diff = unityVector.x / Cos30;                       // x - z
-            float sum = (unityVector.y - isoY) / Sin30;               // x + z
-            return new Vector3((sum + diff) / 2f, isoY, (sum - diff) / 2f);
-        }
     }
 }
 

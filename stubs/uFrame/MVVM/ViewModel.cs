@@ -41,6 +41,17 @@ namespace uFrame.MVVM.ViewModels
         public virtual void Read(ISerializerStream stream) { }
         public virtual void Write(ISerializerStream stream) { }
         protected virtual void FillCommands(List<ViewModelCommandInfo> list) { }
+        /// Runs a command through this view model's signal of the command's type (its controller's handler).
+        public void Execute<TCommand>(TCommand command)
+        {
+            var list = new List<ViewModelCommandInfo>();
+            FillCommands(list);
+            foreach (var info in list)
+            {
+                var signal = info.Signal as Signal<TCommand>;
+                if (signal != null) { signal.OnNext(command); return; }
+            }
+        }
         protected virtual void FillProperties(List<ViewModelPropertyInfo> list) { }
 
 

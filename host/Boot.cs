@@ -1,0 +1,153 @@
+// The start: does what the Unity player does when the game starts. It names the scenes (Scenes.cs), creates the
+// kernel scene (the uFrame kernel with the game's system loaders and services, the Dialogue System's manager with
+// the game's dialogue UI, and the global objects the game looks up by tag or type), then loads the first scene,
+// IntroScene. Running the player loop (Engine.Tick) does the rest through the game's own code.
+using System;
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Welravia;
+
+namespace Host
+{
+    public static class Boot
+    {
+        public const string KernelScene = "KernelScene";
+        public const string FirstScene = "IntroScene";
+        public const float FrameTime = 1f / 30;
+
+        // The system loaders the kernel holds: every concrete SystemLoader of the game. Each pair (X / Jekyll_X)
+        // registers controllers the other lacks (IntroSceneRoot only in IntroSystemLoader, MainMenuRoot only in
+        // MainMenuSystemLoader, ChapterSceneRoot only in SceneTransitionSystemLoader, LevelManager/Ending/
+        // LoadingSceneRoot only in Jekyll_SceneTransitionSystemLoader, BaseModalPopupUI/BaseCreditUI/BaseLanguageUI/
+        // BaseSystemMessageUI/BaseIllustItem only in UISystemLoader, the screens only in Jekyll_UISystemLoader), so
+        // all are held and no job is lost. The few controllers two loaders register (BasePopupUI, BaseUI,
+        // BaseLevelManager, BaseLoadingSceneRoot, BaseStoryReviewUI, BaseIllustGalleryUI, BaseGameMessageUI,
+        // BaseGameMessagePiece) are the same type under the same name: the container keeps the last one.
+        static readonly Type[] SystemLoaders =
+        {
+            typeof(GameSystemLoader), typeof(Jekyll_GameSystemLoader),
+            typeof(SceneTransitionSystemLoader), typeof(Jekyll_SceneTransitionSystemLoader),
+            typeof(UISystemLoader), typeof(Jekyll_UISystemLoader),
+            typeof(ObjectSystemLoader), typeof(IntroSystemLoader), typeof(MainMenuSystemLoader),
+            typeof(Jekyll_DebugSystemLoader), typeof(SaveSystemLoader), typeof(SoundSystemLoader),
+        };
+
+        // The services the kernel holds: every concrete SystemServiceMonoBehavior of the game (GameUIServiceBase and
+        // PortalServiceBase have no concrete service and do nothing, so they are left out).
+        static readonly Type[] Services =
+        {
+            typeof(GameService), typeof(GameDataService), typeof(GameSoundService), typeof(SceneTransitionService),
+            typeof(QuestService), typeof(ConversationService), typeof(ChapterService), typeof(BaseDialogueScriptService),
+            typeof(DialogueScriptService), typeof(AnalyticsService), typeof(PatchService), typeof(DeviceKeyControlService),
+            typeof(FxService),
+        };
+
+        /// Clears the engine, points it at the data folders, names the scenes, creates the kernel scene and loads
+        /// IntroScene. dataPath: Application.persistentDataPath (default: env WELRAVIA_DATA, else ~/.welravia);
+        /// resourcesRoot: the Resources folder (default: env WELRAVIA_RESOURCES, else src/Resources copied beside the
+        /// assembly).
+        public static void Start(string dataPath = null, string resourcesRoot = null)
+        {
+            Engine.Reset();
+            Engine.DataPath = dataPath;
+            Engine.ResourcesRoot = resourcesRoot;
+            SceneManager.RegisterScene(KernelScene, BuildKernelScene);
+            Scenes.Register();
+            SceneManager.LoadScene(KernelScene);
+            Scenes.RegisterLevels();
+            SceneManager.LoadScene(FirstScene, LoadSceneMode.Additive);
+            SceneManager.SetActiveScene(SceneManager.GetSceneByName(FirstScene));
+        }
+
+        /// Runs the player loop until the condition holds (true) or maxSeconds of game time have passed (false).
+        public static bool RunUntil(Func<bool> condition, float maxSeconds)
+        {
+            for (float t = 0; t < maxSeconds; t += FrameTime)
+            {
+                if (condition()) return true;
+                Engine.Tick(FrameTime);
+            }
+            return condition();
+        }
+
+        /// The game's singleton GameManager view model (registered by GameSystemLoader), once the kernel has loaded.
+        public static GameManagerViewModel GameManager
+        {
+            get { return uFrameKernel.IsKernelLoaded ? uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager") : null; }
+        }
+
+        public static bool IsSceneLoaded(string name) { return SceneManager.GetSceneByName(name).isLoaded; }
+
+        public static bool IsMainMenuReached()
+        {
+            var gm = GameManager;
+            return IsSceneLoaded("MainMenuScene") && gm != null && gm.GameStatus == GameStatus.MainMenu;
+        }
+
+        // The consent popups of the intro and the button that agrees (under the popup's uiContainer).
+        static readonly Tuple<Type, string>[] ConsentButtons =
+        {
+            Tuple.Create(typeof(PrivacyPolicyPopupView), "ButtonAgree"),
+            Tuple.Create(typeof(GDPRPopupView), "ButtonAgree"),
+            Tuple.Create(typeof(TriggerWarningPopupView), "ButtonConfirm"),
+            Tuple.Create(typeof(WelraViaGuidePopupView), "Button"),
+        };
+
+        /// The agree button of the consent popup now open (the intro waits for the user), or null.
+        public static Button OpenConsentButton()
+        {
+            foreach (var view in UnityEngine.Object.FindObjectsOfType<BaseUIView>())
+            {
+                var entry = ConsentButtons.FirstOrDefault(e => e.Item1 == view.GetType());
+                if (entry == null || view.uiContainer == null || !view.uiContainer.activeInHierarchy) continue;
+                var button = view.uiContainer.transform.Find(entry.Item2);
+                if (button != null) return button.GetComponent<Button>();
+            }
+            return null;
+        }
+
+        // ---------------- the kernel scene ----------------
+        static void BuildKernelScene()
+        {
+            var kernel = new GameObject("uFrameKernel");
+            kernel.AddComponent<uFrameKernel>();
+            var loaders = Scenes.Child(kernel, "SystemLoaders");
+            foreach (var t in SystemLoaders) Scenes.Child(loaders, t.Name).AddComponent(t);
+            var services = Scenes.Child(kernel, "Services");
+            foreach (var t in Services) Scenes.Child(services, t.Name).AddComponent(t);
+
+            // The views of the game-wide view models (MMTools finds them by type).
+            new GameObject("GameManager").AddComponent<GameManagerView>();
+            new GameObject("ConversationManager").AddComponent<ConversationManagerView>();
+
+            // The cameras: found by tag (MainCamera: Camera.main; UICamera: the canvases' world camera). Their views
+            // and view components sit on the camera, as the views' EnsureComponent getters expect.
+            var mainCamera = new GameObject("Main Camera");
+            mainCamera.tag = "MainCamera";
+            mainCamera.AddComponent<Camera>();
+            var cameraManager = mainCamera.AddComponent<CameraManagerView>();
+            Scenes.SetField(cameraManager, "_CameraMoveControllerVC", mainCamera.AddComponent<CameraMoveControllerVC>());
+            Scenes.SetField(cameraManager, "_CameraFxControllerVC", mainCamera.AddComponent<CameraFxControllerVC>());
+            var uiCamera = new GameObject("UICamera");
+            uiCamera.tag = "UICamera";
+            uiCamera.AddComponent<Camera>();
+            var uiCameraManager = uiCamera.AddComponent<UICameraManagerView>();
+            Scenes.SetField(uiCameraManager, "_UICameraFxControllerVC", uiCamera.AddComponent<UICameraFxControllerVC>());
+
+            // The Dialogue Manager (its database: Resources/Data/dialogue_database) with the game's dialogue UI.
+            var dialogueManager = new GameObject("Dialogue Manager");
+            var controller = dialogueManager.AddComponent<DialogueSystemController>();
+            var canvas = Scenes.Child(dialogueManager, "Canvas");
+            canvas.AddComponent<Canvas>();
+            var dialogueUI = Scenes.BuildDialogueUI(canvas);
+            controller.displaySettings.dialogueUI = dialogueUI.gameObject;
+
+            foreach (var root in SceneManager.GetSceneByName(KernelScene).GetRootGameObjects())
+                UnityEngine.Object.DontDestroyOnLoad(root);
+        }
+    }
+}
