@@ -7,6 +7,7 @@ using System.Linq;
 using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Welravia;
@@ -49,12 +50,14 @@ namespace Host
         /// Clears the engine, points it at the data folders, names the scenes, creates the kernel scene and loads
         /// IntroScene. dataPath: Application.persistentDataPath (default: env WELRAVIA_DATA, else ~/.welravia);
         /// resourcesRoot: the Resources folder (default: env WELRAVIA_RESOURCES, else src/Resources copied beside the
-        /// assembly).
-        public static void Start(string dataPath = null, string resourcesRoot = null)
+        /// assembly). developmentBuild: Debug.isDebugBuild, which the game reads to keep its log on (IntroSceneRootView)
+        /// and to add its debug UI.
+        public static void Start(string dataPath = null, string resourcesRoot = null, bool developmentBuild = true)
         {
             Engine.Reset();
             Engine.DataPath = dataPath;
             Engine.ResourcesRoot = resourcesRoot;
+            Debug.isDebugBuild = developmentBuild;
             SceneManager.RegisterScene(KernelScene, BuildKernelScene);
             Scenes.Register();
             SceneManager.LoadScene(KernelScene);
@@ -119,6 +122,14 @@ namespace Host
             foreach (var t in SystemLoaders) Scenes.Child(loaders, t.Name).AddComponent(t);
             var services = Scenes.Child(kernel, "Services");
             foreach (var t in Services) Scenes.Child(services, t.Name).AddComponent(t);
+
+            // The sound service's mixer asset and its snapshots, as the kernel scene assigns them (the engine has no
+            // mixer asset: a blank one answers the groups and snapshots asked for).
+            var sound = kernel.GetComponentInChildren<GameSoundService>();
+            sound.mixer = Resources.Load<AudioMixer>("AudioMixer");
+            sound.defaultSnapshot = sound.mixer.FindSnapshot("Default");
+            sound.muteSnapshot = sound.mixer.FindSnapshot("Mute");
+            sound.onUISnapshot = sound.mixer.FindSnapshot("OnUI");
 
             // The views of the game-wide view models (MMTools finds them by type).
             new GameObject("GameManager").AddComponent<GameManagerView>();

@@ -50,11 +50,21 @@ namespace DG.Tweening
         internal static void Add(Tween t) { EnsureComponent(); tweens.Add(t); }
         internal static void Remove(Tween t) { tweens.Remove(t); }
 
+        // Safe mode, as DOTween's: a tween whose target was destroyed, or whose update throws, is killed.
         internal static void Update()
         {
             foreach (var t in tweens.ToArray())
-                if (t.active && t.parent == null)
-                    t.Advance(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
+            {
+                if (!t.active || t.parent != null) continue;
+                if (t.target is UnityEngine.Object && (UnityEngine.Object)t.target == null) { t.Kill(false); continue; }
+                try { t.Advance(t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime); }
+                catch (Exception e)
+                {
+                    if (!useSafeMode) throw;
+                    if (logBehaviour != LogBehaviour.ErrorsOnly) Debug.LogWarning("DOTween safe mode: tween killed: " + e.Message);
+                    t.Kill(false);
+                }
+            }
         }
 
         public static Sequence Sequence() { return new Sequence(); }

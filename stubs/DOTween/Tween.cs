@@ -135,6 +135,7 @@ namespace DG.Tweening
             if (!active || complete || loops < 0) return;
             if (!started) { started = true; Startup(); if (onStart != null) onStart(); }
             delayElapsed = delay;
+            playing = true;
             completedLoops = loops - 1;
             elapsed = duration;
             Advance(0f);
