@@ -55,6 +55,7 @@ namespace Host
         public static void Start(string dataPath = null, string resourcesRoot = null, bool developmentBuild = true)
         {
             Engine.Reset();
+            ClearGameStatics();
             Engine.DataPath = dataPath;
             Engine.ResourcesRoot = resourcesRoot;
             Debug.isDebugBuild = developmentBuild;
@@ -64,6 +65,25 @@ namespace Host
             Scenes.RegisterLevels();
             SceneManager.LoadScene(FirstScene, LoadSceneMode.Additive);
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(FirstScene));
+        }
+
+        /// A start in a process that already ran the game begins as a fresh player does: the game's static caches of
+        /// engine objects and view models (MMTools' managers), its singletons' own instances (IAPHelper) and the store
+        /// handles it keeps (IStoreController) are emptied, as a domain reload would.
+        static void ClearGameStatics()
+        {
+            foreach (var type in typeof(GameManagerView).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters) continue;
+                foreach (var f in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public |
+                                                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    var t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (!f.IsLiteral && !f.IsInitOnly && (typeof(UnityEngine.Object).IsAssignableFrom(t) || typeof(uFrame.MVVM.ViewModels.ViewModel).IsAssignableFrom(t)
+                        || t == type || (t.IsInterface && t.Namespace == "UnityEngine.Purchasing")))
+                        f.SetValue(null, null);
+                }
+            }
         }
 
         /// Runs the player loop until the condition holds (true) or maxSeconds of game time have passed (false).
@@ -85,10 +105,11 @@ namespace Host
 
         public static bool IsSceneLoaded(string name) { return SceneManager.GetSceneByName(name).isLoaded; }
 
+        /// MainMenuScene is loaded, the transition's LoadingScene is gone, and the game's status is MainMenu.
         public static bool IsMainMenuReached()
         {
             var gm = GameManager;
-            return IsSceneLoaded("MainMenuScene") && gm != null && gm.GameStatus == GameStatus.MainMenu;
+            return IsSceneLoaded("MainMenuScene") && !IsSceneLoaded("LoadingScene") && gm != null && gm.GameStatus == GameStatus.MainMenu;
         }
 
         // The consent popups of the intro and the button that agrees (under the popup's uiContainer).
@@ -156,6 +177,7 @@ namespace Host
             canvas.AddComponent<Canvas>();
             var dialogueUI = Scenes.BuildDialogueUI(canvas);
             controller.displaySettings.dialogueUI = dialogueUI.gameObject;
+            dialogueManager.AddComponent<ConversationCallback>();   // turns conversation start/end into game events
 
             foreach (var root in SceneManager.GetSceneByName(KernelScene).GetRootGameObjects())
                 UnityEngine.Object.DontDestroyOnLoad(root);

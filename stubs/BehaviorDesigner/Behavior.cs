@@ -15,26 +15,25 @@ namespace BehaviorDesigner.Runtime
     public abstract class Behavior : MonoBehaviour
     {
         public delegate void BehaviorHandler(Behavior behavior);
-        public event BehaviorHandler OnBehaviorStart;
-        public event BehaviorHandler OnBehaviorRestart;
         public event BehaviorHandler OnBehaviorEnd;
 
-        public bool startWhenEnabled = true;
-        public bool pauseWhenDisabled;
-        public bool restartWhenComplete;
-        public bool resetValuesOnRestart;
-        public int group;
-        public string behaviorName = "Behavior";
+        [SerializeField] bool startWhenEnabled = true;
+        [SerializeField] bool pauseWhenDisabled;
+        [SerializeField] bool restartWhenComplete;
+        [SerializeField] bool resetValuesOnRestart;
+        [SerializeField] int group;
+        [SerializeField] string behaviorName = "Behavior";
 
         public int Group { get { return group; } set { group = value; } }
         public string BehaviorName { get { return behaviorName; } set { behaviorName = value; } }
         public bool StartWhenEnabled { get { return startWhenEnabled; } set { startWhenEnabled = value; } }
+        public bool PauseWhenDisabled { get { return pauseWhenDisabled; } set { pauseWhenDisabled = value; } }
         public bool RestartWhenComplete { get { return restartWhenComplete; } set { restartWhenComplete = value; } }
         public bool ResetValuesOnRestart { get { return resetValuesOnRestart; } set { resetValuesOnRestart = value; } }
 
         public List<Task> RootTasks = new List<Task>();
-        readonly Dictionary<string, SharedVariable> variables = new Dictionary<string, SharedVariable>();
-        readonly Dictionary<string, List<Delegate>> events = new Dictionary<string, List<Delegate>>();
+        Dictionary<string, SharedVariable> variables = new Dictionary<string, SharedVariable>();
+        Dictionary<string, List<Delegate>> events = new Dictionary<string, List<Delegate>>();
 
         ExternalBehavior external;
         List<Task> tasks;          // the tasks being run (own RootTasks or copies of the external's)
@@ -63,6 +62,19 @@ namespace BehaviorDesigner.Runtime
         public void AddTask(Task task) { RootTasks.Add(task); tasks = null; awakened = false; }
 
         public TaskStatus ExecutionStatus { get { return status; } }
+
+        // A copy made by Instantiate arrives with the original's run state: it starts afresh, with its own variables.
+        void Awake()
+        {
+            tasks = null;
+            awakened = started = paused = restartPending = taskStarted = false;
+            index = 0;
+            status = TaskStatus.Inactive;
+            var own = new Dictionary<string, SharedVariable>();
+            foreach (var pair in variables) own[pair.Key] = CopyVariable(pair.Value);
+            variables = own;
+            events = new Dictionary<string, List<Delegate>>();
+        }
 
         public void Start()
         {
@@ -99,7 +111,6 @@ namespace BehaviorDesigner.Runtime
                 awakened = true;
                 foreach (var t in tasks) t.OnAwake();
             }
-            if (OnBehaviorStart != null) OnBehaviorStart(this);
         }
 
         public void DisableBehavior() { DisableBehavior(false); }
@@ -120,7 +131,6 @@ namespace BehaviorDesigner.Runtime
                 restartPending = false;
                 foreach (var t in tasks) t.OnBehaviorRestart();
                 if (resetValuesOnRestart) foreach (var t in tasks) t.OnReset();
-                if (OnBehaviorRestart != null) OnBehaviorRestart(this);
                 status = TaskStatus.Running;
                 index = 0;
                 taskStarted = false;

@@ -40,6 +40,7 @@ namespace DoozyUI
     public class UIManager : MonoBehaviour
     {
         static readonly List<UIElement> elements = new List<UIElement>();
+        static UIManager() { Engine.Resetting += () => elements.Clear(); }
 
         internal static void Register(UIElement e) { if (!elements.Contains(e)) elements.Add(e); }
         internal static void Unregister(UIElement e) { elements.Remove(e); }

@@ -43,6 +43,15 @@ namespace HedgehogTeam.EasyTouch
 
         static bool uiCompatibility = true;
 
+        static EasyTouch()
+        {
+            Engine.Resetting += () =>
+            {
+                On_TouchStart = null; On_TouchDown = null; On_TouchUp = null; On_Swipe = null;
+                On_OverUIElement = null; On_UIElementTouchUp = null; uiCompatibility = true;
+            };
+        }
+
         public static void SetUICompatibily(bool value) { uiCompatibility = value; }
         public static bool GetUIComptability() { return uiCompatibility; }
 

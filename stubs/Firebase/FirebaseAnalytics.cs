@@ -22,6 +22,7 @@ namespace Firebase.Analytics
         }
 
         public static readonly List<LoggedEvent> LoggedEvents = new List<LoggedEvent>();
+        static FirebaseAnalytics() { Engine.Resetting += () => LoggedEvents.Clear(); }
 
         public static void LogEvent(string name) { LogEvent(name, new Parameter[0]); }
 

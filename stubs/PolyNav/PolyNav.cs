@@ -146,6 +146,7 @@ namespace PolyNav
             if (OnDestinationReached != null) OnDestinationReached();
         }
 
+        void Awake() { Stop(); }           // a copy made by Instantiate does not inherit a walk
         void OnDisable() { Stop(); }
     }
 }

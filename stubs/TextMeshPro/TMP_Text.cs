@@ -24,7 +24,7 @@ namespace TMPro
     public abstract class TMP_Text : MaskableGraphic
     {
         string m_text = string.Empty;
-        readonly TMP_TextInfo m_textInfo = new TMP_TextInfo();
+        TMP_TextInfo m_textInfo;
         bool dirty = true;
 
         public virtual string text
@@ -73,8 +73,7 @@ namespace TMPro
             string parsed = GetParsedText();
             int visible = 0;
             foreach (char c in parsed) if (!char.IsWhiteSpace(c)) visible++;
-            m_textInfo.characterCount = visible;
-            m_textInfo.pageCount = parsed.Length > 0 || pages > 1 ? pages : 0;
+            m_textInfo = new TMP_TextInfo { characterCount = visible, pageCount = parsed.Length > 0 || pages > 1 ? pages : 0 };
         }
 
         static string StripTags(string s)

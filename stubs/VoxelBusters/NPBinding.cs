@@ -13,6 +13,8 @@ public class NPBinding : MonoBehaviour
     static readonly GameServices game = new GameServices();
     readonly List<System.Action> pending = new List<System.Action>();
 
+    static NPBinding() { Engine.Resetting += () => { SignedInAccount = null; cloud.ResetState(); }; }
+
     // Stand-in only: the account signed in on this device (null = none).
     public static string SignedInAccount { get; set; }
 
@@ -68,6 +70,15 @@ namespace VoxelBusters.NativePlugins
         static readonly Dictionary<string, Dictionary<string, object>> stores = new Dictionary<string, Dictionary<string, object>>();
         bool initialised;
 
+        static CloudServices()
+        {
+            Engine.Resetting += () =>
+            {
+                KeyValueStoreDidInitialiseEvent = null; KeyValueStoreDidSynchroniseEvent = null;
+                KeyValueStoreDidChangeExternallyEvent = null; stores.Clear();
+            };
+        }
+
         // The signed-in account's store (an empty throwaway one when signed out).
         Dictionary<string, object> Store
         {
@@ -82,6 +93,7 @@ namespace VoxelBusters.NativePlugins
         }
 
         public bool IsInitialised() { return initialised && NPBinding.SignedInAccount != null; }
+        internal void ResetState() { initialised = false; }
 
         public void Initialise()
         {

@@ -1,0 +1,154 @@
+using System.Linq;
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using uFrame.MVVM;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class AchievementTests : ScreenTest
+    {
+        static AchievementUIView OpenScreen()
+        {
+            var specs = new System.Collections.Generic.List<string>
+            {
+                "ImageIllust/ImageHeader/TextHeader:TextMeshProUGUI", "ButtonClose:Button", "ToggleSwitch:Toggle",
+                "PnlPopup/PnlBoard/ButtonClosePopup:Button", "PnlPopup/PnlBoard/TextAchievementTitle:TextMeshProUGUI",
+                "PnlPopup/PnlBoard/TextDescription:TextMeshProUGUI",
+            };
+            for (int i = 0; i < 4; i++)
+            {
+                specs.Add("ImageIllust/Buttons/Button" + i + ":Button:CanvasGroup");
+                specs.Add("ImageIllust/Buttons/Button" + i + "/Title:TextMeshProUGUI");
+                specs.Add("ImageIllust/Buttons/Button" + i + "/ImageNotice");
+            }
+            return Screen<AchievementUIView>(specs.ToArray());
+        }
+
+        static TextMeshProUGUI Title(AchievementUIView view, int order) { return Find<TextMeshProUGUI>(view, "ImageIllust/Buttons/Button" + order + "/Title"); }
+        static GameObject Notice(AchievementUIView view, int order) { return Find<Transform>(view, "ImageIllust/Buttons/Button" + order + "/ImageNotice").gameObject; }
+        static GDEAchievementItemData Item(AchievementUIView view, int order) { return view.AchievementUI.AchievementItemCollection.First(i => i.GDEData.order == order).GDEData; }
+
+        static void CompleteQuest1()
+        {
+            for (int i = 1; i <= 3; i++) QuestLog.SetQuestEntryState("Quest_1", i, QuestState.Success);
+        }
+
+        // JOBS 7.1 (issue 6): the screen's view binds the view model its controller made; the data load runs the
+        // view's command through the controller (one item per GDE record), and a property change reaches the view.
+        [Fact]
+        public void ScreenBindsItsViewModelLoadsItemsAndRedrawsOnPropertyChange()
+        {
+            var view = OpenScreen();
+            var controller = (AchievementUIController)MVVMKernelExtensions.ControllerFor(typeof(AchievementUIViewModel));
+            Assert.Contains(view.AchievementUI, controller.AchievementUIViewModels);
+            Assert.Empty(view.AchievementUI.AchievementItemCollection);
+
+            DialogueLua.SetVariable("AllAchievementUnlocked", true);
+            Publish(new LoadAllDataCommand());
+            Assert.Equal(3, view.AchievementUI.AchievementItemCollection.Count);
+            Assert.False(DialogueLua.GetVariable("AllAchievementUnlocked").AsBool);
+            Assert.Equal("Achievement Title First Steps", Title(view, 1).text);
+            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 1).color);
+
+            Item(view, 1).isUnlocked = true;
+            view.AchievementUI.ShouldRefreshUI = true;
+            Assert.Equal(MMTools.HexToColorRGBA("ffffffff"), Title(view, 1).color);
+            Assert.True(Notice(view, 1).activeSelf);
+            Assert.False(view.AchievementUI.ShouldRefreshUI);
+        }
+
+        // JOBS 7.2: a completed quest unlocks its single-quest item; an IAP event unlocks the IAP item; a "Multiple"
+        // item needs every listed quest completed once; all unlocked sets the Lua flag and unlocks Illust_0.
+        [Fact]
+        public void CompletedQuestsUnlockItemsByTheirRule()
+        {
+            var view = OpenScreen();
+            Publish(new LoadAllDataCommand());
+            var notices = Record<ShowAchievementUINewNoticeCommand>();
+            var illusts = Record<UnlockIllustCommand>();
+
+            Publish(QuestEnd("Quest_1_1"));                   // not completed yet
+            Assert.False(Item(view, 1).isUnlocked);
+
+            CompleteQuest1();
+            Publish(QuestEnd("Quest_1_3"));
+            Assert.True(Item(view, 1).isUnlocked);
+            Assert.False(Item(view, 2).isUnlocked);
+            Assert.Single(notices);
+
+            DialogueLua.SetQuestField("Quest_3", "IsIAPEvent", true);
+            DialogueLua.SetQuestField("Quest_2", "IsCompletedAtLeastOnce", true);
+            Publish(QuestEnd("Quest_3_1"));                   // IAP event; Quest_3 not yet completed once
+            Assert.True(Item(view, 2).isUnlocked);
+            Assert.False(Item(view, 3).isUnlocked);
+            Assert.Empty(illusts);
+
+            DialogueLua.SetQuestField("Quest_3", "IsCompletedAtLeastOnce", true);
+            Publish(QuestEnd("Quest_3_1"));
+            Assert.True(Item(view, 3).isUnlocked);
+            Assert.True(DialogueLua.GetVariable("AllAchievementUnlocked").AsBool);
+            Assert.Equal("Illust_0", Assert.Single(illusts).IllustID);
+        }
+
+        // JOBS 7.3: opening shows the list (currency bar hidden, badge on the unlocked unverified item); reading an
+        // item verifies it; the toggle hides unlocked items; closing in the main menu shows the currency bar again.
+        [Fact]
+        public void BrowseReadAndCloseTheScreen()
+        {
+            var view = OpenScreen();
+            Publish(new LoadAllDataCommand());
+            CompleteQuest1();
+            Publish(QuestEnd("Quest_1_3"));
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.MainMenu });
+            var hides = Record<HideCurrencyUICommand>();
+            var shows = Record<ShowCurrencyUICommand>();
+            var depth = Record<UIDepthChangedEvent>();
+
+            Publish(new OpenAchievementUICommand());
+            Assert.True(view.uiContainer.activeSelf);
+            Assert.Single(hides);
+            Assert.True(Notice(view, 1).activeSelf);
+            Assert.False(Notice(view, 2).activeSelf);
+
+            view.ShowPopup(1);
+            Assert.True(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
+            Assert.Equal("<Achievement Title First Steps>", Find<TextMeshProUGUI>(view, "PnlPopup/PnlBoard/TextAchievementTitle").text);
+            Assert.True(Item(view, 1).isVerified);
+            Assert.False(Notice(view, 1).activeSelf);
+            Assert.Equal(UIDepthChangeType.Push, depth.Last().UIDepthChangeType);
+            Find<Button>(view, "PnlPopup/PnlBoard/ButtonClosePopup").onClick.Invoke();
+            Assert.False(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
+
+            Find<Toggle>(view, "ToggleSwitch").isOn = true;
+            Assert.Equal(0f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
+            Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button2").alpha);
+            Find<Toggle>(view, "ToggleSwitch").isOn = false;
+            Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
+
+            Find<Button>(view, "ButtonClose").onClick.Invoke();
+            Assert.False(view.BaseUI.IsActive);
+            Assert.False(view.uiContainer.activeSelf);
+            Assert.Single(shows);
+        }
+
+        // JOBS 7.4: a data reset locks every item again and redraws.
+        [Fact]
+        public void ResetLocksEveryItem()
+        {
+            var view = OpenScreen();
+            Publish(new LoadAllDataCommand());
+            CompleteQuest1();
+            Publish(QuestEnd("Quest_1_3"));
+            Assert.True(Item(view, 1).isUnlocked);
+
+            Publish(new ResetAllDataCommand());
+            Assert.False(Item(view, 1).isUnlocked);
+            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 1).color);
+            Assert.False(Notice(view, 1).activeSelf);
+        }
+    }
+}

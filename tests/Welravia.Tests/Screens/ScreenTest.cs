@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using Host;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// Boots the game and lets the intro's first load (LoadAllDataCommand) run before a test changes anything; helpers
+    /// for the screen tests: reboot in the same data folder, record published messages, build a screen's objects.
+    public abstract class ScreenTest : GameTest
+    {
+        protected ScreenTest(bool boot = true) : base(boot)
+        {
+            if (boot) Run(0.2f);
+        }
+
+        /// Boots again in the same data folder (what the player sees after restarting the app).
+        protected void Reboot()
+        {
+            Boot.Start(DataDir);
+            Assert.True(RunUntil(() => uFrameKernel.IsKernelLoaded, 5f), "kernel did not load");
+            Run(0.2f);
+        }
+
+        protected static List<T> Record<T>()
+        {
+            var list = new List<T>();
+            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(list.Add);
+            return list;
+        }
+
+        protected static string LuaString(string variable) { return DialogueLua.GetVariable(variable).AsString; }
+
+        /// The event published when a quest conversation ends.
+        protected static ConversationEvent QuestEnd(string questFullName)
+        {
+            var info = new ConversationInfo("Quest/Test") { EventDetailInfo = new EventDetailInfo(questFullName) };
+            return new ConversationEvent { State = ConversationEventState.End, ConversationType = ConversationType.Quest, ConversationInfo = info };
+        }
+
+        /// A screen as a scene holds it: an inactive object with the children the view finds by path under its
+        /// uiContainer ("path" or "path:Type" for a component), the view added, then activated and bound by the kernel.
+        protected static T Screen<T>(params string[] children) where T : BaseUIView
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            var container = Scenes.Child(go, "UIContainer");
+            container.SetActive(false);
+            foreach (var spec in children) AddChild(container, spec);
+            var view = go.AddComponent<T>();
+            view.uiContainer = container;
+            go.SetActive(true);
+            Assert.True(RunUntil(() => view.IsBound, 2f), typeof(T).Name + " was not bound");
+            Run(0.1f);
+            return view;
+        }
+
+        protected static GameObject AddChild(GameObject parent, string spec)
+        {
+            var parts = spec.Split(':');
+            var child = Scenes.Child(parent, parts[0]);
+            for (int i = 1; i < parts.Length; i++)
+            {
+                var type = Type.GetType("UnityEngine.UI." + parts[i] + ", Stubs") ?? Type.GetType("TMPro." + parts[i] + ", Stubs")
+                           ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs");
+                Assert.True(type != null, "no type " + parts[i]);
+                if (child.GetComponent(type) == null) child.AddComponent(type);
+            }
+            return child;
+        }
+
+        protected static T Find<T>(Component view, string path) where T : Component
+        {
+            var t = ((BaseUIView)view).uiContainer.transform.Find(path);
+            Assert.True(t != null, "no " + path);
+            return t.GetComponent<T>();
+        }
+    }
+}

@@ -1,0 +1,223 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class SettingsTests : ScreenTest
+    {
+        const string Contents = "PanelBackground/Contents/";
+        const string Left = Contents + "Center/LeftGroupButton/";
+
+        static SettingsUIView OpenSettings()
+        {
+            var view = Screen<SettingsUIView>(
+                "ButtonClose:Button", "PanelBackground/ImageTitle/TextTitle:TextMeshProUGUI", Contents + "TextVersion:TextMeshProUGUI",
+                Left + "ButtonLanguage:Button", Left + "ButtonLanguage/Text:TextMeshProUGUI",
+                Left + "ButtonCloudService:Button", Left + "ButtonCloudService/Text:TextMeshProUGUI",
+                Left + "ButtonTutorial:Button", Left + "ButtonReset:Button",
+                Contents + "PolicyAndTerms/ButtonPolicy:Button", Contents + "PolicyAndTerms/ButtonPolicy/Text:TextMeshProUGUI",
+                Contents + "PolicyAndTerms/ButtonTerms:Button", Contents + "PolicyAndTerms/ButtonTerms/Text:TextMeshProUGUI",
+                Contents + "Center/RightGroupButton/ButtonCredit:Button", Contents + "Center/RightGroupButton/ButtonCredit/Text:TextMeshProUGUI",
+                Contents + "SNS/ButtonFacebook:Button", Contents + "SNS/ButtonNavercafe:Button", Contents + "SNS/ButtonTwitter:Button",
+                Contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button",
+                Contents + "SoundSetting/BGM/Slider:Slider", Contents + "SoundSetting/SFX/Slider:Slider");
+            view.mixer = Object.FindObjectOfType<GameSoundService>().mixer;   // assigned in the scene
+            return view;
+        }
+
+        static void Click(Component view, string path) { Find<Button>(view, path).onClick.Invoke(); }
+
+        static float Mixer(SettingsUIView view, string param) { float v; Assert.True(view.mixer.GetFloat(param, out v)); return v; }
+
+        // JOBS 5.1: the settings command shows the popup with the version and localised labels and hides the currency
+        // bar; closing shows the currency bar again.
+        [Fact]
+        public void OpenShowsVersionAndLabelsAndCloseRestoresTheCurrencyBar()
+        {
+            var view = OpenSettings();
+            var hides = Record<HideCurrencyUICommand>();
+            var shows = Record<ShowCurrencyUICommand>();
+
+            Publish(new OpenSettingsUICommand());
+            Assert.True(view.uiContainer.activeSelf);
+            Assert.Single(hides);
+            Assert.Equal("v3.0.0", Find<TextMeshProUGUI>(view, Contents + "TextVersion").text);
+            Assert.Equal("Setting", Find<TextMeshProUGUI>(view, "PanelBackground/ImageTitle/TextTitle").text);
+            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_CloudService),
+                Find<TextMeshProUGUI>(view, Left + "ButtonCloudService/Text").text);
+
+            Click(view, "ButtonClose");
+            Assert.False(view.uiContainer.activeSelf);
+            Assert.Single(shows);
+        }
+
+        // JOBS 5.2: volume v sets the mixer to -80 + 80 * v^(1/4) dB (clamped to 0..10) and is kept in GDE; the
+        // enable toggles set 1 or 0 and lock the slider; a new settings screen seeds its sliders from GDE.
+        [Fact]
+        public void VolumeFollowsTheCurveIsStoredAndSeedsTheSliders()
+        {
+            var view = OpenSettings();
+            var bgm = Find<Slider>(view, Contents + "SoundSetting/BGM/Slider");
+            bgm.onValueChanged.AddListener(view.SetVolumeBGM);   // wired in the inspector
+
+            bgm.value = 1f;
+            Assert.Equal(0f, Mixer(view, "BGMSettingParam"), 3);
+            bgm.value = 0.5f;
+            Assert.Equal(-80f + 80f * Mathf.Sqrt(Mathf.Sqrt(0.5f)), Mixer(view, "BGMSettingParam"), 3);
+            Assert.Equal(0.5f, GDEDataManager.GetFloat("SoundSettings", "BGMVolume", -1f));
+
+            view.SetVolumeSFX(20f);
+            Assert.Equal(-80f + 80f * Mathf.Sqrt(Mathf.Sqrt(10f)), Mixer(view, "SFXSettingParam"), 3);
+            view.SetVolumeSFX(-3f);
+            Assert.Equal(-80f, Mixer(view, "SFXSettingParam"), 3);
+
+            view.SetEnableSFX(true);
+            Assert.Equal(0f, Mixer(view, "SFXSettingParam"), 3);
+            view.SetEnableBGM(false);
+            Assert.Equal(-80f, Mixer(view, "BGMSettingParam"), 3);
+            Assert.False(bgm.interactable);
+            Assert.Equal(0f, GDEDataManager.GetFloat("SoundSettings", "BGMVolume", -1f));
+
+            view.SetVolumeBGM(0.25f);
+            Reboot();
+            view = OpenSettings();
+            Assert.Equal(0.25f, Find<Slider>(view, Contents + "SoundSetting/BGM/Slider").value);
+            Assert.Equal(1f, Find<Slider>(view, Contents + "SoundSetting/SFX/Slider").value);
+        }
+
+        // JOBS 5.3: policy and terms open the page of the current language; review opens the store page of the
+        // platform and records that the player rated the app.
+        [Fact]
+        public void ExternalPagesFollowLanguageAndPlatform()
+        {
+            var view = OpenSettings();
+            var platform = Application.platform;
+            try
+            {
+                Localization.Language = "kr";
+                Click(view, Contents + "PolicyAndTerms/ButtonPolicy");
+                Click(view, Contents + "PolicyAndTerms/ButtonTerms");
+                Localization.Language = "en";
+                Click(view, Contents + "PolicyAndTerms/ButtonPolicy");
+                Click(view, Contents + "SNS/ButtonFacebook");
+                var expected = new[] { "privacy-policy-kor", "terms-of-service-kor", "privacy-policy-eng", "facebook.com" };
+                Assert.Equal(expected.Length, Application.OpenedURLs.Count);
+                for (int i = 0; i < expected.Length; i++) Assert.Contains(expected[i], Application.OpenedURLs[i]);
+
+                Application.OpenedURLs.Clear();
+                Application.platform = RuntimePlatform.Android;
+                Click(view, "PanelBackground/ButtonReview");
+                Assert.StartsWith("market://", Assert.Single(Application.OpenedURLs));
+                Assert.True(new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).didRateApp);
+            }
+            finally { Application.platform = platform; }
+        }
+
+        // JOBS 5.4: Reset asks first; confirming resets and reloads all data, then notifies that the reset is done.
+        [Fact]
+        public void ResetAsksThenResetsReloadsAndNotifies()
+        {
+            var view = OpenSettings();
+            var modals = Record<ShowModalPopupCommand>();
+            var resets = Record<ResetAllDataEvent>();
+            var loads = Record<LoadAllDataEvent>();
+            var notes = Record<ShowPredefinedPopupCommand>();
+            new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount = 1;
+
+            Click(view, Left + "ButtonReset");
+            var modal = Assert.Single(modals);
+            Assert.Empty(resets);
+            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_DataReset), modal.Header);
+
+            modal.Button1Callback.Invoke();   // the modal's "Reset" button
+            Assert.Equal(2, resets.Count);
+            Assert.Equal(2, loads.Count);
+            Assert.Equal(0, new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);
+            var note = Assert.Single(notes);
+            Assert.Equal(PredefinedPopupType.Notification, note.PredefinedPopupType);
+            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_SystemMessage_AllDataResetDone), note.Description);
+        }
+
+        // JOBS 5.5: the Tutorial button asks for the interaction tutorial.
+        [Fact]
+        public void TutorialButtonOpensTheInteractionTutorial()
+        {
+            var view = OpenSettings();
+            var tutorials = Record<OpenTutorialCommand>();
+            Click(view, Left + "ButtonTutorial");
+            Assert.Equal("Interaction", Assert.Single(tutorials).Category);
+        }
+
+        // JOBS 5.6: the language screen pre-selects the current language; another choice sets the language, stores
+        // it in GDE and announces it, and the open settings screen re-localises; the current one changes nothing.
+        [Fact]
+        public void ChoosingALanguageStoresAndAnnouncesIt()
+        {
+            var settings = OpenSettings();
+            var view = Screen<BaseLanguageUIView>("PnlBackground/TextTitle:TextMeshProUGUI", "PnlBackground/BtnClose:Button",
+                "PnlBackground/ToggleGroupLanguage/ToggleKorean:Toggle", "PnlBackground/ToggleGroupLanguage/ToggleEnglish:Toggle",
+                "PnlBackground/ToggleGroupLanguage/ToggleJapanese:Toggle", "PnlBackground/ToggleGroupLanguage/ToggleGerman:Toggle",
+                "PnlBackground/ToggleGroupLanguage/ToggleFrench:Toggle");
+            var changes = Record<LanguageChangedEvent>();
+            Assert.Equal("en", Localization.Language);
+
+            Publish(new OpenLanguageUICommand());
+            Assert.True(Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleEnglish").isOn);
+            Assert.Empty(changes);
+
+            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = true;
+            Assert.Equal("fr", Localization.Language);
+            Assert.Equal("fr", new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).Language);
+            Assert.Equal("fr", Assert.Single(changes).Language);
+            Assert.Equal("[fr] Setting", Find<TextMeshProUGUI>(settings, "PanelBackground/ImageTitle/TextTitle").text);
+
+            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = false;
+            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = true;
+            Assert.Single(changes);
+        }
+    }
+
+    public class StartupLanguageTests : ScreenTest
+    {
+        public StartupLanguageTests() : base(false) { }
+
+        // JOBS 5.7 (issue 7): the first start takes the device language (unknown ones give English) and saves it;
+        // later starts keep the saved one; a language stored in GDE wins; localized text follows the language.
+        [Fact]
+        public void StartupLanguageComesFromGdeThenSavedThenDevice()
+        {
+            var device = Application.systemLanguage;
+            try
+            {
+                Application.systemLanguage = SystemLanguage.German;
+                Reboot();
+                Assert.Equal("de", Localization.Language);
+                Assert.Equal("de", ObscuredPrefs.GetString("Key_Language"));
+                Assert.Equal("[de] Setting", ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_Setting));
+
+                Application.systemLanguage = SystemLanguage.French;
+                Reboot();
+                Assert.Equal("de", Localization.Language);
+
+                new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).Language = "kr";
+                GDEDataManager.Save();
+                Reboot();
+                Assert.Equal("kr", Localization.Language);
+                Assert.Equal("[kr] Setting", ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_Setting));
+
+                ObscuredPrefs.DeleteAll();
+                Application.systemLanguage = SystemLanguage.Spanish;
+                Reboot();
+                Assert.Equal("en", Localization.Language);
+                Assert.Equal("Setting", ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_Setting));
+            }
+            finally { Application.systemLanguage = device; }
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UniRx;
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class ConversationTests : GameTest
+    {
+        // JOBS 13.5 (issue 8), 13.6, 12.4: the shipped "Quest/Erik" conversation, played to its end by the player's taps, reaches
+        // ConversationCallback's end handling: Start, then CompleteEvent, End, Save and PostEnd in order; the quest
+        // entry is not the last, so the status goes EventEnd -> Normal and the "just completed" field is cleared. PostEnd
+        // clears the stored conversation info while the unfinished quest stays tracked (entry number back to 0).
+        [Fact]
+        public void QuestConversationEndIsTurnedIntoGameEventsAndStatusReturnsToNormal()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            var states = new List<ConversationEventState>();
+            uFrameKernel.EventAggregator.GetEvent<ConversationEvent>().Subscribe(e => states.Add(e.State));
+            string justCompletedAtEventEnd = null;
+            uFrameKernel.EventAggregator.GetEvent<GameStatusChangedEvent>().Where(e => e.Status == GameStatus.EventEnd)
+                .Subscribe(_ => justCompletedAtEventEnd = DialogueLua.GetQuestField("Quest_1", "LastEventFullNameJustCompleted").AsString);
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.Equal(GameStatus.Event, GameManager.GameStatus);
+
+            Assert.True(TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 2f), "status: " + GameManager.GameStatus);
+            Assert.Equal(new[] { ConversationEventState.Start, ConversationEventState.CompleteEvent, ConversationEventState.End,
+                ConversationEventState.Save, ConversationEventState.PostEnd }, states);
+            Assert.Equal("Quest_1_1", justCompletedAtEventEnd);
+            Assert.Equal("", DialogueLua.GetQuestField("Quest_1", "LastEventFullNameJustCompleted").AsString);
+            Assert.Null(MMTools.ConversationManager.CurConversationInfo);
+            Assert.Equal("Quest_1_0", MMTools.ConversationManager.QuestManager.CurQuestInfo.FullName);
+        }
+
+        // JOBS 13.1, 13.3: an event conversation whose only entry fails its Lua condition (CheckEventCondition: another
+        // quest is current) is not offered and nothing starts; a plain Action conversation is offered from its first entry
+        // after START and starts without an event type and without changing the game status.
+        [Fact]
+        public void OnlyConversationsWithAValidEntryStartAndPlainOnesKeepTheStatus()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            var status = GameManager.GameStatus;
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Run(0.2f);
+            Assert.False(DialogueManager.IsConversationActive);
+            Assert.Null(MMTools.ConversationManager.CurConversationInfo);
+
+            DialogueManager.PlaySequence("StartConversation(Action/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            var info = MMTools.ConversationManager.CurConversationInfo;
+            Assert.Equal(ConversationType.Action, info.Type);
+            Assert.Equal(1, info.StartDialogueEntryID);
+            Assert.Null(info.EventDetailInfo);
+            Assert.Equal(status, GameManager.GameStatus);
+        }
+
+        // JOBS 13.7: the NPC line shows in the NPC panel with the speaker's name; a tap before the line's sequence has
+        // finished does nothing; once it has, the skip icon shows and a tap moves on to the player's line, shown in the
+        // PC panel under the player character's name.
+        [Fact]
+        public void LinesShowInTheSpeakersPanelAndContinueWaitsForTheSequence()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            var ui = Object.FindObjectOfType<MMDialogueUI>();
+            var npc = ui.dialogue.npcSubtitle;
+            var pc = ui.dialogue.pcSubtitle;
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => npc.line.text == "You came back.", 2f), "NPC line not shown");
+            Assert.True(ui.transform.Find("PanelDialogue/PanelNPC/NPC").gameObject.activeInHierarchy);
+            Assert.Equal("Erik", npc.portraitName.text);
+            var npcSkip = npc.continueButton.transform.Find("ImgSkip").gameObject;
+            Assert.False(npcSkip.activeSelf);
+
+            npc.continueButton.onClick.Invoke();
+            Run(0.1f);
+            Assert.True(npc.panel.gameObject.activeSelf, "continued before the line's sequence ended");
+
+            Run(1.2f);
+            Assert.True(npcSkip.activeSelf);
+            npc.continueButton.onClick.Invoke();
+            Assert.True(RunUntil(() => pc.line.text == "I had to.", 1f), "PC line not shown");
+            Assert.True(pc.panel.gameObject.activeSelf);
+            Assert.False(npc.panel.gameObject.activeSelf);
+            Assert.Equal("Christine", pc.portraitName.text);
+        }
+
+        // JOBS 13.8: during a conversation the speed button shows and cycles x1 -> x1.5 -> x2 -> x1 (Lua DialogueTimeScale
+        // and Time.timeScale); when the conversation ends it hides and the time scale is back to 1.
+        [Fact]
+        public void SpeedButtonCyclesTheTimeScaleDuringAConversation()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            var button = Object.FindObjectOfType<MMDialogueUI>().transform.Find("PanelDialogue/TimeScaleButton").GetComponent<UnityEngine.UI.Button>();
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.True(button.gameObject.activeSelf);
+            var scales = new List<float>();
+            for (int i = 0; i < 3; i++)
+            {
+                button.onClick.Invoke();
+                Assert.Equal(Time.timeScale, DialogueLua.GetVariable("DialogueTimeScale").AsFloat);
+                scales.Add(Time.timeScale);
+            }
+            Assert.Equal(new[] { 1.5f, 2f, 1f }, scales);
+
+            button.onClick.Invoke();
+            Assert.True(TapThroughConversation(), "conversation did not end");
+            Assert.False(button.gameObject.activeSelf);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(1.5f, DialogueLua.GetVariable("DialogueTimeScale").AsFloat);
+        }
+
+        /// Plays the user: taps the continue button of the shown line each frame until the conversation ends.
+        internal static bool TapThroughConversation(float maxSeconds = 20f)
+        {
+            var ui = Object.FindObjectOfType<MMDialogueUI>();
+            return RunUntil(() =>
+            {
+                if (!DialogueManager.IsConversationActive) return true;
+                foreach (var b in new[] { ui.dialogue.pcSubtitle.continueButton, ui.dialogue.npcSubtitle.continueButton })
+                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { b.onClick.Invoke(); break; }
+                return !DialogueManager.IsConversationActive;
+            }, maxSeconds);
+        }
+    }
+}

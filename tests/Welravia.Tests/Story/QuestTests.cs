@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using Host;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UniRx;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class QuestTests : GameTest
+    {
+        public QuestTests()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+        }
+
+        static QuestManagerViewModel Quests { get { return MMTools.ConversationManager.QuestManager; } }
+
+        // JOBS 12.1, 12.3: starting the event conversation marks Quest_1 entry 1 (and the quest) Active and tracks it;
+        // a dialogue that sets IsConversationCanceled ends in Cancel instead of CompleteEvent, puts both back to
+        // Unassigned, drops the tracking, clears the flag and returns to Normal.
+        [Fact]
+        public void EventConversationActivatesTheEntryAndACancelRollsItBack()
+        {
+            var states = new List<ConversationEventState>();
+            uFrameKernel.EventAggregator.GetEvent<ConversationEvent>().Subscribe(e => states.Add(e.State));
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.Equal(QuestState.Active, QuestLog.GetQuestEntryState("Quest_1", 1));
+            Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Quest_1"));
+            Assert.True(Quests.IsOnQuest);
+            Assert.Equal("Quest_1_1", Quests.CurQuestInfo.FullName);
+
+            DialogueLua.SetVariable("IsConversationCanceled", true);
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 2f), "status: " + GameManager.GameStatus);
+            Assert.Equal(new[] { ConversationEventState.Start, ConversationEventState.Cancel }, states);
+            Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestEntryState("Quest_1", 1));
+            Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestState("Quest_1"));
+            Assert.Null(Quests.CurQuestInfo);
+            Assert.False(DialogueLua.GetVariable("IsConversationCanceled").AsBool);
+        }
+
+        // JOBS 12.2, 12.4 (PostEnd), 12.7: completing the last open entry of Quest_1 makes the quest Success, records it
+        // as last completed (also by story order), logs the quest end, drops the tracking, and - as the GDE chapter
+        // direction condition holds - changes the chapter and goes to the ChapterScene with that record.
+        [Fact]
+        public void CompletingTheLastEntryCompletesTheQuestAndGoesToTheChapterCard()
+        {
+            QuestLog.SetQuestEntryState("Quest_1", 2, QuestState.Success);
+            QuestLog.SetQuestEntryState("Quest_1", 3, QuestState.Success);
+            string questEnd = null;
+            int? chapter = null;
+            var transitions = new List<SceneTransitionCommand>();
+            uFrameKernel.EventAggregator.GetEvent<AnalyticsQuestEndEvent>().Subscribe(e => questEnd = e.EventID);
+            uFrameKernel.EventAggregator.GetEvent<ChangeChapterCommand>().Subscribe(e => chapter = e.Chapter);
+            uFrameKernel.EventAggregator.GetEvent<SceneTransitionCommand>().Subscribe(transitions.Add);
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Run(0.5f);
+
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 1));
+            Assert.True(DialogueLua.GetQuestField("Quest_1", "IsCompletedAtLeastOnce").AsBool);
+            Assert.Equal("1", DialogueLua.GetQuestField("Quest_1", "EntryCompletedAtLeastOnceList").AsString);
+            Assert.Equal("Quest_1", DialogueLua.GetVariable("LastCompletedQuestMainName").AsString);
+            Assert.Equal("Quest_1_1", DialogueLua.GetVariable("LastCompletedQuestFullName").AsString);
+            Assert.Equal("Quest_1", DialogueLua.GetVariable("LastCompletedQuestMainNameByStoryOrder").AsString);
+            Assert.Equal("Quest_1", questEnd);
+            Assert.Null(Quests.CurQuestInfo);
+            Assert.Equal(0, chapter);
+            var toChapter = Assert.Single(transitions);
+            Assert.Equal("ChapterScene", toChapter.LoadSceneName);
+            Assert.Equal(2.5f, toChapter.FadeOutDuration);
+            Assert.Equal("ChapterDirection_0", ((ChapterSceneSettings)toChapter.SceneSettings).gdeChapterDirectionData.Key);
+        }
+
+        // JOBS 12.4: a refresh tracks the given quest only while it is Active (from entry 0); a data reset drops it.
+        [Fact]
+        public void RefreshTracksOnlyAnActiveQuestAndResetDropsIt()
+        {
+            Publish(new RefreshQuestCommand { Argument = new EventDetailInfo("Quest_1_2") });
+            Assert.Null(Quests.CurQuestInfo);
+
+            QuestLog.SetQuestState("Quest_1", QuestState.Active);
+            Publish(new RefreshQuestCommand { Argument = new EventDetailInfo("Quest_1_2") });
+            Assert.Equal("Quest_1_0", Quests.CurQuestInfo.FullName);
+
+            Publish(new ResetDSDataEvent { State = EventState.Completed });
+            Assert.Null(Quests.CurQuestInfo);
+        }
+
+        // JOBS 12.6: a chapter change sets CurChapter, raises the story-order chapter only upwards, and announces it.
+        [Fact]
+        public void ChapterChangeSetsTheChapterAndRaisesTheStoryOrderOnlyUpwards()
+        {
+            var changed = new List<int>();
+            uFrameKernel.EventAggregator.GetEvent<ChapterChangedEvent>().Subscribe(e => changed.Add(e.Chapter));
+
+            Publish(new ChangeChapterCommand { Chapter = 3 });
+            Publish(new ChangeChapterCommand { Chapter = 2 });
+
+            Assert.Equal(2, DialogueLua.GetVariable("CurChapter").AsInt);
+            Assert.Equal(3, DialogueLua.GetVariable("LastCompletedChapterByStoryOrder").AsInt);
+            Assert.Equal(new[] { 3, 2 }, changed);
+        }
+    }
+}

@@ -1,0 +1,122 @@
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class CameraFxTests : GameTest
+    {
+        const string ColorProp = CameraFxControllerVC.ShaderoMaterialProperty_Color;
+        const string FadeProp = CameraFxControllerVC.ShaderoMaterialProperty_Fade;
+
+        static CameraFxControllerVC Fx { get { return Object.FindObjectOfType<CameraFxControllerVC>(); } }
+
+        // JOBS 21.6
+        [Fact]
+        public void ColorFilterTweensToTheColourAlphaThenClearsAndAKilledTweenStillCallsBack()
+        {
+            var fx = Fx;
+            // The callback is hooked to both OnComplete and OnKill (a completed tween is also killed), so count calls.
+            int done = 0;
+            var tint = new Color(1, 0, 0, 0.5f);
+            Publish(new SetColorFilterCommand { Type = ColorFilterType.Corner, Color = tint, Duration = 1f, EndCallback = () => done++ });
+            Run(0.5f);
+            Assert.True(fx.colorFilterCorner_active);
+            Assert.Equal(0, done);
+            Run(0.6f);
+            Assert.True(done > 0);
+            Assert.Equal(0.5f, fx.colorFilterCorner_material.GetFloat(FadeProp), 3);
+            Assert.Equal(tint, fx.colorFilterCorner_material.GetColor(ColorProp));
+            Assert.False(fx.colorFilterFull_active);          // other types untouched
+
+            // A set still running is killed by a clear of the same type: its callback runs at once.
+            int killed = 0, cleared = 0;
+            Publish(new SetColorFilterCommand { Type = ColorFilterType.Top, Color = Color.black, Duration = 2f, EndCallback = () => killed++ });
+            Run(0.5f);
+            Publish(new ClearColorFilterCommand { Type = ColorFilterType.Top, Duration = 0.5f, EndCallback = () => cleared++ });
+            Assert.Equal(1, killed);
+            Assert.Equal(0, cleared);
+            Run(0.7f);
+            Assert.Equal(1, killed);
+            Assert.True(cleared > 0);
+            Assert.False(fx.colorFilterTop_active);
+            Assert.Equal(0f, fx.colorFilterTop_material.GetFloat(FadeProp));
+        }
+
+        // JOBS 21.7
+        [Fact]
+        public void ScreenFiltersFadeInAndOutAndTheMainMenuClearsThemAll()
+        {
+            var fx = Fx;
+            int done = 0;
+            Publish(new SetGrayscaleFilterCommand { Duration = 0.5f, EndCallback = () => done++ });
+            Publish(new SetFOWFilterCommand { Size = 0.25f, Duration = 0.5f });
+            Publish(new SetSepiaFilterCommand());
+            Publish(new SetBrokenGlassCommand { EndCallback = () => done++ });
+            Assert.True(fx.screenFilterBrokenGlass_active);   // instant
+            Assert.Equal(1, done);
+            Run(0.7f);
+            Assert.Equal(2, done);
+            Assert.True(fx.screenFilterGrayscale_active && fx.screenFilterFOW_active && fx.screenFilterSepia_active);
+            Assert.Equal(1f, fx.screenFilterGrayscale_material.GetFloat("_Fade"));
+            Assert.Equal(-0.5f, fx.screenFilterFOW_material.GetFloat("_Generate_Donut_Size_1"), 3);
+            Assert.Equal(0.36f, fx.screenFilterSepia_material.GetFloat("_Fade"), 3);
+
+            Publish(new ClearGrayscaleFilterCommand { Duration = 0.3f, EndCallback = () => done++ });
+            Run(0.5f);
+            Assert.Equal(3, done);
+            Assert.False(fx.screenFilterGrayscale_active);
+            Assert.Equal(0f, fx.screenFilterGrayscale_material.GetFloat("_Fade"));
+
+            Publish(new MainMenuStartEvent());
+            Run(2f);
+            Assert.False(fx.screenFilterFOW_active || fx.screenFilterSepia_active || fx.screenFilterBrokenGlass_active);
+            Assert.Equal(2f, fx.screenFilterFOW_material.GetFloat("_Generate_Donut_Size_1"));
+        }
+
+        // JOBS 21.9
+        [Fact]
+        public void UIFadeTweensToBlackRunsItsCallbackOnceAndClearsBack()
+        {
+            var ui = Object.FindObjectOfType<UICameraFxControllerVC>();
+            int done = 0;
+            Publish(new SetUIColorFilterCommand { Color = Color.black, Duration = 1f, EndCallback = () => done++ });
+            Run(0.5f);
+            Assert.True(ui.uiColorFilterFull_active);
+            Assert.Equal(0, done);
+            Assert.InRange(ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade), 0.2f, 0.8f);
+            Run(0.6f);
+            Assert.True(done > 0);                           // on complete (and again on the auto-kill)
+            Assert.Equal(1f, ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade));
+            Assert.Equal(Color.black, ui.uiColorFilterFull_material.GetColor(UICameraFxControllerVC.ShaderoMaterialProperty_Color));
+
+            int cleared = 0;
+            Publish(new ClearUIColorFilterCommand { Duration = 0.5f, EndCallback = () => cleared++ });
+            Run(0.2f);
+            Assert.Equal(0, cleared);
+            Assert.True(ui.uiColorFilterFull_active);
+            Run(0.5f);
+            Assert.True(cleared > 0);
+            Assert.False(ui.uiColorFilterFull_active);
+            Assert.Equal(0f, ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade));
+        }
+
+        // JOBS 21.10
+        [Fact]
+        public void AFullScreenPopupHidesTheWorldUntilItCloses()
+        {
+            var camera = Camera.main;
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup, NextPopupType = PopupType.OnScreen });
+            Assert.Equal(1000f, camera.farClipPlane);
+            Publish(new GameStatusChangeToPrevStatusCommand { PrevPopupType = PopupType.OnScreen });
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup, NextPopupType = PopupType.NewScreen });
+            Assert.Equal(0f, camera.farClipPlane);
+            Publish(new GameStatusChangeToPrevStatusCommand { PrevPopupType = PopupType.NewScreen });
+            Assert.Equal(1000f, camera.farClipPlane);
+
+            camera.transform.position = new Vector3(4, 5, -10);
+            Publish(new EndingSceneStartEvent());
+            Assert.Equal(new Vector3(0, 0, -10), camera.transform.position);
+        }
+    }
+}

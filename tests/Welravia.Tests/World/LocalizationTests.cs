@@ -1,0 +1,108 @@
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class LocalizationTests : GameTest
+    {
+        // A label object that is built inactive, so the localizer's Awake runs once it is set up and activated.
+        static GameObject InactiveLabel(out TextMeshProUGUI label)
+        {
+            var go = new GameObject("Label");
+            go.SetActive(false);
+            label = go.AddComponent<TextMeshProUGUI>();
+            return go;
+        }
+
+        // JOBS 26.1
+        [Fact]
+        public void LocalizedTextFollowsTheCurrentLanguageAndAnUnknownCodeGivesNull()
+        {
+            Localization.Language = "de";
+            Assert.Equal("[de] Cancel", ResourceManager.GetLocalizedText("Local_Cancel"));
+            Localization.Language = "en";
+            Assert.Equal("Cancel", ResourceManager.GetLocalizedText("Local_Cancel"));
+            Localization.Language = "xx";
+            Assert.Null(ResourceManager.GetLocalizedText("Local_Cancel"));
+        }
+
+        // JOBS 26.2
+        [Fact]
+        public void TextLocalizerSetsTheLabelOnAwakeAndAgainWithItsStyleWhenTheLanguageChanges()
+        {
+            Localization.Language = "en";
+            var go = InactiveLabel(out var label);
+            var localizer = go.AddComponent<TextLocalizer>();
+            localizer.localizedTextKey = "Local_Cancel";
+            localizer.textLocalStyles = new[] { new TextLocalStyle { language = TextLocalStyle.Language.fr, fontSize = 40 } };
+            label.fontSize = 20;
+            go.SetActive(true);
+            Assert.Equal("Cancel", label.text);
+            Assert.Equal(20f, label.fontSize);               // no style for "en"
+
+            Localization.Language = "fr";
+            Publish(new LanguageChangedEvent { Language = "fr" });
+            Assert.Equal("[fr] Cancel", label.text);
+            Assert.Equal(40f, label.fontSize);
+
+            Object.Destroy(go);                              // the subscription goes with the component
+            Engine.Tick(1f / 30);
+            Localization.Language = "de";
+            Publish(new LanguageChangedEvent { Language = "de" });
+            Assert.Equal("[fr] Cancel", label.text);
+        }
+
+        // JOBS 26.3
+        [Fact]
+        public void TextLocalizerByPlatformUsesTheFirstEntryForThisPlatform()
+        {
+            Localization.Language = "en";
+            var go = InactiveLabel(out var label);
+            go.AddComponent<TextLocalizerByPlatform>().localizedTexts = new[]
+            {
+                new LocalizedText { platform = RuntimePlatform.Android, localizedText = "Tap" },
+                new LocalizedText { platform = Application.platform, localizedTextKey = "Local_Cancel" },
+                new LocalizedText { platform = Application.platform, localizedText = "never used" },
+            };
+            go.SetActive(true);
+            Assert.Equal("Cancel", label.text);
+
+            Localization.Language = "jp";
+            Publish(new LanguageChangedEvent { Language = "jp" });
+            Assert.Equal("[jp] Cancel", label.text);
+        }
+
+        // JOBS 26.5
+        [Fact]
+        public void TextWrapperCopiesALegacyTextOntoATextMeshProLabel()
+        {
+            var text = new GameObject("Old").AddComponent<Text>();
+            text.text = "Hello";
+            text.fontSize = 31;
+            text.alignment = TextAnchor.MiddleRight;
+            text.horizontalOverflow = HorizontalWrapMode.Wrap;
+            text.resizeTextForBestFit = true;
+            text.resizeTextMinSize = 10;
+            text.resizeTextMaxSize = 50;
+            text.color = Color.red;
+            text.rectTransform.sizeDelta = new Vector2(300, 80);
+
+            var tmp = new GameObject("New").AddComponent<TextMeshProUGUI>();
+            tmp.enableWordWrapping = false;
+            new TextWrapper(text).ProcessTMPro(tmp);
+
+            Assert.Equal("Hello", tmp.text);
+            Assert.Equal(31f, tmp.fontSize);
+            Assert.Equal(TextAlignmentOptions.Right, tmp.alignment);
+            Assert.True(tmp.enableWordWrapping);
+            Assert.True(tmp.enableAutoSizing);
+            Assert.Equal(10f, tmp.fontSizeMin);
+            Assert.Equal(50f, tmp.fontSizeMax);
+            Assert.Equal(Color.red, tmp.color);
+            Assert.Equal(new Vector2(300, 80), tmp.rectTransform.sizeDelta);
+        }
+    }
+}
