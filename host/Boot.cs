@@ -1,7 +1,7 @@
-// The start: does what the Unity player does when the game starts. It names the scenes (Scenes.cs), creates the
-// kernel scene (the uFrame kernel with the game's system loaders and services, the Dialogue System's manager with
-// the game's dialogue UI, and the global objects the game looks up by tag or type), then loads the first scene,
-// IntroScene. Running the player loop (Engine.Tick) does the rest through the game's own code.
+// The start: does what the Unity player does when the game starts. It names the scenes (Scenes.cs) and the prefabs
+// (Prefabs.cs), creates the kernel scene (the uFrame kernel with the game's system loaders and services, the Dialogue
+// System's manager with the game's dialogue UI, and the global objects the game looks up by tag or type), then loads
+// the first scene, IntroScene. Running the player loop (Engine.Tick) does the rest through the game's own code.
 using System;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
@@ -61,7 +61,9 @@ namespace Host
             Debug.isDebugBuild = developmentBuild;
             SceneManager.RegisterScene(KernelScene, BuildKernelScene);
             Scenes.Register();
+            Prefabs.Register();
             SceneManager.LoadScene(KernelScene);
+            AddLevelManager();
             Scenes.RegisterLevels();
             SceneManager.LoadScene(FirstScene, LoadSceneMode.Additive);
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(FirstScene));
@@ -135,6 +137,16 @@ namespace Host
         }
 
         // ---------------- the kernel scene ----------------
+        /// The level manager sets up each level scene as it loads (SceneLoaderEvent) and starts it; it outlives the
+        /// levels, as its "first level since play" flag shows. Its _LevelScene stays empty (a level is handed to it by
+        /// the event), so it is added once the kernel scene is built, where the engine gives it no placeholder.
+        static void AddLevelManager()
+        {
+            var levelManager = new GameObject("LevelManager");
+            levelManager.AddComponent<LevelManagerView>();
+            UnityEngine.Object.DontDestroyOnLoad(levelManager);
+        }
+
         static void BuildKernelScene()
         {
             var kernel = new GameObject("uFrameKernel");
@@ -160,7 +172,8 @@ namespace Host
             // and view components sit on the camera, as the views' EnsureComponent getters expect.
             var mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
-            mainCamera.AddComponent<Camera>();
+            mainCamera.AddComponent<Camera>().orthographic = true;   // the game's 2-D camera (it sizes orthographicSize)
+            mainCamera.AddComponent<AudioListener>();                // the player view turns it off while it is enabled
             var cameraManager = mainCamera.AddComponent<CameraManagerView>();
             Scenes.SetField(cameraManager, "_CameraMoveControllerVC", mainCamera.AddComponent<CameraMoveControllerVC>());
             Scenes.SetField(cameraManager, "_CameraFxControllerVC", mainCamera.AddComponent<CameraFxControllerVC>());

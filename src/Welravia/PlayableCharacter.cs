@@ -3,6 +3,7 @@ namespace Welravia
     public enum PlayableCharacter
     {
         None,
-        Raoul
+        Raoul,
+        Christine
     }
 }

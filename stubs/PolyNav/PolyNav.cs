@@ -74,7 +74,7 @@ namespace PolyNav
 
     public class PolyNavAgent : MonoBehaviour
     {
-        public PolyNav2D map;
+        [NonSerialized] public PolyNav2D map;     // set at run time: a prefab holds no scene's map (no placeholder)
         public float maxSpeed = 3.5f;
         public float stoppingDistance = 0.1f;
         public float slowingDistance = 1f;

@@ -117,6 +117,19 @@ namespace Welravia.Tests
             Assert.Equal("fr", UserInfo.Language);
         }
 
+        // JOBS 4.6: a save inside a level records the current scene as the current quest's resume scene (the level
+        // manager's half; the player's position and character need a player in the level).
+        [Fact]
+        public void SaveInsideALevelRecordsTheResumeScene()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Level_Hall1910", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+            Run(0.5f);
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            DialogueLua.SetVariable("CurSceneName", "Level_Hall1910");
+            Publish(new SaveAllDataCommand());
+            Assert.Equal("Level_Hall1910", DialogueLua.GetQuestField("Quest_1", "LastSceneName").AsString);
+        }
+
         // JOBS 4.7: GameStartEvent stamps the start time; a save inside a level adds the time played since then.
         [Fact]
         public void PlayingTimeGrowsOnlyWhenSavedInsideALevel()

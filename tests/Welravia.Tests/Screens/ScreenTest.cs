@@ -41,15 +41,20 @@ namespace Welravia.Tests
             return new ConversationEvent { State = ConversationEventState.End, ConversationType = ConversationType.Quest, ConversationInfo = info };
         }
 
-        /// A screen as a scene holds it: an inactive object with the children the view finds by path under its
-        /// uiContainer ("path" or "path:Type" for a component), the view added, then activated and bound by the kernel.
+        /// A screen as a scene holds it: an inactive object on a canvas with the children the view finds by path
+        /// under its uiContainer ("path", "path:Type" for a component, "/path" under the view itself), the view added,
+        /// then activated and bound by the kernel.
         protected static T Screen<T>(params string[] children) where T : BaseUIView
         {
-            var go = new GameObject(typeof(T).Name);
+            var canvas = new GameObject("Canvas");
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<UnityEngine.UI.CanvasScaler>();
+            var go = Scenes.Child(canvas, typeof(T).Name);
             go.SetActive(false);
             var container = Scenes.Child(go, "UIContainer");
             container.SetActive(false);
-            foreach (var spec in children) AddChild(container, spec);
+            foreach (var spec in children)
+                if (spec.StartsWith("/")) AddChild(go, spec.Substring(1)); else AddChild(container, spec);
             var view = go.AddComponent<T>();
             view.uiContainer = container;
             go.SetActive(true);
@@ -65,7 +70,7 @@ namespace Welravia.Tests
             for (int i = 1; i < parts.Length; i++)
             {
                 var type = Type.GetType("UnityEngine.UI." + parts[i] + ", Stubs") ?? Type.GetType("TMPro." + parts[i] + ", Stubs")
-                           ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs");
+                           ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs") ?? Type.GetType("DoozyUI." + parts[i] + ", Stubs");
                 Assert.True(type != null, "no type " + parts[i]);
                 if (child.GetComponent(type) == null) child.AddComponent(type);
             }
@@ -74,7 +79,7 @@ namespace Welravia.Tests
 
         protected static T Find<T>(Component view, string path) where T : Component
         {
-            var t = ((BaseUIView)view).uiContainer.transform.Find(path);
+            var t = path.StartsWith("/") ? view.transform.Find(path.Substring(1)) : ((BaseUIView)view).uiContainer.transform.Find(path);
             Assert.True(t != null, "no " + path);
             return t.GetComponent<T>();
         }

@@ -1,32 +1,148 @@
 using System.Collections.Generic;
 using Host;
+using TMPro;
 using uFrame.Kernel;
 using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
 {
     public class ShopTests : GameTest
     {
-        // JOBS 15.2, 15.3 (issue 11): with the store initialised at boot, buying a currency pack or a chapter bundle (what
-        // the shop's purchase buttons call) is answered unpaid by the billing service: no currency is added, no bundle
-        // is recorded, no quest is unlocked and no purchase event is published.
-        [Fact]
-        public void UnpaidPurchaseGrantsNothing()
+        const string Chapter12 = "dorvivex.thephantomoftheopera.chapter1chapter2package";
+        const string Chapter3 = "dorvivex.thephantomoftheopera.chapter3package";
+
+        readonly List<string> _purchased = new List<string>();
+
+        public ShopTests()
         {
             Assert.True(RunUntil(IAPHelper.IsInitialized, 5f), "store not initialised");
-            var purchased = new List<string>();
-            uFrameKernel.EventAggregator.GetEvent<PurchasedNCRMProductEvent>().Subscribe(e => purchased.Add(e.RMProductID));
+            uFrameKernel.EventAggregator.GetEvent<PurchasedNCRMProductEvent>().Subscribe(e => _purchased.Add(e.RMProductID));
+        }
+
+        /// The package popup as its prefab holds it: the root popup and one package view per bundle, each with its
+        /// purchase button wired (as in the inspector) to the view's OnPurchaseButtonClicked.
+        static PackagePopupRootView BuildPackagePopup(params string[] bundles)
+        {
+            var root = new GameObject("PackagePopup");
+            root.SetActive(false);
+            var container = Scenes.Child(root, "UIContainer");
+            var views = new List<PackagePopupView>();
+            foreach (var id in bundles)
+            {
+                var go = Scenes.Child(container, id);
+                Scenes.Child(go, "UIContainer");
+                var view = go.AddComponent<PackagePopupView>();
+                view.uiContainer = go.transform.Find("UIContainer").gameObject;
+                view.rmProductID = id;
+                view.comparisonRMProductID = id + "origin";
+                view.purchaseButton = Scenes.Child<Button>(go, "ButtonPurchase");
+                Scenes.Child<TextMeshProUGUI>(go, "ButtonPurchase/Text");
+                view.purchasedImage = Scenes.Child<Image>(go, "ImagePurchased");
+                view._priceText = Scenes.Child<TextMeshProUGUI>(go, "TextPrice");
+                view._originPriceText = Scenes.Child<TextMeshProUGUI>(go, "TextOriginPrice");
+                view.purchaseButton.onClick.AddListener(view.OnPurchaseButtonClicked);
+                views.Add(view);
+            }
+            container.SetActive(false);
+            var popup = root.AddComponent<PackagePopupRootView>();
+            popup.uiContainer = container;
+            popup.packagePopupViews = views.ToArray();
+            root.SetActive(true);
+            return popup;
+        }
+
+        // JOBS 15.1, 15.5 (package popup), 15.2/15.3 (issue 11): at boot the store holds the catalogue with prices. The
+        // package popup opened for a bundle shows only that package, with its price against the "origin" price. Its
+        // Purchase (and a currency pack's) is answered unpaid (payment declined) by the billing service: nothing is granted
+        // or recorded.
+        [Fact]
+        public void PackagePopupShowsOneBundleAndAnUnpaidPurchaseGrantsNothing()
+        {
+            foreach (var id in new[] { "currency600", "currency1050", "currency2200", "allinonepackage", "allinonepackagedc",
+                "chapter1chapter2package", "chapter3package", "chapter4chapter5package", "earlybird1package", "earlybird2package" })
+                Assert.NotNull(IAPHelper.GetProduct("dorvivex.thephantomoftheopera." + id));
+            var popup = BuildPackagePopup(Chapter12, Chapter3);
+            Run(0.1f);
+            var bundle = popup.packagePopupViews[0];
             var currency = EncryptedStorage.GetCurrency();
+            var declined = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (text.StartsWith("OnPurchaseFailed")) declined.Add(text); };
+            Application.logMessageReceived += onLog;
 
+            Publish(new OpenPackagePopupCommand { PackageProductID = Chapter12 });
+            Run(0.1f);
+            Assert.True(popup.uiContainer.activeSelf);
+            Assert.True(bundle.gameObject.activeSelf);
+            Assert.False(popup.packagePopupViews[1].gameObject.activeSelf);
+            Assert.Equal(IAPHelper.GetPriceText(Chapter12), bundle._priceText.text);
+            Assert.Equal(IAPHelper.GetPriceText(Chapter12 + "origin"), bundle._originPriceText.text);
+            Assert.False(string.IsNullOrEmpty(bundle._priceText.text));
+
+            bundle.purchaseButton.onClick.Invoke();
             IAPHelper.BuyProduct("dorvivex.thephantomoftheopera.currency600");
-            IAPHelper.BuyProduct("dorvivex.thephantomoftheopera.chapter1chapter2package");
             Run(1f);
+            Application.logMessageReceived -= onLog;
 
-            Assert.Equal(currency, EncryptedStorage.GetCurrency());
-            Assert.False(EncryptedStorage.IsNCRMPurchased("dorvivex.thephantomoftheopera.chapter1chapter2package"));
+            Assert.Equal(2, declined.Count);
+            Assert.Contains(Chapter12, declined[0]);
+            Assert.All(declined, d => Assert.EndsWith("PaymentDeclined", d));
+            Assert.Empty(_purchased);
+            Assert.False(EncryptedStorage.IsNCRMPurchased(Chapter12));
             Assert.False(EncryptedStorage.IsNCVMPurchased("Quest_4"));
-            Assert.Empty(purchased);
+            Assert.Equal(currency, EncryptedStorage.GetCurrency());
+            Assert.True(bundle.purchaseButton.interactable);
+            Assert.False(bundle.purchasedImage.gameObject.activeSelf);
+        }
+
+        // JOBS 15.6: the promotion banner opens with the all-in-one countdown (24 h from its first showing), a tap opens the
+        // shop, and it closes once all-in-one is bought; once the window has passed the banner button hides.
+        [Fact]
+        public void PromotionBannerCountsDownOpensTheShopAndClosesForAllInOne()
+        {
+            var banner = UI.Build<PromotionUIView>("PromotionUI", "Root/ButtonBanner", "Root/PromotionTimeRemaining/Text");
+            Run(0.1f);
+            int shop = 0;
+            uFrameKernel.EventAggregator.GetEvent<OpenIAPShopCommand>().Subscribe(_ => shop++);
+            var button = UI.Find<Button>(banner, "Root/ButtonBanner");
+
+            Publish(new OpenPromotionUICommand());
+            Run(0.1f);
+            Assert.True(banner.uiContainer.activeSelf);
+            Assert.Matches("Remaining 2[34]:[0-5][0-9]:[0-5][0-9]$", UI.Find<TextMeshProUGUI>(banner, "Root/PromotionTimeRemaining/Text").text);
+            button.onClick.Invoke();
+            Assert.Equal(1, shop);
+            Publish(new PurchasedNCRMProductEvent { RMProductID = "dorvivex.thephantomoftheopera.allinonepackagedc" });
+            Assert.False(banner.uiContainer.activeSelf);
+
+            EncryptedStorage.SetDateTime("Key_AllInOnePromotionStartDate", System.DateTime.Now - System.TimeSpan.FromHours(25));
+            Publish(new OpenPromotionUICommand());
+            Run(0.1f);
+            Assert.False(button.gameObject.activeSelf);
+        }
+
+        // JOBS 15.3: a bundle granted through PurchasedProduct (the patch path) records the bundle, unlocks its chapters'
+        // quests and illustration (not the next chapter's), and the open package shows "purchase completed" with its button
+        // disabled.
+        [Fact]
+        public void GrantedBundleUnlocksItsChaptersAndMarksThePackagePurchased()
+        {
+            var popup = BuildPackagePopup(Chapter12, Chapter3);
+            Run(0.1f);
+            Publish(new OpenPackagePopupCommand { PackageProductID = Chapter12 });
+            Run(0.1f);
+
+            IAPHelper.PurchasedProduct(Chapter12);
+
+            Assert.Equal(new[] { Chapter12 }, _purchased);
+            Assert.True(EncryptedStorage.IsNCRMPurchased(Chapter12));
+            foreach (var id in new[] { "Quest_4", "Quest_5", "Illust_1", "Quest_9", "Quest_19", "Illust_2" })
+                Assert.True(EncryptedStorage.IsNCVMPurchased(id), id);
+            Assert.False(EncryptedStorage.IsNCVMPurchased("Quest_23"));
+            Assert.False(popup.packagePopupViews[0].purchaseButton.interactable);
+            Assert.True(popup.packagePopupViews[0].purchasedImage.gameObject.activeSelf);
         }
     }
 }

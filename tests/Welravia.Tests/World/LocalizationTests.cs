@@ -104,5 +104,30 @@ namespace Welravia.Tests
             Assert.Equal(Color.red, tmp.color);
             Assert.Equal(new Vector2(300, 80), tmp.rectTransform.sizeDelta);
         }
+
+        // JOBS 26.4
+        [Fact]
+        public void AnOpenScreenReReadsItsLabelsWhenTheLanguageChanges()
+        {
+            Localization.Language = "en";
+            Run(1f);
+            Publish(new SceneTransitionCommand { UnloadSceneName = "IntroScene", LoadSceneName = "MainMenuScene", LoadingType = LoadingType.BlackScreen });
+            TextMeshProUGUI label = null;
+            Assert.True(RunUntil(() => (label = FindLabel("TextTapToStart")) != null && label.text == "Tap To Start", 20f));
+
+            Localization.Language = "kr";
+            Publish(new LanguageChangedEvent { Language = "kr" });
+            Assert.Equal("[kr] Tap To Start", label.text);
+        }
+
+        static TextMeshProUGUI FindLabel(string name)
+        {
+            var scene = UnityEngine.SceneManagement.SceneManager.GetSceneByName("MainMenuScene");
+            if (!scene.isLoaded) return null;
+            foreach (var root in scene.GetRootGameObjects())
+                foreach (var t in root.GetComponentsInChildren<TextMeshProUGUI>(true))
+                    if (t.name == name) return t;
+            return null;
+        }
     }
 }

@@ -1,0 +1,126 @@
+// The prefab table: stands in for the game's prefab assets under Resources. Each builder adds to the prefab's root the
+// components and the children the game's code finds by name (transform.Find) or type; the engine stand-in instantiates
+// them as Unity does (Awake once the copy is complete). Serialized fields the prefab assigns are set here, so they get
+// no placeholders.
+using System.Collections.Generic;
+using Anima2D;
+using PixelCrushers.DialogueSystem;
+using PixelCrushers.DialogueSystem.TextMeshPro;
+using PolyNav;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Welravia;
+
+namespace Host
+{
+    public static class Prefabs
+    {
+        public const string Parents = "Prefabs/Characters/Parents/";
+        public const string Bodies = "Prefabs/Characters/Bodies/";
+
+        /// The character parents (MMTools.InstantiateCharacter, IntroSceneRootView's pools), the player's touch pointer
+        /// (BasePlayerTouchControllerVC) and one body per body type the game's data names (GDE ObjectStatusData
+        /// bodyType, loaded by BaseCharacterView.SetupBody).
+        public static void Register()
+        {
+            Resources.RegisterPrefab(Parents + "Player", BuildPlayer);
+            Resources.RegisterPrefab(Parents + "NPC", BuildNPC);
+            Resources.RegisterPrefab("Prefabs/UI/TouchPointerUI", go => go.AddComponent<Animator>());
+            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
+        }
+
+        /// The body types of the GDE data file (Data/gde_data, as IntroSceneRootView reads it).
+        static IEnumerable<string> BodyTypes()
+        {
+            var data = Resources.Load<TextAsset>("Data/gde_data");
+            var items = data == null ? null : MiniJson.Deserialize(data.text) as Dictionary<string, object>;
+            var found = new HashSet<string>();
+            if (items == null) return found;
+            foreach (var item in items.Values)
+            {
+                var fields = item as Dictionary<string, object>;
+                object schema, bodyType;
+                if (fields != null && fields.TryGetValue("_gdeSchema", out schema) && (schema as string) == "ObjectStatusData"
+                    && fields.TryGetValue("bodyType", out bodyType) && !string.IsNullOrEmpty(bodyType as string))
+                    found.Add((string)bodyType);
+            }
+            return found;
+        }
+
+        // The player: PlayerView (IsoTransform, PolyNavAgent, Rigidbody2D and Selector come with it) with its touch and
+        // gossip view components; its trigger box (tag PlayerTriggerBox, which NPCs, items and event tiles react to),
+        // its trigger icon and its bark bubble.
+        static void BuildPlayer(GameObject go)
+        {
+            var view = go.AddComponent<PlayerView>();
+            Character(go, view);
+            go.tag = "Player";
+            view._PlayerCharacter = PlayableCharacter.Christine;   // the database's player character (actor Player)
+            Scenes.SetField(view, "_BasePlayerTouchControllerVC", go.AddComponent<BasePlayerTouchControllerVC>());
+            Scenes.SetField(view, "_BasePlayerGossipVC", go.AddComponent<BasePlayerGossipVC>());
+            var triggerBox = TriggerBox(go, "TriggerBox");
+            triggerBox.gameObject.tag = "PlayerTriggerBox";
+            var triggerBoxVC = triggerBox.gameObject.AddComponent<BasePlayerTriggerBoxVC>();
+            triggerBoxVC.boxCollider2D = triggerBox;
+            Scenes.SetField(view, "_BasePlayerTriggerBoxVC", triggerBoxVC);
+        }
+
+        // An NPC: NPCView with its name label (NameUI/TextName), its talk trigger box, its auto-gossip trigger box, its
+        // trigger icon and its bark bubble.
+        static void BuildNPC(GameObject go)
+        {
+            var view = go.AddComponent<NPCView>();
+            Character(go, view);
+            var nameUI = Scenes.Child(go, "NameUI");
+            WorldCanvas(nameUI);
+            view.nameUI = nameUI.transform;
+            view.textName = Scenes.Child<TextMeshProUGUI>(nameUI, "TextName");
+            var triggerBox = TriggerBox(go, "TriggerBox");
+            var triggerBoxVC = triggerBox.gameObject.AddComponent<BaseNPCTriggerBoxVC>();
+            triggerBoxVC.boxCollider2D = triggerBox;
+            Scenes.SetField(view, "_BaseNPCTriggerBoxVC", triggerBoxVC);
+            Scenes.SetField(view, "_BaseNPCAutoGossipTriggerBoxVC", TriggerBox(go, "AutoGossipTriggerBox").gameObject.AddComponent<BaseNPCAutoGossipTriggerBoxVC>());
+        }
+
+        /// What every character parent holds: the view's iso transform and navigation agent, a kinematic body without
+        /// gravity (the world is seen from above), the trigger icon (a world canvas with its button) and the bark bubble.
+        static void Character(GameObject go, BaseCharacterView view)
+        {
+            view.isoTransform = go.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
+            if (go.GetComponent<PolyNavAgent>() == null) go.AddComponent<PolyNavAgent>();
+            var body = go.GetComponent<Rigidbody2D>();
+            if (body == null) body = go.AddComponent<Rigidbody2D>();
+            body.bodyType = RigidbodyType2D.Kinematic;
+            body.gravityScale = 0f;
+            var icon = Scenes.Child(go, "TriggerIcon");
+            WorldCanvas(icon);
+            Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
+            Scenes.SetField(view, "_TriggerIconNewVC", icon.AddComponent<TriggerIconNewVC>());
+            var bark = Scenes.Child(go, "BarkUI");
+            WorldCanvas(bark);
+            bark.AddComponent<TextMeshProBarkUI>().textComponent = Scenes.Child<TextMeshProUGUI>(bark, "Text");
+        }
+
+        /// A canvas in the world, over the character (name label, trigger icon, bark bubble).
+        static void WorldCanvas(GameObject go) { go.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace; }
+
+        static BoxCollider2D TriggerBox(GameObject parent, string name)
+        {
+            var box = Scenes.Child<BoxCollider2D>(parent, name);
+            box.isTrigger = true;
+            return box;
+        }
+
+        // A character body (Anima2dCharacterAutoAction): front and back animators, each with its sprite meshes.
+        static void BuildBody(GameObject go)
+        {
+            foreach (var side in new[] { "Front", "Back" })
+            {
+                Scenes.Child<Animator>(go, side);
+                Scenes.Child<SpriteMeshInstance>(go, side + "/Sprites/Body");
+            }
+            go.AddComponent<Anima2dCharacterAutoAction>();
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using System.Linq;
+using GameDataEditor;
+using Host;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// Scene transitions, the loading scene and level set-up/start (the world: Hall1910 and Front1910 of the level
+    /// group Opera1910, Stage of the group Opera).
+    public class LevelFlowTests : StartTest
+    {
+        public LevelFlowTests() { PlayToMainMenu(); }
+
+        // JOBS 2.1
+        [Fact]
+        public void TransitionsNameTheirTypeFadeOutAndGoThroughTheLoadingScene()
+        {
+            var unloads = Record<UnloadSceneCommand>();
+            Publish(new SceneTransitionCommand { UnloadSceneName = "MainMenuScene", LoadSceneName = "" });   // both names required
+            Run(0.5f);
+            Assert.Empty(unloads);
+            Assert.True(Boot.IsSceneLoaded("MainMenuScene"));
+
+            EnterLevel("Hall1910");
+            var ends = Record<LevelEndReadyEvent>();
+            var filters = Record<SetUIColorFilterCommand>();
+            var loads = Record<LoadSceneCommand>();
+            Publish(new SceneTransitionCommand { UnloadSceneName = "Level_Hall1910", LoadSceneName = "Level_Front1910", IsFadeOut = true,
+                SceneSettings = new LevelSceneSettings { prevSceneName = "Level_Hall1910" } });
+            Assert.Equal(GameStatus.LevelLoading, GameManager.GameStatus);
+            Assert.Equal(LevelEndReadyEventState.Start, Assert.Single(ends).State);
+            Assert.Equal(SceneTransitionType.LevelToLevel, ends[0].SceneTransitionType);
+            Assert.Equal(0.7f, Assert.Single(filters).Duration);                      // default fade-out
+            Assert.Equal(Color.black, filters[0].Color);
+            Run(0.5f);
+            Assert.True(Boot.IsSceneLoaded("Level_Hall1910"));                         // still fading
+            Assert.True(RunUntil(() => loads.Count > 0, 1f));
+            Assert.Equal(LevelEndReadyEventState.End, ends.Last().State);
+            Assert.False(Boot.IsSceneLoaded("Level_Hall1910"));
+            var settings = (LoadingSceneSettings)loads[0].Settings;
+            Assert.Equal("LoadingScene", loads[0].SceneName);
+            Assert.Equal("Level_Hall1910", settings.prevSceneName);
+            Assert.Equal("Level_Front1910", settings.nextSceneName);
+            Assert.True(RunUntil(() => Boot.IsSceneLoaded("Level_Front1910") && GameManager.GameStatus == GameStatus.Normal, 10f));
+
+            ends.Clear();
+            Publish(new SceneTransitionCommand { UnloadSceneName = "Level_Front1910", LoadSceneName = "Level_Stage" });
+            Assert.Equal(SceneTransitionType.WorldToWorld, ends[0].SceneTransitionType);   // another level group
+        }
+
+        // JOBS 2.2
+        [Fact]
+        public void LoadingSceneShowsAHintForAtLeastTwoAndAHalfSecondsOrABlackScreen()
+        {
+            var starts = Record<LoadingStartEvent>();
+            var ends = Record<LoadingEndEvent>();
+            Publish(new SceneTransitionCommand { UnloadSceneName = "MainMenuScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.Hint,
+                SceneSettings = new LevelSceneSettings { prevSceneName = "MainMenuScene", playerCharacter = PlayableCharacter.Christine } });
+            Assert.True(RunUntil(() => starts.Count > 0, 5f));
+            float started = Time.time;
+            var view = Find<LoadingSceneRootView>().transform;
+            Assert.True(view.Find("PnlMessageLoading/Hint").gameObject.activeInHierarchy);
+            Assert.False(view.Find("PnlBlackScreenLoading").gameObject.activeSelf);
+            var hints = new[] { 1, 2, 3 }.Select(i => ResourceManager.GetLocalizedText("Local_LoadingMessage_Hint_" + i)).ToList();
+            Assert.Contains(view.Find("PnlMessageLoading/Hint/TextHint").GetComponent<TextMeshProUGUI>().text, hints);
+
+            Assert.True(RunUntil(() => ends.Count > 0, 10f));
+            Assert.True(Time.time - started >= 2.5f, "hint shown " + (Time.time - started) + " s");
+            Assert.Equal("Level_Hall1910", ends[0].NextLevel);
+            Assert.True(RunUntil(() => !Boot.IsSceneLoaded("LoadingScene"), 1f));
+
+            ends.Clear();
+            starts.Clear();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f));
+            Publish(new SceneTransitionCommand { UnloadSceneName = "Level_Hall1910", LoadSceneName = "MainMenuScene", LoadingType = LoadingType.BlackScreen });
+            Assert.True(RunUntil(() => starts.Count > 0, 5f));
+            started = Time.time;
+            view = Find<LoadingSceneRootView>().transform;
+            Assert.True(view.Find("PnlBlackScreenLoading").gameObject.activeSelf);
+            Assert.False(view.Find("PnlMessageLoading").gameObject.activeSelf);
+            Assert.True(RunUntil(() => ends.Count > 0, 5f));
+            Assert.True(Time.time - started < 2.5f);                                     // no hint wait
+            Assert.Equal("MainMenuScene", ends[0].NextLevel);
+        }
+
+        // JOBS 2.3
+        [Fact]
+        public void LevelSetupSetsTheLevelVariablesSpawnsThePlayerAndAppliesTheLevelObjectRules()
+        {
+            var setup = Record<LevelSceneSetupEvent>();
+            var sceneSetups = Record<SceneSetupEvent>();
+            EnterLevel("Front1910");
+
+            Assert.Equal(new[] { LevelSceneSetupEventState.SetupStart, LevelSceneSetupEventState.SetupEnd, LevelSceneSetupEventState.Instantiating,
+                LevelSceneSetupEventState.Instantiated }, setup.Select(e => e.State));
+            Assert.Contains(sceneSetups, e => e.State == SceneSetupEventState.End);
+            Assert.Equal("MainMenuScene", DialogueLua.GetVariable("PrevSceneName").AsString);
+            Assert.Equal("Level_Front1910", DialogueLua.GetVariable("CurSceneName").AsString);
+            Assert.Equal("Front1910", DialogueLua.GetVariable("CurLevelName").AsString);
+            Assert.Equal("Opera1910", DialogueLua.GetVariable("CurLevelGroupName").AsString);
+            Assert.Equal("1910", DialogueLua.GetVariable("CurWorldGroupName").AsString);
+
+            var characters = GameObject.Find("_GameSceneRoot/Field/Characters").transform;
+            var player = characters.Find("Player");
+            Assert.NotNull(player);
+            Assert.True(player.gameObject.activeInHierarchy);
+            Assert.True(GameObject.Find("_GameSceneRoot/Field").activeSelf);
+            Assert.NotNull(characters.Find("Erik"));                                     // Front1910_1: condition true
+            Assert.NotEqual(2, DialogueLua.GetActorField("Erik", "Status").AsInt);       // Front1910_2: condition false
+        }
+
+        // JOBS 2.4
+        [Fact]
+        public void LevelStartsWhenLoadingEndsAndBecomesNormal()
+        {
+            var statuses = Record<GameStatusChangedEvent>();
+            var ready = Record<LevelStartReadyEvent>();
+            EnterLevel("Hall1910");
+            Assert.Equal(new[] { GameStatus.LevelLoaded, GameStatus.Normal }, statuses.Select(e => e.Status));
+            Assert.Equal(new[] { LevelStartReadyEventState.Start, LevelStartReadyEventState.End }, ready.Select(e => e.State));
+            Assert.True(ready[1].IsFirstLevelSincePlay);
+
+            ready.Clear();
+            Transition("Level_Hall1910", "Level_Front1910", LoadingType.BlackScreen, new LevelSceneSettings { prevSceneName = "Level_Hall1910" });
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f));
+            Assert.False(ready.Last().IsFirstLevelSincePlay);
+        }
+
+        // JOBS 2.5
+        [Fact]
+        public void ChapterCardShowsTheChapterThenReturnsToTheMainMenu()
+        {
+            var transitions = Record<SceneTransitionCommand>();
+            Transition("MainMenuScene", "ChapterScene", LoadingType.BlackScreen,
+                new ChapterSceneSettings { gdeChapterDirectionData = new GDEChapterDirectionData("ChapterDirection_2") });
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.ChapterDirection, 2f));
+            Run(0.1f);
+            var header = GameObject.Find("ChapterScene/Canvas/ChapterSceneRoot/PnlChapterUI/PnlChapterHeader").transform;
+            Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterNum_2"), header.Find("TextChapterNum").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterName_2"), header.Find("TextChapterName").GetComponent<TextMeshProUGUI>().text);
+            Run(5.5f);
+            Assert.Single(transitions);                                                  // card still showing:
+            Assert.True(header.GetComponent<CanvasGroup>().alpha > 0.9f);                // header in after 2 s + 1 s + 2 s
+            Assert.True(RunUntil(() => transitions.Count > 1, 6f));
+            Assert.Equal("ChapterScene", transitions[1].UnloadSceneName);
+            Assert.Equal("MainMenuScene", transitions[1].LoadSceneName);
+            Assert.Equal(LoadingType.BlackScreen, transitions[1].LoadingType);
+            Assert.True(RunUntil(Boot.IsMainMenuReached, 5f));
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using Host;
+using uFrame.Kernel;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// Helpers of the start's tests: the user played through the intro, messages recorded, scenes waited for.
+    public abstract class StartTest : GameTest
+    {
+        /// Plays the user through the intro (agreeing to each consent popup by its button, as the host's --play does)
+        /// until the main menu is reached; returns the consent popups tapped, in order.
+        protected static List<string> PlayToMainMenu()
+        {
+            var tapped = new List<string>();
+            while (true)
+            {
+                Button button = null;
+                Assert.True(RunUntil(() => Boot.IsMainMenuReached() || (button = Boot.OpenConsentButton()) != null, 20f), "stuck in the intro");
+                if (button == null) { Run(0.2f); return tapped; }
+                Run(0.5f);
+                tapped.Add(button.transform.parent.parent.name);
+                button.onClick.Invoke();
+            }
+        }
+
+        protected static List<T> Record<T>()
+        {
+            var list = new List<T>();
+            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(e => list.Add(e));
+            return list;
+        }
+
+        protected static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+        /// Moves between scenes as the game does (SceneTransitionCommand) and waits until the next scene has loaded
+        /// and the loading scene is gone.
+        protected static void Transition(string from, string to, LoadingType loading = LoadingType.BlackScreen, ISceneSettings settings = null)
+        {
+            Publish(new SceneTransitionCommand { UnloadSceneName = from, LoadSceneName = to, LoadingType = loading, SceneSettings = settings });
+            Assert.True(RunUntil(() => !Boot.IsSceneLoaded(from), 5f), from + " not unloaded");
+            Assert.True(RunUntil(() => Boot.IsSceneLoaded(to) && !Boot.IsSceneLoaded("LoadingScene"), 10f), to + " not loaded");
+        }
+
+        /// From the main menu into a level, the player being Christine (as a quest start hands it on).
+        protected static void EnterLevel(string level)
+        {
+            Transition("MainMenuScene", "Level_" + level, LoadingType.BlackScreen,
+                new LevelSceneSettings { prevSceneName = "MainMenuScene", playerCharacter = PlayableCharacter.Christine });
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "level did not start");
+        }
+    }
+}

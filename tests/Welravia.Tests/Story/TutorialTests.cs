@@ -1,0 +1,46 @@
+using System.Linq;
+using Host;
+using TMPro;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    public class TutorialTests : GameTest
+    {
+        // JOBS 17.1, 17.2: at the boot's data load one page per GDE Tutorial is made, unlocked by its Lua condition (Move:
+        // true, Talk: false). Opening a category unlocks and shows that page with its texts and images; the arrows show
+        // only once more than one page is unlocked; paging wraps around; Close hides the tutorial.
+        [Fact]
+        public void TutorialPagesLoadFromGdeAndOpenByCategoryWithWrappingPages()
+        {
+            var view = UI.Build<TutorialUIView>("TutorialUI", "PageCircles/Image1", "PageCircles/Image2", "PanelHeader/TextTitle",
+                "TextDescription", "ImageContainer/Item1/ImageContent", "ImageContainer/Item2/ImageContent",
+                "ButtonClose", "ButtonLeftPage", "ButtonRightPage");
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not load its data");
+            var items = view.TutorialUI.TutorialItemCollection;
+            Assert.Equal(new[] { "Move:True", "Talk:False" }, items.Select(i => i.GDEData.category + ":" + i.IsUnlocked).OrderBy(s => s));
+            var title = UI.Find<TextMeshProUGUI>(view, "PanelHeader/TextTitle");
+            var right = UI.Find<Button>(view, "ButtonRightPage");
+
+            Publish(new OpenTutorialCommand { Category = "Move" });
+            Assert.True(view.uiContainer.activeSelf);
+            Assert.Equal("Move", title.text);
+            Assert.Equal("Tap to walk.", UI.Find<TextMeshProUGUI>(view, "TextDescription").text);
+            Assert.True(view.uiContainer.transform.Find("ImageContainer/Item1").gameObject.activeSelf);
+            Assert.False(view.uiContainer.transform.Find("ImageContainer/Item2").gameObject.activeSelf);
+            Assert.False(right.gameObject.activeSelf);
+
+            Publish(new OpenTutorialCommand { Category = "Talk" });
+            Assert.Equal("Talk", title.text);
+            Assert.True(right.gameObject.activeSelf);
+            right.onClick.Invoke();
+            Assert.Equal("Move", title.text);   // past the last page: back to the first
+            UI.Find<Button>(view, "ButtonLeftPage").onClick.Invoke();
+            Assert.Equal("Talk", title.text);   // before the first page: round to the last
+
+            UI.Find<Button>(view, "ButtonClose").onClick.Invoke();
+            Assert.False(view.uiContainer.activeSelf);
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// The camera jobs inside a level: the level scene is loaded through the game's scene transition and started by
+    /// its level manager (the camera then tracks the player, standing at the origin). The level's boundary is 40 x 20 units around the origin;
+    /// at 1920x1080 with the 1280x720 UI reference the camera shows 3.6 units up and 6.4 across, so its centre stays
+    /// within x -13.6..13.6 and y -6.4..6.4.
+    public class CameraMoveTests : GameTest
+    {
+        readonly Camera camera;
+        readonly CameraMoveControllerVC mover;
+
+        public CameraMoveTests()
+        {
+            WorldLevel.Load("Hall1910", () =>
+                GameObject.Find("_GameSceneRoot/Field/CameraBoundary").GetComponent<BoxCollider2D>().size = new Vector2(40, 20));
+            camera = Camera.main;
+            mover = camera.GetComponent<CameraMoveControllerVC>();
+        }
+
+        static Transform Target(float x, float y)
+        {
+            var t = new GameObject("Target").transform;
+            t.position = new Vector3(x, y, 0);
+            return t;
+        }
+
+        void AssertCameraAt(float x, float y, float precision = 0.05f)
+        {
+            var p = camera.transform.position;
+            Assert.True(Mathf.Abs(p.x - x) < precision && Mathf.Abs(p.y - y) < precision, "camera at " + p + ", expected (" + x + ", " + y + ")");
+        }
+
+        // JOBS 21.1
+        [Fact]
+        public void CameraFollowsItsTargetWithTheOffsetInsideTheBoundaryUntilTheLevelEnds()
+        {
+            Assert.Equal(3.6f, camera.orthographicSize, 3);
+            Assert.True(mover.isTargetTracking);
+            var target = Target(5, 2);
+            Publish(new ChangeCameraTargetCommand { targetObject = target, isDirect = false });
+            Run(0.1f);
+            Assert.True(camera.transform.position.x > 0.1f && camera.transform.position.x < 4f, "lerps toward the target");
+            Run(5f);
+            AssertCameraAt(5f, 2.43f);
+
+            target.position = new Vector3(30, -30, 0);
+            Run(5f);
+            AssertCameraAt(13.6f, -6.4f);
+
+            Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
+            target.position = Vector3.zero;
+            Run(1f);
+            AssertCameraAt(13.6f, -6.4f);
+        }
+
+        // JOBS 21.2
+        [Fact]
+        public void ZoomTweensTheSizeFromTheDefaultAndAZoomOnAPointStopsTracking()
+        {
+            bool done = false;
+            Publish(new ZoomCameraCommand(2f, 1f, () => done = true));
+            Run(0.5f);
+            Assert.False(done);
+            Run(0.6f);
+            Assert.True(done);
+            Assert.Equal(1.8f, camera.orthographicSize, 3);
+
+            Publish(new ZoomCameraCommand(new Vector3(3, 1, 0), 1.5f, 0.5f));
+            Assert.False(mover.isTargetTracking);
+            Run(0.7f);
+            Assert.Equal(2.4f, camera.orthographicSize, 3);
+            AssertCameraAt(3f, 1f);
+        }
+
+        // JOBS 21.3
+        [Fact]
+        public void ShakeMovesTheCameraAroundAndBackThenCallsBack()
+        {
+            Publish(new SetCameraTargetTrackingCommand { active = false });
+            var start = camera.transform.position;
+            bool done = false, moved = false;
+            Publish(new ShakeCameraCommand(new Vector2(0.5f, 0.5f), 10f, 0.6f, () => done = true));
+            for (int i = 0; i < 15; i++) { Engine.Tick(1f / 30); moved |= camera.transform.position != start; }
+            Assert.True(moved);
+            Assert.False(done);
+            Run(0.3f);
+            Assert.True(done);
+            AssertCameraAt(start.x, start.y, 0.01f);
+        }
+
+        // JOBS 21.4
+        [Fact]
+        public void MoveCameraPansToAClampedPointAndTheRoundTripComesBackAndResumesTracking()
+        {
+            bool done = false;
+            Publish(new MoveCameraCommand(new Vector3(5, 1, 0), 0.5f, () => done = true));
+            Assert.False(mover.isTargetTracking);
+            Run(0.7f);
+            Assert.True(done);
+            AssertCameraAt(5f, 1.43f);
+            Publish(new MoveCameraCommand(new Vector3(50, 0, 0), 0.5f));
+            Run(0.7f);
+            AssertCameraAt(13.6f, 0.43f);
+
+            done = false;
+            var start = camera.transform.position;
+            var back = Vector3.zero;
+            bool trackingAtEnd = false;
+            Publish(new MoveRoundCameraCommand(new Vector3(10, -2, 0), 0.5f, 0.5f, 0.5f, () =>
+            {
+                done = true; back = camera.transform.position; trackingAtEnd = mover.isTargetTracking;
+            }));
+            Run(0.8f);
+            AssertCameraAt(10f, -1.57f);
+            Assert.False(mover.isTargetTracking);
+            Run(0.8f);
+            Assert.True(done);
+            Assert.True(Vector2.Distance(back, start) < 0.05f, "came back to " + back);
+            Assert.True(trackingAtEnd);
+        }
+
+        // JOBS 21.5
+        [Fact]
+        public void OffsetTargetAndTrackingCanBeChanged()
+        {
+            bool done = false;
+            Publish(new ChangeCameraOffsetCommand(new Vector2(1, -1), () => done = true));
+            Assert.True(done);
+            Assert.Equal(new Vector2(1, -0.57f), mover.targetOffset);
+            Publish(new ResetCameraOffsetCommand());
+            Assert.Equal(new Vector2(0, 0.43f), mover.targetOffset);
+
+            var target = Target(4, 3);
+            Publish(new ChangeCameraTargetCommand { targetObject = target, isDirect = true });
+            AssertCameraAt(4f, 3f);                           // snapped, without the offset
+
+            Publish(new SetCameraTargetTrackingCommand { active = false });
+            target.position = new Vector3(-4, -3, 0);
+            Run(1f);
+            AssertCameraAt(4f, 3f);
+            Publish(new SetCameraTargetTrackingCommand { active = true });
+            Run(5f);
+            AssertCameraAt(-4f, -2.57f);
+        }
+    }
+}

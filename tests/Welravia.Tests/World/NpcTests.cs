@@ -1,0 +1,98 @@
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// Erik stands in the started level Level_Hall1910, away from the player; the player is then placed on him.
+    public class NpcTests : GameTest
+    {
+        readonly GameObject erik;
+        readonly BaseCharacterView player;
+
+        public NpcTests()
+        {
+            WorldLevel.Load();
+            erik = MMTools.CreateObject(ObjectType.Character, "Erik", new Vector3(3, 0, 3), false, ObjectDirection.LeftDown);
+            player = WorldLevel.Player.GetComponent<BaseCharacterView>();
+            Engine.RunFrames(2);
+        }
+
+        Canvas Icon { get { return erik.transform.Find("TriggerIcon").GetComponent<Canvas>(); } }
+
+        // JOBS 20.4
+        [Fact]
+        public void NearAnNpcWithAConversationTheIconShowsAndATapStartsIt()
+        {
+            Assert.False(Icon.enabled);
+            player.SetPosition(new Vector3(3, 0, 3));
+            Engine.RunFrames(2);
+            Assert.True(Icon.enabled, "icon shown");
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
+            Assert.False(Icon.enabled);
+            Publish(new GameStatusChangeToPrevStatusCommand());
+            Assert.True(Icon.enabled);
+
+            string started = null;
+            uFrameKernel.EventAggregator.GetEvent<ConversationEvent>().Subscribe(e =>
+            {
+                if (e.State == ConversationEventState.Start) started = e.ConversationInfo.Name;
+            });
+            Icon.GetComponentInChildren<Button>().onClick.Invoke();
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 2f));
+            Assert.Equal("Action/Erik", started);
+            DialogueManager.StopConversation();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f));
+
+            player.SetPosition(Vector3.zero);                      // walking away hides it
+            Engine.RunFrames(2);
+            Assert.False(Icon.enabled);
+        }
+
+        // JOBS 20.5
+        [Fact]
+        public void TheNameTagShowsWhileThePlayerIsNearInNormalStatus()
+        {
+            var name = erik.GetComponent<BaseNPCView>().textName;
+            Assert.False(name.enabled);
+            player.SetPosition(new Vector3(3, 0, 3));
+            Engine.RunFrames(2);
+            Assert.True(name.enabled);
+            Assert.Equal("InGameUI", erik.GetComponent<BaseNPCView>().nameUI.GetComponent<Canvas>().sortingLayerName);
+            Run(4.2f);
+            Assert.Equal("Default", erik.GetComponent<BaseNPCView>().nameUI.GetComponent<Canvas>().sortingLayerName);
+            player.SetPosition(Vector3.zero);
+            Engine.RunFrames(2);
+            Assert.False(name.enabled);
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            player.SetPosition(new Vector3(3, 0, 3));
+            Engine.RunFrames(2);
+            Assert.False(name.enabled);                            // not in Event status
+        }
+
+        // JOBS 20.10
+        [Fact]
+        public void ANewStatusIsWrittenToLuaAndSwapsTheBodyWhenItsBodyTypeDiffers()
+        {
+            var view = erik.GetComponent<BaseCharacterView>();
+            var oldBody = view.body;
+            Assert.Equal("Erik", view.bodyType);
+            DialogueManager.PlaySequence("SetObjectStatus(Character, Erik, 2)");
+            Engine.RunFrames(2);
+            Assert.Equal(2, DialogueLua.GetActorField("Erik", "Status").AsInt);
+            Assert.Equal("ErikMasked", view.bodyType);               // GDE Erik_2
+            Assert.True(oldBody == null);
+            Assert.Same(erik.transform, view.body.parent);
+            Assert.Equal("Body", view.body.name);
+
+            view.BaseCharacter.Status = 1;                            // back: the Erik body again
+            Assert.Equal(1, DialogueLua.GetActorField("Erik", "Status").AsInt);
+            Assert.Equal("Erik", view.bodyType);
+        }
+    }
+}

@@ -1,0 +1,181 @@
+using System.Linq;
+using Assets.UltimateIsometricToolkit.Scripts.Utils;
+using HedgehogTeam.EasyTouch;
+using PixelCrushers.DialogueSystem;
+using PolyNav;
+using uFrame.Kernel;
+using UniRx;
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// The player and characters in a started level (Level_Hall1910; the player, Christine, stands at the entrance).
+    public class PlayerTests : GameTest
+    {
+        readonly GameObject player;
+        readonly PolyNavAgent agent;
+
+        public PlayerTests()
+        {
+            WorldLevel.Load();
+            player = WorldLevel.Player;
+            agent = player.GetComponent<PolyNavAgent>();
+        }
+
+        static void Tap(Vector2 world, bool overUI = false)
+        {
+            var g = new Gesture { position = Camera.main.WorldToScreenPoint(new Vector3(world.x, world.y, 0)) };
+            EasyTouch.RaiseTouchDown(g);
+            if (overUI) EasyTouch.RaiseOverUIElement(g);
+            EasyTouch.RaiseTouchUp(g);
+        }
+
+        static Vector2 Pos(GameObject go) { return go.transform.position; }
+
+        // JOBS 20.1
+        [Fact]
+        public void TappingTheGroundWalksThePlayerThereUnlessTheTapIsTooCloseOrOnUI()
+        {
+            var start = Pos(player);
+            Tap(start + new Vector2(0.2f, 0.1f));                  // closer than 0.35: ignored
+            Assert.False(agent.hasPath);
+            Tap(start + new Vector2(2, 0), overUI: true);          // a tap on UI: ignored once
+            Assert.False(agent.hasPath);
+
+            var goal = start + new Vector2(2, 1);
+            Tap(goal);
+            Assert.True(agent.hasPath);
+            var pointer = Object.FindObjectsOfType<Animator>().First(a => a.name.StartsWith("TouchPointerUI"));
+            Assert.True(Vector2.Distance(pointer.transform.position, goal) < 0.01f);
+            Assert.True(RunUntil(() => !agent.hasPath, 5f));
+            Assert.True(Vector2.Distance(Pos(player), goal) <= agent.stoppingDistance + 0.01f, "player at " + Pos(player));
+        }
+
+        // JOBS 20.2
+        [Fact]
+        public void EventAndPopupStatusBlockThePlayerAndStopItsWalkNormalAndMinigameFreeIt()
+        {
+            var basePlayer = player.GetComponent<BasePlayerView>().BasePlayer;
+            Assert.True(basePlayer.IsControllable);
+            Tap(Pos(player) + new Vector2(3, 0));
+            Engine.Tick(1f / 30);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            Assert.False(basePlayer.IsControllable);
+            Assert.False(agent.hasPath);
+            var stopped = Pos(player);
+            Tap(stopped + new Vector2(-3, 0));
+            Run(0.5f);
+            Assert.Equal(stopped, Pos(player));
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Minigame });
+            Assert.True(basePlayer.IsControllable);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
+            Assert.False(basePlayer.IsControllable);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            Assert.True(basePlayer.IsControllable);
+
+            Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.Start, LevelScene = Object.FindObjectOfType<LevelScene>() });
+            Assert.False(basePlayer.IsControllable);
+        }
+
+        // JOBS 20.3
+        [Fact]
+        public void SwitchingToACharacterInTheLevelSwapsBodiesAndPlacesAndTellsTheGame()
+        {
+            int changed = 0;
+            uFrameKernel.EventAggregator.GetEvent<PlayerCharacterChangedEvent>().Subscribe(_ => changed++);
+            var raoul = MMTools.CreateObject(ObjectType.Character, "Raoul", new Vector3(3, 0, 1), false, ObjectDirection.LeftDown);
+            Engine.Tick(1f / 30);
+            var playerIso = player.GetComponent<BaseCharacterView>().isoTransform.Position;
+
+            Publish(new SetPlayerCharacterCommand { PlayerCharacter = PlayableCharacter.Raoul });
+            Assert.Equal("Raoul", DialogueLua.GetActorField("Player", "PlayerCharacter").AsString);
+            Assert.Equal(1, changed);
+            Assert.Equal(new Vector3(3, 0, 1), player.GetComponent<BaseCharacterView>().isoTransform.Position);
+            Assert.Equal(playerIso, raoul.GetComponent<BaseCharacterView>().isoTransform.Position);
+            Assert.Equal("Raoul", player.GetComponent<BasePlayerView>().BasePlayer.NameInGame);
+        }
+
+        // JOBS 20.11
+        [Fact]
+        public void CharactersWalkAtTheirActorSpeedAndArePlacedAndStoppedByTheGame()
+        {
+            var view = player.GetComponent<BaseCharacterView>();
+            Assert.Equal(2f, agent.maxSpeed);                       // actor field Speed of Christine
+            view.Move(Pos(player) + new Vector2(4, 0));
+            Run(1f);
+            var walked = Pos(player).x;
+            Assert.InRange(walked, 1.5f, 2.5f);                    // about 2 units in 1 s
+            view.StopMove();
+            Run(0.5f);
+            Assert.Equal(walked, Pos(player).x);
+
+            view.SetPosition(new Vector3(1, 0, 2));
+            Assert.Equal(new Vector3(1, 0, 2), view.isoTransform.Position);
+            var unity = new Vector3(1, 0, 2).IsoToUnitySpace();
+            Assert.True(Vector2.Distance(Pos(player), unity) < 0.01f);
+        }
+
+        // JOBS 20.12
+        [Fact]
+        public void AtLevelEndTheCharactersGoBackToThePoolAndLeaveTheCollection()
+        {
+            var raoul = MMTools.CreateObject(ObjectType.Character, "Raoul", new Vector3(3, 0, 1), false, ObjectDirection.LeftDown);
+            var characters = GameManager.CharacterCollection;
+            Assert.Contains(raoul, characters);
+            Assert.Contains(player, characters);
+            Assert.Equal(ObjectType.Character, raoul.GetComponent<BaseCharacterView>().BaseCharacter.ObjectType);
+
+            Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End, LevelScene = Object.FindObjectOfType<LevelScene>() });
+            Engine.Tick(1f / 30);
+            Assert.DoesNotContain(raoul, characters);
+            Assert.DoesNotContain(player, characters);
+            Assert.False(raoul != null && raoul.activeInHierarchy);
+        }
+
+        // JOBS 20.13
+        [Fact]
+        public void TheBodyAnimatesWalkingTurnsTowardItsMotionAndTimesActionAnimations()
+        {
+            var view = player.GetComponent<BaseCharacterView>();
+            var body = view.body;
+            var auto = body.GetComponent<Anima2dCharacterAutoAction>();
+            var front = body.Find("Front").GetComponent<Animator>();
+            var back = body.Find("Back").GetComponent<Animator>();
+
+            view.Move(Pos(player) + new Vector2(2, 1));                 // up and to the right
+            Engine.RunFrames(3);
+            Assert.True(front.GetBool("isMoving") && back.GetBool("isMoving"));
+            Assert.Equal(-1f, body.localScale.x);
+            Assert.True(body.Find("Back/Sprites").gameObject.activeSelf);
+            Assert.False(body.Find("Front/Sprites").gameObject.activeSelf);
+            Assert.True(RunUntil(() => !agent.hasPath, 5f));
+            Engine.RunFrames(2);
+            Assert.False(front.GetBool("isMoving"));
+
+            view.Move(Pos(player) + new Vector2(-2, -1));               // down and to the left
+            Engine.RunFrames(3);
+            Assert.Equal(1f, body.localScale.x);
+            Assert.True(body.Find("Front/Sprites").gameObject.activeSelf);
+            view.StopMove();
+            Engine.RunFrames(2);
+
+            bool waved = false;
+            auto.PlayAnimation("Wave", 1f, () => waved = true);
+            Engine.Tick(1f / 30);
+            Assert.True(front.GetBool("Wave"));
+            Run(0.5f);
+            Assert.False(waved);
+            Run(0.6f);
+            Assert.True(waved);
+            Assert.True(front.GetBool("WaveEnd"));
+
+            bool bowed = false;                                         // walking cuts an action short
+            auto.PlayAnimation("Bow", 5f, () => bowed = true);
+            view.Move(Pos(player) + new Vector2(1, 0));
+            Engine.RunFrames(3);
+            Assert.True(bowed);
+        }
+    }
+}
