@@ -27,6 +27,8 @@ namespace Host
             Resources.RegisterPrefab(Parents + "Player", BuildPlayer);
             Resources.RegisterPrefab(Parents + "NPC", BuildNPC);
             Resources.RegisterPrefab("Prefabs/UI/TouchPointerUI", go => go.AddComponent<Animator>());
+            // The camera's rain (CameraFxControllerVC.SetRainFxToCamera drives the emission of its "Rain" particles).
+            Resources.RegisterPrefab("DirectionFx/FieldFx_Rain_TinStory", go => Scenes.Child<ParticleSystem>(go, "Rain"));
             foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
         }
 

@@ -65,8 +65,8 @@ namespace Welravia.Tests
         [Fact]
         public void ActorFunctionsSetTheActorFieldsOfAbsentObjects()
         {
-            Lua.Run("SetObjectStatus(\"Character\", \"Erik\", 2)");
-            Assert.Equal(2, DialogueLua.GetActorField("Erik", "Status").AsInt);
+            Lua.Run("SetObjectStatus(\"Character\", \"Erik\", 5)");
+            Assert.Equal(5, DialogueLua.GetActorField("Erik", "Status").AsInt);
             Lua.Run("SetFellow(\"Erik\", true)");
             Assert.True(DialogueLua.GetActorField("Erik", "IsPlayer").AsBool);
             Lua.Run("SetCharacterUnlocked(\"Raoul\", true)");

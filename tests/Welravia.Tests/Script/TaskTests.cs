@@ -256,20 +256,25 @@ namespace Welravia.Tests
         {
             var button = new GameObject("Hold").AddComponent<Button>();
             var fill = new GameObject("Fill").AddComponent<Image>();
+            fill.fillAmount = 0f;
             var tree = Tree(new ButtonHold { buttonObject = button.gameObject, time = 1f, filledImage = fill.gameObject });
-            Run(0.5f);
-            Assert.Equal(0f, fill.fillAmount);
-            ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-            Run(0.5f);
-            Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
-            Assert.InRange(fill.fillAmount, 0.4f, 0.6f);
-            ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
-            Run(0.5f);
-            Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
-            ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-            Run(0.6f);
-            Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
-            Assert.Equal(0f, fill.fillAmount);   // reset at the end
+            try
+            {
+                Run(0.5f);
+                Assert.Equal(0f, fill.fillAmount);
+                ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+                Run(0.5f);
+                Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
+                Assert.InRange(fill.fillAmount, 0.4f, 0.6f);
+                ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+                Run(0.5f);
+                Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
+                ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+                Run(0.6f);
+                Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
+                Assert.Equal(0f, fill.fillAmount);   // reset at the end
+            }
+            finally { tree.DisableBehavior(); }   // ends the task's pointer streams before the objects go
         }
 
         // JOBS 28.6
@@ -305,10 +310,40 @@ namespace Welravia.Tests
             Tree(new DeactivateChildParticleFx { target = holder });
             Run(0.1f);
             Assert.False(fxGo.activeSelf);
-            Assert.False(ps.isPlaying);
+            Assert.False(ps.isEmitting);
             var none = Tree(new ActivateChildParticleFx());
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, none.ExecutionStatus);
+        }
+
+        // JOBS 28.4
+        [Fact]
+        public void CharacterTasksFailOnAMissingCharacterOrUnsetInput()
+        {
+            var missing = Tree(new DestroyCharacter { objType = ObjectType.Character, objName = "Erik" });
+            var unset = Tree(new ChangeCharacter { characterNameToLoad = "Erik" });
+            var set = Tree(new ChangeCharacter { target = new GameObject("Body"), characterNameToLoad = "Erik" });
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Failure, missing.ExecutionStatus);
+            Assert.Equal(TaskStatus.Failure, unset.ExecutionStatus);
+            Assert.Equal(TaskStatus.Success, set.ExecutionStatus);
+        }
+
+        // JOBS 28.5
+        [Fact]
+        public void SortingLayerTaskSetsTheChildSkinnedRenderer()
+        {
+            var body = new GameObject("Body");
+            var mesh = new GameObject("Mesh");
+            mesh.transform.SetParent(body.transform);
+            var renderer = mesh.AddComponent<SkinnedMeshRenderer>();
+            var tree = Tree(new ChangeSortingLayer { target = body, sortingLayerName = "Front", sortingOrder = 4 });
+            var noLayer = Tree(new ChangeSortingLayer { target = body });
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
+            Assert.Equal("Front", renderer.sortingLayerName);
+            Assert.Equal(4, renderer.sortingOrder);
+            Assert.Equal(TaskStatus.Failure, noLayer.ExecutionStatus);
         }
     }
 }

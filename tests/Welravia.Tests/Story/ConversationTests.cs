@@ -123,6 +123,32 @@ namespace Welravia.Tests
             Assert.Equal(1.5f, DialogueLua.GetVariable("DialogueTimeScale").AsFloat);
         }
 
+        // JOBS 13.4: a gossip bark shows its lines over the speaker in the order of the caller's bark history, in Normal
+        // status only.
+        [Fact]
+        public void GossipBarksInOrderOnlyInNormalStatus()
+        {
+            var speaker = new GameObject("Erik");
+            var bark = Host.Scenes.Child<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>(speaker, "BarkUI");
+            var text = Host.Scenes.Child<TMPro.TextMeshProUGUI>(bark.gameObject, "Text");
+            var history = new BarkHistory(BarkOrder.Sequential);
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            Publish(new StartGossipCommand("GossipTouch/Erik", speaker.transform, null, history));
+            Run(0.1f);
+            Assert.True(string.IsNullOrEmpty(text.text));
+
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            var said = new List<string>();
+            for (int i = 0; i < 3; i++)
+            {
+                Publish(new StartGossipCommand("GossipTouch/Erik", speaker.transform, null, history));
+                Run(0.1f);
+                said.Add(text.text);
+            }
+            Assert.Equal(new[] { "Sing for me.", "The mask stays on.", "Sing for me." }, said);
+        }
+
         /// Plays the user: taps the continue button of the shown line each frame until the conversation ends.
         internal static bool TapThroughConversation(float maxSeconds = 20f)
         {

@@ -55,7 +55,7 @@ namespace Welravia.Tests
 
         // JOBS 18.2: the pause popup shows the current quest's title; it shows the menu bar directly when it opens and hides it when closed; after the quest completes its title is emptied.
         [Fact]
-        public void PausePopupShowsTheCurrentQuestAndLevelWithTheMenuBar()
+        public void PausePopupShowsTheCurrentQuestWithTheMenuBar()
         {
             DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
             var view = UI.Build<PauseUIView>("PauseUI", "Contents/QuestAndLevel/Text", "Contents/QuestAndLevel/TextQuestName",

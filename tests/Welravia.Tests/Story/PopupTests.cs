@@ -130,10 +130,43 @@ namespace Welravia.Tests
             Assert.Equal("Loaded.", text.text);
         }
 
-        // JOBS 14.6, 14.8: CloseModalPopupCommand hides the popup; the device Back key runs the top UI depth's callback,
-        // which closes the popup that is open.
+        // JOBS 14.2: activating a message piece shows it as the last sibling; resetting it empties its text, restores its
+        // alpha and hides it.
         [Fact]
-        public void CloseCommandAndBackKeyCloseThePopup()
+        public void MessagePieceResetEmptiesAndHidesIt()
+        {
+            var parent = new GameObject("Messages");
+            GameMessagePieceView first = null;
+            foreach (var name in new[] { "Piece1", "Piece2" })
+            {
+                var go = Host.Scenes.Child(parent, name);
+                go.SetActive(false);
+                var piece = go.AddComponent<GameMessagePieceView>();   // its serialized text and canvas group, as in the prefab
+                piece._MessageCanvasGroup = go.AddComponent<CanvasGroup>();
+                piece._TextMessage = Host.Scenes.Child<TextMeshProUGUI>(go, "TextMessage");
+                go.SetActive(true);
+                if (first == null) first = piece;
+            }
+            Run(0.1f);
+            var vm = first.GameMessagePiece;
+
+            vm.IsActive = true;
+            Assert.True(first.gameObject.activeSelf);
+            Assert.Equal(1, first.transform.GetSiblingIndex());
+            vm.TextMessage.text = "Quest unlocked";
+            vm.MessageCanvasGroup.alpha = 0.3f;
+
+            vm.ExecuteResetGameMessagePiece();
+            Assert.Equal("", vm.TextMessage.text);
+            Assert.Equal(1f, vm.MessageCanvasGroup.alpha);
+            Assert.False(first.gameObject.activeSelf);
+        }
+
+        // JOBS 14.6, 14.8: CloseModalPopupCommand hides the popup; the device Back key runs the top UI depth's callback,
+        // which closes the popup that is open; with none open, Back and Home open the pause popup in Normal, Back asks to
+        // quit in the main menu, and the keys do nothing during an event.
+        [Fact]
+        public void CloseCommandAndDeviceKeysCloseThePopupOrOpenPauseOrQuit()
         {
             Publish(new ShowModalPopupCommand { Header = "A", Button1Description = "OK" });
             Publish(new CloseModalPopupCommand());
@@ -145,6 +178,21 @@ namespace Welravia.Tests
             Run(0.1f);
             Assert.False(IsOpen);
             Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+
+            var asked = new List<string>();
+            uFrameKernel.EventAggregator.GetEvent<OpenPauseUICommand>().Subscribe(_ => asked.Add("pause"));
+            uFrameKernel.EventAggregator.GetEvent<ShowPredefinedPopupCommand>().Subscribe(c => asked.Add(c.PredefinedPopupType.ToString()));
+            Input.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Input.PressKey(KeyCode.Home);
+            Run(0.1f);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.MainMenu });
+            Input.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            Input.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Assert.Equal(new[] { "pause", "pause", "QuitGame" }, asked);
         }
     }
 }

@@ -94,6 +94,34 @@ namespace Welravia.Tests
             Assert.Null(Quests.CurQuestInfo);
         }
 
+        // JOBS 12.5: the direction conversation marks Direction_1 entry 1 Active and tracks it; completing it records it as
+        // the last completed direction and the entry Success; the unfinished direction stays tracked from entry 0 and the
+        // game is back in Normal. A load of saved data re-tracks the saved direction while it is Active.
+        [Fact]
+        public void DirectionEventIsTrackedCompletedAndReTrackedOnLoad()
+        {
+            var directions = MMTools.ConversationManager.DirectionManager;
+            DialogueManager.PlaySequence("StartEvent(Direction/Raoul)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.Equal(GameStatus.Event, GameManager.GameStatus);
+            Assert.Equal(QuestState.Active, QuestLog.GetQuestEntryState("Direction_1", 1));
+            Assert.Equal("Direction_1_1", directions.CurDirectionInfo.FullName);
+
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 2f), "status: " + GameManager.GameStatus);
+            Assert.Equal("Direction_1", DialogueLua.GetVariable("LastCompletedDirectionMainName").AsString);
+            Assert.Equal("Direction_1_1", DialogueLua.GetVariable("LastCompletedDirectionFullName").AsString);
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Direction_1", 1));
+            Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Direction_1"));
+            Assert.Equal("Direction_1_0", directions.CurDirectionInfo.FullName);
+
+            Publish(new RefreshDirectionCommand { Argument = null });
+            Assert.Null(directions.CurDirectionInfo);
+            DialogueLua.SetVariable("LastSavedDirectionFullName", "Direction_1_1");
+            Publish(new LoadDSDataEvent { State = EventState.Completed });
+            Assert.Equal("Direction_1_0", directions.CurDirectionInfo.FullName);
+        }
+
         // JOBS 12.6: a chapter change sets CurChapter, raises the story-order chapter only upwards, and announces it.
         [Fact]
         public void ChapterChangeSetsTheChapterAndRaisesTheStoryOrderOnlyUpwards()

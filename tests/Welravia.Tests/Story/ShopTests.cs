@@ -97,6 +97,26 @@ namespace Welravia.Tests
             Assert.False(bundle.purchasedImage.gameObject.activeSelf);
         }
 
+        // JOBS 15.4: restoring purchases does nothing off Apple platforms; on iOS the store's restore runs and its success
+        // is reported in a modal.
+        [Fact]
+        public void RestorePurchasesRunsOnlyOnApplePlatformsAndReportsTheResult()
+        {
+            var popups = new List<string>();
+            uFrameKernel.EventAggregator.GetEvent<ShowModalPopupCommand>().Subscribe(c => popups.Add(c.Description));
+
+            IAPHelper.RestorePurchases();
+            Assert.Empty(popups);
+
+            var platform = Application.platform;
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            try { IAPHelper.RestorePurchases(); }
+            finally { Application.platform = platform; }
+            var succeeded = ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_PurchaseRecovery_Succeed);
+            Assert.False(string.IsNullOrEmpty(succeeded));
+            Assert.Equal(new[] { succeeded }, popups);
+        }
+
         // JOBS 15.6: the promotion banner opens with the all-in-one countdown (24 h from its first showing), a tap opens the
         // shop, and it closes once all-in-one is bought; once the window has passed the banner button hides.
         [Fact]

@@ -1,3 +1,4 @@
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
 
@@ -117,6 +118,38 @@ namespace Welravia.Tests
             camera.transform.position = new Vector3(4, 5, -10);
             Publish(new EndingSceneStartEvent());
             Assert.Equal(new Vector3(0, 0, -10), camera.transform.position);
+        }
+
+        // JOBS 21.8
+        [Fact]
+        public void RainIsAttachedToTheCameraItsEmissionEasedToACountAndItIsCleared()
+        {
+            DialogueManager.PlaySequence("CreateRainFx()");
+            Engine.Tick(1f / 30);
+            var rain = Camera.main.transform.Find("FieldFx_Rain_TinStory(Clone)/Rain") ?? FindRain();
+            Assert.NotNull(rain);
+            var emission = rain.GetComponent<ParticleSystem>().emission;
+            Assert.Equal(0f, emission.rateOverTime.constant);
+
+            DialogueManager.PlaySequence("ControlRainFx(100, 1)");
+            Run(0.5f);
+            Assert.InRange(emission.rateOverTime.constant, 30f, 70f);
+            Run(0.7f);
+            Assert.Equal(100f, emission.rateOverTime.constant);
+
+            DialogueManager.PlaySequence("ClearRainFx()");
+            Engine.RunFrames(2);
+            Assert.True(rain == null);
+            DialogueManager.PlaySequence("ControlRainFx(20, 0)");      // creates the rain again when needed
+            Engine.RunFrames(2);
+            Assert.NotNull(FindRain());
+        }
+
+        static Transform FindRain()
+        {
+            foreach (var ps in Camera.main.GetComponentsInChildren<ParticleSystem>(true))
+                if (ps.name == "Rain") return ps.transform;
+            return null;
         }
     }
 }

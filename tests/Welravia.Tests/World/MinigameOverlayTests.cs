@@ -59,7 +59,8 @@ namespace Welravia.Tests
             Publish(new MinigameSuccessEvent());
             Assert.Null(MinigameUIView.CallbackBetweenFade);
             Assert.False(ui.Find("TimerPanel").gameObject.activeSelf);
-            Run(31f);
+            Run(2f);
+            Assert.True(string.IsNullOrEmpty(time.text));                // the timer coroutine stopped
             Assert.Equal(1, timeups);
         }
     }

@@ -177,5 +177,24 @@ namespace Welravia.Tests
             Engine.RunFrames(3);
             Assert.True(bowed);
         }
+
+        // JOBS 20.7
+        [Fact]
+        public void TheThinkIconShowsInNormalStatusAndAGossipLineIsUsedOnlyOnceALevel()
+        {
+            var icon = player.transform.Find("TriggerIcon").GetComponent<Canvas>();
+            Assert.True(icon.enabled);                                  // GossipTouch/Christine has a line
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            Assert.False(icon.enabled);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            Assert.True(icon.enabled);
+
+            string barked = null;
+            uFrameKernel.EventAggregator.GetEvent<StartGossipCommand>().Subscribe(c => barked = c.conversationTitle);
+            icon.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal("GossipTouch/Christine", barked);
+            Run(5f);
+            Assert.False(icon.enabled);                                 // its only line was used in this level
+        }
     }
 }

@@ -1,0 +1,249 @@
+using PixelCrushers.DialogueSystem;
+using PixelCrushers.DialogueSystem.SequencerCommands;
+using UnityEngine;
+using Xunit;
+using static Welravia.Tests.ScriptTestUtil;
+
+namespace Welravia.Tests
+{
+    public class SequencerTests : GameTest
+    {
+        static Sequencer Play(string sequence) { return DialogueManager.PlaySequence(sequence); }
+
+        static CameraFxControllerVC Fx { get { return Camera.main.GetComponent<CameraFxControllerVC>(); } }
+
+        // JOBS 29.13
+        [Fact]
+        public void MinigameCommandWaitsForTheFinishCommandBeforeTheNextCommandRuns()
+        {
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
+            var seq = Play("StartMinigame()->Message(Done); SetObjectStatus(Character, Erik, 5)@Message(Done)");
+            Run(1f);
+            Assert.True(seq.IsPlaying);
+            Assert.Equal(GameStatus.Minigame, GameManager.GameStatus);
+            Assert.NotEqual(5, DialogueLua.GetActorField("Erik", "Status").AsInt);
+
+            Publish(new FinishMinigameCommand());
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(GameStatus.Event, GameManager.GameStatus);
+            Assert.Equal(5, DialogueLua.GetActorField("Erik", "Status").AsInt);
+
+            var starts = Capture<StartMinigameCommand>();
+            var tap = Play("QTETap(3)");
+            Run(0.2f);
+            Assert.True(tap.IsPlaying);
+            Assert.Equal(MinigameCategory.Tap, Assert.Single(starts).MinigameCategory);
+            Assert.Equal(3, starts[0].MinigameNumber);
+        }
+
+        // JOBS 29.3
+        [Fact]
+        public void ObjectStatusAndPlayerCharacterChangeOnlyWhenDifferent()
+        {
+            var changes = Capture<SetPlayerCharacterCommand>();
+            var seq = Play("SetObjectStatus(Character, Raoul, 3); ChangePlayer(Christine)");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(3, DialogueLua.GetActorField("Raoul", "Status").AsInt);
+            Assert.Empty(changes);
+            Play("ChangePlayer(Raoul)");
+            Run(0.2f);
+            Assert.Equal(PlayableCharacter.Raoul, Assert.Single(changes).PlayerCharacter);
+            DialogueLua.SetActorField("Player", "PlayerCharacter", "Raoul");
+            Play("ChangePlayer(Raoul)");
+            Run(0.2f);
+            Assert.Single(changes);
+        }
+
+        // JOBS 29.5
+        [Fact]
+        public void FollowAndStopFollowPublishTheirCommands()
+        {
+            var follows = Capture<FollowTargetCommand>();
+            var stops = Capture<StopFollowingCommand>();
+            Play("FollowTarget(Erik, Player); StopFollow(Raoul)");
+            Run(0.2f);
+            Assert.Equal("Erik", Assert.Single(follows).SubjectNameInUnity);
+            Assert.Equal("Player", follows[0].TargetNameInUnity);
+            Assert.Single(stops);
+        }
+
+        // JOBS 29.6
+        [Fact]
+        public void ZoomPublishesTheZoomAndWaitsForItsEnd()
+        {
+            var zooms = Capture<ZoomCameraCommand>();
+            var seq = Play("Zoom(2, 1)");
+            Run(0.5f);
+            Assert.True(seq.IsPlaying);
+            Run(0.7f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(2f, Assert.Single(zooms).ratio);
+            Assert.Equal(1f, zooms[0].duration);
+            Assert.False(zooms[0].targetPosition.HasValue);
+
+        }
+
+        // JOBS 29.7
+        [Fact]
+        public void FadeOutAndScreenFiltersWaitForTheFilterAndClear()
+        {
+            var seq = Play("FadeOut(1)");
+            Run(0.5f);
+            Assert.True(seq.IsPlaying);
+            Run(0.7f);
+            Assert.False(seq.IsPlaying);
+            Assert.True(Fx.colorFilterFull_active);
+            Assert.Equal(Color.black, Fx.colorFilterFull_material.GetColor(CameraFxControllerVC.ShaderoMaterialProperty_Color));
+
+            Play("FadeIn(0.5); SetCornerFilter(red, 0.5)");
+            Run(1f);
+            Assert.False(Fx.colorFilterFull_active);
+            Assert.True(Fx.colorFilterCorner_active);
+            Assert.Equal(ColorPalette.GetColor("red"), Fx.colorFilterCorner_material.GetColor(CameraFxControllerVC.ShaderoMaterialProperty_Color));
+            var clear = Play("SetCornerFilter(unknown, 0.5)");
+            Run(1f);
+            Assert.False(clear.IsPlaying);
+            Assert.False(Fx.colorFilterCorner_active);
+        }
+
+        // JOBS 29.8
+        [Fact]
+        public void FilterCommandsSetAndClearTheirScreenFilters()
+        {
+            var seq = Play("SetGrayscaleFilter(true, 0.5); SetSepiaFilter(true); SetFOWFilter(0.5, 0.5)");
+            Run(0.2f);
+            Assert.True(seq.IsPlaying);
+            Run(0.6f);
+            Assert.False(seq.IsPlaying);
+            Assert.True(Fx.screenFilterGrayscale_active && Fx.screenFilterSepia_active && Fx.screenFilterFOW_active);
+            Play("SetGrayscaleFilter(false, 0.2); SetSepiaFilter(false); SetFOWFilter(1, 0.2)");
+            Run(0.8f);
+            Assert.False(Fx.screenFilterGrayscale_active || Fx.screenFilterSepia_active || Fx.screenFilterFOW_active);
+        }
+
+        // JOBS 29.10
+        [Fact]
+        public void EventMusicIsRememberedOnTheQuestAndClearedAgain()
+        {
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            var sets = Capture<SetMusicCommand>();
+            var seq = Play("SetEventMusic(Opera_Theme)");
+            Assert.True(RunUntil(() => !seq.IsPlaying, 5f));
+            Assert.Equal(SoundLayer.Event, Assert.Single(sets).SoundLayer);
+            Assert.Equal("Opera_Theme", DialogueLua.GetQuestField("Quest_1", "LastEventMusicPlayPoint").AsString);
+            var clear = Play("ClearEventMusic()");
+            Assert.True(RunUntil(() => !clear.IsPlaying, 5f));
+            Assert.True(string.IsNullOrEmpty(DialogueLua.GetQuestField("Quest_1", "LastEventMusicPlayPoint").AsString));
+        }
+
+        // JOBS 29.11
+        [Fact]
+        public void SoundCommandsPublishTheirSoundCommands()
+        {
+            var sounds = Capture<PlayEffectSoundCommand>();
+            var volumes = Capture<SetVolumeCommand>();
+            var seq = Play("PlayEffectSound(button); SetVolume(Music, 5, 1)");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal("button", Assert.Single(sounds).SoundName);
+            Assert.Equal("Music", Assert.Single(volumes).ChannelName);
+            Assert.Equal(5f, volumes[0].Volume);
+            Assert.Equal(1f, volumes[0].Duration);
+        }
+
+        // JOBS 29.14
+        [Fact]
+        public void StartConversationStartsOnlyAValidConversation()
+        {
+            var seq = Play("StartConversation(Quest/Erik)");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.False(DialogueManager.IsConversationActive);
+            Play("StartConversation(Action/Erik)");
+            Run(0.2f);
+            Assert.True(DialogueManager.IsConversationActive);
+        }
+
+        // JOBS 29.16
+        [Fact]
+        public void EndingGossipSetsTheLuaFlagAndRateAppWaitsForTheMainMenu()
+        {
+            var gossip = Capture<ShowEndingGossipCommand>();
+            var modals = Capture<ShowModalPopupCommand>();
+            Play("ShowEndingGossip(); ShowRateAppPopup()");
+            Run(0.2f);
+            Assert.True(DialogueLua.GetVariable("CanEndingGossip").AsBool);
+            Assert.Single(gossip);
+            Assert.Empty(modals);
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.MainMenu });
+            Assert.True(RunUntil(() => modals.Count > 0, 3f));
+        }
+
+        // JOBS 29.17
+        [Fact]
+        public void TestCommandQueuesFourMessagesInOrderAndTheTemplateStops()
+        {
+            var messages = Capture<EnqueueGameMessageCommand>();
+            var seq = Play("Test(); Templetet()");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(new[] { "Hello", "Hello2", "Hello3", "Hello4" }, messages.ConvertAll(m => m.MessageInfo.Message).ToArray());
+            Assert.All(messages, m => Assert.Equal(GameMessageType.Achievement, m.MessageInfo.MessageType));
+        }
+
+        // JOBS 29.9
+        [Fact]
+        public void FxCommandsSpawnPlayStopAndClearANamedFx()
+        {
+            Play("GenerateFx(Spark, Fx_Spark, 1, 2, false, 0)");
+            Run(0.2f);
+            var fx = GameObject.Find("FxRoot").transform.Find("Spark");
+            Assert.NotNull(fx);
+            Assert.False(fx.gameObject.activeSelf);
+            Assert.Equal(new Vector3(-1f, 1.5f, 2.99f), fx.position);
+            Play("PlayFx(Spark)");
+            Run(0.2f);
+            Assert.True(fx.gameObject.activeSelf);
+            Play("StopFx(Spark)");
+            Run(0.2f);
+            Assert.False(fx.gameObject.activeSelf);
+            Play("ClearFx()");
+            Run(0.2f);
+            Assert.Null(GameObject.Find("FxRoot").transform.Find("Spark"));
+        }
+
+        // JOBS 29.12
+        [Fact]
+        public void DialogueBoxCommandsPublishAndShowItemWaitsItsDuration()
+        {
+            var shakes = Capture<ShakePortraitCommand>();
+            var items = Capture<ShowDialogueItemCommand>();
+            Play("ShakePortrait(Christine, 1, 0, 5, 0.5); ShakePortrait(Erik, 1, 0, 5, 0.5)");
+            Run(0.2f);
+            Assert.Equal(new[] { ShakePortraitCommand.ShakeTarget.PC, ShakePortraitCommand.ShakeTarget.NPC }, shakes.ConvertAll(c => c.target).ToArray());
+
+            var seq = Play("ShowDialogueItem(Letter, 1)");
+            Run(0.5f);
+            Assert.True(seq.IsPlaying);
+            Assert.Equal("Letter", Assert.Single(items).dialogueItemName);
+            Run(0.7f);
+            Assert.False(seq.IsPlaying);
+        }
+
+        // JOBS 29.15
+        [Fact]
+        public void GoToMainMenuWipesProgressAndLeavesTheCurrentScene()
+        {
+            var resets = Capture<ResetAllDataCommand>();
+            var transitions = Capture<SceneTransitionCommand>();
+            Play("GoToMainMenu()");
+            Run(0.1f);
+            Assert.Single(resets);
+            var t = Assert.Single(transitions);
+            Assert.Equal("MainMenuScene", t.LoadSceneName);
+            Assert.Equal(LoadingType.BlackScreen, t.LoadingType);
+        }
+    }
+}
