@@ -132,9 +132,9 @@ namespace Welravia
                 {
                     if (trees[i].Group == 0)
                     {
-                        trees[0].SetVariableValue("minigameMsg", "MinigameMsg_Runaway_" + minigameNumber);
-                        trees[0].SetVariableValue("failMinigameMsg", "MinigameMsg_Runaway_Fail_" + minigameNumber);
-                        trees[0].SetVariableValue("clearMinigameMsg", "MinigameMsg_Runaway_Clear_" + minigameNumber);
+                        trees[i].SetVariableValue("minigameMsg", "MinigameMsg_Runaway_" + minigameNumber);
+                        trees[i].SetVariableValue("failMinigameMsg", "MinigameMsg_Runaway_Fail_" + minigameNumber);
+                        trees[i].SetVariableValue("clearMinigameMsg", "MinigameMsg_Runaway_Clear_" + minigameNumber);
                     }
                     else if (trees[i].Group == 2)
                     {

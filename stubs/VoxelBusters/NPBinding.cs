@@ -120,5 +120,15 @@ namespace VoxelBusters.NativePlugins
         public void SetLong(string _key, long _value) { Store[_key] = _value; }
         public void SetDouble(string _key, double _value) { Store[_key] = _value; }
         public void RemoveKey(string _key) { Store.Remove(_key); }
+
+        // Stand-in only: another device (or the store) changed these keys of the signed-in account's data to the
+        // given values; the service reports it as the native side does.
+        public void ChangeExternally(eCloudDataStoreValueChangeReason reason, params KeyValuePair<string, string>[] changes)
+        {
+            foreach (var c in changes) Store[c.Key] = c.Value;
+            var keys = new string[changes.Length];
+            for (int i = 0; i < changes.Length; i++) keys[i] = changes[i].Key;
+            if (KeyValueStoreDidChangeExternallyEvent != null) KeyValueStoreDidChangeExternallyEvent(reason, keys);
+        }
     }
 }

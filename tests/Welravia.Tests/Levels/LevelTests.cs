@@ -60,6 +60,7 @@ namespace Welravia.Tests
             var setup = Record<LevelSceneSetupEvent>();
             var ready = Record<LevelStartReadyEvent>();
             var statuses = Record<GameStatusChangedEvent>();
+            var playerCharacters = Record<SetPlayerCharacterCommand>();
 
             TapToStart();
             Assert.True(RunUntil(Started, 20f), "level not started");
@@ -75,6 +76,7 @@ namespace Welravia.Tests
             Assert.Equal("Hall1910", Lua("CurLevelName"));
             Assert.Equal("Opera1910", Lua("CurLevelGroupName"));
             Assert.Equal("1910", Lua("CurWorldGroupName"));
+            Assert.Equal(PlayableCharacter.Christine, Assert.Single(playerCharacters).PlayerCharacter);   // the quest's start character
 
             var player = GameObject.Find(CharactersPath + "Player").GetComponent<PlayerView>();
             Assert.True(player.gameObject.activeInHierarchy);
@@ -144,6 +146,7 @@ namespace Welravia.Tests
             ToMainMenu();
             var setup = Record<LevelSceneSetupEvent>();
             var ready = Record<LevelStartReadyEvent>();
+            var playerCharacters = Record<SetPlayerCharacterCommand>();
             Publish(new SceneTransitionCommand
             {
                 UnloadSceneName = "MainMenuScene", LoadSceneName = "Level_Stage", LoadingType = LoadingType.BlackScreen,
@@ -155,6 +158,7 @@ namespace Welravia.Tests
             Assert.Equal("Stage", Lua("CurLevelName"));
             Assert.Equal(LevelSceneSetupEventState.Instantiated, setup.Last().State);
             Assert.Null(GameObject.Find(CharactersPath + "Player"));
+            Assert.Empty(playerCharacters);                                    // the settings name no player character
             Assert.True(DialogueManager.IsConversationActive);
             Assert.Equal(GameStatus.Event, GameManager.GameStatus);
         }

@@ -3,7 +3,6 @@ using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using uFrame.MVVM;
 using Xunit;
 
 namespace Welravia.Tests
@@ -17,8 +16,7 @@ namespace Welravia.Tests
         public CloudTests()
         {
             NPBinding.SignedInAccount = "player@device";
-            var controller = (CloudServiceUIController)MVVMKernelExtensions.ControllerFor(typeof(CloudServiceUIViewModel));
-            cloudUI = controller.CreateCloudServiceUI();
+            cloudUI = uFrame.Kernel.uFrameKernel.Container.Resolve<CloudServiceUIViewModel>("CloudServiceUI");   // the screen's shared view model
         }
 
         static VoxelBusters.NativePlugins.CloudServices Cloud { get { return NPBinding.CloudServices; } }
@@ -128,6 +126,25 @@ namespace Welravia.Tests
             Assert.Equal(3, DialogueLua.GetVariable("CurChapter").AsInt);
             Assert.Equal(2, Deletable.endingCount);
             Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
+        }
+
+        // JOBS 4.14: when another device changes the purchase or reward lists, the cloud gets the union of its and
+        // the local lists; a quota violation also shows a "Data Conflict" message.
+        [Fact]
+        public void ExternalChangesKeepTheUnionOfPurchases()
+        {
+            var modals = Record<ShowModalPopupCommand>();
+            EncryptedStorage.AddProductToPurchasedNCVMProductList("Quest_4");
+            Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.SERVER,
+                new System.Collections.Generic.KeyValuePair<string, string>(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1"));
+            Assert.Equal("Quest_4/Illust_1", Cloud.GetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT));
+            Assert.Empty(modals);
+
+            EncryptedStorage.GetNonRepeatableProductReward("Reward_FacebookLike");
+            Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.QUOTA_VIOLATION,
+                new System.Collections.Generic.KeyValuePair<string, string>(CloudServiceUIController.KEY_REWARDED_NR_REWARD_PRODUCT, "Reward_TwitterFollow"));
+            Assert.Equal("Reward_FacebookLike/Reward_TwitterFollow", Cloud.GetString(CloudServiceUIController.KEY_REWARDED_NR_REWARD_PRODUCT));
+            Assert.StartsWith("Data Conflict!", Assert.Single(modals).Description);
         }
 
         // JOBS 4.13: deleting the cloud save removes every key and synchronises.

@@ -69,22 +69,6 @@ namespace Welravia.Tests
             Assert.Single(stops);
         }
 
-        // JOBS 29.6
-        [Fact]
-        public void ZoomPublishesTheZoomAndWaitsForItsEnd()
-        {
-            var zooms = Capture<ZoomCameraCommand>();
-            var seq = Play("Zoom(2, 1)");
-            Run(0.5f);
-            Assert.True(seq.IsPlaying);
-            Run(0.7f);
-            Assert.False(seq.IsPlaying);
-            Assert.Equal(2f, Assert.Single(zooms).ratio);
-            Assert.Equal(1f, zooms[0].duration);
-            Assert.False(zooms[0].targetPosition.HasValue);
-
-        }
-
         // JOBS 29.7
         [Fact]
         public void FadeOutAndScreenFiltersWaitForTheFilterAndClear()

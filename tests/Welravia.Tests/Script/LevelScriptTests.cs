@@ -1,0 +1,136 @@
+using Assets.UltimateIsometricToolkit.Scripts.Core;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    /// Sequencer commands and tasks that act on a started level (Level_Hall1910, the player at its entrance).
+    public class LevelScriptTests : GameTest
+    {
+        public LevelScriptTests()
+        {
+            Run(1f);   // the intro's first second
+            Publish(new SceneTransitionCommand
+            {
+                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
+                SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
+            });
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level did not start");
+        }
+
+        static Sequencer Play(string sequence) { return DialogueManager.PlaySequence(sequence); }
+
+        static GameObject Character(string name) { return MMTools.GetObject(ObjectType.Character, name); }
+
+        static Vector3 EntranceIso { get { return GameObject.Find("_GameSceneRoot/Field/Entrances/Entrance_Hall1910").GetComponent<IsoTransform>().Position; } }
+
+        // JOBS 29.1, 29.2
+        [Fact]
+        public void AppearPlacesACharacterThatCanBeTurnedMovedAndDestroyed()
+        {
+            DialogueLua.SetActorField("Erik", "Status", 1);
+            DialogueLua.SetActorField("Raoul", "Status", 0);
+            var seq = Play("Appear(Character, Erik, Entrance, Entrance_Hall1910, false, 7); Appear(Character, Raoul, Entrance, Entrance_Hall1910, false, 2)");
+            Assert.True(RunUntil(() => !seq.IsPlaying, 3f));
+            var erik = Character("Erik");
+            Assert.NotNull(erik);
+            Assert.Null(Character("Raoul"));   // status 0: not in the level
+            Assert.Equal("Characters", erik.transform.parent.name);
+            Assert.Equal(EntranceIso, erik.GetComponent<IsoTransform>().Position);
+            Assert.Equal(ObjectDirection.RightDown, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+
+            Character("Player").GetComponent<IsoTransform>().Position = EntranceIso + new Vector3(2, 0, 1);
+            Play("SetCharacterPosition(Erik, Player, 5)");
+            Run(0.2f);
+            Assert.Equal(EntranceIso + new Vector3(2, 0, 1), erik.GetComponent<IsoTransform>().Position);
+            Assert.Equal(ObjectDirection.RightUp, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+            Play("SetCharacterDirection(Erik, 3)");
+            Run(0.2f);
+            Assert.Equal(ObjectDirection.LeftUp, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+
+            var destroy = Play("DestroyCharacter(Erik, false)");
+            Assert.True(RunUntil(() => !destroy.IsPlaying, 3f));
+            Assert.Null(Character("Erik"));
+        }
+
+        // JOBS 29.6
+        [Fact]
+        public void ZoomScalesTheLevelCameraByTheRatio()
+        {
+            var cam = Camera.main;
+            float size = cam.orthographicSize;
+            var seq = Play("Zoom(2, 1)");
+            Run(0.5f);
+            Assert.True(seq.IsPlaying);
+            Run(0.7f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(size / 2, cam.orthographicSize, 3);
+        }
+
+        // JOBS 29.14
+        [Fact]
+        public void ActivateBehaviorTreeEnablesTheTreesOfTheNamedObject()
+        {
+            var player = Character("Player");
+            var tree = player.AddComponent<BehaviorTree>();
+            tree.AddTask(new DisablePlayerContol());
+            tree.enabled = false;
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Inactive, tree.ExecutionStatus);
+            Play("ActivateBehaviorTree(Character, Player)");
+            Run(0.2f);
+            Assert.True(tree.enabled);
+            Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
+        }
+
+        // JOBS 28.17
+        [Fact]
+        public void PlayerControlTasksBlockAndFreeThePlayer()
+        {
+            var block = new GameObject("Tree").AddComponent<BehaviorTree>();
+            block.AddTask(new DisablePlayerContol());
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Success, block.ExecutionStatus);
+            Assert.True(MMTools.Player.BasePlayer.ForceBlockControl);
+            var free = new GameObject("Tree").AddComponent<BehaviorTree>();
+            free.AddTask(new EnablePlayerContol());
+            Run(0.1f);
+            Assert.False(MMTools.Player.BasePlayer.ForceBlockControl);
+        }
+
+        // JOBS 29.15
+        [Fact]
+        public void ChangeLevelWaitsUntilTheNextLevelHasStarted()
+        {
+            var seq = Play("ChangeLevel(Front1910)");
+            Run(0.5f);
+            Assert.True(seq.IsPlaying);
+            Assert.True(RunUntil(() => !seq.IsPlaying, 20f), "ChangeLevel did not stop");
+            Assert.True(SceneManager.GetSceneByName("Level_Front1910").isLoaded);
+            Assert.False(SceneManager.GetSceneByName("Level_Hall1910").isLoaded);
+        }
+
+        // JOBS 29.4
+        [Fact]
+        public void PlayAnimationSetsTheTriggerAndItsEndTriggerAfterTheRecoverTime()
+        {
+            var front = Character("Player").GetComponentInChildren<Anima2dCharacterAutoAction>().transform.Find("Front").GetComponent<Animator>();
+            var seq = Play("PlayAnimation(Player, Bow, 0.5, true)");
+            Run(0.2f);
+            Assert.True(seq.IsPlaying);
+            Assert.True(front.GetBool("Bow"));
+            Assert.False(front.GetBool("BowEnd"));
+            Run(0.5f);
+            Assert.False(seq.IsPlaying);
+            Assert.True(front.GetBool("BowEnd"));
+
+            Play("StopLoopAnimation(Player, Sit)");
+            Run(0.1f);
+            Assert.True(front.GetBool("SitEnd"));
+        }
+    }
+}
