@@ -50,6 +50,7 @@ namespace Welravia
         
         public override void Load()
         {
+            Container.RegisterViewModelManager<BaseDebugUIViewModel>(new ViewModelManager<BaseDebugUIViewModel>());
             Container.RegisterViewModelManager<BaseConvenienceDebugUIViewModel>(new ViewModelManager<BaseConvenienceDebugUIViewModel>());
             Container.RegisterController<BaseConvenienceDebugUIController>(this.BaseConvenienceDebugUIController);
             Container.RegisterViewModelManager<ConvenienceDebugUIViewModel>(new ViewModelManager<ConvenienceDebugUIViewModel>());

@@ -19,6 +19,7 @@ namespace Welravia.Tests
         {
             DataDir = Path.Combine(Path.GetTempPath(), "welravia-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataDir);
+            UnityEngine.Random.InitState(1);   // the same draws in every run
             if (boot)
             {
                 Boot.Start(DataDir);

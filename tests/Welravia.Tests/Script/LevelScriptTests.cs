@@ -28,7 +28,7 @@ namespace Welravia.Tests
 
         static Vector3 EntranceIso { get { return GameObject.Find("_GameSceneRoot/Field/Entrances/Entrance_Hall1910").GetComponent<IsoTransform>().Position; } }
 
-        // JOBS 29.1, 29.2
+        // JOBS 29.1, 29.2, 30.2
         [Fact]
         public void AppearPlacesACharacterThatCanBeTurnedMovedAndDestroyed()
         {
@@ -41,6 +41,7 @@ namespace Welravia.Tests
             Assert.Null(Character("Raoul"));   // status 0: not in the level
             Assert.Equal("Characters", erik.transform.parent.name);
             Assert.Equal(EntranceIso, erik.GetComponent<IsoTransform>().Position);
+            Assert.Same(Character("Player"), Character("Christine"));   // the player character answers to "Player"
             Assert.Equal(ObjectDirection.RightDown, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
 
             Character("Player").GetComponent<IsoTransform>().Position = EntranceIso + new Vector3(2, 0, 1);

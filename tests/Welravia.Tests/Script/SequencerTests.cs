@@ -229,5 +229,23 @@ namespace Welravia.Tests
             Assert.Equal("MainMenuScene", t.LoadSceneName);
             Assert.Equal(LoadingType.BlackScreen, t.LoadingType);
         }
+
+        // JOBS 29.12
+        [Fact]
+        public void ContinueAdvancesTheDialogueOnlyOnceTheLineSequenceIsDone()
+        {
+            Run(1f);   // the intro's first second (its data load resets the Lua state)
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            Play("StartConversation(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Play("Continue()");                 // the first line's Delay(1) still runs: ignored
+            Run(1.5f);
+            Assert.True(DialogueManager.IsConversationActive);
+            Play("Continue()");                 // to the reply
+            Run(1.5f);
+            Assert.True(DialogueManager.IsConversationActive);
+            Play("Continue()");                 // past the last line
+            Assert.True(RunUntil(() => !DialogueManager.IsConversationActive, 1f), "conversation did not end");
+        }
     }
 }

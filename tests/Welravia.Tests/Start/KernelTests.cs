@@ -95,7 +95,6 @@ namespace Welravia.Tests
         [Fact]
         public void DebugLoaderRegistersTheDebugUi()
         {
-            // Their view models' Initialize also needs a "BaseDebugUI" manager no loader registers: only the registration is checked.
             Assert.IsType<BaseConvenienceDebugUIController>(Resolve<Controller>("BaseConvenienceDebugUIController"));
             Assert.IsType<ConvenienceDebugUIController>(Resolve<Controller>("ConvenienceDebugUIController"));
             Assert.NotNull(Resolve<IViewModelManager>("BaseConvenienceDebugUI"));

@@ -8,6 +8,14 @@ namespace Welravia.Tests
 {
     public class LocalizationTests : GameTest
     {
+        readonly string language = Localization.Language;
+
+        public override void Dispose()
+        {
+            Localization.Language = language;
+            base.Dispose();
+        }
+
         // A label object that is built inactive, so the localizer's Awake runs once it is set up and activated.
         static GameObject InactiveLabel(out TextMeshProUGUI label)
         {

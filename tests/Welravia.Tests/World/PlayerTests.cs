@@ -58,6 +58,7 @@ namespace Welravia.Tests
         {
             var basePlayer = player.GetComponent<BasePlayerView>().BasePlayer;
             Assert.True(basePlayer.IsControllable);
+            Assert.False(Camera.main.GetComponent<AudioListener>().enabled);   // the player hears instead
             Tap(Pos(player) + new Vector2(3, 0));
             Engine.Tick(1f / 30);
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
@@ -99,7 +100,7 @@ namespace Welravia.Tests
 
         // JOBS 20.11
         [Fact]
-        public void CharactersWalkAtTheirActorSpeedAndArePlacedAndStoppedByTheGame()
+        public void CharactersWalkAtTheirActorSpeedArePlacedStoppedAndFollowOthers()
         {
             var view = player.GetComponent<BaseCharacterView>();
             Assert.Equal(2f, agent.maxSpeed);                       // actor field Speed of Christine
@@ -115,6 +116,23 @@ namespace Welravia.Tests
             Assert.Equal(new Vector3(1, 0, 2), view.isoTransform.Position);
             var unity = new Vector3(1, 0, 2).IsoToUnitySpace();
             Assert.True(Vector2.Distance(Pos(player), unity) < 0.01f);
+
+            // Follow: Erik's child tree "FollowTarget" gets the target and runs until told to stop.
+            var erik = MMTools.CreateObject(ObjectType.Character, "Erik", new Vector3(3, 0, 3), false, ObjectDirection.LeftDown);
+            var treeObject = new GameObject("FollowTarget");
+            treeObject.transform.SetParent(erik.transform, false);
+            var follow = treeObject.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            follow.BehaviorName = "FollowTarget";
+            follow.StartWhenEnabled = false;
+            follow.AddTask(new ChaseTarget { target = erik, speed = 1f, duration = 10f });
+            Engine.RunFrames(2);
+            Publish(new FollowTargetCommand { SubjectNameInUnity = "Erik", TargetNameInUnity = "Player" });
+            Assert.Same(player, follow.GetVariable("target").GetValue());
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
+            Publish(new StopFollowingCommand { SubjectNameInUnity = "Raoul" });      // another character: no effect
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
+            Publish(new StopFollowingCommand { SubjectNameInUnity = "Erik" });
+            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
         }
 
         // JOBS 20.12
