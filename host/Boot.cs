@@ -179,7 +179,7 @@ namespace Host
             Scenes.SetField(cameraManager, "_CameraFxControllerVC", mainCamera.AddComponent<CameraFxControllerVC>());
             var uiCamera = new GameObject("UICamera");
             uiCamera.tag = "UICamera";
-            uiCamera.AddComponent<Camera>();
+            uiCamera.AddComponent<Camera>().orthographic = true;   // the UI camera maps screen points to the UI plane (ScreenToWorldPoint)
             var uiCameraManager = uiCamera.AddComponent<UICameraManagerView>();
             Scenes.SetField(uiCameraManager, "_UICameraFxControllerVC", uiCamera.AddComponent<UICameraFxControllerVC>());
 

@@ -29,8 +29,25 @@ namespace Host
             Resources.RegisterPrefab("Prefabs/UI/TouchPointerUI", go => go.AddComponent<Animator>());
             // The camera's rain (CameraFxControllerVC.SetRainFxToCamera drives the emission of its "Rain" particles).
             Resources.RegisterPrefab("DirectionFx/FieldFx_Rain_TinStory", go => Scenes.Child<ParticleSystem>(go, "Rain"));
+            // FX attached to objects (GenerateFxToTarget): a looping particle, a one-shot one replayed by its ParticleLooper,
+            // and a one-shot one without a looper (which the FX service refuses).
+            Resources.RegisterPrefab("DirectionFx/Fx_Loop", go => Particle(go, true));
+            Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
+            Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
             foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
+            // The debug canvas the intro adds in debug builds (its root view shows and hides the button bar) and the
+            // level selection panel's button (LevelSelectionDebugUIView writes the level's name to its "Text").
+            Resources.RegisterPrefab("Debug/DebugUICanvas", BuildDebugUICanvas);
+            Resources.RegisterPrefab("Debug/BtnLevelSelectionDebug", go => { go.AddComponent<Button>(); Scenes.Child<TextMeshProUGUI>(go, "Text"); });
         }
+
+        static void BuildDebugUICanvas(GameObject go)
+        {
+            go.AddComponent<Canvas>();
+            go.AddComponent<DebugUIRootView>().DebugBtnContainer = Scenes.Child(go, "DebugBtnContainer");
+        }
+
+        static void Particle(GameObject go, bool loop) { var main = go.AddComponent<ParticleSystem>().main; main.loop = loop; }
 
         /// The body types of the GDE data file (Data/gde_data, as IntroSceneRootView reads it).
         static IEnumerable<string> BodyTypes()

@@ -46,6 +46,6 @@ public static class ExtensionMethods
 
     public static void SetValue(this Toggle toggle, bool value)
     {
-        toggle.isOn = value;
+        toggle.SetIsOnWithoutNotify(value);   // shows the value without running the toggle's handlers
     }
 }

@@ -3,6 +3,21 @@ namespace Welravia {
     
     public class CharacterInfoUIViewBase : BasePopupUIView {
         
+        [UnityEngine.SerializeField()]
+        [UnityEngine.HideInInspector()]
+        [uFrame.MVVM.Attributes.UFGroup("CharacterCollection")]
+        protected UnityEngine.Transform _CharacterCollectionParent;
+        
+        // The character tiles are views placed in the screen's hierarchy: they fill the collection.
+        [UnityEngine.SerializeField()]
+        [UnityEngine.HideInInspector()]
+        [uFrame.MVVM.Attributes.UFGroup("CharacterCollection")]
+        protected bool _CharacterCollectionViewFirst = true;
+        
+        [uFrame.MVVM.Attributes.UFToggleGroup("CharacterCollection")]
+        [UnityEngine.HideInInspector()]
+        public bool _BindCharacterCollection = true;
+        
         public override string DefaultIdentifier {
             get {
                 return base.DefaultIdentifier;
@@ -27,6 +42,13 @@ namespace Welravia {
         
         public override void Bind() {
             base.Bind();
+            if (this._BindCharacterCollection) {
+                uFrame.MVVM.Bindings.ViewBindings.BindToViewCollection(this, this, this.CharacterInfoUI.CharacterCollection, this.CharacterCollectionCreateView, null, null, this._CharacterCollectionParent, this._CharacterCollectionViewFirst);
+            }
+        }
+        
+        public virtual uFrame.MVVM.Views.ViewBase CharacterCollectionCreateView(uFrame.MVVM.ViewModels.ViewModel viewModel) {
+            return this.InstantiateView(viewModel);
         }
         
         public virtual void ExecuteLoadCharacterInfoItems() {

@@ -42,8 +42,8 @@ namespace uFrame.MVVM.Bindings
             return c != null ? c : gameObject.AddComponent<T>();
         }
 
-        /// One view per view model of the collection, made by createView under parent (first child when viewFirst),
-        /// reported through added/removed as items come and go.
+        /// One view per view model of the collection, made by createView under parent, reported through added/removed as
+        /// items come and go. With viewFirst the views already under parent come first: their view models join the collection.
         public static IDisposable BindToViewCollection<TViewModel>(this IBindable bindable, ViewBase view, ModelCollection<TViewModel> collection,
             Func<ViewModel, ViewBase> createView, Action<ViewBase> added, Action<ViewBase> removed, Transform parent, bool viewFirst = false)
             where TViewModel : ViewModel
@@ -55,7 +55,6 @@ namespace uFrame.MVVM.Bindings
                 var v = createView(vm);
                 if (v == null) return;
                 v.transform.SetParent(target, false);
-                if (viewFirst) v.transform.SetAsFirstSibling();
                 views[vm] = v;
                 if (added != null) added(v);
             };
@@ -67,7 +66,15 @@ namespace uFrame.MVVM.Bindings
                 if (removed != null) removed(v);
                 if (v != null) UnityEngine.Object.Destroy(v.gameObject);
             };
-            foreach (var vm in collection.ToList()) add(vm);
+            if (viewFirst)
+                foreach (var child in target.GetComponentsInChildren<ViewBase>(true))
+                {
+                    var vm = child != view ? Services.ViewService.FetchViewModel(child) as TViewModel : null;
+                    if (vm == null || views.ContainsKey(vm)) continue;
+                    views[vm] = child;
+                    if (!collection.Contains(vm)) collection.Add(vm);
+                }
+            foreach (var vm in collection.ToList()) if (!views.ContainsKey(vm)) add(vm);
             NotifyCollectionChangedEventHandler handler = (s, e) =>
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset) { foreach (var vm in views.Keys.ToList()) remove(vm); return; }

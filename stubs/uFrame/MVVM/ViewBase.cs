@@ -149,7 +149,8 @@ namespace uFrame.MVVM.Services
             {
                 var controller = MVVMKernelExtensions.ControllerFor(view.ViewModelType);
                 vm = controller != null ? controller.CreateEmpty() : null;
-                if (vm == null) vm = MVVMKernelExtensions.CreateViewModel(view.ViewModelType, id, uFrameKernel.EventAggregator);
+                if (vm == null || !view.ViewModelType.IsInstanceOfType(vm))   // a base view model's controller: the view's own type
+                    vm = MVVMKernelExtensions.CreateViewModel(view.ViewModelType, id, uFrameKernel.EventAggregator);
                 vm.Identifier = string.IsNullOrEmpty(id) ? Guid.NewGuid().ToString() : id;
                 view.ViewModelObject = vm;
                 view.ownsViewModel = string.IsNullOrEmpty(id);

@@ -95,10 +95,8 @@ namespace Welravia.Tests
         [Fact]
         public void DebugLoaderRegistersTheDebugUi()
         {
-            Assert.IsType<BaseConvenienceDebugUIController>(Resolve<Controller>("BaseConvenienceDebugUIController"));
-            Assert.IsType<ConvenienceDebugUIController>(Resolve<Controller>("ConvenienceDebugUIController"));
-            Assert.NotNull(Resolve<IViewModelManager>("BaseConvenienceDebugUI"));
-            Assert.NotNull(Resolve<IViewModelManager>("ConvenienceDebugUI"));
+            AssertControllersServe(typeof(BaseConvenienceDebugUIController), typeof(ConvenienceDebugUIController));
+            Assert.Equal(2, Resolve<ConvenienceDebugUIController>().BaseDebugUIViewModels.Count(vm => vm.Identifier.EndsWith("-test")));   // their base's "BaseDebugUI" manager
         }
 
         // JOBS 1.9

@@ -1,0 +1,216 @@
+// Part of the scene table (Scenes.cs): the minigame screens of a level's GameUICanvas, with the children their views
+// find by path and the per-minigame inspector settings (tap positions, swipe directions, door sequences, card
+// sprites), in their plainest form: minigame #1 of each screen.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using HedgehogTeam.EasyTouch;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Welravia;
+
+namespace Host
+{
+    public static class MinigameScreens
+    {
+        public static void Build(GameObject gameUI)
+        {
+            Tap(gameUI);
+            Swipe(gameUI);
+            SecretDoor(gameUI);
+            ReadLetter(gameUI);
+            StoryTeller(gameUI.transform.parent.gameObject);
+        }
+
+        /// The tap QTE: the moving tap button and the target image; #1 is a door tapped at three positions, shaking,
+        /// with a second sound on the third tap.
+        static void Tap(GameObject gameUI)
+        {
+            GameObject container;
+            var view = Screen<TouchMinigameUIView>(gameUI, "TouchMinigameUI", out container);
+            Scenes.Child<Button>(container, "TapButton").gameObject.AddComponent<Animator>();
+            Scenes.Child<Image>(container, "TargetImage");
+            var positions = new Transform[3];
+            for (int i = 0; i < positions.Length; i++)
+            {
+                positions[i] = Scenes.Child(container, "Positions/" + i).transform;
+                ((RectTransform)positions[i]).anchoredPosition = new Vector2(-200f + 200f * i, 100f * i);
+            }
+            Scenes.SetField(view, "qteTapLevels", List(typeof(TouchMinigameUIView), "QTETapLevel",
+                Data(typeof(TouchMinigameUIView), "QTETapLevel", "Positions", positions, "SoundFxName", "PaperFlip_03",
+                    "ImageType", "Door", "ShouldShakeImage", true, "ShakeStrength", 10, "SecondSoundFxName", "PaperCrumpled_01", "SecondFxIndex", 3)));
+        }
+
+        /// The swipe QTE: the gauge arrow and one position per direction; #1 asks for a swipe right, then up. The
+        /// scene's EasyTouch QuickSwipe passes each swipe to the view's OnSwipe.
+        static void Swipe(GameObject gameUI)
+        {
+            GameObject container;
+            var view = Screen<QTESwipeUIView>(gameUI, "QTESwipeUI", out container);
+            Scenes.Child<Image>(container, "Arrow/PnlArrow/ImageFilled");
+            var directions = new[] { EasyTouch.SwipeDirection.Right, EasyTouch.SwipeDirection.Up };
+            var positionLists = new object[directions.Length];
+            for (int i = 0; i < directions.Length; i++)
+            {
+                var p = (RectTransform)Scenes.Child(container, "Positions/" + directions[i]).transform;
+                p.anchoredPosition = new Vector2(100f * i, -100f * i);
+                p.localRotation = Quaternion.Euler(0, 0, 90f * i);
+                positionLists[i] = Data(typeof(QTESwipeUIView), "SwipePositions", "Direction", directions[i], "Positions", new[] { p });
+            }
+            Scenes.SetField(view, "positionLists", List(typeof(QTESwipeUIView), "SwipePositions", positionLists));
+            Scenes.SetField(view, "swipeLevels", List(typeof(QTESwipeUIView), "SwipeLevelDesign",
+                Data(typeof(QTESwipeUIView), "SwipeLevelDesign", "Directions", directions, "SFXName", "PaperFlip_03")));
+            view.gameObject.AddComponent<QuickSwipe>().onSwipe = view.OnSwipe;
+        }
+
+        /// The secret door: the start popup, the door image and the 3x3 buttons "1".."9" (each lighting its Image); #1 is
+        /// the mirror, answer 1, 5, 9.
+        static void SecretDoor(GameObject gameUI)
+        {
+            GameObject container;
+            var view = Screen<SecretDoorMinigameUIView>(gameUI, "SecretDoorMinigameUI", out container);
+            Scenes.Child<Button>(container, "StartPopup/Button");
+            Scenes.Child<Image>(container, "ImageDoor");
+            var buttons = Scenes.Child<GridLayoutGroup>(container, "Buttons").gameObject;
+            for (int i = 1; i <= 9; i++) Scenes.Child<Image>(Scenes.Child<Button>(buttons, i.ToString()).gameObject, "Image");
+            var level = Data(typeof(SecretDoorMinigameUIView), "SecretDoorMGLevel", "DoorType", "Mirror", "Answers", "1,5,9");
+            var levels = Array.CreateInstance(level.GetType(), 1);
+            levels.SetValue(level, 0);
+            Scenes.SetField(view, "levels", levels);
+        }
+
+        /// The read-the-letter game: the start popup, the letter with its cursive words, the game panel (the cursor, the six
+        /// keyword bars with their trigger boxes, the six keyword texts), the full text, the page and close buttons, and the
+        /// optional letter lines 5 to 8. #1 is a four-line letter (lines 60, 20, -20, -60 px, each run to x 325 at 1.5x speed)
+        /// with two cursive words: on line 1 at x 0 and on line 2 at x 100, each 100 px wide. The container stays active at
+        /// load so the keyword bars are bound before the first letter is set (the screen's animator hides it until Show).
+        static void ReadLetter(GameObject gameUI)
+        {
+            var go = Scenes.Child(gameUI, "ReadLetterMinigameUI");
+            var container = Scenes.Child(go, "UIContainer");
+            Scenes.Child<TextMeshProUGUI>(container, "PnlStartPopup/GuideText");
+            Scenes.Child<Button>(container, "PnlStartPopup/ButtonStart");
+            var letter = Scenes.Child<Image>(container, "PnlLetter").gameObject;
+            Scenes.Child<Image>(letter, "LetterImage");
+            foreach (var b in new[] { "CloseButton", "ButtonNextPage", "ButtonPrevPage" }) Scenes.Child<Button>(letter, b);
+            Scenes.Child<TextMeshProUGUI>(letter, "FullText");
+            Scenes.Child<CanvasGroup>(letter, "CursiveLetters");
+            var words = new List<GameObject>();
+            for (int i = 0; i < 2; i++)
+            {
+                var word = Scenes.Child<Image>(letter, "CursiveLetters/Word_" + (i + 1)).rectTransform();
+                word.anchoredPosition = new Vector2(100f * i, 60f - 40f * i);
+                word.sizeDelta = new Vector2(100f, 30f);
+                words.Add(word.gameObject);
+            }
+            var game = Scenes.Child<CanvasGroup>(letter, "PnlGame").gameObject;
+            for (int i = 1; i <= 6; i++)
+            {
+                Scenes.Child<Image>(game, "KeywordBars/Bar_" + i);
+                var box = Scenes.Child<BoxCollider2D>(game, "KeywordBars/Bar_" + i);
+                box.isTrigger = true;
+                box.size = new Vector2(1f, 30f);
+                box.transform.localPosition = new Vector3(0f, 1000f, 0f);
+                box.gameObject.AddComponent<KeywordBarView>();
+                Scenes.Child<TextMeshProUGUI>(game, "Keyword_" + i);
+            }
+            var cursorGo = Scenes.Child(game, "Cursor");
+            cursorGo.AddComponent<BoxCollider2D>().size = new Vector2(10f, 30f);
+            cursorGo.transform.localPosition = new Vector3(-325f, 60f, 0f);
+            var cursor = cursorGo.AddComponent<LetterCursorView>();
+            Scenes.SetField(cursor, "_speedsPerQuest", new List<string> { "1.5,1.5,1.5,1.5" });
+            var lines = new List<LinePosition>();
+            for (int i = 0; i < 4; i++) lines.Add(new LinePosition { YPosition = 60f - 40f * i, EndXPosition = 325f });
+            Scenes.SetField(cursor, "_linePosition", lines);
+
+            var view = go.AddComponent<ReadLetterMinigameUIView>();
+            view.uiContainer = container;
+            Scenes.SetField(view, "_KeywordBarCollectionParent", game.transform.Find("KeywordBars"));
+            Scenes.SetField(view, "_fifthAndSixthLines", new[] { Scenes.Child(letter, "LetterImage/Line_5"), Scenes.Child(letter, "LetterImage/Line_6") });
+            Scenes.SetField(view, "_seventhAndEighthLines", new[] { Scenes.Child(letter, "LetterImage/Line_7"), Scenes.Child(letter, "LetterImage/Line_8") });
+            Scenes.SetField(view, "_infos", new List<LetterSettingInfo> { new LetterSettingInfo { MinigameNumber = 1, LetterLength = 4, CursiveLetters = words } });
+        }
+
+        /// The story teller, on a canvas of its own drawn by the UI camera (UICameraAssignInLevelScene) with a graphic raycaster
+        /// and the scene's EventSystem (the view raycasts the drop point): the start guide, the five picture cards "1".."5"
+        /// (Image and EasyTouch QuickDrag) in the image grid, and the answer boards: slots "A1".."A5" with the links "L1".."L4"
+        /// between them. #1 has three pictures.
+        static void StoryTeller(GameObject sceneRoot)
+        {
+            Scenes.Child<UnityEngine.EventSystems.EventSystem>(sceneRoot, "EventSystem");
+            var canvas = Scenes.Child(sceneRoot, "MinigameCanvas");
+            canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.AddComponent<UICameraAssignInLevelScene>();
+            canvas.AddComponent<GraphicRaycaster>();
+            GameObject container;
+            var view = Screen<StoryTellerMinigameUIView>(canvas, "StoryTellerMinigameUI", out container);
+            Scenes.Child<Button>(container, "StartGuide/ButtonStart");
+            var grid = Scenes.Child<GridLayoutGroup>(container, "GridContainer/ImageGrid").gameObject;
+            grid.transform.localPosition = new Vector3(0f, 200f, 0f);
+            for (int i = 1; i <= 5; i++)
+            {
+                Scenes.Child<Image>(grid, i.ToString());
+                Scenes.Child<QuickDrag>(grid, i.ToString());
+            }
+            var answers = Scenes.Child(container, "GridContainer/AnswerGrid");
+            for (int i = 1; i <= 5; i++)
+            {
+                Scenes.Child<Image>(answers, "A" + i).transform.localPosition = new Vector3(-400f + 200f * i, -200f, 0f);
+                if (i < 5) Scenes.Child<Image>(answers, "L" + i).transform.localPosition = new Vector3(-300f + 200f * i, -320f, 0f);
+            }
+            var level = Data(typeof(StoryTellerMinigameUIView), "StoryTellerLevel",
+                "SpriteKeys", new List<string> { "Sprite_Minigame_Letter", "Sprite_Minigame_Newspaper", "Sprite_QTE_TapDoor" });
+            var levels = Array.CreateInstance(level.GetType(), 1);
+            levels.SetValue(level, 0);
+            Scenes.SetField(view, "GDESpriteKeys", levels);
+        }
+
+        // ---------------- helpers ----------------
+        /// A minigame screen: the view on an object of the game UI canvas, its hidden uiContainer.
+        static T Screen<T>(GameObject gameUI, string name, out GameObject container) where T : BaseUIView
+        {
+            var go = Scenes.Child(gameUI, name);
+            container = Scenes.Child(go, "UIContainer");
+            container.SetActive(false);
+            var view = go.AddComponent<T>();
+            view.uiContainer = container;
+            return view;
+        }
+
+        /// An inspector value of a serializable type nested in the view, with the given (field, value) pairs; enum
+        /// fields may be given by name.
+        static object Data(Type view, string typeName, params object[] fields)
+        {
+            var type = view.GetNestedType(typeName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            var item = Activator.CreateInstance(type, true);
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                var f = type.GetField((string)fields[i]);
+                var value = fields[i + 1];
+                if (f.FieldType.IsEnum && value is string) value = Enum.Parse(f.FieldType, (string)value);
+                f.SetValue(item, value);
+            }
+            return item;
+        }
+
+        /// A List of a nested inspector type.
+        static IList List(Type view, string typeName, params object[] items)
+        {
+            var type = view.GetNestedType(typeName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+            foreach (var item in items) list.Add(item);
+            return list;
+        }
+    }
+
+    /// Stands in for EasyTouch's QuickSwipe component as the scene sets it: while enabled, each swipe gesture goes to
+    /// its On Swipe action.
+    public class QuickSwipe : MonoBehaviour
+    {
+        public Action<Gesture> onSwipe;
+        void OnEnable() { EasyTouch.On_Swipe += Relay; }
+        void OnDisable() { EasyTouch.On_Swipe -= Relay; }
+        void Relay(Gesture gesture) { if (onSwipe != null) onSwipe(gesture); }
+    }
+}
