@@ -84,7 +84,7 @@ namespace Host
         /// keyword bars with their trigger boxes, the six keyword texts), the full text, the page and close buttons, and the
         /// optional letter lines 5 to 8. #1 is a four-line letter (lines 60, 20, -20, -60 px, each run to x 325 at 1.5x speed)
         /// with two cursive words: on line 1 at x 0 and on line 2 at x 100, each 100 px wide. The container stays active at
-        /// load so the keyword bars are bound before the first letter is set (the screen's animator hides it until Show).
+        /// load so the keyword bars are bound before the first letter is set (Show and Close toggle it afterwards).
         static void ReadLetter(GameObject gameUI)
         {
             var go = Scenes.Child(gameUI, "ReadLetterMinigameUI");

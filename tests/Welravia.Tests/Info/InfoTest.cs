@@ -20,6 +20,19 @@ namespace Welravia.Tests
             return list;
         }
 
+        /// Taps the dialogue UI's continue buttons until the conversation is over.
+        protected static bool TapThroughConversation()
+        {
+            var ui = UnityEngine.Object.FindObjectOfType<MMDialogueUI>();
+            return RunUntil(() =>
+            {
+                if (!PixelCrushers.DialogueSystem.DialogueManager.IsConversationActive) return true;
+                foreach (var b in new[] { ui.dialogue.pcSubtitle.continueButton, ui.dialogue.npcSubtitle.continueButton })
+                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { b.onClick.Invoke(); break; }
+                return !PixelCrushers.DialogueSystem.DialogueManager.IsConversationActive;
+            }, 20f);
+        }
+
         /// The event published when a quest conversation ends.
         protected static ConversationEvent QuestEnd(string questFullName)
         {

@@ -49,18 +49,6 @@ namespace Welravia.Tests
             return Find<TextMeshProUGUI>(view, Dialogue + "Viewport/Content/TextDialogue").text;
         }
 
-        static bool TapThroughConversation()
-        {
-            var ui = Object.FindObjectOfType<MMDialogueUI>();
-            return RunUntil(() =>
-            {
-                if (!DialogueManager.IsConversationActive) return true;
-                foreach (var b in new[] { ui.dialogue.pcSubtitle.continueButton, ui.dialogue.npcSubtitle.continueButton })
-                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { b.onClick.Invoke(); break; }
-                return !DialogueManager.IsConversationActive;
-            }, 20f);
-        }
-
         static void Play(bool askTheAngel)
         {
             DialogueLua.SetVariable("AskedTheAngel", askTheAngel);
