@@ -1,5 +1,5 @@
 /*
- * Extension methods the game's scripts call on strings, lists, components and toggles. ConvertStringToEnum and
+ * Extension methods the game's scripts call on strings, lists, components, rect transforms and toggles. ConvertStringToEnum and
  * ReplaceLastOccurrence are MMTools' own methods, called as extensions.
  */
 using System.Collections.Generic;
@@ -48,4 +48,11 @@ public static class ExtensionMethods
     {
         toggle.SetIsOnWithoutNotify(value);   // shows the value without running the toggle's handlers
     }
+
+    public static RectTransform rectTransform(this Component component) { return component == null ? null : component.transform as RectTransform; }
+    public static RectTransform rectTransform(this GameObject gameObject) { return gameObject == null ? null : gameObject.transform as RectTransform; }
+    public static float GetWidth(this RectTransform rt) { return rt.rect.width; }
+    public static float GetHeight(this RectTransform rt) { return rt.rect.height; }
+    public static void SetWidth(this RectTransform rt, float width) { rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width); }
+    public static void SetHeight(this RectTransform rt, float height) { rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height); }
 }
