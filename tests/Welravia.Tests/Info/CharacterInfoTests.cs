@@ -13,7 +13,7 @@ namespace Welravia.Tests
     /// The character info screen with its four character tiles (Erik, Raoul, Daroga, Angel) over the shipped GDE records:
     /// Erik is unlocked by Quest_1 entry 1, Raoul by entry 2, Daroga and Angel by entry 3; Quest_1's field
     /// Entry_2_Relation names the line Erik_Raoul_1; Erik's targets are Raoul and Daroga.
-    public class CharacterInfoTests : InfoTest
+    public class CharacterInfoTests : ScreenTest
     {
         const string Center = "PnlPopup/Center/";
         const string Desc = Center + "Mask/Description/";

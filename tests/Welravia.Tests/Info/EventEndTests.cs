@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class EventEndTests : InfoTest
+    public class EventEndTests : ScreenTest
     {
         // JOBS 12.7: completing the last entry of the ending quest (Quest_63, conversation Quest/Daroga) goes to the
         // EndingScene with a 2.5 s fade, ahead of the chapter card whose GDE direction condition holds as well.
@@ -18,7 +18,7 @@ namespace Welravia.Tests
 
             DialogueManager.PlaySequence("StartEvent(Quest/Daroga)");
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
-            Assert.True(TapThroughConversation(), "conversation did not end");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
             Run(0.5f);
 
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_63"));

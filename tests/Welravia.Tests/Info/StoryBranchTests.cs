@@ -11,7 +11,7 @@ namespace Welravia.Tests
     /// The chapter 1 conversation Quest/OperaHouse (Resources/DialogueDatabase): after the player's "Who is there?" in
     /// entry 1 the line forks: Erik's main answer "A friend." (given unless AskedTheAngel is true) or the side branch
     /// "Your Angel of Music.", which links back to the main answer.
-    public class StoryBranchTests : InfoTest
+    public class StoryBranchTests : ScreenTest
     {
         const string Dialogue = "PanelContents/PanelBody/PanelDialogue/ScrollRect/";
 
@@ -54,7 +54,7 @@ namespace Welravia.Tests
             DialogueLua.SetVariable("AskedTheAngel", askTheAngel);
             DialogueManager.StartConversation("Quest/OperaHouse");
             Assert.True(DialogueManager.IsConversationActive, "conversation did not start");
-            Assert.True(TapThroughConversation(), "conversation did not end");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
         }
 
         // JOBS 11.2: the review of entry 1 holds the main answer but not the side branch; playing the conversation along

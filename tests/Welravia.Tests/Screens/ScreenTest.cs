@@ -46,6 +46,12 @@ namespace Welravia.Tests
         /// then activated and bound by the kernel.
         protected static T Screen<T>(params string[] children) where T : BaseUIView
         {
+            return Screen<T>(null, children);
+        }
+
+        /// The same, with arrange putting more under the uiContainer before the view is added.
+        protected static T Screen<T>(Action<GameObject> arrange, params string[] children) where T : BaseUIView
+        {
             var canvas = new GameObject("Canvas");
             canvas.AddComponent<Canvas>();
             canvas.AddComponent<UnityEngine.UI.CanvasScaler>();
@@ -55,6 +61,7 @@ namespace Welravia.Tests
             container.SetActive(false);
             foreach (var spec in children)
                 if (spec.StartsWith("/")) AddChild(go, spec.Substring(1)); else AddChild(container, spec);
+            if (arrange != null) arrange(container);
             var view = go.AddComponent<T>();
             view.uiContainer = container;
             go.SetActive(true);
