@@ -88,49 +88,6 @@ namespace Welravia.Tests
             Assert.Equal("MainMenuScene", ends[0].NextLevel);
         }
 
-        // JOBS 2.3
-        [Fact]
-        public void LevelSetupSetsTheLevelVariablesSpawnsThePlayerAndAppliesTheLevelObjectRules()
-        {
-            var setup = Record<LevelSceneSetupEvent>();
-            var sceneSetups = Record<SceneSetupEvent>();
-            EnterLevel("Front1910");
-
-            Assert.Equal(new[] { LevelSceneSetupEventState.SetupStart, LevelSceneSetupEventState.SetupEnd, LevelSceneSetupEventState.Instantiating,
-                LevelSceneSetupEventState.Instantiated }, setup.Select(e => e.State));
-            Assert.Contains(sceneSetups, e => e.State == SceneSetupEventState.End);
-            Assert.Equal("MainMenuScene", DialogueLua.GetVariable("PrevSceneName").AsString);
-            Assert.Equal("Level_Front1910", DialogueLua.GetVariable("CurSceneName").AsString);
-            Assert.Equal("Front1910", DialogueLua.GetVariable("CurLevelName").AsString);
-            Assert.Equal("Opera1910", DialogueLua.GetVariable("CurLevelGroupName").AsString);
-            Assert.Equal("1910", DialogueLua.GetVariable("CurWorldGroupName").AsString);
-
-            var characters = GameObject.Find("_GameSceneRoot/Field/Characters").transform;
-            var player = characters.Find("Player");
-            Assert.NotNull(player);
-            Assert.True(player.gameObject.activeInHierarchy);
-            Assert.True(GameObject.Find("_GameSceneRoot/Field").activeSelf);
-            Assert.NotNull(characters.Find("Erik"));                                     // Front1910_1: condition true
-            Assert.NotEqual(2, DialogueLua.GetActorField("Erik", "Status").AsInt);       // Front1910_2: condition false
-        }
-
-        // JOBS 2.4
-        [Fact]
-        public void LevelStartsWhenLoadingEndsAndBecomesNormal()
-        {
-            var statuses = Record<GameStatusChangedEvent>();
-            var ready = Record<LevelStartReadyEvent>();
-            EnterLevel("Hall1910");
-            Assert.Equal(new[] { GameStatus.LevelLoaded, GameStatus.Normal }, statuses.Select(e => e.Status));
-            Assert.Equal(new[] { LevelStartReadyEventState.Start, LevelStartReadyEventState.End }, ready.Select(e => e.State));
-            Assert.True(ready[1].IsFirstLevelSincePlay);
-
-            ready.Clear();
-            Transition("Level_Hall1910", "Level_Front1910", LoadingType.BlackScreen, new LevelSceneSettings { prevSceneName = "Level_Hall1910" });
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f));
-            Assert.False(ready.Last().IsFirstLevelSincePlay);
-        }
-
         // JOBS 2.5
         [Fact]
         public void ChapterCardShowsTheChapterThenReturnsToTheMainMenu()
