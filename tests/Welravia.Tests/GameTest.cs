@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Host;
 using uFrame.Kernel;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +41,14 @@ namespace Welravia.Tests
         }
 
         protected static void Publish<T>(T message) { uFrameKernel.EventAggregator.Publish(message); }
+
+        /// Every message of type T published on the kernel's event aggregator from now on.
+        protected static List<T> Record<T>()
+        {
+            var list = new List<T>();
+            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(list.Add);
+            return list;
+        }
 
         protected static void Run(float seconds) { Engine.RunSeconds(seconds); }
 

@@ -14,12 +14,6 @@ namespace Welravia.Tests
     /// The debug canvas the intro adds and the debug panels (JOBS 23.x), on a booted game.
     public class DebugTests : GameTest
     {
-        static List<T> Record<T>()
-        {
-            var list = new List<T>();
-            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(e => list.Add(e));
-            return list;
-        }
 
         /// Gives each null Button/Toggle/InputField field of the panel a child control of that name, as its prefab does.
         static void Controls(Component view)

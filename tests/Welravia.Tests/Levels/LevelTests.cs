@@ -40,12 +40,6 @@ namespace Welravia.Tests
 
         static bool Started() { return GameManager.GameStatus == GameStatus.Normal; }
 
-        static List<T> Record<T>()
-        {
-            var list = new List<T>();
-            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(e => list.Add(e));
-            return list;
-        }
 
         static string Lua(string variable) { return DialogueLua.GetVariable(variable).AsString; }
 

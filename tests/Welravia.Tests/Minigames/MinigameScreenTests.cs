@@ -13,12 +13,6 @@ namespace Welravia.Tests
 {
     public class MinigameScreenTests : GameTest
     {
-        static List<T> Record<T>()
-        {
-            var list = new List<T>();
-            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(list.Add);
-            return list;
-        }
 
         /// Loads Hall1910 through the game's scene transition and runs until its level manager has started it.
         static void LoadLevel()

@@ -25,12 +25,6 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-        protected static List<T> Record<T>()
-        {
-            var list = new List<T>();
-            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(list.Add);
-            return list;
-        }
 
         protected static string LuaString(string variable) { return DialogueLua.GetVariable(variable).AsString; }
 

@@ -3,7 +3,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Welravia.Tests.ScriptTestUtil;
 
 namespace Welravia.Tests
 {
@@ -15,7 +14,7 @@ namespace Welravia.Tests
         [Fact]
         public void SequenceConsolePlaysTheTypedSequence()
         {
-            var messages = Capture<EnqueueGameMessageCommand>();
+            var messages = Record<EnqueueGameMessageCommand>();
             var view = new GameObject("SequenceConsole").AddComponent<SequenceConsoleDebugUIView>();
             view.sequenceInputField = Control<InputField>("Input");
             Run(0.1f);
@@ -34,9 +33,9 @@ namespace Welravia.Tests
             view.btnCurrencyReset = Control<Button>("Currency");
             view.btnAllSavedProductInEncryptedStorageReset = Control<Button>("Products");
             Run(0.1f);
-            var saves = Capture<SaveAllDataCommand>();
-            var resets = Capture<ResetAllDataCommand>();
-            var loads = Capture<LoadAllDataCommand>();
+            var saves = Record<SaveAllDataCommand>();
+            var resets = Record<ResetAllDataCommand>();
+            var loads = Record<LoadAllDataCommand>();
             view.btnGameDataSave.onClick.Invoke();
             Assert.Single(saves);
             Assert.Empty(resets);
@@ -55,8 +54,8 @@ namespace Welravia.Tests
             view.endingCountInputField = Control<InputField>("EndingCount");
             view.showLogToggle = Control<Toggle>("ShowLog");
             Run(0.1f);
-            var illusts = Capture<UnlockIllustCommand>();
-            var changed = Capture<DialogueDataChangedFromDebugEvent>();
+            var illusts = Record<UnlockIllustCommand>();
+            var changed = Record<DialogueDataChangedFromDebugEvent>();
             DialogueLua.SetLocationField("LevelGroup_Opera1910", "IsUnlocked", false);
             view.completeAllEventButton.onClick.Invoke();
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
@@ -97,7 +96,7 @@ namespace Welravia.Tests
         [Fact]
         public void DebugContinueFinishesTheEndingOnlyInTheEndingScene()
         {
-            var finishes = Capture<FinishEndingDirectionCommand>();
+            var finishes = Record<FinishEndingDirectionCommand>();
             var button = new GameObject("DebugContinue").AddComponent<DebugContinue>();
             button.OnContinueClick();
             Assert.Empty(finishes);

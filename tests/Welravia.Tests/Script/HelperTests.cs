@@ -2,7 +2,6 @@ using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
 using Xunit;
-using static Welravia.Tests.ScriptTestUtil;
 
 namespace Welravia.Tests
 {
@@ -22,8 +21,8 @@ namespace Welravia.Tests
             Assert.Null(ResourceManager.Load<TextAsset>("Elsewhere/", "dialogue_database"));
             Assert.Same(world, ResourceManager.Load<TextAsset>("Elsewhere/", "gde_data"));
 
-            var pools = Capture<ClearObjectPoolCommand>();
-            var cleared = Capture<ClearResourceEvent>();
+            var pools = Record<ClearObjectPoolCommand>();
+            var cleared = Record<ClearResourceEvent>();
             ResourceManager.ClearResources(SceneTransitionType.Game);                         // World goes too
             Assert.Null(ResourceManager.Load<TextAsset>("Elsewhere/", "gde_data"));
             Assert.Single(pools);

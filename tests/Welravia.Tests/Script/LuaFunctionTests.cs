@@ -1,7 +1,6 @@
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
 using Xunit;
-using static Welravia.Tests.ScriptTestUtil;
 
 namespace Welravia.Tests
 {
@@ -81,7 +80,7 @@ namespace Welravia.Tests
         [Fact]
         public void UnlockingMapAreasSetsTheLocationAndQueuesAToast()
         {
-            var toasts = Capture<EnqueueGameMessageCommand>();
+            var toasts = Record<EnqueueGameMessageCommand>();
             DialogueLua.SetLocationField("LevelGroup_Opera1910", "IsUnlocked", false);
             Lua.Run("SetLevelGroupUnlocked(\"Opera1910\", true)");
             Lua.Run("SetWorldGroupUnlocked(\"1910\", false)");
@@ -112,8 +111,8 @@ namespace Welravia.Tests
         [Fact]
         public void UnlockIllustPublishesAndShowTutorialWaitsForNormalStatus()
         {
-            var illusts = Capture<UnlockIllustCommand>();
-            var tutorials = Capture<OpenTutorialCommand>();
+            var illusts = Record<UnlockIllustCommand>();
+            var tutorials = Record<OpenTutorialCommand>();
             Lua.Run("UnlockIllust(\"Illust_4\")");
             Assert.Equal("Illust_4", Assert.Single(illusts).IllustID);
 

@@ -2,7 +2,6 @@ using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.SequencerCommands;
 using UnityEngine;
 using Xunit;
-using static Welravia.Tests.ScriptTestUtil;
 
 namespace Welravia.Tests
 {
@@ -29,7 +28,7 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Event, GameManager.GameStatus);
             Assert.Equal(5, DialogueLua.GetActorField("Erik", "Status").AsInt);
 
-            var starts = Capture<StartMinigameCommand>();
+            var starts = Record<StartMinigameCommand>();
             var tap = Play("QTETap(3)");
             Run(0.2f);
             Assert.True(tap.IsPlaying);
@@ -41,7 +40,7 @@ namespace Welravia.Tests
         [Fact]
         public void ObjectStatusAndPlayerCharacterChangeOnlyWhenDifferent()
         {
-            var changes = Capture<SetPlayerCharacterCommand>();
+            var changes = Record<SetPlayerCharacterCommand>();
             var seq = Play("SetObjectStatus(Character, Raoul, 3); ChangePlayer(Christine)");
             Run(0.2f);
             Assert.False(seq.IsPlaying);
@@ -60,8 +59,8 @@ namespace Welravia.Tests
         [Fact]
         public void FollowAndStopFollowPublishTheirCommands()
         {
-            var follows = Capture<FollowTargetCommand>();
-            var stops = Capture<StopFollowingCommand>();
+            var follows = Record<FollowTargetCommand>();
+            var stops = Record<StopFollowingCommand>();
             Play("FollowTarget(Erik, Player); StopFollow(Raoul)");
             Run(0.2f);
             Assert.Equal("Erik", Assert.Single(follows).SubjectNameInUnity);
@@ -112,7 +111,7 @@ namespace Welravia.Tests
         public void EventMusicIsRememberedOnTheQuestAndClearedAgain()
         {
             DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
-            var sets = Capture<SetMusicCommand>();
+            var sets = Record<SetMusicCommand>();
             var seq = Play("SetEventMusic(Opera_Theme)");
             Assert.True(RunUntil(() => !seq.IsPlaying, 5f));
             Assert.Equal(SoundLayer.Event, Assert.Single(sets).SoundLayer);
@@ -126,8 +125,8 @@ namespace Welravia.Tests
         [Fact]
         public void SoundCommandsPublishTheirSoundCommands()
         {
-            var sounds = Capture<PlayEffectSoundCommand>();
-            var volumes = Capture<SetVolumeCommand>();
+            var sounds = Record<PlayEffectSoundCommand>();
+            var volumes = Record<SetVolumeCommand>();
             var seq = Play("PlayEffectSound(button); SetVolume(Music, 5, 1)");
             Run(0.2f);
             Assert.False(seq.IsPlaying);
@@ -154,8 +153,8 @@ namespace Welravia.Tests
         [Fact]
         public void EndingGossipSetsTheLuaFlagAndRateAppWaitsForTheMainMenu()
         {
-            var gossip = Capture<ShowEndingGossipCommand>();
-            var modals = Capture<ShowModalPopupCommand>();
+            var gossip = Record<ShowEndingGossipCommand>();
+            var modals = Record<ShowModalPopupCommand>();
             Play("ShowEndingGossip(); ShowRateAppPopup()");
             Run(0.2f);
             Assert.True(DialogueLua.GetVariable("CanEndingGossip").AsBool);
@@ -169,7 +168,7 @@ namespace Welravia.Tests
         [Fact]
         public void TestCommandQueuesFourMessagesInOrderAndTheTemplateStops()
         {
-            var messages = Capture<EnqueueGameMessageCommand>();
+            var messages = Record<EnqueueGameMessageCommand>();
             var seq = Play("Test(); Templetet()");
             Run(0.2f);
             Assert.False(seq.IsPlaying);
@@ -202,8 +201,8 @@ namespace Welravia.Tests
         [Fact]
         public void DialogueBoxCommandsPublishAndShowItemWaitsItsDuration()
         {
-            var shakes = Capture<ShakePortraitCommand>();
-            var items = Capture<ShowDialogueItemCommand>();
+            var shakes = Record<ShakePortraitCommand>();
+            var items = Record<ShowDialogueItemCommand>();
             Play("ShakePortrait(Christine, 1, 0, 5, 0.5); ShakePortrait(Erik, 1, 0, 5, 0.5)");
             Run(0.2f);
             Assert.Equal(new[] { ShakePortraitCommand.ShakeTarget.PC, ShakePortraitCommand.ShakeTarget.NPC }, shakes.ConvertAll(c => c.target).ToArray());
@@ -220,8 +219,8 @@ namespace Welravia.Tests
         [Fact]
         public void GoToMainMenuWipesProgressAndLeavesTheCurrentScene()
         {
-            var resets = Capture<ResetAllDataCommand>();
-            var transitions = Capture<SceneTransitionCommand>();
+            var resets = Record<ResetAllDataCommand>();
+            var transitions = Record<SceneTransitionCommand>();
             Play("GoToMainMenu()");
             Run(0.1f);
             Assert.Single(resets);

@@ -3,7 +3,6 @@ using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Basic.UnityTransform;
 using System.Collections.Generic;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
-using static Welravia.Tests.ScriptTestUtil;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -81,8 +80,8 @@ namespace Welravia.Tests
         [Fact]
         public void MinigameTasksStartTheGameAndWaitForItsResult()
         {
-            var starts = Capture<StartMinigameCommand>();
-            var clears = Capture<AnalyticsMinigameClearEvent>();
+            var starts = Record<StartMinigameCommand>();
+            var clears = Record<AnalyticsMinigameClearEvent>();
             var goal = new SharedInt { Value = 5 };
             var won = new SharedBool();
             var tree = Tree(new StartMiniGame { goal = goal, timer = 10f, gameCategory = MinigameCategory.Tap }, new MinigameState { minigameResult = won });

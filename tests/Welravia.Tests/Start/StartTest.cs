@@ -28,12 +28,6 @@ namespace Welravia.Tests
             }
         }
 
-        protected static List<T> Record<T>()
-        {
-            var list = new List<T>();
-            uFrameKernel.EventAggregator.GetEvent<T>().Subscribe(e => list.Add(e));
-            return list;
-        }
 
         protected static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
 
