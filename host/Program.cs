@@ -43,7 +43,7 @@ namespace Host
                 if (waitingSince < 0f) waitingSince = Time.time;
                 if (Time.time - waitingSince < 0.5f) continue;   // let the popup show for a moment, as a user would
                 Console.WriteLine("[host] user taps " + popup + "/" + button.name);
-                button.onClick.Invoke();
+                UnityEngine.EventSystems.UserInput.Tap(button.gameObject);
                 waitingSince = -1f;
             }
             Console.WriteLine("[host] stopped after " + seconds.ToString(CultureInfo.InvariantCulture) + " s without reaching the main menu");

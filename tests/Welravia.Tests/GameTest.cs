@@ -5,6 +5,8 @@ using Host;
 using uFrame.Kernel;
 using UniRx;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -53,6 +55,40 @@ namespace Welravia.Tests
         protected static void Run(float seconds) { Engine.RunSeconds(seconds); }
 
         protected static bool RunUntil(Func<bool> condition, float maxSeconds = 10f) { return Boot.RunUntil(condition, maxSeconds); }
+
+        /// Plays the user through the intro (agreeing to each consent popup by tapping its button, as the host's --play
+        /// does) until the main menu is reached; returns the consent popups tapped, in order.
+        protected static List<string> PlayToMainMenu()
+        {
+            var tapped = new List<string>();
+            while (true)
+            {
+                Button button = null;
+                Assert.True(RunUntil(() => Boot.IsMainMenuReached() || (button = Boot.OpenConsentButton()) != null, 20f), "stuck in the intro");
+                if (button == null) { Run(0.2f); return tapped; }
+                Run(0.5f);
+                tapped.Add(button.transform.parent.parent.name);
+                Tap(button.gameObject);
+            }
+        }
+
+        /// Taps "tap to start" on the title once it shows (a new game while Quest_1 was never played).
+        protected static void TapToStart()
+        {
+            var tap = UnityEngine.Object.FindObjectOfType<TitleScreenView>().uiContainer.transform.Find("ButtonTapToStart").gameObject;
+            Assert.True(RunUntil(() => tap.activeInHierarchy, 5f), "no tap to start");
+            Tap(tap);
+        }
+
+        /// The user taps the object (a button, a toggle...): it must be showing and take the tap.
+        protected static void Tap(GameObject target)
+        {
+            Assert.True(target != null && target.activeInHierarchy, (target == null ? "nothing" : target.name) + " is not showing");
+            Assert.True(UserInput.Tap(target), target.name + " took no tap");
+        }
+
+        /// The user taps the object at the path ("Root/Child/...", as GameObject.Find reads it).
+        protected static void Tap(string path) { Tap(GameObject.Find(path)); }
 
         protected static GameManagerViewModel GameManager { get { return Boot.GameManager; } }
     }

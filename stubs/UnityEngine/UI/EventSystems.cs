@@ -203,6 +203,21 @@ namespace UnityEngine.EventSystems
 
     public class StandaloneInputModule : BaseInputModule { }
 
+    /// The user's pointer, played by whoever stands in for the user (the host or a test): a tap presses, releases and
+    /// clicks on the target as Unity's input module does. Only an active object takes it (a hidden screen's buttons
+    /// take no taps); true if a click handler took it.
+    public static class UserInput
+    {
+        public static bool Tap(GameObject target)
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = target };
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
+            return ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+        }
+    }
+
     public class EventSystem : UIBehaviour
     {
         static readonly List<EventSystem> systems = new List<EventSystem>();

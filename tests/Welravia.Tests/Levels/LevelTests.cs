@@ -17,27 +17,6 @@ namespace Welravia.Tests
     {
         const string CharactersPath = "_GameSceneRoot/Field/Characters/";
 
-        /// Agrees to each consent popup until the main menu is reached.
-        static void ToMainMenu()
-        {
-            while (true)
-            {
-                Button button = null;
-                Assert.True(RunUntil(() => Boot.IsMainMenuReached() || (button = Boot.OpenConsentButton()) != null, 20f), "stuck in the intro");
-                if (button == null) return;
-                Run(0.5f);
-                button.onClick.Invoke();
-            }
-        }
-
-        /// Taps "tap to start" on the title (a new game: Quest_1 was never played), once it shows.
-        static void TapToStart()
-        {
-            var tap = Object.FindObjectOfType<TitleScreenView>().uiContainer.transform.Find("ButtonTapToStart").gameObject;
-            Assert.True(RunUntil(() => tap.activeInHierarchy, 5f), "no tap to start");
-            tap.GetComponent<Button>().onClick.Invoke();
-        }
-
         static bool Started() { return GameManager.GameStatus == GameStatus.Normal; }
 
 
@@ -50,7 +29,7 @@ namespace Welravia.Tests
         [Fact]
         public void NewGameLevelSpawnsThePlayerAtTheEntranceAndStartsInNormalStatus()
         {
-            ToMainMenu();
+            PlayToMainMenu();
             var setup = Record<LevelSceneSetupEvent>();
             var ready = Record<LevelStartReadyEvent>();
             var statuses = Record<GameStatusChangedEvent>();
@@ -94,7 +73,7 @@ namespace Welravia.Tests
         [Fact]
         public void NextLevelPlacesThePlayerAtItsEntranceAndPlaysOnlyTheSettingsWhoseConditionHolds()
         {
-            ToMainMenu();
+            PlayToMainMenu();
             TapToStart();
             Assert.True(RunUntil(Started, 20f), "first level not started");
             var player = GameObject.Find(CharactersPath + "Player");
@@ -121,7 +100,7 @@ namespace Welravia.Tests
         [Fact]
         public void SavedPositionPlacesThePlayer()
         {
-            ToMainMenu();
+            PlayToMainMenu();
             Publish(new SceneTransitionCommand
             {
                 UnloadSceneName = "MainMenuScene", LoadSceneName = "Level_Front1910", LoadingType = LoadingType.Hint,
@@ -137,7 +116,7 @@ namespace Welravia.Tests
         [Fact]
         public void ConversationLevelSpawnsNoPlayerAndStartsInEventStatusWhileItsConversationRuns()
         {
-            ToMainMenu();
+            PlayToMainMenu();
             var setup = Record<LevelSceneSetupEvent>();
             var ready = Record<LevelStartReadyEvent>();
             var playerCharacters = Record<SetPlayerCharacterCommand>();

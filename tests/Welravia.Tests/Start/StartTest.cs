@@ -12,23 +12,6 @@ namespace Welravia.Tests
     /// Helpers of the start's tests: the user played through the intro, messages recorded, scenes waited for.
     public abstract class StartTest : GameTest
     {
-        /// Plays the user through the intro (agreeing to each consent popup by its button, as the host's --play does)
-        /// until the main menu is reached; returns the consent popups tapped, in order.
-        protected static List<string> PlayToMainMenu()
-        {
-            var tapped = new List<string>();
-            while (true)
-            {
-                Button button = null;
-                Assert.True(RunUntil(() => Boot.IsMainMenuReached() || (button = Boot.OpenConsentButton()) != null, 20f), "stuck in the intro");
-                if (button == null) { Run(0.2f); return tapped; }
-                Run(0.5f);
-                tapped.Add(button.transform.parent.parent.name);
-                button.onClick.Invoke();
-            }
-        }
-
-
         protected static T Find<T>() where T : Component { return UnityEngine.Object.FindObjectOfType<T>(); }
 
         /// Moves between scenes as the game does (SceneTransitionCommand) and waits until the next scene has loaded
