@@ -113,6 +113,7 @@ namespace Welravia
             this.OnEvent<LanguageChangedEvent>().Subscribe(_ => LocalizeUI()).DisposeWith(this);
 
             this.OnEvent<ShowCharInfoNotiCommand>().Subscribe(AddNotificationTarget).DisposeWith(this);
+            this.OnEvent<SetRelationArrowsCommand>().Subscribe(_ => SetRelationArrows()).DisposeWith(this);
 
             //Debug
             if (Debug.isDebugBuild)
@@ -383,6 +384,19 @@ namespace Welravia
             return null;
         }
         #endregion Sprite
+
+        #region Relation Arrow
+        // Each arrow "<Subject>_<Target>" shows while that relation has an unlocked line.
+        private void SetRelationArrows()
+        {
+            foreach (var arrow in uiContainer.GetComponentsInChildren<RelationArrow>(true))
+            {
+                bool isUnlocked = CharacterInfoUI.CharacterCollection.Any(charInfo => charInfo.RelationTargetCollection.Any(target => target.DidRelationUnlockedAtLeastOne && arrow.name == charInfo.Name + "_" + target.Name));
+                arrow.shouldSetPoints = isUnlocked;
+                arrow.gameObject.SetActive(isUnlocked);
+            }
+        }
+        #endregion Relation Arrow
 
         #region Notification
         private void AddNotificationTarget(ShowCharInfoNotiCommand cmd)

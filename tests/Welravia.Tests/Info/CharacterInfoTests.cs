@@ -26,38 +26,8 @@ namespace Welravia.Tests
             base.Dispose();
         }
 
-        /// The screen as a scene holds it: popup parts, two target toggles, and the character tiles under the container.
-        static CharacterInfoUIView OpenCharacterInfo()
-        {
-            var specs = new List<string> { "ButtonClose:Button", Center + "Mask/ImagePortrait:Image", Center + "ImageTargetBackground:Image",
-                Center + "Targets/ButtonNext:Button", Center + "Targets/ButtonPrev:Button", "PnlPopup/ButtonBack:Button",
-                Center + "RevertButton:Button", Center + "RevertButton/Background/Thumbnail:Image", Desc + "TextCharacterFullName:TextMeshProUGUI",
-                Desc + "TextHeader:TextMeshProUGUI", Desc + "ScrollView/Viewport/Content/TextDescription:TextMeshProUGUI",
-                Center + "Mask/GradationUp", Center + "Targets/Viewport:ScrollRect", Targets.TrimEnd('/') + ":ToggleGroup" };
-            for (int i = 0; i < 2; i++)
-            {
-                specs.Add(Targets + "Target" + i + ":Toggle:Image");
-                specs.Add(Targets + "Target" + i + "/ImageThumbnail:Image");
-                specs.Add(Targets + "Target" + i + "/ImageNoti");
-            }
-            return Screen<CharacterInfoUIView>(container =>
-            {
-                foreach (PhantomCharacters name in Enum.GetValues(typeof(PhantomCharacters)))
-                {
-                    var tile = AddChild(container, "Characters/" + name);
-                    foreach (var spec in new[] { "Button:Button", "Button/Image:Image", "ImageNoti", "TextName:TextMeshProUGUI" }) AddChild(tile, spec);
-                    var tileView = tile.AddComponent<CharacterInfoView>();
-                    tileView._Name = name;
-                    tileView.minimapThumbnail = AddChild(tile, "Minimap:Image").GetComponent<Image>();
-                }
-                AddChild(container, Targets).GetComponent<ToggleGroup>().allowSwitchOff = true;
-                foreach (var toggle in container.GetComponentsInChildren<Toggle>(true))
-                {
-                    toggle.group = toggle.transform.parent.GetComponent<ToggleGroup>();
-                    toggle.targetGraphic = toggle.GetComponent<Image>();
-                }
-            }, specs.ToArray());
-        }
+        /// The screen as the game holds it (bound at boot).
+        static CharacterInfoUIView Screen() { return UnityEngine.Object.FindObjectOfType<CharacterInfoUIView>(); }
 
         static CharacterInfoViewModel Character(CharacterInfoUIView view, PhantomCharacters name)
         {
@@ -85,9 +55,8 @@ namespace Welravia.Tests
         [Fact]
         public void LoadUnlocksCharactersAndLinesByCompletedEntries()
         {
-            var view = OpenCharacterInfo();
+            var view = OpenFromMenuBar<CharacterInfoUIView>("LeftButtonGroup/ButtonCharacterInfo");
             var notis = Record<ShowCharInfoNotiCommand>();
-            Publish(new OpenCharacterInfoUICommand());
             Run(0.5f);
             Load("1,2");
 
@@ -107,8 +76,8 @@ namespace Welravia.Tests
             Assert.Equal(Color.black, Tile(view, PhantomCharacters.Daroga).GetComponent<CharacterInfoView>().minimapThumbnail.color);
             var modals = Record<ShowModalPopupCommand>();
             var popups = Record<OpenCharacterInfoPopupCommand>();
-            Tile(view, PhantomCharacters.Daroga).Find("Button").GetComponent<Button>().onClick.Invoke();
-            Tile(view, PhantomCharacters.Erik).Find("Button").GetComponent<Button>().onClick.Invoke();
+            Tap(view, "Characters/Daroga/Button");
+            Tap(view, "Characters/Erik/Button");
             Assert.Single(modals);
             Assert.Equal(PhantomCharacters.Erik, Assert.Single(popups).CharacterName);
 
@@ -123,10 +92,9 @@ namespace Welravia.Tests
         [Fact]
         public void PopupListsUnlockedTargetsAndSelectingOneVerifiesItsLines()
         {
-            var view = OpenCharacterInfo();
+            var view = OpenFromMenuBar<CharacterInfoUIView>("LeftButtonGroup/ButtonCharacterInfo");
             Load("1,2");
-            Publish(new OpenCharacterInfoUICommand());
-            Publish(new OpenCharacterInfoPopupCommand { CharacterName = PhantomCharacters.Erik });
+            Tap(view, "Characters/Erik/Button");
             Run(0.2f);
 
             var text = Find<TextMeshProUGUI>(view, Desc + "ScrollView/Viewport/Content/TextDescription");
@@ -138,14 +106,14 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(view, Targets + "Target1").gameObject.activeSelf);
             Assert.True(Find<Transform>(view, Targets + "Target0/ImageNoti").gameObject.activeSelf);
 
-            toRaoul.isOn = true;
+            Tap(toRaoul.gameObject);
             Assert.Equal("Character Info Relation With Who Raoul", Find<TextMeshProUGUI>(view, Desc + "TextHeader").text);
             Assert.Contains("Erik warns Raoul away from Christine.", text.text);
             Assert.True(new GDERelationInfoData("Erik_Raoul_1").isVerified);
             Assert.DoesNotContain("<color=#DF8D24FF>Erik warns", Target(view, PhantomCharacters.Erik, PhantomCharacters.Raoul).LocalizedDescription);
             Assert.False(Find<Transform>(view, Targets + "Target0/ImageNoti").gameObject.activeSelf);
 
-            Find<Button>(view, Center + "RevertButton").onClick.Invoke();
+            Tap(view, Center + "RevertButton");
             Assert.StartsWith("Character Info Desc Erik", text.text);
             Assert.False(Find<Transform>(view, Desc + "TextHeader").gameObject.activeSelf);
         }
@@ -156,7 +124,7 @@ namespace Welravia.Tests
         [Fact]
         public void QuestEndUnlocksCharacterAndLineAndResetLocksAll()
         {
-            var view = OpenCharacterInfo();
+            var view = Screen();
             Load("");
             Assert.All(view.CharacterInfoUI.CharacterCollection, c => Assert.False(c.IsUnlocked));
             var toasts = Record<EnqueueGameMessageCommand>();

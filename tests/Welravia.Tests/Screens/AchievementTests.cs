@@ -11,22 +11,8 @@ namespace Welravia.Tests
 {
     public class AchievementTests : ScreenTest
     {
-        static AchievementUIView OpenScreen()
-        {
-            var specs = new System.Collections.Generic.List<string>
-            {
-                "ImageIllust/ImageHeader/TextHeader:TextMeshProUGUI", "ButtonClose:Button", "ToggleSwitch:Toggle",
-                "PnlPopup/PnlBoard/ButtonClosePopup:Button", "PnlPopup/PnlBoard/TextAchievementTitle:TextMeshProUGUI",
-                "PnlPopup/PnlBoard/TextDescription:TextMeshProUGUI",
-            };
-            for (int i = 0; i < 4; i++)
-            {
-                specs.Add("ImageIllust/Buttons/Button" + i + ":Button:CanvasGroup");
-                specs.Add("ImageIllust/Buttons/Button" + i + "/Title:TextMeshProUGUI");
-                specs.Add("ImageIllust/Buttons/Button" + i + "/ImageNotice");
-            }
-            return Screen<AchievementUIView>(specs.ToArray());
-        }
+        /// The screen as the game holds it (bound at boot; its items loaded by the intro's data load).
+        static AchievementUIView Screen() { return Object.FindObjectOfType<AchievementUIView>(); }
 
         static TextMeshProUGUI Title(AchievementUIView view, int order) { return Find<TextMeshProUGUI>(view, "ImageIllust/Buttons/Button" + order + "/Title"); }
         static GameObject Notice(AchievementUIView view, int order) { return Find<Transform>(view, "ImageIllust/Buttons/Button" + order + "/ImageNotice").gameObject; }
@@ -42,10 +28,10 @@ namespace Welravia.Tests
         [Fact]
         public void ScreenBindsItsViewModelLoadsItemsAndRedrawsOnPropertyChange()
         {
-            var view = OpenScreen();
+            var view = OpenFromMenuBar<AchievementUIView>("LeftButtonGroup/ButtonAchievement");
             var controller = (AchievementUIController)MVVMKernelExtensions.ControllerFor(typeof(AchievementUIViewModel));
             Assert.Contains(view.AchievementUI, controller.AchievementUIViewModels);
-            Assert.Empty(view.AchievementUI.AchievementItemCollection);
+            Assert.Equal(3, view.AchievementUI.AchievementItemCollection.Count);
 
             DialogueLua.SetVariable("AllAchievementUnlocked", true);
             Publish(new LoadAllDataCommand());
@@ -66,8 +52,7 @@ namespace Welravia.Tests
         [Fact]
         public void CompletedQuestsUnlockItemsByTheirRule()
         {
-            var view = OpenScreen();
-            Publish(new LoadAllDataCommand());
+            var view = Screen();
             var notices = Record<ShowAchievementUINewNoticeCommand>();
             var illusts = Record<UnlockIllustCommand>();
 
@@ -99,48 +84,45 @@ namespace Welravia.Tests
         [Fact]
         public void BrowseReadAndCloseTheScreen()
         {
-            var view = OpenScreen();
-            Publish(new LoadAllDataCommand());
+            ToQuestSelection();
             CompleteQuest1();
             Publish(QuestEnd("Quest_1_3"));
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.MainMenu });
-            var hides = Record<HideCurrencyUICommand>();
-            var shows = Record<ShowCurrencyUICommand>();
             var depth = Record<UIDepthChangedEvent>();
+            var currency = Object.FindObjectOfType<CurrencyUIView>().uiContainer;
 
-            Publish(new OpenAchievementUICommand());
+            Tap(MenuBar + "LeftButtonGroup/ButtonAchievement");
+            var view = Screen();
             Assert.True(view.uiContainer.activeSelf);
-            Assert.Single(hides);
+            Assert.False(currency.activeSelf);
             Assert.True(Notice(view, 1).activeSelf);
             Assert.False(Notice(view, 2).activeSelf);
 
-            view.ShowPopup(1);
+            Tap(view, "ImageIllust/Buttons/Button1");
             Assert.True(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
             Assert.Equal("<Achievement Title First Steps>", Find<TextMeshProUGUI>(view, "PnlPopup/PnlBoard/TextAchievementTitle").text);
             Assert.True(Item(view, 1).isVerified);
             Assert.False(Notice(view, 1).activeSelf);
             Assert.Equal(UIDepthChangeType.Push, depth.Last().UIDepthChangeType);
-            Find<Button>(view, "PnlPopup/PnlBoard/ButtonClosePopup").onClick.Invoke();
+            Tap(view, "PnlPopup/PnlBoard/ButtonClosePopup");
             Assert.False(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
 
-            Find<Toggle>(view, "ToggleSwitch").isOn = true;
+            Tap(view, "ToggleSwitch");
             Assert.Equal(0f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
             Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button2").alpha);
-            Find<Toggle>(view, "ToggleSwitch").isOn = false;
+            Tap(view, "ToggleSwitch");
             Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
 
-            Find<Button>(view, "ButtonClose").onClick.Invoke();
+            Tap(view, "ButtonClose");
             Assert.False(view.BaseUI.IsActive);
             Assert.False(view.uiContainer.activeSelf);
-            Assert.Single(shows);
+            Assert.True(currency.activeSelf);
         }
 
         // JOBS 7.4: a data reset locks every item again and redraws.
         [Fact]
         public void ResetLocksEveryItem()
         {
-            var view = OpenScreen();
-            Publish(new LoadAllDataCommand());
+            var view = Screen();
             CompleteQuest1();
             Publish(QuestEnd("Quest_1_3"));
             Assert.True(Item(view, 1).isUnlocked);

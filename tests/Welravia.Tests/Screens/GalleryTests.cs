@@ -13,28 +13,20 @@ namespace Welravia.Tests
     {
         const string Slot = "Center/IllustList/Item0/";
 
-        static IllustGalleryUIView OpenGallery()
+        /// The gallery as the game holds it (bound at boot; its items loaded by the intro's data load).
+        static IllustGalleryUIView Gallery() { return Object.FindObjectOfType<IllustGalleryUIView>(); }
+
+        /// From the menu bar (the Level illustrations), then the type toggle of the asked type.
+        static IllustGalleryUIView OpenGallery(string typeToggle)
         {
-            var view = Screen<IllustGalleryUIView>(
-                "Center/IllustList/Item0:CanvasGroup:Image:Button", Slot + "PanelTitle/TextName:TextMeshProUGUI", Slot + "ImageBackground:Image",
-                Slot + "ImageStoryLock:Image", Slot + "PanelShopLock:Image", Slot + "PanelShopLock/PnlCost/TextCost:TextMeshProUGUI",
-                Slot + "PanelComingSoon", "Center/ButtonLeft:Button", "Center/ButtonRight:Button", "ButtonClose:Button",
-                "Center/IllustTypeToggle:ToggleGroup", "Center/IllustTypeToggle/ToggleAchievement:Toggle",
-                "Center/IllustTypeToggle/ToggleStory:Toggle", "Center/IllustTypeToggle/ToggleLevel:Toggle",
-                "PageCircle/Circle0:Image", "PageCircle/Circle1:Image",
-                "/IllustPopup/CloseButton:Button", "/IllustPopup/ImagePanel:Image", "/IllustPopup/PurchaseGuide",
-                "/IllustPopup/CaptionPanel:UIElement", "/IllustPopup/CaptionPanel/Text:TextMeshProUGUI",
-                "/IllustPopup/CaptionPanel/Button:Button", "/IllustPopup/CaptionPanel/Button/Image:Image");
-            Find<Transform>(view, "/IllustPopup").gameObject.SetActive(false);
-            var group = Find<ToggleGroup>(view, "Center/IllustTypeToggle");
-            foreach (var toggle in group.GetComponentsInChildren<Toggle>(true)) toggle.group = group;   // as the scene wires them
-            Publish(new LoadAllDataCommand());
+            var view = OpenFromMenuBar<IllustGalleryUIView>("LeftButtonGroup/ButtonIllustGallery");
+            if (typeToggle != "ToggleLevel") Tap(view, "Center/IllustTypeToggle/" + typeToggle);
             return view;
         }
 
         static BaseIllustItemViewModel Item(IllustGalleryUIView view, string id) { return view.IllustGalleryUI.IllustItemCollection.First(i => i.GDEIllustData.illustID == id); }
         static string Name(IllustGalleryUIView view) { return Find<TextMeshProUGUI>(view, Slot + "PanelTitle/TextName").text; }
-        static void Click(IllustGalleryUIView view, string path) { Find<Button>(view, path).onClick.Invoke(); }
+        static void Click(IllustGalleryUIView view, string path) { Tap(view, path); }
 
         // JOBS 8.1: one item per GDE record with its types, purchase state and price; a purchased Gold item whose
         // condition holds is unlocked on load or on a storage refresh, not before its condition holds.
@@ -42,7 +34,8 @@ namespace Welravia.Tests
         public void LoadBuildsItemsAndUnlocksPurchasedOnesWhoseConditionHolds()
         {
             EncryptedStorage.AddProductToPurchasedNCVMProductList("Illust_1");
-            var view = OpenGallery();
+            var view = Gallery();
+            Publish(new LoadAllDataCommand());
             Assert.Equal(4, view.IllustGalleryUI.IllustItemCollection.Count);
             var gold = Item(view, "Illust_1");
             Assert.Equal(AcquisitionType.Gold, gold.AcquisitionType);
@@ -63,13 +56,9 @@ namespace Welravia.Tests
         [Fact]
         public void BrowseByTypeAndPage()
         {
-            var view = OpenGallery();
-            var currency = Record<ShowCurrencyUICommand>();
-            DialogueLua.SetVariable("CurChapter", 1);
-
-            Publish(new OpenIllustGalleryUICommand { OpenType = IllustType.Story });
+            var view = OpenGallery("ToggleStory");
             Assert.True(view.uiContainer.activeSelf);
-            Assert.NotEmpty(currency);
+            Assert.True(Object.FindObjectOfType<CurrencyUIView>().uiContainer.activeSelf);
             Assert.Equal("The Opera House", Name(view));             // Illust_1: the quest title
             Assert.True(Find<Transform>(view, Slot + "PanelShopLock").gameObject.activeSelf);
             Assert.Equal("200", Find<TextMeshProUGUI>(view, Slot + "PanelShopLock/PnlCost/TextCost").text);
@@ -83,7 +72,7 @@ namespace Welravia.Tests
             Click(view, "Center/ButtonLeft");
             Assert.Equal("?", Name(view));
 
-            Find<Toggle>(view, "Center/IllustTypeToggle/ToggleLevel").isOn = true;
+            Click(view, "Center/IllustTypeToggle/ToggleLevel");
             Assert.Equal("Grand Foyer", Name(view));                  // Illust_2: the location name
             Assert.False(Find<Transform>(view, "PageCircle/Circle1").gameObject.activeSelf);
         }
@@ -93,9 +82,8 @@ namespace Welravia.Tests
         [Fact]
         public void ViewAnUnlockedIllustrationFullScreen()
         {
-            var view = OpenGallery();
             Publish(new UnlockIllustCommand { IllustID = "Illust_2" });
-            Publish(new OpenIllustGalleryUICommand { OpenType = IllustType.Level });
+            var view = OpenGallery("ToggleLevel");
             var hides = Record<HideCurrencyUICommand>();
             var depth = Record<UIDepthChangedEvent>();
             var music = Record<SetMusicCommand>();
@@ -122,9 +110,7 @@ namespace Welravia.Tests
         [Fact]
         public void BuyAnIllustrationWithGold()
         {
-            var view = OpenGallery();
-            DialogueLua.SetVariable("CurChapter", 1);
-            Publish(new OpenIllustGalleryUICommand { OpenType = IllustType.Story });
+            var view = OpenGallery("ToggleStory");
             var modals = Record<ShowModalPopupCommand>();
             var popups = Record<ShowPredefinedPopupCommand>();
             EncryptedStorage.IncreaseCurrency(150);
@@ -149,10 +135,12 @@ namespace Welravia.Tests
         [Fact]
         public void LockedItemsExplainHowToGetThem()
         {
-            var view = OpenGallery();
+            ToQuestSelection();
+            DialogueLua.SetVariable("CurChapter", 0);
+            Tap(MenuBar + "LeftButtonGroup/ButtonIllustGallery");
+            var view = Gallery();
             var modals = Record<ShowModalPopupCommand>();
-
-            Publish(new OpenIllustGalleryUICommand { OpenType = IllustType.Story });
+            Click(view, "Center/IllustTypeToggle/ToggleStory");
             Click(view, "Center/ButtonRight");                        // Illust_4 (Ending)
             Click(view, "Center/IllustList/Item0");
             Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_Illust_EndingIllustGuide), modals.Last().Description);
@@ -161,7 +149,7 @@ namespace Welravia.Tests
             Click(view, "Center/IllustList/Item0");
             Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_Illust_QuestIllustGuide), modals.Last().Description);
 
-            Find<Toggle>(view, "Center/IllustTypeToggle/ToggleAchievement").isOn = true;
+            Click(view, "Center/IllustTypeToggle/ToggleAchievement");
             Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_Illust_AchievementIllustGuide), modals.Last().Description);
             Assert.Equal(3, modals.Count);
         }
@@ -172,7 +160,7 @@ namespace Welravia.Tests
         [Fact]
         public void GameplayUnlocksIllustrations()
         {
-            var view = OpenGallery();
+            var view = Gallery();
             Publish(new UnlockIllustCommand { IllustID = "Illust_4" });
             Assert.True(Item(view, "Illust_4").GDEIllustData.isUnlocked);
 
@@ -197,7 +185,7 @@ namespace Welravia.Tests
         [Fact]
         public void DialogueSequenceShowsAnIllustrationUntilClosed()
         {
-            var view = OpenGallery();
+            var view = Gallery();
             Run(2f);                                                  // the intro's consent popup has opened by now
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
             DialogueLua.SetVariable("DialogueTimeScale", 2);
@@ -220,7 +208,7 @@ namespace Welravia.Tests
         [Fact]
         public void ResetLocksTheGallery()
         {
-            var view = OpenGallery();
+            var view = Gallery();
             Publish(new UnlockIllustCommand { IllustID = "Illust_2" });
             Publish(new ResetAllDataCommand());
             Assert.False(Item(view, "Illust_2").GDEIllustData.isUnlocked);

@@ -1,53 +1,45 @@
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.UI.Extensions;
 using Xunit;
 
 namespace Welravia.Tests
 {
+    /// The relation map's arrows on the character info screen, from the subject's tile to the target's.
     public class RelationArrowTests : ScreenTest
     {
-        public RelationArrowTests() : base(false) { }
+        static Vector2 TileAt(CharacterInfoUIView view, string name) { return ((RectTransform)Find<Transform>(view, "Characters/" + name)).anchoredPosition; }
 
-        static RelationArrow Arrow(out UIArrowRenderer renderer, params Vector2[] points)
-        {
-            var go = new GameObject("Arrow");
-            renderer = go.AddComponent<UIArrowRenderer>();
-            go.SetActive(false);
-            var arrow = go.AddComponent<RelationArrow>();
-            arrow.paths = new RectTransform[points.Length];
-            for (int i = 0; i < points.Length; i++)
-            {
-                var p = (RectTransform)new GameObject("P" + i).transform;
-                p.SetParent(go.transform, false);
-                p.anchoredPosition = points[i];
-                arrow.paths[i] = p;
-            }
-            return arrow;
-        }
-
-        // JOBS 10.7: enabling with shouldSetPoints draws the whole line at once; with shouldPlayAnim the line grows
-        // one segment after another until it passes through every point; each flag acts once.
+        // JOBS 10.7 (issue 18): a load that unlocks Erik's line with Raoul (SetRelationArrowsCommand) shows that arrow,
+        // drawn at once, and no other; an arrow enabled with shouldPlayAnim grows one segment after another until it
+        // reaches every point; each flag acts once.
         [Fact]
-        public void ArrowIsDrawnAtOnceOrGrowsSegmentBySegment()
+        public void UnlockedRelationsShowTheirArrowDrawnAtOnceOrGrowing()
         {
-            UIArrowRenderer renderer;
-            var arrow = Arrow(out renderer, new Vector2(0, 0), new Vector2(100, 0), new Vector2(100, 50));
-            arrow.shouldSetPoints = true;
-            arrow.gameObject.SetActive(true);
-            Assert.Equal(new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(100, 50) }, renderer.Points);
+            var view = OpenFromMenuBar<CharacterInfoUIView>("LeftButtonGroup/ButtonCharacterInfo");
+            var arrow = Find<RelationArrow>(view, "Arrows/Erik_Raoul");
+            var renderer = arrow.GetComponent<UIArrowRenderer>();
+            Assert.False(arrow.gameObject.activeSelf);
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1,2");
+            Publish(new LoadAllDataCommand());
+            Assert.True(arrow.gameObject.activeSelf);
+            Assert.False(Find<Transform>(view, "Arrows/Erik_Daroga").gameObject.activeSelf);
+            Assert.False(Find<Transform>(view, "Arrows/Raoul_Erik").gameObject.activeSelf);
+            var line = new[] { TileAt(view, "Erik"), TileAt(view, "Raoul") };
+            Assert.Equal(line, renderer.Points);
             Assert.False(arrow.shouldSetPoints);
 
             arrow.gameObject.SetActive(false);
             arrow.shouldPlayAnim = true;
             arrow.gameObject.SetActive(true);
             Assert.Equal(2, renderer.Points.Length);
-            Assert.Equal(new Vector2(0, 0), renderer.Points[1]);      // the first segment starts at its origin
-            Engine.RunSeconds(2f);
-            Assert.Equal(new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(100, 50) }, renderer.Points);
+            Assert.Equal(line[0], renderer.Points[1]);                 // the segment starts at its origin
+            Run(2f);
+            Assert.Equal(line, renderer.Points);
 
             arrow.gameObject.SetActive(false);
-            arrow.gameObject.SetActive(true);                        // no flag: the line stays as it is
-            Assert.Equal(3, renderer.Points.Length);
+            arrow.gameObject.SetActive(true);                          // no flag: the line stays as it is
+            Assert.Equal(line, renderer.Points);
         }
     }
 }

@@ -4,12 +4,13 @@ using Host;
 using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace Welravia.Tests
 {
     /// Boots the game and lets the intro's first load (LoadAllDataCommand) run before a test changes anything; helpers
-    /// for the screen tests: reboot in the same data folder, record published messages, build a screen's objects.
+    /// for the screen tests: reboot in the same data folder, reach a screen through the menu bar, tap its parts.
     public abstract class ScreenTest : GameTest
     {
         protected ScreenTest(bool boot = true) : base(boot)
@@ -25,6 +26,34 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
+
+        /// The menu bar's buttons ("LeftButtonGroup/ButtonAchievement", "RightButtonGroup/ButtonSettings", ...).
+        protected const string MenuBar = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/";
+
+        /// The user, back in the main menu after playing Quest_1's first entry in chapter 1, taps "tap to start" (the
+        /// chapters open on chapter 1) and chapter 1 (its quests open and show the menu bar).
+        protected static void ToQuestSelection()
+        {
+            PlayToMainMenu();
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            DialogueLua.SetVariable("CurChapter", 1);
+            TapToStart();
+            Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_1/UIContainer");
+            Assert.True(RunUntil(() => GameObject.Find(MenuBar) != null, 2f), "no menu bar");
+        }
+
+        /// From the quest selection, the user taps the menu bar's button and the screen T it opens shows.
+        protected static T OpenFromMenuBar<T>(string button) where T : BaseUIView
+        {
+            ToQuestSelection();
+            Tap(MenuBar + button);
+            var view = Object.FindObjectOfType<T>();
+            Assert.True(view.uiContainer.activeInHierarchy, typeof(T).Name + " is not showing");
+            return view;
+        }
+
+        /// The user taps the object at the path under the screen's uiContainer ("/path": under the view itself).
+        protected static void Tap(BaseUIView view, string path) { Tap(Find<Transform>(view, path).gameObject); }
 
         protected static string LuaString(string variable) { return DialogueLua.GetVariable(variable).AsString; }
 

@@ -14,24 +14,9 @@ namespace Welravia.Tests
         const string Contents = "PanelBackground/Contents/";
         const string Left = Contents + "Center/LeftGroupButton/";
 
-        static SettingsUIView OpenSettings()
-        {
-            var view = Screen<SettingsUIView>(
-                "ButtonClose:Button", "PanelBackground/ImageTitle/TextTitle:TextMeshProUGUI", Contents + "TextVersion:TextMeshProUGUI",
-                Left + "ButtonLanguage:Button", Left + "ButtonLanguage/Text:TextMeshProUGUI",
-                Left + "ButtonCloudService:Button", Left + "ButtonCloudService/Text:TextMeshProUGUI",
-                Left + "ButtonTutorial:Button", Left + "ButtonReset:Button",
-                Contents + "PolicyAndTerms/ButtonPolicy:Button", Contents + "PolicyAndTerms/ButtonPolicy/Text:TextMeshProUGUI",
-                Contents + "PolicyAndTerms/ButtonTerms:Button", Contents + "PolicyAndTerms/ButtonTerms/Text:TextMeshProUGUI",
-                Contents + "Center/RightGroupButton/ButtonCredit:Button", Contents + "Center/RightGroupButton/ButtonCredit/Text:TextMeshProUGUI",
-                Contents + "SNS/ButtonFacebook:Button", Contents + "SNS/ButtonNavercafe:Button", Contents + "SNS/ButtonTwitter:Button",
-                Contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button",
-                Contents + "SoundSetting/BGM/Slider:Slider", Contents + "SoundSetting/SFX/Slider:Slider");
-            view.mixer = Object.FindObjectOfType<GameSoundService>().mixer;   // assigned in the scene
-            return view;
-        }
+        static SettingsUIView OpenSettings() { return OpenFromMenuBar<SettingsUIView>("RightButtonGroup/ButtonSettings"); }
 
-        static void Click(Component view, string path) { Find<Button>(view, path).onClick.Invoke(); }
+        static void Click(BaseUIView view, string path) { Tap(view, path); }
 
         static float Mixer(SettingsUIView view, string param) { float v; Assert.True(view.mixer.GetFloat(param, out v)); return v; }
 
@@ -41,12 +26,8 @@ namespace Welravia.Tests
         public void OpenShowsVersionAndLabelsAndCloseRestoresTheCurrencyBar()
         {
             var view = OpenSettings();
-            var hides = Record<HideCurrencyUICommand>();
-            var shows = Record<ShowCurrencyUICommand>();
-
-            Publish(new OpenSettingsUICommand());
-            Assert.True(view.uiContainer.activeSelf);
-            Assert.Single(hides);
+            var currency = Object.FindObjectOfType<CurrencyUIView>().uiContainer;
+            Assert.False(currency.activeSelf);
             Assert.Equal("v3.0.0", Find<TextMeshProUGUI>(view, Contents + "TextVersion").text);
             Assert.Equal("Setting", Find<TextMeshProUGUI>(view, "PanelBackground/ImageTitle/TextTitle").text);
             Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_CloudService),
@@ -54,7 +35,7 @@ namespace Welravia.Tests
 
             Click(view, "ButtonClose");
             Assert.False(view.uiContainer.activeSelf);
-            Assert.Single(shows);
+            Assert.True(currency.activeSelf);
         }
 
         // JOBS 5.2: volume v sets the mixer to -80 + 80 * v^(1/4) dB (clamped to 0..10) and is kept in GDE; the
@@ -64,7 +45,6 @@ namespace Welravia.Tests
         {
             var view = OpenSettings();
             var bgm = Find<Slider>(view, Contents + "SoundSetting/BGM/Slider");
-            bgm.onValueChanged.AddListener(view.SetVolumeBGM);   // wired in the inspector
 
             bgm.value = 1f;
             Assert.Equal(0f, Mixer(view, "BGMSettingParam"), 3);
@@ -72,6 +52,7 @@ namespace Welravia.Tests
             Assert.Equal(-80f + 80f * Mathf.Sqrt(Mathf.Sqrt(0.5f)), Mixer(view, "BGMSettingParam"), 3);
             Assert.Equal(0.5f, GDEDataManager.GetFloat("SoundSettings", "BGMVolume", -1f));
 
+            Assert.Same(Object.FindObjectOfType<GameSoundService>().mixer, view.mixer);
             view.SetVolumeSFX(20f);
             Assert.Equal(-80f + 80f * Mathf.Sqrt(Mathf.Sqrt(10f)), Mixer(view, "SFXSettingParam"), 3);
             view.SetVolumeSFX(-3f);
@@ -84,7 +65,7 @@ namespace Welravia.Tests
             Assert.False(bgm.interactable);
             Assert.Equal(0f, GDEDataManager.GetFloat("SoundSettings", "BGMVolume", -1f));
 
-            view.SetVolumeBGM(0.25f);
+            bgm.value = 0.25f;
             Reboot();
             view = OpenSettings();
             Assert.Equal(0.25f, Find<Slider>(view, Contents + "SoundSetting/BGM/Slider").value);
@@ -160,26 +141,26 @@ namespace Welravia.Tests
         public void ChoosingALanguageStoresAndAnnouncesIt()
         {
             var settings = OpenSettings();
-            var view = Screen<BaseLanguageUIView>("PnlBackground/TextTitle:TextMeshProUGUI", "PnlBackground/BtnClose:Button",
-                "PnlBackground/ToggleGroupLanguage/ToggleKorean:Toggle", "PnlBackground/ToggleGroupLanguage/ToggleEnglish:Toggle",
-                "PnlBackground/ToggleGroupLanguage/ToggleJapanese:Toggle", "PnlBackground/ToggleGroupLanguage/ToggleGerman:Toggle",
-                "PnlBackground/ToggleGroupLanguage/ToggleFrench:Toggle");
+            var view = Object.FindObjectOfType<BaseLanguageUIView>();
             var changes = Record<LanguageChangedEvent>();
             Assert.Equal("en", Localization.Language);
 
-            Publish(new OpenLanguageUICommand());
+            Click(settings, Left + "ButtonLanguage");
+            Assert.True(view.uiContainer.activeSelf);
             Assert.True(Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleEnglish").isOn);
             Assert.Empty(changes);
 
-            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = true;
+            Click(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench");
             Assert.Equal("fr", Localization.Language);
             Assert.Equal("fr", new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).Language);
             Assert.Equal("fr", Assert.Single(changes).Language);
             Assert.Equal("[fr] Setting", Find<TextMeshProUGUI>(settings, "PanelBackground/ImageTitle/TextTitle").text);
 
-            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = false;
-            Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench").isOn = true;
+            Assert.False(Find<Toggle>(view, "PnlBackground/ToggleGroupLanguage/ToggleEnglish").isOn);
+            Click(view, "PnlBackground/ToggleGroupLanguage/ToggleFrench");          // the current one
             Assert.Single(changes);
+            Click(view, "PnlBackground/BtnClose");
+            Assert.False(view.uiContainer.activeSelf);
         }
     }
 

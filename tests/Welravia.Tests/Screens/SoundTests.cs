@@ -127,35 +127,29 @@ namespace Welravia.Tests
             Assert.Same(sound.defaultSnapshot, sound.mixer.currentSnapshot);
         }
 
-        // JOBS 6.6: a button click sound plays on touch up after a touch down, not after the pointer left, and not
-        // while the button or its canvas group is not interactable.
+        // JOBS 6.6: a button's click sound plays on touch up after a touch down, not after the pointer left, and not
+        // while the button is not interactable (the chapter nodes from 5 on).
         [Fact]
         public void ButtonClickSoundFollowsThePointerAndInteractability()
         {
-            var go = new GameObject("Button");
-            var button = go.AddComponent<Button>();
-            var group = go.AddComponent<CanvasGroup>();
-            go.SetActive(false);
-            var activator = go.AddComponent<ButtonSoundActivator>();
-            activator.canvasGroup = group;
-            go.SetActive(true);
+            PlayToMainMenu();
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            TapToStart();                                                   // the chapters
+            const string nodes = "MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/";
+            var node = GameObject.Find(nodes + "ChapterNode_1/UIContainer");
             var sounds = Record<PlayUIEffectSoundCommand>();
             var data = new PointerEventData(null);
 
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(node, data, ExecuteEvents.pointerDownHandler);
             Assert.Empty(sounds);
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(node, data, ExecuteEvents.pointerExitHandler);
+            ExecuteEvents.Execute(node, data, ExecuteEvents.pointerUpHandler);
+            Assert.Empty(sounds);
+
+            Tap(nodes + "ChapterNode_5/UIContainer");
+            Assert.Empty(sounds);
+            Tap(node);
             Assert.Equal("button", Assert.Single(sounds).SoundName);
-
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerExitHandler);
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
-            Assert.Single(sounds);
-
-            group.interactable = false;
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
-            Assert.Single(sounds);
         }
 
         // JOBS 6.7: an animation event's sound name becomes an effect sound.

@@ -15,26 +15,14 @@ namespace Welravia.Tests
         const string Body = "PanelContents/PanelBody/";
         const string Dialogue = Body + "PanelDialogue/ScrollRect/";
 
-        static StoryReviewUIView OpenReview()
+        /// With the progress set, the user opens the review from the menu bar.
+        static StoryReviewUIView OpenReview(string completedEntries, string lastEntry)
         {
-            var specs = new List<string> { "PanelContents/ToggleGroupChapter:ToggleGroup", Body + "PanelQuestElementList/ScrollRect:ScrollRect",
-                Body + "PanelQuestElementList/ScrollRect/Viewport/Content:ToggleGroup", Dialogue.TrimEnd('/') + ":ScrollRect",
-                Dialogue + "Viewport/Content/TextDialogue:TextMeshProUGUI", Dialogue + "EntryIndicator/ButtonLeft:Button",
-                Dialogue + "EntryIndicator/ButtonRight:Button" };
-            for (int i = 0; i < 5; i++) specs.Add("PanelContents/ToggleGroupChapter/Chapter" + i + ":Toggle");
-            for (int i = 0; i < 2; i++) specs.Add(Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest" + i + ":Toggle");
-            for (int i = 0; i < 2; i++) specs.Add(Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest" + i + "/TextName:TextMeshProUGUI");
-            for (int i = 0; i < 17; i++) specs.Add(Dialogue + "EntryIndicator/EntryNodes/Node" + i + ":Image");   // the indicator holds 17 nodes
-            for (int i = 0; i < 17; i++) specs.Add(Dialogue + "EntryIndicator/EntryNodes/Node" + i + "/Focus");
-            var view = Screen<StoryReviewUIView>(specs.ToArray());
-            // As the scene wires them: the scroll rects' content and viewport, the toggles' groups.
-            var list = Find<ScrollRect>(view, Body + "PanelQuestElementList/ScrollRect");
-            list.content = (RectTransform)Find<Transform>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content");
-            list.viewport = (RectTransform)Find<Transform>(view, Body + "PanelQuestElementList/ScrollRect/Viewport");
-            var text = Find<ScrollRect>(view, Dialogue.TrimEnd('/'));
-            text.content = (RectTransform)Find<Transform>(view, Dialogue + "Viewport/Content");
-            foreach (var group in view.GetComponentsInChildren<ToggleGroup>(true))
-                foreach (Transform child in group.transform) child.GetComponent<Toggle>().group = group;
+            ToQuestSelection();
+            Progress(completedEntries, lastEntry);
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
+            var view = Object.FindObjectOfType<StoryReviewUIView>();
+            Assert.True(view.uiContainer.activeSelf);
             return view;
         }
 
@@ -55,9 +43,7 @@ namespace Welravia.Tests
         [Fact]
         public void ArchiveHoldsEachEntrysLinesByQuestAndChapter()
         {
-            var view = OpenReview();
-            Progress("1,2,3", "Quest_1_2");
-            Publish(new OpenStoryReviewUICommand());
+            var view = OpenReview("1,2,3", "Quest_1_2");
             Assert.Equal("The Opera House", Find<TextMeshProUGUI>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest0/TextName").text);
             Assert.False(Find<Transform>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest1").gameObject.activeSelf);
             var text = Text(view);
@@ -73,27 +59,26 @@ namespace Welravia.Tests
         [Fact]
         public void ReviewOffersReachedChaptersAndCompletedEntriesOnly()
         {
-            var view = OpenReview();
-            var hides = Record<HideCurrencyUICommand>();
-            Progress("1,3", "Quest_1_3");
-            Publish(new OpenStoryReviewUICommand());
-            Assert.Single(hides);
+            var view = OpenReview("1,3", "Quest_1_3");
+            Assert.False(Object.FindObjectOfType<CurrencyUIView>().uiContainer.activeSelf);
             Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
             Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter2").gameObject.activeSelf);
             Assert.Contains("Farewell.", Text(view));
 
-            Find<Button>(view, Dialogue + "EntryIndicator/ButtonRight").onClick.Invoke();
+            Tap(view, Dialogue + "EntryIndicator/ButtonRight");
             Assert.Contains("Welcome to the opera", Text(view));
-            Find<Button>(view, Dialogue + "EntryIndicator/ButtonRight").onClick.Invoke();
+            Tap(view, Dialogue + "EntryIndicator/ButtonRight");
             Assert.Contains("Farewell.", Text(view));               // entry 2 is skipped: not completed yet
-            Find<Button>(view, Dialogue + "EntryIndicator/ButtonLeft").onClick.Invoke();
+            Tap(view, Dialogue + "EntryIndicator/ButtonLeft");
             Assert.Contains("Welcome to the opera", Text(view));
 
-            view.Close();
+            Input.PressKey(KeyCode.Escape);                         // the Back key closes it
+            Run(0.1f);
+            Assert.False(view.uiContainer.activeSelf);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", false);
             DialogueLua.SetVariable("LastCompletedQuestMainName", "");
             new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount = 1;
-            Publish(new OpenStoryReviewUICommand());
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
             Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter4").gameObject.activeSelf);
             Assert.Equal("???", Find<TextMeshProUGUI>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest0/TextName").text);
             Assert.False(Find<Toggle>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest0").interactable);

@@ -97,7 +97,8 @@ namespace Welravia.Tests
                 new ChapterSceneSettings { gdeChapterDirectionData = new GDEChapterDirectionData("ChapterDirection_2") });
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.ChapterDirection, 2f));
             Run(0.1f);
-            var header = GameObject.Find("ChapterScene/Canvas/ChapterSceneRoot/PnlChapterUI/PnlChapterHeader").transform;
+            var header = GameObject.Find("ChapterScene/Canvas/ChapterSceneRoot").transform.Find("PnlChapterUI/PnlChapterHeader");
+            Assert.False(header.gameObject.activeSelf);                                  // not before its fade-in
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterNum_2"), header.Find("TextChapterNum").GetComponent<TextMeshProUGUI>().text);
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterName_2"), header.Find("TextChapterName").GetComponent<TextMeshProUGUI>().text);
             Run(5.5f);

@@ -3,94 +3,63 @@ using DoozyUI;
 using Host;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
 {
     /// The menu bar (job 3.7), leaving a level through it (3.8) and the credits (3.9).
-    public class MenuBarTests : StartTest
+    public class MenuBarTests : ScreenTest
     {
-        const string Bar = "GroupBottomUI/BottomMenuInOut/";
-        const string Left = Bar + "ImageBackground/LeftButtonGroup/";
-        const string Right = Bar + "ImageBackground/RightButtonGroup/";
-
-        /// The menu bar UI with the children its view finds by path: the two Doozy elements (show/hide, in/out), the
-        /// toggle button, the screen buttons with their labels and "new" badges.
-        static MenuBarUIView AddMenuBar()
-        {
-            var go = new GameObject("MenuBarUI");
-            var container = Scenes.Child(go, "UIContainer");
-            Scenes.Child<UIElement>(container, "GroupBottomUI").gameObject.AddComponent<CanvasGroup>();
-            Scenes.Child<UIElement>(container, Bar);
-            Scenes.Child<Button>(container, Bar + "ButtonBottomMenu");
-            Scenes.Child<Image>(container, Left);
-            foreach (var name in new[] { "ButtonCharacterInfo", "ButtonStoryReview", "ButtonAchievement", "ButtonIllustGallery" })
-            {
-                Scenes.Child<TextMeshProUGUI>(container, Left + name + "/TextName");
-                Scenes.Child(container, Left + name + "/ImageNotice").SetActive(false);
-                Scenes.Child<Button>(container, Left + name);
-            }
-            foreach (var name in new[] { "ButtonSettings", "ButtonMainMenu", "ButtonShop" })
-            {
-                Scenes.Child<TextMeshProUGUI>(container, Right + name + "/TextName");
-                Scenes.Child<Button>(container, Right + name);
-            }
-            go.SetActive(false);                                                     // its container set before Awake
-            var view = go.AddComponent<MenuBarUIView>();
-            view.uiContainer = container;
-            go.SetActive(true);
-            Run(0.1f);
-            return view;
-        }
-
-        static Button ButtonOf(MenuBarUIView view, string path) { return view.uiContainer.transform.Find(path).GetComponent<Button>(); }
-
         // JOBS 3.7
         [Fact]
         public void MenuBarShowsWithItsBadgesOpensTheScreensAndSwapsItsButtonsInGame()
         {
             PlayToMainMenu();
-            var view = AddMenuBar();
-            var group = view.uiContainer.transform.Find("GroupBottomUI");
-            var inOut = group.Find("BottomMenuInOut").GetComponent<UIElement>();
-            var badge = view.uiContainer.transform.Find(Left + "ButtonAchievement/ImageNotice").gameObject;
+            var view = Object.FindObjectOfType<MenuBarUIView>();
+            var badge = Find<Transform>(view, "GroupBottomUI/BottomMenuInOut/ImageBackground/LeftButtonGroup/ButtonAchievement/ImageNotice").gameObject;
+            var inOut = Find<UIElement>(view, "GroupBottomUI/BottomMenuInOut");
+            Assert.Null(GameObject.Find(MenuBar));                                   // hidden on the title: no taps
+            Publish(new ShowAchievementUINewNoticeCommand());
+            Assert.False(badge.activeSelf);                                          // armed, shown with the bar
+
+            ToQuestSelection();
+            Assert.Equal(1f, Find<CanvasGroup>(view, "GroupBottomUI").alpha);
+            Assert.True(inOut.isVisible);
+            Assert.True(badge.activeSelf);
+            Assert.NotNull(GameObject.Find(MenuBar + "RightButtonGroup/ButtonShop"));     // menu: shop and settings,
+            Assert.Null(GameObject.Find(MenuBar + "RightButtonGroup/ButtonMainMenu"));    // no "main menu"
+            Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_Achievement), GameObject.Find(MenuBar + "LeftButtonGroup/ButtonAchievement/TextName").GetComponent<TextMeshProUGUI>().text);
+
             var achievements = Record<OpenAchievementUICommand>();
             var galleries = Record<OpenIllustGalleryUICommand>();
             var shops = Record<OpenIAPShopCommand>();
-            var settings = Record<OpenSettingsUICommand>();
-            Assert.Equal(0f, group.GetComponent<CanvasGroup>().alpha);               // hidden at first
-
-            Publish(new ShowAchievementUINewNoticeCommand());
-            Assert.False(badge.activeSelf);                                          // armed, shown with the bar
-            Publish(new ShowMenuBarCommand { ShouldShowDirectly = true, ShouldOutDirectly = true });
-            Assert.Equal(1f, group.GetComponent<CanvasGroup>().alpha);
-            Assert.True(group.GetComponent<UIElement>().isVisible && inOut.isVisible);
-            Assert.True(badge.activeSelf);
-            Assert.True(ButtonOf(view, Right + "ButtonShop").gameObject.activeSelf);     // menu: shop and settings,
-            Assert.False(ButtonOf(view, Right + "ButtonMainMenu").gameObject.activeSelf); // no "main menu"
-
-            ButtonOf(view, Left + "ButtonAchievement").onClick.Invoke();
+            Tap(MenuBar + "LeftButtonGroup/ButtonAchievement");
             Assert.Single(achievements);
             Assert.False(badge.activeSelf);
-            ButtonOf(view, Left + "ButtonIllustGallery").onClick.Invoke();
+            Assert.True(Object.FindObjectOfType<AchievementUIView>().uiContainer.activeSelf);
+            Tap(MenuBar + "LeftButtonGroup/ButtonIllustGallery");
             Assert.Equal(IllustType.Level, Assert.Single(galleries).OpenType);
-            ButtonOf(view, Right + "ButtonShop").onClick.Invoke();
-            ButtonOf(view, Right + "ButtonSettings").onClick.Invoke();
+            Tap(MenuBar + "RightButtonGroup/ButtonShop");
             Assert.Single(shops);
-            Assert.Single(settings);
+            Tap(MenuBar + "RightButtonGroup/ButtonSettings");
+            Assert.True(Object.FindObjectOfType<SettingsUIView>().uiContainer.activeSelf);
+            Tap(MenuBar + "LeftButtonGroup/ButtonCharacterInfo");
+            Assert.True(Object.FindObjectOfType<CharacterInfoUIView>().uiContainer.activeSelf);
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
+            Assert.True(Object.FindObjectOfType<StoryReviewUIView>().uiContainer.activeSelf);
 
-            ButtonOf(view, Bar + "ButtonBottomMenu").onClick.Invoke();              // slide the bar in
+            Tap(view, "GroupBottomUI/BottomMenuInOut/ButtonBottomMenu");           // slide the bar in
             Assert.False(inOut.isVisible);
-            ButtonOf(view, Bar + "ButtonBottomMenu").onClick.Invoke();
+            Tap(view, "GroupBottomUI/BottomMenuInOut/ButtonBottomMenu");
             Assert.True(inOut.isVisible);
 
             Publish(new HideMenuBarCommand());
-            Assert.Equal(0f, group.GetComponent<CanvasGroup>().alpha);
+            Assert.Null(GameObject.Find(MenuBar));
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });  // in game
-            Assert.True(ButtonOf(view, Right + "ButtonMainMenu").gameObject.activeSelf);
-            Assert.False(ButtonOf(view, Right + "ButtonShop").gameObject.activeSelf);
-            Assert.False(ButtonOf(view, Right + "ButtonSettings").gameObject.activeSelf);
+            Publish(new ShowMenuBarCommand { ShouldShowDirectly = true, ShouldOutDirectly = true });
+            Assert.NotNull(GameObject.Find(MenuBar + "RightButtonGroup/ButtonMainMenu"));
+            Assert.Null(GameObject.Find(MenuBar + "RightButtonGroup/ButtonShop"));
+            Assert.Null(GameObject.Find(MenuBar + "RightButtonGroup/ButtonSettings"));
         }
 
         // JOBS 3.8
@@ -98,22 +67,22 @@ namespace Welravia.Tests
         public void MainMenuButtonInALevelAsksThenLeavesForTheMainMenu()
         {
             PlayToMainMenu();
-            EnterLevel("Hall1910");
-            var view = AddMenuBar();
+            TapToStart();                                                            // a new game: Hall1910
+            Assert.True(RunUntil(() => Boot.IsSceneLoaded("Level_Hall1910") && GameManager.GameStatus == GameStatus.Normal, 10f), "level did not start");
             var modals = Record<ShowModalPopupCommand>();
             var filters = Record<SetUIColorFilterCommand>();
             var pauses = Record<ClosePauseUICommand>();
             var transitions = Record<SceneTransitionCommand>();
-            Publish(new ShowMenuBarCommand { ShouldShowDirectly = true, ShouldOutDirectly = true });
+            Publish(new ShowMenuBarCommand { ShouldShowDirectly = true, ShouldOutDirectly = true });   // as the pause popup does
 
-            ButtonOf(view, Right + "ButtonMainMenu").onClick.Invoke();
+            Tap(MenuBar + "RightButtonGroup/ButtonMainMenu");
             Assert.Empty(transitions);                                               // asks first
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ToMainMenu"), Assert.Single(modals).Header);
             modals[0].Button1Callback();                                             // confirm
             Assert.Equal(0f, Assert.Single(filters).Duration);
             Assert.Equal(Color.black, filters[0].Color);
             Assert.Single(pauses);
-            Assert.Equal(0f, view.uiContainer.transform.Find("GroupBottomUI").GetComponent<CanvasGroup>().alpha);
+            Assert.Null(GameObject.Find(MenuBar));
             var t = Assert.Single(transitions);
             Assert.Equal("Level_Hall1910", t.UnloadSceneName);
             Assert.Equal("MainMenuScene", t.LoadSceneName);
@@ -125,28 +94,18 @@ namespace Welravia.Tests
         [Fact]
         public void CreditsShowTheVersionAndTheSupportSectionOnlyInKorean()
         {
-            PlayToMainMenu();
-            var go = new GameObject("BaseCreditUI");
-            var container = Scenes.Child(go, "UIContainer");
-            Scenes.Child<TextMeshProUGUI>(container, "ScrollPanel/PnlCreditMenu/Info/TextVersion");
-            var support = Scenes.Child(container, "ScrollPanel/PnlCreditMenu/Member/Support");
-            Scenes.Child<Button>(container, "ButtonClose");
-            container.SetActive(false);
-            go.SetActive(false);
-            var view = go.AddComponent<BaseCreditUIView>();
-            view.uiContainer = container;
-            go.SetActive(true);
-            Run(0.1f);
-
-            Publish(new OpenCreditCommand());
-            Assert.True(container.activeSelf);
-            Assert.Equal("3.0.0", container.transform.Find("ScrollPanel/PnlCreditMenu/Info/TextVersion").GetComponent<TextMeshProUGUI>().text);
+            var settings = OpenFromMenuBar<SettingsUIView>("RightButtonGroup/ButtonSettings");
+            Tap(settings, "PanelBackground/Contents/Center/RightGroupButton/ButtonCredit");
+            var view = Object.FindObjectOfType<BaseCreditUIView>();
+            Assert.True(view.uiContainer.activeSelf);
+            Assert.Equal("3.0.0", Find<TextMeshProUGUI>(view, "ScrollPanel/PnlCreditMenu/Info/TextVersion").text);
+            var support = Find<Transform>(view, "ScrollPanel/PnlCreditMenu/Member/Support").gameObject;
             Assert.False(support.activeSelf);                                        // "en"
             PixelCrushers.DialogueSystem.Localization.Language = "kr";
             Publish(new LanguageChangedEvent());
             Assert.True(support.activeSelf);
-            container.transform.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
-            Assert.False(container.activeSelf);
+            Tap(view, "ButtonClose");
+            Assert.False(view.uiContainer.activeSelf);
         }
     }
 }
