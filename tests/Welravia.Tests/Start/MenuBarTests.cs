@@ -18,7 +18,9 @@ namespace Welravia.Tests
             var view = Object.FindObjectOfType<MenuBarUIView>();
             var badge = Find<Transform>(view, "GroupBottomUI/BottomMenuInOut/ImageBackground/LeftButtonGroup/ButtonAchievement/ImageNotice").gameObject;
             var inOut = Find<UIElement>(view, "GroupBottomUI/BottomMenuInOut");
-            Assert.Null(GameObject.Find(MenuBar));                                   // hidden on the title: no taps
+            Assert.Null(GameObject.Find(MenuBar));                                   // hidden on the title: no taps,
+            Assert.Null(GameObject.Find("MainMenuScene/Canvas/QuestSelectionScreen_1/UIContainer/ButtonClose"));   // as the
+            Assert.Null(GameObject.Find("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer"));              // hidden screens
             Publish(new ShowAchievementUINewNoticeCommand());
             Assert.False(badge.activeSelf);                                          // armed, shown with the bar
 
