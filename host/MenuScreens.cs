@@ -53,7 +53,7 @@ namespace Host
             var view = Screen<MenuBarUIView>(canvas, "MenuBarUI", "GroupBottomUI:CanvasGroup", bar + "ButtonBottomMenu:Button", bar + "ImageBackground/LeftButtonGroup:Image");
             var container = view.uiContainer;
             Scenes.Child<UIElement>(container, "GroupBottomUI").disableWhenHidden = true;
-            Scenes.Child<UIElement>(container, bar);
+            Scenes.Child<UIElement>(container, bar.TrimEnd('/'));
             foreach (var name in new[] { "LeftButtonGroup/ButtonCharacterInfo", "LeftButtonGroup/ButtonStoryReview", "LeftButtonGroup/ButtonAchievement",
                 "LeftButtonGroup/ButtonIllustGallery", "RightButtonGroup/ButtonSettings", "RightButtonGroup/ButtonMainMenu", "RightButtonGroup/ButtonShop" })
             {
