@@ -37,14 +37,8 @@ namespace Host
             foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
             // The debug canvas the intro adds in debug builds (its root view shows and hides the button bar) and the
             // level selection panel's button (LevelSelectionDebugUIView writes the level's name to its "Text").
-            Resources.RegisterPrefab("Debug/DebugUICanvas", BuildDebugUICanvas);
+            Resources.RegisterPrefab("Debug/DebugUICanvas", DebugCanvas.Build);
             Resources.RegisterPrefab("Debug/BtnLevelSelectionDebug", go => { go.AddComponent<Button>(); Scenes.Child<TextMeshProUGUI>(go, "Text"); });
-        }
-
-        static void BuildDebugUICanvas(GameObject go)
-        {
-            go.AddComponent<Canvas>();
-            go.AddComponent<DebugUIRootView>().DebugBtnContainer = Scenes.Child(go, "DebugBtnContainer");
         }
 
         static void Particle(GameObject go, bool loop) { var main = go.AddComponent<ParticleSystem>().main; main.loop = loop; }

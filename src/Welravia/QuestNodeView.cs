@@ -82,7 +82,7 @@ namespace Welravia
             {
                 this.OnEvent<DialogueDataChangedFromDebugEvent>()
                     .Where(a => a.DialogueDataType == DialogueDataType.Event)
-                    .Where(a => string.Equals(_questMainName, a.EventDetailInfo.MainName))
+                    .Where(a => a.EventDetailInfo != null && string.Equals(_questMainName, a.EventDetailInfo.MainName))
                     .Subscribe(_ => Setup())
                     .DisposeWith(this);
             }

@@ -87,6 +87,13 @@ namespace Welravia.Tests
             Assert.True(UserInput.Tap(target), target.name + " took no tap");
         }
 
+        /// The user types the text into the input field on the object and ends the edit.
+        protected static void TypeInto(GameObject field, string text)
+        {
+            Assert.True(field != null && field.activeInHierarchy, (field == null ? "nothing" : field.name) + " is not showing");
+            Assert.True(UserInput.Type(field, text), field.name + " took no typing");
+        }
+
         /// The user taps the object at the path ("Root/Child/...", as GameObject.Find reads it).
         protected static void Tap(string path) { Tap(GameObject.Find(path)); }
 

@@ -1,6 +1,9 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent(<T..>) with runtime listeners.
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent(<T..>) with runtime listeners, and the
+// persistent listeners a scene or prefab file holds (the inspector's wiring, made by the host's tables through
+// AddPersistentListener): they call a method of an object of that file, and run before the runtime listeners.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -16,9 +19,15 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
         protected void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
-        protected Delegate[] Snapshot() { return listeners.ToArray(); }
+        internal readonly List<Delegate> persistent = new List<Delegate>();
+        protected void AddPersistent(Delegate d)
+        {
+            if (!(d.Target is Object)) throw new ArgumentException("a persistent listener calls a method of a scene or prefab object");
+            persistent.Add(d);
+        }
+        protected Delegate[] Snapshot() { return persistent.Concat(listeners).ToArray(); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return persistent.Count; }
         public override string ToString() { return base.ToString() + " " + GetType().FullName; }
     }
 
@@ -26,6 +35,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
+        public void AddPersistentListener(UnityAction call) { AddPersistent(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction a in Snapshot()) a(); }
     }
@@ -34,6 +44,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
+        public void AddPersistentListener(UnityAction<T0> call) { AddPersistent(call); }
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Snapshot()) a(arg0); }
     }

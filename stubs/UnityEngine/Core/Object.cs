@@ -140,12 +140,21 @@ namespace UnityEngine
             if (v == null) return null;
             var o = v as Object;
             if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
-            if (v is UnityEventBase) return Activator.CreateInstance(v.GetType(), true);
+            var unityEvent = v as UnityEventBase;
+            if (unityEvent != null)
+            {
+                var e = (UnityEventBase)Activator.CreateInstance(v.GetType(), true);
+                foreach (var d in unityEvent.persistent) e.persistent.Add(Delegate.CreateDelegate(d.GetType(), CopyValue(d.Target, map), d.Method));
+                return e;
+            }
             var arr = v as Array;
             if (arr != null)
             {
                 var copy = (Array)arr.Clone();
-                if (!arr.GetType().GetElementType().IsValueType) for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map), i);
+                var element = arr.GetType().GetElementType();
+                if (!element.IsValueType) for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map), i);
+                else if (element.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(f => typeof(Object).IsAssignableFrom(f.FieldType)))   // structs holding references
+                    for (int i = 0; i < copy.Length; i++) { var item = copy.GetValue(i); CopyFields(item, item, map, true); copy.SetValue(item, i); }
                 return copy;
             }
             var t = v.GetType();

@@ -216,6 +216,15 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
             return ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
         }
+
+        /// The user taps the input field on the target, types the text and ends the edit (submit); true if it took it.
+        public static bool Type(GameObject target, string text)
+        {
+            var field = target == null ? null : target.GetComponent<UnityEngine.UI.InputField>();
+            if (field == null || !Tap(target) || !field.isFocused) return false;
+            field.text = text;
+            return ExecuteEvents.Execute(target, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        }
     }
 
     public class EventSystem : UIBehaviour

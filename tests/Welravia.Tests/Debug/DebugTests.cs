@@ -1,153 +1,209 @@
-using System.Collections.Generic;
 using System.Linq;
 using Host;
 using PixelCrushers.DialogueSystem;
 using TMPro;
-using uFrame.Kernel;
-using UniRx;
 using UnityEngine;
-using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The debug canvas the intro adds and the debug panels (JOBS 23.x), on a booted game.
+    /// The debug canvas the intro adds in a debug build and its panels (JOBS 23.x), reached by tapping its own buttons.
     public class DebugTests : GameTest
     {
-
-        /// Gives each null Button/Toggle/InputField field of the panel a child control of that name, as its prefab does.
-        static void Controls(Component view)
+        static DebugUIRootView Root()
         {
-            foreach (var f in view.GetType().GetFields())
-                if (f.GetValue(view) == null && (f.FieldType == typeof(Button) || f.FieldType == typeof(Toggle) || f.FieldType == typeof(InputField)))
-                    f.SetValue(view, Scenes.Child(view.gameObject, f.Name).AddComponent(f.FieldType));
+            DebugUIRootView root = null;
+            Assert.True(RunUntil(() => (root = Object.FindObjectOfType<DebugUIRootView>()) != null, 5f), "no debug canvas");
+            return root;
         }
 
-        static Transform Panel(Component view, string name, params string[] texts)
+        static GameObject At(string path)
         {
-            var panel = Scenes.Child(view.gameObject, name);
-            foreach (var text in texts) Scenes.Child<TextMeshProUGUI>(panel, text);
-            return panel.transform;
+            var found = Root().transform.Find(path);
+            Assert.True(found != null, "no " + path);
+            return found.gameObject;
+        }
+
+        static string Text(string path) { return At(path).GetComponent<TextMeshProUGUI>().text; }
+
+        /// Opens the button bar and taps the panel's button in it; returns the panel's container.
+        static string Open(string panel)
+        {
+            if (!Root().DebugBtnContainer.activeSelf) Tap(At("BtnToggleDebug"));
+            Tap(At("DebugBtnContainer/BtnSelect" + panel));
+            Run(0.1f);
+            return panel + "DebugUI/UIContainer/";
         }
 
         // JOBS 23.1
         [Fact]
         public void IntroAddsOnePersistentDebugCanvasWhoseButtonBarToggles()
         {
-            DebugUIRootView root = null;
-            Assert.True(RunUntil(() => (root = Object.FindObjectOfType<DebugUIRootView>()) != null, 5f), "no debug canvas");
-            while (true)   // agree to each consent popup until the main menu
-            {
-                Button button = null;
-                Assert.True(RunUntil(() => Boot.IsMainMenuReached() || (button = Boot.OpenConsentButton()) != null, 20f), "stuck in the intro");
-                if (button == null) break;
-                Run(0.5f);
-                button.onClick.Invoke();
-            }
+            var root = Root();
+            PlayToMainMenu();
             Assert.True(root != null, "debug canvas lost with the intro");
             Assert.Single(Object.FindObjectsOfType<DebugUIRootView>());
-            var shown = root.DebugBtnContainer.activeSelf;
-            root.OnToggleDebugBtnContainer();
-            Assert.Equal(!shown, root.DebugBtnContainer.activeSelf);
-            root.OnToggleDebugBtnContainer();
-            Assert.Equal(shown, root.DebugBtnContainer.activeSelf);
+            Assert.False(root.DebugBtnContainer.activeSelf);
+            Tap(At("BtnToggleDebug"));
+            Assert.True(At("DebugBtnContainer/BtnSelectDialogue").activeInHierarchy);
+            Tap(At("BtnToggleDebug"));
+            Assert.False(root.DebugBtnContainer.activeSelf);
         }
 
         // JOBS 23.2
         [Fact]
         public void DialoguePanelEditsChapterCharactersAndEventStates()
         {
-            var go = new GameObject("DialogueDebugUI");
-            go.SetActive(false);
-            var view = go.AddComponent<DialogueDebugUIView>();
-            view.pnlLevel = Panel(view, "PnlLevel", "TextLevel");
-            view.pnlPlayerChar = Panel(view, "PnlPlayerChar", "TextPlayerChar");
-            view.pnlChar = Panel(view, "PnlChar", "TextChar");
-            view.pnlEventState = Panel(view, "PnlEventState", "TextEvent", "TextEventState");
-            view.pnlItemContainer = Panel(view, "PnlItem", "Item_0", "Item_1", "Item_2", "Item_3", "Item_4");
-            view.toggleItemContainer = Enumerable.Range(0, 5).Select(i => view.pnlItemContainer.GetChild(i).gameObject.AddComponent<Toggle>()).ToArray();
-            view.pnlEventEntryContainer = Panel(view, "PnlEntries", "PnlEntry_1/TextEventEntryState", "PnlEntry_2/TextEventEntryState", "PnlEntry_3/TextEventEntryState");
-            view.btnEventEntryStateContainer = Enumerable.Range(1, 3).Select(i => new DialogueDebugUIView.LeftRightButton
-            {
-                btnLeft = Scenes.Child<Button>(go, "PnlEntries/PnlEntry_" + i + "/Left"), btnRight = Scenes.Child<Button>(go, "PnlEntries/PnlEntry_" + i + "/Right"),
-            }).ToArray();
-            Controls(view);
-            go.SetActive(true);
-            Run(0.1f);
+            PlayToMainMenu();
             var chapters = Record<ChangeChapterCommand>();
             var players = Record<SetPlayerCharacterCommand>();
             var changed = Record<DialogueDataChangedFromDebugEvent>();
             var refreshes = Record<RefreshQuestCommand>();
-            view.Show();
-            Assert.Equal("Christine", view.pnlChar.Find("TextChar").GetComponent<TextMeshProUGUI>().text);   // filled from Lua
-            Assert.Equal("1", view.inputStatus.text);
+            var p = Open("Dialogue");
+            Assert.Equal("Christine", Text(p + "PnlChar/TextChar"));            // filled from Lua
+            Assert.Equal("1", At(p + "PnlStatus/InputStatus").GetComponent<UnityEngine.UI.InputField>().text);
 
-            view.inputCurChapter.onEndEdit.Invoke("9");                     // chapter clamped to -1..5
-            view.inputCurChapter.onEndEdit.Invoke("-3");
+            TypeInto(At(p + "PnlCurChapter/InputCurChapter"), "9");             // chapter clamped to -1..5
+            TypeInto(At(p + "PnlCurChapter/InputCurChapter"), "-3");
             Assert.Equal(new[] { 5, -1 }, chapters.Select(c => c.Chapter));
-            view.inputLastCompletedChapterByStoreOrder.onEndEdit.Invoke("2");
+            TypeInto(At(p + "PnlLastCompletedChapterByStoryOrder/InputLastCompletedChapterByStoryOrder"), "2");
             Assert.Equal(2, DialogueLua.GetVariable("LastCompletedChapterByStoryOrder").AsInt);
 
-            view.btnRightPlayerChar.onClick.Invoke();                       // Christine -> Raoul, then back (None skipped)
+            Tap(At(p + "PnlPlayerChar/BtnRight"));                             // Christine -> Raoul, then back (None skipped)
             Assert.Equal("Raoul", DialogueLua.GetActorField("Player", "PlayerCharacter").AsString);
-            view.btnLeftPlayerChar.onClick.Invoke();
+            Tap(At(p + "PnlPlayerChar/BtnLeft"));
             Assert.Equal(new[] { PlayableCharacter.Raoul, PlayableCharacter.Christine }, players.Select(c => c.PlayerCharacter));
 
-            view.btnLeftChar.onClick.Invoke();                              // the character edited: Raoul
-            view.inputStatus.onEndEdit.Invoke("-4");                        // status clamped to 0
+            Tap(At(p + "PnlChar/BtnLeft"));                                    // the character edited: Raoul
+            TypeInto(At(p + "PnlStatus/InputStatus"), "-4");                   // status clamped to 0
             Assert.Equal(0, DialogueLua.GetActorField("Raoul", "Status").AsInt);
-            view.toggleIsPlayer.isOn = true;                                // the user ticks both
-            view.toggleIsUnlocked.isOn = true;
+            Tap(At(p + "PnlIsPlayer/ToggleIsPlayer"));
+            Tap(At(p + "PnlIsUnlocked/ToggleIsUnlocked"));
             Assert.True(DialogueLua.GetActorField("Raoul", "IsPlayer").AsBool);
             Assert.True(DialogueLua.GetActorField("Raoul", "IsUnlocked").AsBool);
             Assert.Equal(3, changed.Count(e => e.DialogueDataType == DialogueDataType.Actor));
 
-            view.toggleQuest.isOn = true;
-            view.inputEvent.onEndEdit.Invoke("1");                          // Quest_1: unassigned -> success, every entry
-            view.btnRightEventState.onClick.Invoke();
+            Tap(At(p + "PnlEvent/ToggleQuest"));
+            TypeInto(At(p + "PnlEvent/InputEvent"), "1");                      // Quest_1: unassigned -> success, every entry
+            Tap(At(p + "PnlEventState/BtnRight"));
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
             Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 3));
             Assert.Equal("Quest_1", DialogueLua.GetVariable("LastCompletedQuestMainName").AsString);
             Assert.Equal("Quest_1", Assert.Single(refreshes).Argument.MainName);
             Assert.Equal("Quest_1", changed.Last().EventDetailInfo.MainName);
 
-            view.btnEventEntryStateContainer[1].btnLeft.onClick.Invoke();   // entry 2 back to unassigned: the quest is active
+            Tap(At(p + "PnlEventEntryContainer/PnlEntry_2/BtnLeft"));         // entry 2 back to unassigned: the quest is active
             Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestEntryState("Quest_1", 2));
-            Assert.Equal("active", view.pnlEventState.Find("TextEventState").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("active", Text(p + "PnlEventState/TextEventState"));
             Assert.Equal(2, refreshes.Count);
+        }
+
+        // JOBS 23.3
+        [Fact]
+        public void SequenceConsolePlaysTheTypedSequence()
+        {
+            PlayToMainMenu();
+            var messages = Record<EnqueueGameMessageCommand>();
+            TypeInto(At(Open("SequenceConsole") + "InputSequence"), "Test()");
+            Run(0.1f);
+            Assert.Equal(4, messages.Count);
         }
 
         // JOBS 23.5
         [Fact]
         public void LevelSelectionOffersTheTopLevelLocationsAndJumpsToTheChosenLevel()
         {
-            Run(1f);
-            Publish(new SceneTransitionCommand
-            {
-                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
-                SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
-            });
+            PlayToMainMenu();
+            TapToStart();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level started");
-            var view = new GameObject("LevelSelectionDebugUI").AddComponent<LevelSelectionDebugUIView>();
-            view.LevelBtnContainer = new GameObject("LevelBtnContainer").transform;
-            Run(0.1f);
-            var names = view.LevelBtnContainer.Cast<Transform>().Select(t => t.name).ToArray();
+            var p = Open("LevelSelection");
+            var container = At(p + "LevelBtnContainer").transform;
+            var names = container.Cast<Transform>().Select(t => t.name).ToArray();
             Assert.Contains("BtnFront1910", names);
             Assert.DoesNotContain("BtnLevelGroup_Opera1910", names);                                // names with "_" get none
             Assert.Equal(DialogueManager.MasterDatabase.locations.Count(l => !l.Name.Contains("_")), names.Length);
-            Assert.Equal("Front1910", view.LevelBtnContainer.Find("BtnFront1910/Text").GetComponent<TextMeshProUGUI>().text);
+            Assert.Equal("Front1910", container.Find("BtnFront1910/Text").GetComponent<TextMeshProUGUI>().text);
 
             var transitions = Record<SceneTransitionCommand>();
-            view.Show();
-            view.LevelBtnContainer.Find("BtnFront1910").GetComponent<Button>().onClick.Invoke();
+            Tap(container.Find("BtnFront1910").gameObject);
             var command = Assert.Single(transitions);
             Assert.Equal("Level_Hall1910", command.UnloadSceneName);
-            Assert.Equal("Level_Front1910", command.LoadSceneName);
             Assert.Equal(LoadingType.Hint, command.LoadingType);
             Assert.Equal("DEBUG", ((LevelSceneSettings)command.SceneSettings).sceneParameter);
-            Assert.False(view.LevelSelectionDebugUI.IsActive);                    // the panel closed
+            Assert.False(container.gameObject.activeInHierarchy);                                   // the panel closed
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal && Object.FindObjectOfType<LevelScene>().sceneName == "Level_Front1910", 20f),
                 "the chosen level started");
+        }
+
+        // JOBS 23.7
+        [Fact]
+        public void DataPanelSavesAndResetsThenReloads()
+        {
+            PlayToMainMenu();
+            var p = Open("Data");
+            var saves = Record<SaveAllDataCommand>();
+            var resets = Record<ResetAllDataCommand>();
+            var loads = Record<LoadAllDataCommand>();
+            Tap(At(p + "BtnGameDataSave"));
+            Assert.Single(saves);
+            Assert.Empty(resets);
+            Tap(At(p + "BtnGameDataReset"));
+            Assert.True(Assert.Single(resets).DebugMode);
+            Assert.Single(loads);
+            Tap(At(p + "ButtonClose"));
+            Assert.False(At("DataDebugUI/UIContainer").activeSelf);
+        }
+
+        // JOBS 23.8
+        [Fact]
+        public void ConvenienceCompletesEveryEventAndStoresTheEndingCount()
+        {
+            PlayToMainMenu();
+            var p = Open("Convenience");
+            var illusts = Record<UnlockIllustCommand>();
+            var changed = Record<DialogueDataChangedFromDebugEvent>();
+            DialogueLua.SetLocationField("LevelGroup_Opera1910", "IsUnlocked", false);
+            Tap(At(p + "BtnCompleteAllEvent"));
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 3));
+            Assert.True(DialogueLua.GetLocationField("LevelGroup_Opera1910", "IsUnlocked").AsBool);
+            Assert.Equal(new[] { "Illust_0", "Illust_1", "Illust_2" }, illusts.ConvertAll(c => c.IllustID).ToArray());
+            Assert.Single(changed);
+
+            TypeInto(At(p + "InputEndingCount"), "2");
+            Assert.Equal(2, new GameDataEditor.GDEUserInfo_DeletableData(GameDataEditor.GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);
+        }
+
+        // JOBS 23.9
+        [Fact]
+        public void DebugHudShowsStateAndVersionAndSetsTheTimeScale()
+        {
+            Root();
+            Run(1.2f);
+            Assert.Equal("Mode : Play", Text("HudDebugUI/TextMode"));
+            Assert.Equal("v" + MMTools.GetGameVersion(), Text("HudDebugUI/TextVersion"));
+            Assert.StartsWith("FPS : ", Text("HudDebugUI/TextFPS"));
+            PlayToMainMenu();
+            Assert.Equal("GameState : MainMenu", Text("HudDebugUI/TextGameState"));
+            TypeInto(At("HudDebugUI/InputTimeScale"), "2");
+            Assert.Equal(2f, Time.timeScale);
+            Time.timeScale = 1f;
+        }
+
+        // JOBS 23.10
+        [Fact]
+        public void DebugContinueFinishesTheEndingOnlyInTheEndingScene()
+        {
+            PlayToMainMenu();
+            var finishes = Record<FinishEndingDirectionCommand>();
+            Tap(At("BtnDebugContinue"));
+            Assert.Empty(finishes);
+            Publish(new SceneTransitionCommand { UnloadSceneName = "MainMenuScene", LoadSceneName = "EndingScene", LoadingType = LoadingType.BlackScreen });
+            Assert.True(RunUntil(() => Boot.IsSceneLoaded("EndingScene") && !Boot.IsSceneLoaded("LoadingScene"), 10f), "no ending");
+            Tap(At("BtnDebugContinue"));
+            Assert.Single(finishes);
+            Assert.True(RunUntil(Boot.IsMainMenuReached, 10f), "the ending did not return to the main menu");
         }
     }
 }

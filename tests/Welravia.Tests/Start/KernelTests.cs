@@ -95,8 +95,10 @@ namespace Welravia.Tests
         [Fact]
         public void DebugLoaderRegistersTheDebugUi()
         {
-            AssertControllersServe(typeof(BaseConvenienceDebugUIController), typeof(ConvenienceDebugUIController));
-            Assert.Equal(2, Resolve<ConvenienceDebugUIController>().BaseDebugUIViewModels.Count(vm => vm.Identifier.EndsWith("-test")));   // their base's "BaseDebugUI" manager
+            AssertControllersServe(typeof(BaseConvenienceDebugUIController), typeof(ConvenienceDebugUIController), typeof(DebugUIRootController),
+                typeof(DialogueDebugUIController), typeof(SequenceConsoleDebugUIController), typeof(LuaConsoleDebugUIController),
+                typeof(LevelSelectionDebugUIController), typeof(DashBoardDebugUIController), typeof(DataDebugUIController), typeof(HudDebugUIController));
+            Assert.Equal(9, Resolve<ConvenienceDebugUIController>().BaseDebugUIViewModels.Count(vm => vm.Identifier.EndsWith("-test")));   // every panel but the root, in their base's "BaseDebugUI" manager
         }
 
         // JOBS 1.9
