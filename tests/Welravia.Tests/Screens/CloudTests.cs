@@ -114,7 +114,7 @@ namespace Welravia.Tests
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.1.0");
             Find<UnityEngine.UI.Button>(view, "PanelCloudService/ButtonGroup/ButtonRestore").onClick.Invoke();
             Assert.Equal(PredefinedPopupType.Warning, Assert.Single(warnings).PredefinedPopupType);
-            Assert.Empty(modals);
+            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_Warning), Assert.Single(modals).Header);   // the warning, shown by the modal popup
 
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.0.0");
             Find<UnityEngine.UI.Button>(view, "PanelCloudService/ButtonGroup/ButtonRestore").onClick.Invoke();

@@ -137,7 +137,7 @@ namespace Welravia.Tests
 
             EncryptedStorage.IncreaseCurrency(100);
             Click(view, "Center/IllustList/Item0");
-            modals[1].Button1Callback.Invoke();
+            modals.Last().Button1Callback.Invoke();                   // (modals[1]: the shortage popup the modal popup shows)
             Assert.Equal(50, EncryptedStorage.GetCurrency());
             Assert.True(EncryptedStorage.IsNCVMPurchased("Illust_1"));
             Assert.True(Item(view, "Illust_1").IsPurchased);

@@ -95,6 +95,34 @@ namespace Welravia.Tests
             Assert.Equal("Christine", pc.portraitName.text);
         }
 
+        // JOBS 13.3, 13.7: the player's choice after Erik's greeting shows in the dialogue UI's response menu, one button a
+        // response with its menu text (the spare buttons hidden); tapping "Who are you?" hides the menu, the player says
+        // it and the conversation goes on to Erik's answer.
+        [Fact]
+        public void APlayerChoiceShowsInTheResponseMenuAndATapGoesOnWithIt()
+        {
+            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
+            var ui = Object.FindObjectOfType<MMDialogueUI>();
+            var npc = ui.dialogue.npcSubtitle;
+            var menu = ui.dialogue.responseMenu;
+
+            DialogueManager.PlaySequence("StartConversation(Action/Erik)");
+            Assert.True(RunUntil(() => npc.line.text == "Good evening, mademoiselle." && npc.continueButton.transform.Find("ImgSkip").gameObject.activeSelf, 3f), "greeting not shown");
+            Assert.False(menu.panel.gameObject.activeSelf);
+            Tap(npc.continueButton.gameObject);
+            Assert.True(RunUntil(() => menu.panel.gameObject.activeInHierarchy, 1f), "no response menu");
+            var shown = menu.buttons.Where(b => b.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(new[] { "Who are you?", "Goodbye." }, shown.Select(b => b.label.text));
+            Assert.Equal(menu.buttons.Length - 2, menu.buttons.Count(b => !b.gameObject.activeSelf));
+
+            Tap(shown[0].gameObject);
+            Assert.False(menu.panel.gameObject.activeSelf);
+            var pc = ui.dialogue.pcSubtitle;
+            Assert.True(RunUntil(() => pc.line.text == "Who are you?" && pc.continueButton.transform.Find("ImgSkip").gameObject.activeSelf, 3f), "choice not said");
+            Tap(pc.continueButton.gameObject);
+            Assert.True(RunUntil(() => npc.line.text == "The angel of music.", 3f), "answer not shown");
+        }
+
         // JOBS 13.8: during a conversation the speed button shows and cycles x1 -> x1.5 -> x2 -> x1 (Lua DialogueTimeScale
         // and Time.timeScale); when the conversation ends it hides and the time scale is back to 1.
         [Fact]
@@ -123,14 +151,14 @@ namespace Welravia.Tests
             Assert.Equal(1.5f, DialogueLua.GetVariable("DialogueTimeScale").AsFloat);
         }
 
-        // JOBS 13.4: a gossip bark shows its lines over the speaker in the order of the caller's bark history, in Normal
-        // status only.
+        // JOBS 13.4: a gossip bark shows its lines over the speaker (the player of a new game's level) in the order of the
+        // caller's bark history, in Normal status only.
         [Fact]
         public void GossipBarksInOrderOnlyInNormalStatus()
         {
-            var speaker = new GameObject("Erik");
-            var bark = Host.Scenes.Child<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>(speaker, "BarkUI");
-            var text = Host.Scenes.Child<TMPro.TextMeshProUGUI>(bark.gameObject, "Text");
+            PlayToLevel();
+            var speaker = MMTools.GetObject(ObjectType.Character, "Player");
+            var text = speaker.transform.Find("BarkUI/Text").GetComponent<TMPro.TextMeshProUGUI>();
             var history = new BarkHistory(BarkOrder.Sequential);
 
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
@@ -147,6 +175,14 @@ namespace Welravia.Tests
                 said.Add(text.text);
             }
             Assert.Equal(new[] { "Sing for me.", "The mask stays on.", "Sing for me." }, said);
+        }
+
+        /// Plays the user to the main menu and taps "tap to start": a new game's first level, once it has started (Normal).
+        internal static void PlayToLevel()
+        {
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 30f), "level did not start: " + GameManager.GameStatus);
         }
 
         /// Plays the user: taps the continue button of the shown line each frame until the conversation ends.

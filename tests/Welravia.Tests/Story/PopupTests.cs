@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
 using TMPro;
-using uFrame.Kernel;
-using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -51,77 +52,61 @@ namespace Welravia.Tests
 
     public class PopupTests : GameTest
     {
-        readonly BaseModalPopupUIView _popup;
+        static BaseModalPopupUIView Modal { get { return Object.FindObjectOfType<BaseModalPopupUIView>(); } }
+        static GameObject Part(string path) { return Modal.uiContainer.transform.Find("PnlPopupUI/" + path).gameObject; }
+        static string Text(string path) { return Part(path).GetComponent<TextMeshProUGUI>().text; }
+        static string Localized(string key) { return ResourceManager.GetLocalizedText(key); }
 
-        public PopupTests()
+        static void PressKey(KeyCode key)
         {
-            _popup = UI.Build<BaseModalPopupUIView>("ModalPopup", "PnlPopupUI/ImgHeader", "PnlPopupUI/Header/Text", "PnlPopupUI/TextDesc",
-                "PnlPopupUI/TextFooter1", "PnlPopupUI/TextFooter2", "PnlPopupUI/SpaceFooterStart", "PnlPopupUI/SpaceFooterEnd",
-                "PnlPopupUI/BtnGroup/BtnButton1", "PnlPopupUI/BtnGroup/BtnButton2", "PnlPopupUI/BtnGroup/BtnButton3",
-                "PnlPopupUI/BtnGroup/BtnButton1/Text", "PnlPopupUI/BtnGroup/BtnButton2/Text", "PnlPopupUI/BtnGroup/BtnButton3/Text");
+            Input.PressKey(key);
             Run(0.1f);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
         }
 
-        bool IsOpen { get { return _popup.uiContainer.activeSelf; } }
-        Button Button(int n) { return UI.Find<Button>(_popup, "PnlPopupUI/BtnGroup/BtnButton" + n); }
-
-        // JOBS 14.4, 14.7: a modal popup shows the text header, description and only the buttons given (button 3 disabled
-        // by ForceYes); opening sets the status Popup and pushes a UI depth; a button closes it, then runs its callback,
-        // and the status and depth pop back.
+        // JOBS 14.4, 14.5, 14.7, 14.8: in the main menu the Back key opens the scene's modal popup as the quit popup: its
+        // header, description and two buttons (no third); the status turns Popup and a UI depth is pushed; a button tap
+        // plays the click sound. "Close" closes it (status and depth back), Back closes it too, and its first button quits.
         [Fact]
-        public void ModalPopupShowsItsPartsAndAButtonClosesItThenRunsItsCallback()
+        public void BackKeyInTheMainMenuAsksToQuitInTheModalPopup()
         {
-            var depth = new List<UIDepthChangeType>();
-            uFrameKernel.EventAggregator.GetEvent<UIDepthChangedEvent>().Subscribe(e => depth.Add(e.UIDepthChangeType));
-            bool called = false;
+            PlayToMainMenu();
+            var depth = Record<UIDepthChangedEvent>();
+            var sounds = Record<PlayUIEffectSoundCommand>();
 
-            Publish(new ShowModalPopupCommand { Header = "Title", Description = "Body", Button1Description = "OK",
-                Button1Callback = () => called = IsOpen == false, Button3Description = "Yes", ForceYes = true });
-
-            Assert.True(IsOpen);
+            PressKey(KeyCode.Escape);
+            Assert.True(Modal.uiContainer.activeSelf);
             Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
-            Assert.Equal("Title", UI.Find<TextMeshProUGUI>(_popup, "PnlPopupUI/Header/Text").text);
-            Assert.False(UI.Find<Image>(_popup, "PnlPopupUI/ImgHeader").gameObject.activeSelf);
-            Assert.Equal("Body", UI.Find<TextMeshProUGUI>(_popup, "PnlPopupUI/TextDesc").text);
-            Assert.False(UI.Find<TextMeshProUGUI>(_popup, "PnlPopupUI/TextFooter1").gameObject.activeSelf);
-            Assert.False(Button(2).gameObject.activeSelf);
-            Assert.True(Button(3).gameObject.activeSelf);
-            Assert.False(Button(3).interactable);
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_Notification), Text("Header/Text"));
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_QuitGame_Desc), Text("TextDesc"));
+            Assert.False(Part("ImgHeader").activeSelf);
+            Assert.False(Part("TextFooter1").activeSelf);
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_Close), Text("BtnGroup/BtnButton2/Text"));
+            Assert.False(Part("BtnGroup/BtnButton3").activeSelf);
 
-            Button(1).onClick.Invoke();
-            Assert.False(IsOpen);
-            Assert.True(called, "callback did not run after the popup closed");
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
-            Assert.Equal(new[] { UIDepthChangeType.Push, UIDepthChangeType.Pop }, depth);
-        }
+            Tap(Part("BtnGroup/BtnButton2"));
+            Assert.False(Modal.uiContainer.activeSelf);
+            Assert.Equal(GameStatus.MainMenu, GameManager.GameStatus);
+            Assert.Equal("button", Assert.Single(sounds).SoundName);
 
-        // JOBS 14.5: the shortage popup's first button opens the shop; the quit popup's first button quits the app.
-        [Fact]
-        public void PredefinedPopupsWireTheirActions()
-        {
-            int shopOpened = 0;
-            uFrameKernel.EventAggregator.GetEvent<OpenIAPShopCommand>().Subscribe(_ => shopOpened++);
-
-            Publish(new ShowPredefinedPopupCommand { PredefinedPopupType = PredefinedPopupType.ShortageOfCurrency });
-            Assert.True(IsOpen);
-            Assert.True(Button(2).gameObject.activeSelf);
-            Button(1).onClick.Invoke();
-            Assert.Equal(1, shopOpened);
-
-            Publish(new ShowPredefinedPopupCommand { PredefinedPopupType = PredefinedPopupType.QuitGame });
+            PressKey(KeyCode.Escape);
+            PressKey(KeyCode.Escape);
+            Assert.False(Modal.uiContainer.activeSelf);
+            PressKey(KeyCode.Escape);
             Assert.False(Application.QuitRequested);
-            Button(1).onClick.Invoke();
+            Tap(Part("BtnGroup/BtnButton1"));
             Assert.True(Application.QuitRequested);
+            Assert.Equal(new[] { UIDepthChangeType.Push, UIDepthChangeType.Pop, UIDepthChangeType.Push, UIDepthChangeType.Pop,
+                UIDepthChangeType.Push, UIDepthChangeType.Pop }, depth.Select(d => d.UIDepthChangeType));
         }
 
-        // JOBS 14.3: a system message writes its text into the system-message popup and shows it; a new one replaces it.
+        // JOBS 14.3: a system message writes its text into the scene's system-message popup and shows it; a new one
+        // replaces it.
         [Fact]
         public void SystemMessageShowsItsText()
         {
-            var view = UI.Build<BaseSystemMessageUIView>("SystemMessageUI", "PnlSystemMessage/TextMessage");
-            Run(0.1f);
-            var text = UI.Find<TextMeshProUGUI>(view, "PnlSystemMessage/TextMessage");
+            PlayToMainMenu();
+            var view = Object.FindObjectOfType<BaseSystemMessageUIView>();
+            var text = view.uiContainer.transform.Find("PnlSystemMessage/TextMessage").GetComponent<TextMeshProUGUI>();
 
             Publish(new ShowSystemMessageCommand { Message = "Saved." });
             Assert.True(view.uiContainer.activeSelf);
@@ -130,69 +115,38 @@ namespace Welravia.Tests
             Assert.Equal("Loaded.", text.text);
         }
 
-        // JOBS 14.2: activating a message piece shows it as the last sibling; resetting it empties its text, restores its
-        // alpha and hides it.
+        // JOBS 14.1, 14.2 (issue 18): the Test() sequence queues four game messages; the scene's game-message UI shows them
+        // one after another, each in a message piece that then fades out and is reset (emptied, alpha back, hidden).
         [Fact]
-        public void MessagePieceResetEmptiesAndHidesIt()
+        public void GameMessagesShowOneAfterAnotherAndGo()
         {
-            var parent = new GameObject("Messages");
-            GameMessagePieceView first = null;
-            foreach (var name in new[] { "Piece1", "Piece2" })
+            PlayToMainMenu();
+            var pieces = Object.FindObjectOfType<GameMessageUIView>().uiContainer.GetComponentsInChildren<GameMessagePieceView>(true);
+            var shown = new List<string>();
+
+            DialogueManager.PlaySequence("Test()");
+            Assert.True(RunUntil(() =>
             {
-                var go = Host.Scenes.Child(parent, name);
-                go.SetActive(false);
-                var piece = go.AddComponent<GameMessagePieceView>();   // its serialized text and canvas group, as in the prefab
-                piece._MessageCanvasGroup = go.AddComponent<CanvasGroup>();
-                piece._TextMessage = Host.Scenes.Child<TextMeshProUGUI>(go, "TextMessage");
-                go.SetActive(true);
-                if (first == null) first = piece;
-            }
-            Run(0.1f);
-            var vm = first.GameMessagePiece;
-
-            vm.IsActive = true;
-            Assert.True(first.gameObject.activeSelf);
-            Assert.Equal(1, first.transform.GetSiblingIndex());
-            vm.TextMessage.text = "Quest unlocked";
-            vm.MessageCanvasGroup.alpha = 0.3f;
-
-            vm.ExecuteResetGameMessagePiece();
-            Assert.Equal("", vm.TextMessage.text);
-            Assert.Equal(1f, vm.MessageCanvasGroup.alpha);
-            Assert.False(first.gameObject.activeSelf);
+                foreach (var piece in pieces.Where(p => p.gameObject.activeSelf && p.GameMessagePiece.MessageCanvasGroup.alpha == 1f))
+                    if (!shown.Contains(piece.GameMessagePiece.TextMessage.text)) shown.Add(piece.GameMessagePiece.TextMessage.text);
+                return shown.Count == 4 && pieces.All(p => !p.gameObject.activeSelf);
+            }, 15f), "messages shown: " + string.Join(", ", shown));
+            Assert.Equal(new[] { "Hello", "Hello2", "Hello3", "Hello4" }, shown);
+            Assert.All(pieces, p => Assert.Equal("", p.GameMessagePiece.TextMessage.text));
+            Assert.All(pieces, p => Assert.Equal(1f, p.GameMessagePiece.MessageCanvasGroup.alpha));
         }
 
-        // JOBS 14.6, 14.8: CloseModalPopupCommand hides the popup; the device Back key runs the top UI depth's callback,
-        // which closes the popup that is open; with none open, Back and Home open the pause popup in Normal, Back asks to
-        // quit in the main menu, and the keys do nothing during an event.
+        // JOBS 14.8: in a level (Normal status) with no popup open, the Home key opens the pause popup, not the quit popup.
         [Fact]
-        public void CloseCommandAndDeviceKeysCloseThePopupOrOpenPauseOrQuit()
+        public void HomeKeyInALevelOpensThePause()
         {
-            Publish(new ShowModalPopupCommand { Header = "A", Button1Description = "OK" });
-            Publish(new CloseModalPopupCommand());
-            Assert.False(IsOpen);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            ConversationTests.PlayToLevel();
+            var pause = Record<OpenPauseUICommand>();
+            var quit = Record<ShowPredefinedPopupCommand>();
 
-            Publish(new ShowModalPopupCommand { Header = "B", Button1Description = "OK" });
-            Input.PressKey(KeyCode.Escape);
-            Run(0.1f);
-            Assert.False(IsOpen);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
-
-            var asked = new List<string>();
-            uFrameKernel.EventAggregator.GetEvent<OpenPauseUICommand>().Subscribe(_ => asked.Add("pause"));
-            uFrameKernel.EventAggregator.GetEvent<ShowPredefinedPopupCommand>().Subscribe(c => asked.Add(c.PredefinedPopupType.ToString()));
-            Input.PressKey(KeyCode.Escape);
-            Run(0.1f);
-            Input.PressKey(KeyCode.Home);
-            Run(0.1f);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.MainMenu });
-            Input.PressKey(KeyCode.Escape);
-            Run(0.1f);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
-            Input.PressKey(KeyCode.Escape);
-            Run(0.1f);
-            Assert.Equal(new[] { "pause", "pause", "QuitGame" }, asked);
+            PressKey(KeyCode.Home);
+            Assert.Single(pause);
+            Assert.Empty(quit);
         }
     }
 }

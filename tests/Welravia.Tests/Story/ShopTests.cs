@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Host;
 using TMPro;
 using uFrame.Kernel;
@@ -18,41 +19,14 @@ namespace Welravia.Tests
 
         public ShopTests()
         {
-            Assert.True(RunUntil(IAPHelper.IsInitialized, 5f), "store not initialised");
+            PlayToMainMenu();
+            Assert.True(IAPHelper.IsInitialized(), "store not initialised");
             uFrameKernel.EventAggregator.GetEvent<PurchasedNCRMProductEvent>().Subscribe(e => _purchased.Add(e.RMProductID));
         }
 
-        /// The package popup as its prefab holds it: the root popup and one package view per bundle, each with its
-        /// purchase button wired (as in the inspector) to the view's OnPurchaseButtonClicked.
-        static PackagePopupRootView BuildPackagePopup(params string[] bundles)
-        {
-            var root = new GameObject("PackagePopup");
-            root.SetActive(false);
-            var container = Scenes.Child(root, "UIContainer");
-            var views = new List<PackagePopupView>();
-            foreach (var id in bundles)
-            {
-                var go = Scenes.Child(container, id);
-                Scenes.Child(go, "UIContainer");
-                var view = go.AddComponent<PackagePopupView>();
-                view.uiContainer = go.transform.Find("UIContainer").gameObject;
-                view.rmProductID = id;
-                view.comparisonRMProductID = id + "origin";
-                view.purchaseButton = Scenes.Child<Button>(go, "ButtonPurchase");
-                Scenes.Child<TextMeshProUGUI>(go, "ButtonPurchase/Text");
-                view.purchasedImage = Scenes.Child<Image>(go, "ImagePurchased");
-                view._priceText = Scenes.Child<TextMeshProUGUI>(go, "TextPrice");
-                view._originPriceText = Scenes.Child<TextMeshProUGUI>(go, "TextOriginPrice");
-                view.purchaseButton.onClick.AddListener(view.OnPurchaseButtonClicked);
-                views.Add(view);
-            }
-            container.SetActive(false);
-            var popup = root.AddComponent<PackagePopupRootView>();
-            popup.uiContainer = container;
-            popup.packagePopupViews = views.ToArray();
-            root.SetActive(true);
-            return popup;
-        }
+        static PackagePopupRootView PackagePopup { get { return Object.FindObjectOfType<PackagePopupRootView>(); } }
+
+        static PackagePopupView Package(string id) { return PackagePopup.packagePopupViews.Single(v => v.rmProductID == id); }
 
         // JOBS 15.1, 15.5 (package popup), 15.2/15.3 (issue 11): at boot the store holds the catalogue with prices. The
         // package popup opened for a bundle shows only that package, with its price against the "origin" price. Its
@@ -64,9 +38,8 @@ namespace Welravia.Tests
             foreach (var id in new[] { "currency600", "currency1050", "currency2200", "allinonepackage", "allinonepackagedc",
                 "chapter1chapter2package", "chapter3package", "chapter4chapter5package", "earlybird1package", "earlybird2package" })
                 Assert.NotNull(IAPHelper.GetProduct("dorvivex.thephantomoftheopera." + id));
-            var popup = BuildPackagePopup(Chapter12, Chapter3);
-            Run(0.1f);
-            var bundle = popup.packagePopupViews[0];
+            var popup = PackagePopup;
+            var bundle = Package(Chapter12);
             var currency = EncryptedStorage.GetCurrency();
             var declined = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => { if (text.StartsWith("OnPurchaseFailed")) declined.Add(text); };
@@ -76,12 +49,12 @@ namespace Welravia.Tests
             Run(0.1f);
             Assert.True(popup.uiContainer.activeSelf);
             Assert.True(bundle.gameObject.activeSelf);
-            Assert.False(popup.packagePopupViews[1].gameObject.activeSelf);
+            Assert.Single(popup.packagePopupViews, v => v.gameObject.activeSelf);
             Assert.Equal(IAPHelper.GetPriceText(Chapter12), bundle._priceText.text);
             Assert.Equal(IAPHelper.GetPriceText(Chapter12 + "origin"), bundle._originPriceText.text);
             Assert.False(string.IsNullOrEmpty(bundle._priceText.text));
 
-            bundle.purchaseButton.onClick.Invoke();
+            Tap(bundle.purchaseButton.gameObject);
             IAPHelper.BuyProduct("dorvivex.thephantomoftheopera.currency600");
             Run(1f);
             Application.logMessageReceived -= onLog;
@@ -149,8 +122,6 @@ namespace Welravia.Tests
         [Fact]
         public void GrantedBundleUnlocksItsChaptersAndMarksThePackagePurchased()
         {
-            var popup = BuildPackagePopup(Chapter12, Chapter3);
-            Run(0.1f);
             Publish(new OpenPackagePopupCommand { PackageProductID = Chapter12 });
             Run(0.1f);
 
@@ -161,8 +132,8 @@ namespace Welravia.Tests
             foreach (var id in new[] { "Quest_4", "Quest_5", "Illust_1", "Quest_9", "Quest_19", "Illust_2" })
                 Assert.True(EncryptedStorage.IsNCVMPurchased(id), id);
             Assert.False(EncryptedStorage.IsNCVMPurchased("Quest_23"));
-            Assert.False(popup.packagePopupViews[0].purchaseButton.interactable);
-            Assert.True(popup.packagePopupViews[0].purchasedImage.gameObject.activeSelf);
+            Assert.False(Package(Chapter12).purchaseButton.interactable);
+            Assert.True(Package(Chapter12).purchasedImage.gameObject.activeSelf);
         }
     }
 }

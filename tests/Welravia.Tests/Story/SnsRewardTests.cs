@@ -1,4 +1,3 @@
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,31 +7,27 @@ namespace Welravia.Tests
 {
     public class SnsRewardTests : GameTest
     {
-        // JOBS 15.7: the SNS popup opens on its command and shows each reward; "Get" opens the page and grants the GDE reward
-        // once (the button turns to "got"; a second tap grants nothing); a reward got elsewhere shows as got after
-        // EncryptedStorageRefreshedEvent.
+        // JOBS 15.7: the scene's SNS popup opens on its command (the shop's SNS button) and shows each reward; "Get" opens
+        // the page and grants the GDE reward once (the button turns to "got"; a second tap grants nothing); a reward got
+        // elsewhere shows as got after EncryptedStorageRefreshedEvent; "close" closes the popup.
         [Fact]
         public void EachSocialRewardIsGrantedOnceAndShownAsGot()
         {
-            var items = new[] { "Facebook", "NaverCafe", "Twitter", "Instagram" };
-            var view = UI.Build<SNSRewardPopupUIView>("SNSRewardPopup", items.SelectMany(i => new[]
-            {
-                "PanelBackground/RewardGridGroup/" + i + "/ButtonGet", "PanelBackground/RewardGridGroup/" + i + "/ButtonGet/Reward/Text",
-                "PanelBackground/RewardGridGroup/" + i + "/ButtonGet/Got",
-            }).ToArray());
-            Run(0.1f);
+            PlayToMainMenu();
+            var view = Object.FindObjectOfType<SNSRewardPopupUIView>();
             System.Func<string, string, Transform> part = (i, p) => view.uiContainer.transform.Find("PanelBackground/RewardGridGroup/" + i + "/ButtonGet" + p);
             var reward = new GameDataEditor.GDEProductReward_NonRepeatableData("NonRepeatableRewardProduct_Reward_FacebookLike").rewardVirtualMoney;
             Assert.True(reward > 0);
+            var currency = EncryptedStorage.GetCurrency();
 
             Publish(new OpenSNSRewardPopupCommand());
             Assert.True(view.uiContainer.activeSelf);
             Assert.Equal("+ " + reward, part("Facebook", "/Reward/Text").GetComponent<TextMeshProUGUI>().text);
             Assert.False(part("Facebook", "/Got").gameObject.activeSelf);
 
-            part("Facebook", "").GetComponent<Button>().onClick.Invoke();
-            part("Facebook", "").GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(reward, EncryptedStorage.GetCurrency());
+            Tap(part("Facebook", "").gameObject);
+            Tap(part("Facebook", "").gameObject);
+            Assert.Equal(currency + reward, EncryptedStorage.GetCurrency());
             Assert.Single(Application.OpenedURLs, u => u.Contains("facebook"));
             Assert.False(part("Facebook", "").GetComponent<Button>().interactable);
             Assert.True(part("Facebook", "/Got").gameObject.activeSelf);
@@ -42,6 +37,9 @@ namespace Welravia.Tests
             Assert.False(part("Twitter", "").GetComponent<Button>().interactable);
             Assert.True(part("Twitter", "/Got").gameObject.activeSelf);
             Assert.True(part("Instagram", "").GetComponent<Button>().interactable);
+
+            Tap(view.uiContainer.transform.Find("ButtonClose").gameObject);
+            Assert.False(view.uiContainer.activeSelf);
         }
     }
 }
