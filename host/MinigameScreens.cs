@@ -1,10 +1,13 @@
 // Part of the scene table (Scenes.cs): the minigame screens of a level's GameUICanvas, with the children their views
 // find by path and the per-minigame inspector settings (tap positions, swipe directions, door sequences, card
-// sprites), in their plainest form: minigame #1 of each screen.
+// sprites), in their plainest form: each minigame number the data starts (at least #1) is set up as #1 is.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using HedgehogTeam.EasyTouch;
+using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,9 +40,9 @@ namespace Host
                 positions[i] = Scenes.Child(container, "Positions/" + i).transform;
                 ((RectTransform)positions[i]).anchoredPosition = new Vector2(-200f + 200f * i, 100f * i);
             }
-            Scenes.SetField(view, "qteTapLevels", List(typeof(TouchMinigameUIView), "QTETapLevel",
+            Scenes.SetField(view, "qteTapLevels", List(typeof(TouchMinigameUIView), "QTETapLevel", Each("QTETap", n =>
                 Data(typeof(TouchMinigameUIView), "QTETapLevel", "Positions", positions, "SoundFxName", "PaperFlip_03",
-                    "ImageType", "Door", "ShouldShakeImage", true, "ShakeStrength", 10, "SecondSoundFxName", "PaperCrumpled_01", "SecondFxIndex", 3)));
+                    "ImageType", "Door", "ShouldShakeImage", true, "ShakeStrength", 10, "SecondSoundFxName", "PaperCrumpled_01", "SecondFxIndex", 3))));
         }
 
         /// The swipe QTE: the gauge arrow and one position per direction; #1 asks for a swipe right, then up. The
@@ -59,8 +62,8 @@ namespace Host
                 positionLists[i] = Data(typeof(QTESwipeUIView), "SwipePositions", "Direction", directions[i], "Positions", new[] { p });
             }
             Scenes.SetField(view, "positionLists", List(typeof(QTESwipeUIView), "SwipePositions", positionLists));
-            Scenes.SetField(view, "swipeLevels", List(typeof(QTESwipeUIView), "SwipeLevelDesign",
-                Data(typeof(QTESwipeUIView), "SwipeLevelDesign", "Directions", directions, "SFXName", "PaperFlip_03")));
+            Scenes.SetField(view, "swipeLevels", List(typeof(QTESwipeUIView), "SwipeLevelDesign", Each("QTESwipe", n =>
+                Data(typeof(QTESwipeUIView), "SwipeLevelDesign", "Directions", directions, "SFXName", "PaperFlip_03"))));
             view.gameObject.AddComponent<QuickSwipe>().onSwipe = view.OnSwipe;
         }
 
@@ -74,10 +77,8 @@ namespace Host
             Scenes.Child<Image>(container, "ImageDoor");
             var buttons = Scenes.Child<GridLayoutGroup>(container, "Buttons").gameObject;
             for (int i = 1; i <= 9; i++) Scenes.Child<Image>(Scenes.Child<Button>(buttons, i.ToString()).gameObject, "Image");
-            var level = Data(typeof(SecretDoorMinigameUIView), "SecretDoorMGLevel", "DoorType", "Mirror", "Answers", "1,5,9");
-            var levels = Array.CreateInstance(level.GetType(), 1);
-            levels.SetValue(level, 0);
-            Scenes.SetField(view, "levels", levels);
+            Scenes.SetField(view, "levels", Array(typeof(SecretDoorMinigameUIView), "SecretDoorMGLevel", Each("SecretDoorMinigame", n =>
+                Data(typeof(SecretDoorMinigameUIView), "SecretDoorMGLevel", "DoorType", "Mirror", "Answers", "1,5,9"))));
         }
 
         /// The read-the-letter game: the start popup, the letter with its cursive words, the game panel (the cursor, the six
@@ -119,7 +120,7 @@ namespace Host
             cursorGo.AddComponent<BoxCollider2D>().size = new Vector2(10f, 30f);
             cursorGo.transform.localPosition = new Vector3(-325f, 60f, 0f);
             var cursor = cursorGo.AddComponent<LetterCursorView>();
-            Scenes.SetField(cursor, "_speedsPerQuest", new List<string> { "1.5,1.5,1.5,1.5" });
+            Scenes.SetField(cursor, "_speedsPerQuest", Each("LetterMinigame", n => "1.5,1.5,1.5,1.5").Cast<string>().ToList());
             var lines = new List<LinePosition>();
             for (int i = 0; i < 4; i++) lines.Add(new LinePosition { YPosition = 60f - 40f * i, EndXPosition = 325f });
             Scenes.SetField(cursor, "_linePosition", lines);
@@ -129,7 +130,8 @@ namespace Host
             Scenes.SetField(view, "_KeywordBarCollectionParent", game.transform.Find("KeywordBars"));
             Scenes.SetField(view, "_fifthAndSixthLines", new[] { Scenes.Child(letter, "LetterImage/Line_5"), Scenes.Child(letter, "LetterImage/Line_6") });
             Scenes.SetField(view, "_seventhAndEighthLines", new[] { Scenes.Child(letter, "LetterImage/Line_7"), Scenes.Child(letter, "LetterImage/Line_8") });
-            Scenes.SetField(view, "_infos", new List<LetterSettingInfo> { new LetterSettingInfo { MinigameNumber = 1, LetterLength = 4, CursiveLetters = words } });
+            Scenes.SetField(view, "_infos", Each("LetterMinigame", n => new LetterSettingInfo { MinigameNumber = n, LetterLength = 4, CursiveLetters = words })
+                .Cast<LetterSettingInfo>().ToList());
         }
 
         /// The story teller, on a canvas of its own drawn by the UI camera (UICameraAssignInLevelScene) with a graphic raycaster
@@ -151,7 +153,10 @@ namespace Host
             for (int i = 1; i <= 5; i++)
             {
                 Scenes.Child<Image>(grid, i.ToString());
-                Scenes.Child<QuickDrag>(grid, i.ToString());
+                var drag = Scenes.Child<QuickDrag>(grid, i.ToString());
+                drag.onDragStart.AddListener(view.OnDragStart);
+                drag.onDrag.AddListener(view.OnDrag);
+                drag.onDragEnd.AddListener(view.OnDragEnd);
             }
             var answers = Scenes.Child(container, "GridContainer/AnswerGrid");
             for (int i = 1; i <= 5; i++)
@@ -159,14 +164,36 @@ namespace Host
                 Scenes.Child<Image>(answers, "A" + i).transform.localPosition = new Vector3(-400f + 200f * i, -200f, 0f);
                 if (i < 5) Scenes.Child<Image>(answers, "L" + i).transform.localPosition = new Vector3(-300f + 200f * i, -320f, 0f);
             }
-            var level = Data(typeof(StoryTellerMinigameUIView), "StoryTellerLevel",
-                "SpriteKeys", new List<string> { "Sprite_Minigame_Letter", "Sprite_Minigame_Newspaper", "Sprite_QTE_TapDoor" });
-            var levels = Array.CreateInstance(level.GetType(), 1);
-            levels.SetValue(level, 0);
-            Scenes.SetField(view, "GDESpriteKeys", levels);
+            Scenes.SetField(view, "GDESpriteKeys", Array(typeof(StoryTellerMinigameUIView), "StoryTellerLevel", Each("StoryTellerMinigame", n =>
+                Data(typeof(StoryTellerMinigameUIView), "StoryTellerLevel",
+                    "SpriteKeys", new List<string> { "Sprite_Minigame_Letter", "Sprite_Minigame_Newspaper", "Sprite_QTE_TapDoor" }))));
         }
 
         // ---------------- helpers ----------------
+        /// One setting per minigame number, 1 to the highest number the data starts with the sequencer command (in the
+        /// dialogue database's sequences and the levels' GDE LevelObjectSetting actions); at least #1.
+        static object[] Each(string command, Func<int, object> setting)
+        {
+            var sequences = DialogueManager.MasterDatabase.conversations.SelectMany(c => c.dialogueEntries).Select(e => e.Sequence).ToList();
+            List<string> keys;
+            if (GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelObjectSetting", out keys))
+                sequences.AddRange(keys.Select(k => new GameDataEditor.GDELevelObjectSettingData(k).action));
+            int count = 1;
+            var pattern = new Regex(@"\b" + command + @"\(\s*(\d+)");
+            foreach (var sequence in sequences.Where(q => q != null))
+                foreach (Match m in pattern.Matches(sequence)) count = Math.Max(count, int.Parse(m.Groups[1].Value));
+            return Enumerable.Range(1, count).Select(setting).ToArray();
+        }
+
+        /// An array of a nested inspector type.
+        static Array Array(Type view, string typeName, object[] items)
+        {
+            var type = view.GetNestedType(typeName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+            var array = System.Array.CreateInstance(type, items.Length);
+            for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+            return array;
+        }
+
         /// A minigame screen: the view on an object of the game UI canvas, its hidden uiContainer.
         static T Screen<T>(GameObject gameUI, string name, out GameObject container) where T : BaseUIView
         {
@@ -195,7 +222,7 @@ namespace Host
         }
 
         /// A List of a nested inspector type.
-        static IList List(Type view, string typeName, params object[] items)
+        static IList List(Type view, string typeName, object[] items)
         {
             var type = view.GetNestedType(typeName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
             var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));

@@ -2,6 +2,7 @@
 // they carry and the QuickDrag component. No touch screen here: whoever plays the user raises the events through
 // the stand-in-only Raise* methods.
 using UnityEngine;
+using UnityEngine.Events;
 
 namespace HedgehogTeam.EasyTouch
 {
@@ -33,6 +34,9 @@ namespace HedgehogTeam.EasyTouch
         public delegate void SwipeHandler(Gesture gesture);
         public delegate void OverUIElementHandler(Gesture gesture);
         public delegate void UIElementTouchUpHandler(Gesture gesture);
+        public delegate void DragStartHandler(Gesture gesture);
+        public delegate void DragHandler(Gesture gesture);
+        public delegate void DragEndHandler(Gesture gesture);
 
         public static event TouchStartHandler On_TouchStart;
         public static event TouchDownHandler On_TouchDown;
@@ -40,6 +44,9 @@ namespace HedgehogTeam.EasyTouch
         public static event SwipeHandler On_Swipe;
         public static event OverUIElementHandler On_OverUIElement;
         public static event UIElementTouchUpHandler On_UIElementTouchUp;
+        public static event DragStartHandler On_DragStart;
+        public static event DragHandler On_Drag;
+        public static event DragEndHandler On_DragEnd;
 
         static bool uiCompatibility = true;
 
@@ -49,6 +56,7 @@ namespace HedgehogTeam.EasyTouch
             {
                 On_TouchStart = null; On_TouchDown = null; On_TouchUp = null; On_Swipe = null;
                 On_OverUIElement = null; On_UIElementTouchUp = null; uiCompatibility = true;
+                On_DragStart = null; On_Drag = null; On_DragEnd = null;
             };
         }
 
@@ -62,11 +70,44 @@ namespace HedgehogTeam.EasyTouch
         public static void RaiseSwipe(Gesture g) { if (On_Swipe != null) On_Swipe(g); }
         public static void RaiseOverUIElement(Gesture g) { if (On_OverUIElement != null) On_OverUIElement(g); }
         public static void RaiseUIElementTouchUp(Gesture g) { if (On_UIElementTouchUp != null) On_UIElementTouchUp(g); }
+        public static void RaiseDragStart(Gesture g) { if (On_DragStart != null) On_DragStart(g); }
+        public static void RaiseDrag(Gesture g) { if (On_Drag != null) On_Drag(g); }
+        public static void RaiseDragEnd(Gesture g) { if (On_DragEnd != null) On_DragEnd(g); }
     }
 
-    // Drags its object with a finger; the game only enables and disables it.
+    // Drags its object with a finger: while enabled, a drag whose finger picked its object (pickedUIElement, or
+    // pickedObject) goes to its On Drag Start / On Drag / On Drag End events, as the scene wires them; the game
+    // only enables and disables it.
     public class QuickDrag : MonoBehaviour
     {
+        [System.Serializable] public class OnDragStart : UnityEvent<Gesture> { }
+        [System.Serializable] public class OnDrag : UnityEvent<Gesture> { }
+        [System.Serializable] public class OnDragEnd : UnityEvent<Gesture> { }
+
         public bool isStopOncollisionEnter;
+        public OnDragStart onDragStart = new OnDragStart();
+        public OnDrag onDrag = new OnDrag();
+        public OnDragEnd onDragEnd = new OnDragEnd();
+        bool dragging;
+
+        void OnEnable()
+        {
+            EasyTouch.On_DragStart += DragStart;
+            EasyTouch.On_Drag += Drag;
+            EasyTouch.On_DragEnd += DragEnd;
+        }
+
+        void OnDisable()
+        {
+            EasyTouch.On_DragStart -= DragStart;
+            EasyTouch.On_Drag -= Drag;
+            EasyTouch.On_DragEnd -= DragEnd;
+            dragging = false;
+        }
+
+        bool Picked(Gesture g) { return g.pickedUIElement == gameObject || g.pickedObject == gameObject; }
+        void DragStart(Gesture g) { if (!Picked(g)) return; dragging = true; onDragStart.Invoke(g); }
+        void Drag(Gesture g) { if (dragging && Picked(g)) onDrag.Invoke(g); }
+        void DragEnd(Gesture g) { if (!dragging || !Picked(g)) return; dragging = false; onDragEnd.Invoke(g); }
     }
 }

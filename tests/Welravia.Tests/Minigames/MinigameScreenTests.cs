@@ -282,11 +282,11 @@ namespace Welravia.Tests
             ui.Find("StartGuide/ButtonStart").GetComponent<Button>().onClick.Invoke();
             Run(0.2f);
             var camera = GameObject.Find("UICamera").GetComponent<Camera>();
-            // The user drags a card with a finger (EasyTouch QuickDrag's start, drag and end actions) onto a target.
+            // The user drags a card with a finger onto a target (EasyTouch's drag gestures, which the card's QuickDrag passes on).
             System.Action<Transform, Vector3> drag = (card, target) =>
             {
                 var gesture = new Gesture { pickedUIElement = card.gameObject, position = camera.WorldToScreenPoint(target) };
-                view.OnDragStart(gesture); view.OnDrag(gesture); view.OnDragEnd(gesture);
+                EasyTouch.RaiseDragStart(gesture); EasyTouch.RaiseDrag(gesture); EasyTouch.RaiseDragEnd(gesture);
             };
             var start2 = Card(2).position;
             drag(Card(2), Board("A1").position);                                               // out of order, on a slot
