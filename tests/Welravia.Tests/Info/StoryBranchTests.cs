@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The chapter 1 conversation Quest/OperaHouse (Resources/DialogueDatabase): after the player's "Who is there?" in
+    /// The chapter 0 conversation Quest/OperaHouse (Resources/DialogueDatabase): after the player's "Who is there?" in
     /// entry 1 the line forks: Erik's main answer "A friend." (given unless AskedTheAngel is true) or the side branch
     /// "Your Angel of Music.", which links back to the main answer.
     public class StoryBranchTests : ScreenTest
@@ -39,8 +39,8 @@ namespace Welravia.Tests
         static string ReviewText(StoryReviewUIView view)
         {
             view.Close();
-            DialogueLua.SetVariable("CurChapter", 1);
-            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 1);
+            DialogueLua.SetVariable("CurChapter", 0);
+            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 0);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
             DialogueLua.SetVariable("LastCompletedQuestMainName", "Quest_1");
@@ -64,7 +64,7 @@ namespace Welravia.Tests
         public void SideBranchJoinsTheArchiveOnceItWasPlayed()
         {
             Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
-            DSManager.SetDialogueConversationDatabase(1);   // as the quest selection does for chapter 1
+            DSManager.SetDialogueConversationDatabase(0);   // as the quest selection does for chapter 0
             var view = OpenReview();
             var text = ReviewText(view);
             Assert.Contains("A friend.", text);

@@ -82,6 +82,7 @@ namespace Welravia.Tests
 
             DialogueLua.SetQuestField("Quest_3", "IsIAPEvent", true);
             DialogueLua.SetQuestField("Quest_2", "IsCompletedAtLeastOnce", true);
+            QuestLog.SetQuestEntryState("Quest_3", 1, QuestState.Success);    // Quest_3's one entry done
             Publish(QuestEnd("Quest_3_1"));                   // IAP event; Quest_3 not yet completed once
             Assert.True(Item(view, 2).isUnlocked);
             Assert.False(Item(view, 3).isUnlocked);

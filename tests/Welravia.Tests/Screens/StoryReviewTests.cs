@@ -42,8 +42,8 @@ namespace Welravia.Tests
 
         static void Progress(string completedEntries, string lastEntry)
         {
-            DialogueLua.SetVariable("CurChapter", 1);
-            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 1);
+            DialogueLua.SetVariable("CurChapter", 0);
+            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 0);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", completedEntries);
             DialogueLua.SetVariable("LastCompletedQuestMainName", "Quest_1");
@@ -78,8 +78,8 @@ namespace Welravia.Tests
             Progress("1,3", "Quest_1_3");
             Publish(new OpenStoryReviewUICommand());
             Assert.Single(hides);
-            Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
-            Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter2").gameObject.activeSelf);
+            Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter0").gameObject.activeSelf);
+            Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
             Assert.Contains("Farewell.", Text(view));
 
             Find<Button>(view, Dialogue + "EntryIndicator/ButtonRight").onClick.Invoke();

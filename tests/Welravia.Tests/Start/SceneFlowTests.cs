@@ -133,7 +133,7 @@ namespace Welravia.Tests
             Assert.Equal(new Vector3(1, 2, 0), settings.playerPos.Value);
             Assert.Null(settings.playerPosName);
             Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Quest_1"));
-            Assert.Equal(1, DialogueLua.GetVariable("CurChapter").AsInt);
+            Assert.Equal(0, DialogueLua.GetVariable("CurChapter").AsInt);
             Assert.Equal("Quest_1", DialogueLua.GetVariable("CurQuestMainName").AsString);
             Assert.Equal("Quest_1", DialogueLua.GetVariable("LastCompletedQuestMainName").AsString);
             Assert.False(Assert.Single(questStarts).StartOver);
@@ -225,18 +225,18 @@ namespace Welravia.Tests
             var screen = Find<ChapterSelectionScreenView>();
             Assert.True(screen.MainMenuRoot.IsActive);                       // shown
             Assert.True(ChapterNode(4).Find("Focused").gameObject.activeSelf);
-            Assert.False(ChapterNode(1).Find("Focused").gameObject.activeSelf);
-            Assert.Equal("67%", ChapterNode(1).Find("TextChapterProgress").GetComponent<TMPro.TextMeshProUGUI>().text);
-            Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterNum_1"), ChapterNode(1).Find("TextChapterNum").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.False(ChapterNode(0).Find("Focused").gameObject.activeSelf);
+            Assert.Equal("67%", ChapterNode(0).Find("TextChapterProgress").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterNum_0"), ChapterNode(0).Find("TextChapterNum").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.False(ChapterNode(5).GetComponent<Button>().interactable);   // chapters 5+ disabled
             Assert.Equal("", ChapterNode(5).Find("TextChapterProgress").GetComponent<TMPro.TextMeshProUGUI>().text);
 
-            ChapterNode(1).GetComponent<Button>().onClick.Invoke();          // unfocused: focus it
-            Assert.True(ChapterNode(1).Find("Focused").gameObject.activeSelf);
+            ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // unfocused: focus it
+            Assert.True(ChapterNode(0).Find("Focused").gameObject.activeSelf);
             Assert.False(ChapterNode(4).Find("Focused").gameObject.activeSelf);
             Assert.Empty(quests);
-            ChapterNode(1).GetComponent<Button>().onClick.Invoke();          // focused: open its quests
-            Assert.Equal(1, Assert.Single(quests).Chapter);
+            ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // focused: open its quests
+            Assert.Equal(0, Assert.Single(quests).Chapter);
             Assert.False(screen.uiContainer.activeSelf);
         }
 
@@ -246,16 +246,16 @@ namespace Welravia.Tests
         {
             PlayToMainMenu();
             QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);   // 1 of 3 entries
-            DialogueLua.SetVariable("CurChapter", 1);
+            DialogueLua.SetVariable("CurChapter", 0);
             var menuBars = Record<ShowMenuBarCommand>();
             var promotions = Record<OpenPromotionUICommand>();
             var focus = Record<FocusQuestNodeCommand>();
             var summaries = Record<OpenQuestSummaryPopupUICommand>();
             var chapters = Record<OpenChapterSelectionScreenCommand>();
             var hidden = Record<HideMenuBarCommand>();
-            ReenterMainMenu();                                               // opens the quests of chapter 1
+            ReenterMainMenu();                                               // opens the quests of chapter 0
 
-            var screen = GameObject.Find("MainMenuScene/Canvas/QuestSelectionScreen_1").GetComponent<QuestSelectionScreenView>();
+            var screen = GameObject.Find("MainMenuScene/Canvas/QuestSelectionScreen_0").GetComponent<QuestSelectionScreenView>();
             Assert.True(screen.MainMenuRoot.IsActive);
             Assert.True(Assert.Single(menuBars).ShouldShowDirectly);
             Assert.Single(promotions);                                       // the all-in-one package not bought
@@ -271,7 +271,7 @@ namespace Welravia.Tests
             screen.uiContainer.transform.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
             Assert.False(screen.uiContainer.activeSelf);
             Assert.Single(hidden);
-            Assert.Equal(1, chapters.Last().FocusChapterNum);
+            Assert.Equal(0, chapters.Last().FocusChapterNum);
         }
 
         // JOBS 3.5

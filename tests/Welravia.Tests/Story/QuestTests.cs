@@ -45,7 +45,8 @@ namespace Welravia.Tests
 
         // JOBS 12.2, 12.4 (PostEnd), 12.7: completing the last open entry of Quest_1 makes the quest Success, records it
         // as last completed (also by story order), logs the quest end, drops the tracking, and - as the GDE chapter
-        // direction condition holds - changes the chapter and goes to the ChapterScene with that record.
+        // direction condition of the next chapter holds (Quest_1 ends chapter 0) - changes the chapter to 1 and goes to the
+        // ChapterScene with that record.
         [Fact]
         public void CompletingTheLastEntryCompletesTheQuestAndGoesToTheChapterCard()
         {
@@ -72,11 +73,11 @@ namespace Welravia.Tests
             Assert.Equal("Quest_1", DialogueLua.GetVariable("LastCompletedQuestMainNameByStoryOrder").AsString);
             Assert.Equal("Quest_1", questEnd);
             Assert.Null(Quests.CurQuestInfo);
-            Assert.Equal(0, chapter);
+            Assert.Equal(1, chapter);
             var toChapter = Assert.Single(transitions);
             Assert.Equal("ChapterScene", toChapter.LoadSceneName);
             Assert.Equal(2.5f, toChapter.FadeOutDuration);
-            Assert.Equal("ChapterDirection_0", ((ChapterSceneSettings)toChapter.SceneSettings).gdeChapterDirectionData.Key);
+            Assert.Equal("ChapterDirection_1", ((ChapterSceneSettings)toChapter.SceneSettings).gdeChapterDirectionData.Key);
         }
 
         // JOBS 12.4: a refresh tracks the given quest only while it is Active (from entry 0); a data reset drops it.

@@ -13,6 +13,10 @@ namespace Welravia.Tests
         public void SteppingOnATileWithAValidEventStartsItAtOnceButOnlyInNormalStatus()
         {
             WorldLevel.Load();
+            // The tile's entry Quest_1_2 is offered once Quest_1's first entry is done.
+            PixelCrushers.DialogueSystem.DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
+            new EventDetailInfo("Quest_1_1").SetEventEntryState(1, PixelCrushers.DialogueSystem.QuestState.Success, true);
+            Publish(new RefreshQuestCommand { Argument = new EventDetailInfo("Quest_1") });
             // The level's tile "Tile_FoyerStairs" (Quest/Tile_FoyerStairs in the dialogue database), away from the player.
             var tile = new GameObject("Tile_FoyerStairs");
             tile.SetActive(false);
