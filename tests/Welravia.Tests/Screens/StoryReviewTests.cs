@@ -30,8 +30,8 @@ namespace Welravia.Tests
 
         static void Progress(string completedEntries, string lastEntry)
         {
-            DialogueLua.SetVariable("CurChapter", 1);
-            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 1);
+            DialogueLua.SetVariable("CurChapter", 0);
+            DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 0);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", completedEntries);
             DialogueLua.SetVariable("LastCompletedQuestMainName", "Quest_1");
@@ -61,8 +61,8 @@ namespace Welravia.Tests
         {
             var view = OpenReview("1,3", "Quest_1_3");
             Assert.False(Object.FindObjectOfType<CurrencyUIView>().uiContainer.activeSelf);
-            Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
-            Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter2").gameObject.activeSelf);
+            Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter0").gameObject.activeSelf);
+            Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
             Assert.Contains("Farewell.", Text(view));
 
             Tap(view, Dialogue + "EntryIndicator/ButtonRight");
