@@ -16,10 +16,11 @@ namespace Welravia.Tests
         /// The gallery as the game holds it (bound at boot; its items loaded by the intro's data load).
         static IllustGalleryUIView Gallery() { return Object.FindObjectOfType<IllustGalleryUIView>(); }
 
-        /// From the menu bar (the Level illustrations), then the type toggle of the asked type.
+        /// From the menu bar (the Level illustrations) in chapter 1, then the type toggle of the asked type.
         static IllustGalleryUIView OpenGallery(string typeToggle)
         {
             var view = OpenFromMenuBar<IllustGalleryUIView>("LeftButtonGroup/ButtonIllustGallery");
+            DialogueLua.SetVariable("CurChapter", 1);                 // Illust_1's condition holds
             if (typeToggle != "ToggleLevel") Tap(view, "Center/IllustTypeToggle/" + typeToggle);
             return view;
         }
@@ -135,10 +136,7 @@ namespace Welravia.Tests
         [Fact]
         public void LockedItemsExplainHowToGetThem()
         {
-            ToQuestSelection();
-            DialogueLua.SetVariable("CurChapter", 0);
-            Tap(MenuBar + "LeftButtonGroup/ButtonIllustGallery");
-            var view = Gallery();
+            var view = OpenFromMenuBar<IllustGalleryUIView>("LeftButtonGroup/ButtonIllustGallery");
             var modals = Record<ShowModalPopupCommand>();
             Click(view, "Center/IllustTypeToggle/ToggleStory");
             Click(view, "Center/ButtonRight");                        // Illust_4 (Ending)

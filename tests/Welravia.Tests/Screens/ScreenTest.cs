@@ -30,15 +30,14 @@ namespace Welravia.Tests
         /// The menu bar's buttons ("LeftButtonGroup/ButtonAchievement", "RightButtonGroup/ButtonSettings", ...).
         protected const string MenuBar = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/";
 
-        /// The user, back in the main menu after playing Quest_1's first entry in chapter 1, taps "tap to start" (the
-        /// chapters open on chapter 1) and chapter 1 (its quests open and show the menu bar).
+        /// The user, back in the main menu after playing Quest_1's first entry (chapter 0), taps "tap to start" (the
+        /// chapters open on chapter 0) and chapter 0 (its quests open and show the menu bar).
         protected static void ToQuestSelection()
         {
             PlayToMainMenu();
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
-            DialogueLua.SetVariable("CurChapter", 1);
             TapToStart();
-            Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_1/UIContainer");
+            Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_0/UIContainer");
             Assert.True(RunUntil(() => GameObject.Find(MenuBar) != null, 2f), "no menu bar");
         }
 
