@@ -118,13 +118,13 @@ namespace Welravia.Tests
 
             Click(view, "Center/IllustList/Item0");
             Assert.Contains("200", Assert.Single(modals).Footer1);
-            modals[0].Button1Callback.Invoke();                        // Confirm
+            TapModalButton(1);                                        // Confirm
             Assert.Equal(PredefinedPopupType.ShortageOfCurrency, Assert.Single(popups).PredefinedPopupType);
             Assert.False(Item(view, "Illust_1").GDEIllustData.isUnlocked);
 
             EncryptedStorage.IncreaseCurrency(100);
             Click(view, "Center/IllustList/Item0");
-            modals.Last().Button1Callback.Invoke();                   // (modals[1]: the shortage popup the modal popup shows)
+            TapModalButton(1);
             Assert.Equal(50, EncryptedStorage.GetCurrency());
             Assert.True(EncryptedStorage.IsNCVMPurchased("Illust_1"));
             Assert.True(Item(view, "Illust_1").IsPurchased);

@@ -51,6 +51,9 @@ namespace Welravia.Tests
             return view;
         }
 
+        /// The user taps the open modal popup's button n (1: confirm).
+        protected static void TapModalButton(int n) { Tap("DontDestroyObject/PopupCanvas/BaseModalPopupUI/UIContainer/PnlPopupUI/BtnGroup/BtnButton" + n); }
+
         /// The user taps the object at the path under the screen's uiContainer ("/path": under the view itself).
         protected static void Tap(BaseUIView view, string path) { Tap(Find<Transform>(view, path).gameObject); }
 

@@ -116,7 +116,7 @@ namespace Welravia.Tests
             Assert.Empty(resets);
             Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_DataReset), modal.Header);
 
-            modal.Button1Callback.Invoke();   // the modal's "Reset" button
+            TapModalButton(1);                // the modal's "Reset" button
             Assert.Equal(2, resets.Count);
             Assert.Equal(2, loads.Count);
             Assert.Equal(0, new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);

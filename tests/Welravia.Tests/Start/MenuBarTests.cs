@@ -80,7 +80,7 @@ namespace Welravia.Tests
             Tap(MenuBar + "RightButtonGroup/ButtonMainMenu");
             Assert.Empty(transitions);                                               // asks first
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ToMainMenu"), Assert.Single(modals).Header);
-            modals[0].Button1Callback();                                             // confirm
+            TapModalButton(1);                                                       // confirm
             Assert.Equal(0f, Assert.Single(filters).Duration);
             Assert.Equal(Color.black, filters[0].Color);
             Assert.Single(pauses);
