@@ -99,6 +99,65 @@ namespace Welravia.Tests
                 UIDepthChangeType.Push, UIDepthChangeType.Pop }, depth.Select(d => d.UIDepthChangeType));
         }
 
+        // JOBS 29.16, 1.10, 14.4: a ShowRateAppPopup() sequence queues the rate-app popup for the next MainMenu status:
+        // in the main menu it shows once the quit popup (Back) is closed; "review" closes it and records the rating (GDE
+        // didRateApp).
+        [Fact]
+        public void RateAppPopupShowsWhenTheMainMenuStatusReturns()
+        {
+            PlayToMainMenu();
+            DialogueManager.PlaySequence("ShowRateAppPopup()");
+            Run(0.1f);
+            Assert.False(Modal.uiContainer.activeSelf);
+
+            PressKey(KeyCode.Escape);
+            Tap(Part("BtnGroup/BtnButton2"));
+            Assert.True(RunUntil(() => Modal.uiContainer.activeSelf, 1f), "no rate-app popup");
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_GameReview), Text("Header/Text"));
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_ReviewApp), Text("BtnGroup/BtnButton1/Text"));
+            Tap(Part("BtnGroup/BtnButton1"));
+            Assert.False(Modal.uiContainer.activeSelf);
+            Assert.True(new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).didRateApp);
+        }
+
+        // JOBS 14.4, 3.5: in the main menu, the quest summary's "start over" of a quest in progress asks first in the
+        // modal popup (a warning); its "start" closes it and starts the quest over.
+        [Fact]
+        public void StartOverAsksInTheModalPopupFirst()
+        {
+            PlayToMainMenu();
+            QuestLog.SetQuestState("Quest_1", QuestState.Active);
+            QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            DialogueLua.SetVariable("CurChapter", 1);
+            var starts = Record<StartQuestCommand>();
+            TapToStart();
+            const string menu = "MainMenuScene/Canvas/";
+            TapUntil(menu + "ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_1/UIContainer", menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer");
+            TapUntil(menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer", menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
+
+            Tap(menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
+            Assert.True(Modal.uiContainer.activeSelf);
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_Warning), Text("Header/Text"));
+            Assert.Equal(Localized(GDEItemKeys.LocalizedText_Local_QuestSummaryPopup_StartOverWarningIfQuestIsNotCompletedAtLeastOnce), Text("TextDesc"));
+            Assert.Empty(starts);
+            Tap(Part("BtnGroup/BtnButton1"));
+            Assert.False(Modal.uiContainer.activeSelf);
+            Assert.True(Assert.Single(starts).StartOver);
+        }
+
+        /// Taps the object at path (once it shows) until the object at next shows.
+        static void TapUntil(string path, string next)
+        {
+            Assert.True(RunUntil(() =>
+            {
+                if (GameObject.Find(next) != null) return true;
+                var target = GameObject.Find(path);
+                if (target != null) UnityEngine.EventSystems.UserInput.Tap(target);
+                return false;
+            }, 5f), next + " did not show");
+        }
+
         // JOBS 14.3: a system message writes its text into the scene's system-message popup and shows it; a new one
         // replaces it.
         [Fact]
