@@ -174,12 +174,14 @@ namespace Host
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>().orthographic = true;   // the game's 2-D camera (it sizes orthographicSize)
             mainCamera.AddComponent<AudioListener>();                // the player view turns it off while it is enabled
+            mainCamera.AddComponent<CameraAspectUtility>();          // pillar-boxes screens wider than 2:1
             var cameraManager = mainCamera.AddComponent<CameraManagerView>();
             Scenes.SetField(cameraManager, "_CameraMoveControllerVC", mainCamera.AddComponent<CameraMoveControllerVC>());
             Scenes.SetField(cameraManager, "_CameraFxControllerVC", mainCamera.AddComponent<CameraFxControllerVC>());
             var uiCamera = new GameObject("UICamera");
             uiCamera.tag = "UICamera";
             uiCamera.AddComponent<Camera>().orthographic = true;   // the UI camera maps screen points to the UI plane (ScreenToWorldPoint)
+            uiCamera.AddComponent<CameraAspectUtility>();
             var uiCameraManager = uiCamera.AddComponent<UICameraManagerView>();
             Scenes.SetField(uiCameraManager, "_UICameraFxControllerVC", uiCamera.AddComponent<UICameraFxControllerVC>());
 

@@ -17,6 +17,8 @@ public class CameraAspectUtility : MonoBehaviour
 			Debug.LogError("No camera available");
 			return;
 		}
+
+		SetCamera();
 	}
 
 	public void SetCamera()

@@ -51,6 +51,7 @@ namespace Welravia.Tests
         public void LevelStartAutosavesOnlyAfterTheFirstEntryAndInLevelStatuses()
         {
             UnityEngine.SceneManagement.SceneManager.LoadScene("Level_Hall1910", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+            DialogueLua.SetVariable("CurLevelName", "Hall1910");   // as the level's setup sets it (the pause popup shows its name)
             Run(0.5f);
             var levelStartEnd = new LevelStartReadyEvent { State = LevelStartReadyEventState.End, LevelScene = UnityEngine.Object.FindObjectOfType<LevelScene>() };
             ObscuredPrefs.DeleteKey(DSKey);

@@ -6,49 +6,48 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class AdsHudTests : GameTest
+    public class AdsHudTests : LevelUITest
     {
-        static AdsHUDView Build()
-        {
-            return UI.Build<AdsHUDView>("AdsHUD", c => c.AddComponent<Button>(), "TextTime", "ImageCost/Text");
-        }
+        const string Pause = "_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose";
 
-        // JOBS 16.2: without all-in-one the ads HUD shows "+reward"; in Normal status a watch less than 10 minutes ago shows
-        // the mm:ss cooldown with the button disabled, an older one the reward with the button enabled; leaving Normal stops
-        // the timer; buying all-in-one closes the HUD. A player who owns all-in-one never sees it.
+        // JOBS 16.2: in a level, without all-in-one the ads HUD shows "+reward"; in Normal status a watch less than 10
+        // minutes ago shows the mm:ss cooldown with the button disabled, an older one the reward with the button enabled;
+        // leaving Normal (the pause popup) stops the timer; buying all-in-one closes the HUD.
         [Fact]
         public void AdsHudShowsTheRewardOrTheCooldownAndClosesForAllInOne()
         {
             EncryptedStorage.SetDateTime("Key_LastWatchAdsDate", DateTime.Now - TimeSpan.FromMinutes(5));
-            var hud = Build();
+            EnterLevel();
             Run(0.1f);
+            var hud = View<AdsHUDView>();
             var button = hud.uiContainer.GetComponent<Button>();
-            var time = UI.Find<TextMeshProUGUI>(hud, "TextTime");
-            Assert.True(hud.uiContainer.activeSelf);
-            Assert.Equal("+20", UI.Find<TextMeshProUGUI>(hud, "ImageCost/Text").text);
-
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            Run(0.1f);
+            var time = Find<TextMeshProUGUI>(hud, "TextTime");
+            Assert.True(hud.uiContainer.activeInHierarchy);
+            Assert.Equal("+20", Find<TextMeshProUGUI>(hud, "ImageCost/Text").text);
             Assert.False(button.interactable);
             Assert.True(time.gameObject.activeSelf);
             Assert.Matches("^0[45]:[0-5][0-9]$", time.text);
 
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
+            Tap(Hud + "ButtonPause");
             Assert.False(time.gameObject.activeSelf);
 
             EncryptedStorage.SetDateTime("Key_LastWatchAdsDate", DateTime.Now - TimeSpan.FromMinutes(11));
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            Tap(Pause);
             Run(0.1f);
             Assert.True(button.interactable);
-            Assert.True(hud.uiContainer.transform.Find("ImageCost").gameObject.activeSelf);
+            Assert.True(Find<Transform>(hud, "ImageCost").gameObject.activeSelf);
 
             Publish(new PurchasedNCRMProductEvent { RMProductID = "dorvivex.thephantomoftheopera.allinonepackage" });
-            Assert.False(hud.uiContainer.activeSelf);
+            Assert.False(hud.uiContainer.activeInHierarchy);
+        }
 
+        // JOBS 16.2: a player who owns all-in-one never sees the ads HUD.
+        [Fact]
+        public void AdsHudStaysClosedForAnAllInOneOwner()
+        {
             EncryptedStorage.AddProductToPurchasedNCRMProductList("dorvivex.thephantomoftheopera.allinonepackagedc");
-            var owned = Build();
-            Run(0.1f);
-            Assert.False(owned.uiContainer.activeSelf);
+            EnterLevel();
+            Assert.False(View<AdsHUDView>().uiContainer.activeInHierarchy);
         }
     }
 }

@@ -1,15 +1,12 @@
-using System.Collections.Generic;
 using System.Linq;
 using Firebase.Analytics;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using uFrame.Kernel;
-using UniRx;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    public class AnalyticsAndTutorialTests : GameTest
+    public class AnalyticsAndTutorialTests : LevelUITest
     {
         // JOBS 16.3: quest end, hint use and purchase events are logged to Firebase under their names and parameters.
         [Fact]
@@ -28,26 +25,32 @@ namespace Welravia.Tests
             }, logged);
         }
 
-        // JOBS 17.3 (with 1.10): the dialogue's ShowTutorial("Move") queues the tutorial, which opens at the next Normal
-        // status; a player who has seen the ending twice gets no tutorial.
+        // JOBS 17.3 (with 1.10): in a level, the dialogue's ShowTutorial("Move") queues the tutorial, which opens once the
+        // game is back in Normal status (here: the pause popup opened and closed); a player who has seen the ending twice
+        // gets no tutorial.
         [Fact]
         public void StoryTutorialOpensAtTheNextNormalStatusUnlessTheEndingWasSeenTwice()
         {
-            var opened = new List<string>();
-            uFrameKernel.EventAggregator.GetEvent<OpenTutorialCommand>().Subscribe(c => opened.Add(c.Category));
+            EnterLevel();
+            var tutorial = View<TutorialUIView>();
 
             Lua.Run("ShowTutorial('Move')");
-            Assert.Empty(opened);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            Run(0.1f);
-            Assert.Equal(new[] { "Move" }, opened);
+            Assert.False(tutorial.uiContainer.activeInHierarchy);
+            PauseAndResume();
+            Assert.True(tutorial.uiContainer.activeInHierarchy);
+            Tap(Find<UnityEngine.UI.Button>(tutorial, "ButtonClose").gameObject);
 
             new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount = 2;
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
-            Lua.Run("ShowTutorial('Talk')");
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            Lua.Run("ShowTutorial('Move')");
+            PauseAndResume();
+            Assert.False(tutorial.uiContainer.activeInHierarchy);
+        }
+
+        static void PauseAndResume()
+        {
+            Tap(Hud + "ButtonPause");
+            Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
             Run(0.1f);
-            Assert.Equal(new[] { "Move" }, opened);
         }
     }
 }

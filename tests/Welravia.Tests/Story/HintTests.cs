@@ -1,74 +1,58 @@
-using System.Collections.Generic;
+using System.Linq;
 using DoozyUI;
 using GameDataEditor;
-using PixelCrushers.DialogueSystem;
 using TMPro;
-using uFrame.Kernel;
-using UniRx;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    public class HintTests : GameTest
+    public class HintTests : LevelUITest
     {
-        // JOBS 17.5, 17.6: the HUD's hint request opens a modal with the GDE hint price and the currency bar. "Use" with
-        // enough gold takes the price, shows the board with the next entry's hint of the current quest, stores the quest
-        // as using a hint, disables the HUD hint button and logs the hint use; an event hides the board and Normal shows
-        // it again. Without enough gold the shortage popup follows and nothing is taken. Starting the quest over hides the
-        // board and enables the hint button again.
+        // JOBS 17.5, 17.6: in a new game's first level the HUD's hint button asks for a modal with the GDE hint price and
+        // the currency bar. "Use" without enough gold asks for the shortage popup and takes nothing; with enough gold it
+        // takes the price, shows the board with the next entry's hint of the current quest, stores the quest as using a
+        // hint, disables the hint button and logs the hint use. The pause popup hides the board, Normal shows it again;
+        // starting the quest over hides it and enables the hint button again.
         [Fact]
-        public void BuyingAHintShowsTheNextEntrysHintAndShortageOpensThePredefinedPopup()
+        public void BuyingAHintShowsTheNextEntrysHintAndShortageAsksForThePredefinedPopup()
         {
-            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
-            var popup = UI.Build<BaseModalPopupUIView>("ModalPopup", "PnlPopupUI/ImgHeader", "PnlPopupUI/Header/Text", "PnlPopupUI/TextDesc",
-                "PnlPopupUI/TextFooter1", "PnlPopupUI/TextFooter2", "PnlPopupUI/SpaceFooterStart", "PnlPopupUI/SpaceFooterEnd",
-                "PnlPopupUI/BtnGroup/BtnButton1", "PnlPopupUI/BtnGroup/BtnButton2", "PnlPopupUI/BtnGroup/BtnButton3",
-                "PnlPopupUI/BtnGroup/BtnButton1/Text", "PnlPopupUI/BtnGroup/BtnButton2/Text", "PnlPopupUI/BtnGroup/BtnButton3/Text");
-            var hint = UI.Build<HintUIView>("HintUI", c =>
-            {
-                Host.Scenes.Child<UIElement>(c, "HintBoardShowHide");
-                Host.Scenes.Child<UIElement>(c, "HintBoardShowHide/HintBoardInOut");
-                Host.Scenes.Child<UIToggle>(c, "HintBoardShowHide/HintBoardInOut/ImageBackground/ToggleHint");
-            }, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint");
-            Run(0.1f);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            var board = hint.uiContainer.transform.Find("HintBoardShowHide").GetComponent<UIElement>();
-            var events = new List<string>();
-            uFrameKernel.EventAggregator.GetEvent<ShowCurrencyUICommand>().Subscribe(_ => events.Add("currency bar"));
-            uFrameKernel.EventAggregator.GetEvent<SetHintButtonInteractableCommand>().Subscribe(c => events.Add("hint button " + c.Active));
-            uFrameKernel.EventAggregator.GetEvent<AnalyticsHintUseEvent>().Subscribe(e => events.Add("used " + e.EventID));
-            uFrameKernel.EventAggregator.GetEvent<ShowPredefinedPopupCommand>().Subscribe(c => events.Add("popup " + c.PredefinedPopupType));
-            var use = UI.Find<Button>(popup, "PnlPopupUI/BtnGroup/BtnButton1");
+            EnterLevel();
+            var hint = View<HintUIView>();
+            var board = Find<UIElement>(hint, "HintBoardShowHide");
+            var hintButton = UnityEngine.GameObject.Find(Hud + "ButtonHint").GetComponent<Button>();
+            var modals = Record<ShowModalPopupCommand>();
+            var currencyBars = Record<ShowCurrencyUICommand>();
+            var popups = Record<ShowPredefinedPopupCommand>();
+            var uses = Record<AnalyticsHintUseEvent>();
+            Assert.False(board.gameObject.activeSelf);
+
+            EncryptedStorage.DecreaseCurrency(EncryptedStorage.GetCurrency());
+            Tap(hintButton.gameObject);
+            Assert.Contains("30", modals.Single().Footer1);
+            Assert.Single(currencyBars);
+            modals.Single().Button1Callback();                          // "Use"
+            Assert.Equal(PredefinedPopupType.ShortageOfCurrency, popups.Single().PredefinedPopupType);
+            Assert.False(board.gameObject.activeSelf);
+
             EncryptedStorage.IncreaseCurrency(40);
-
-            Publish(new ShowHintPopupUICommand());
-            Assert.True(popup.uiContainer.activeSelf);
-            Assert.Contains("30", UI.Find<TextMeshProUGUI>(popup, "PnlPopupUI/TextFooter1").text);
-            use.onClick.Invoke();
+            Tap(hintButton.gameObject);
+            modals.Last().Button1Callback();
             Assert.Equal(10, EncryptedStorage.GetCurrency());
-            Assert.Equal("Erik waits in the foyer.", hint.uiContainer.transform.Find("HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").GetComponent<TextMeshProUGUI>().text);
-            Assert.True(board.isVisible);
+            Assert.True(board.gameObject.activeSelf && board.isVisible);
+            Assert.Equal("Erik waits in the foyer.", Find<TextMeshProUGUI>(hint, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").text);
             Assert.Equal("Quest_1", GDEDataManager.GetString(HintUIView.GDE_GAME_DATA_KEY, HintUIView.GDE_QUEST_MAIN_NAME_USING_HINT_FIELD, null));
-            Assert.Equal(new[] { "currency bar", "hint button False", "used Quest_1_1" }, events);
+            Assert.False(hintButton.interactable);
+            Assert.Equal("Quest_1_1", uses.Single().EventID);
 
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
-            Assert.False(board.isVisible);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            Assert.True(board.isVisible);
+            Tap(Hud + "ButtonPause");
+            Assert.False(board.gameObject.activeSelf);
+            Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
+            Assert.True(board.gameObject.activeSelf);
 
-            events.Clear();
-            Publish(new ShowHintPopupUICommand());
-            use.onClick.Invoke();
-            Assert.Equal(10, EncryptedStorage.GetCurrency());
-            Assert.Contains("popup ShortageOfCurrency", events);
-            Assert.DoesNotContain(events, e => e.StartsWith("used"));
-
-            events.Clear();
             Publish(new QuestStartEvent { QuestMainName = "Quest_1", StartOver = true });
-            Assert.False(board.isVisible);
-            Assert.Equal(new[] { "hint button True" }, events);
+            Assert.False(board.gameObject.activeSelf);
+            Assert.True(hintButton.interactable);
         }
     }
 }

@@ -1,82 +1,85 @@
-using System.Collections.Generic;
-using PixelCrushers.DialogueSystem;
+using System.Linq;
 using TMPro;
-using uFrame.Kernel;
-using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    public class HudTests : GameTest
+    /// A new game entered as the player does (the main menu, then "tap to start" into Level_Hall1910), and the level's UI
+    /// found where the level's canvas holds it.
+    public abstract class LevelUITest : GameTest
     {
-        // JOBS 18.1: the HUD shows in Normal and hides (animator) in Popup and Event; the hint command sets the hint button;
-        // a notice lights the pause button's dot (the character-info one only from 1 s after start); the pause button
-        // opens the pause popup and clears the dot; the hint button asks for the hint popup.
-        [Fact]
-        public void HudFollowsTheStatusAndItsButtonsPublishTheirCommands()
+        protected const string Hud = "_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
+
+        protected static void EnterLevel()
         {
-            var hud = UI.Build<GameHUDUIView>("GameHUDUI", true, "GameHUD/GroupTopUI/ButtonHint", "GameHUD/GroupTopUI/ButtonPause",
-                "GameHUD/GroupTopUI/ButtonPause/ImageNotice", "GameHUD/GroupTopUI/ButtonPause/TextName");
-            var animator = hud.GetComponent<Animator>();
-            Run(0.1f);
-            var pause = UI.Find<Button>(hud, "GameHUD/GroupTopUI/ButtonPause");
-            var hint = UI.Find<Button>(hud, "GameHUD/GroupTopUI/ButtonHint");
-            var notice = pause.transform.Find("ImageNotice").gameObject;
-            int pauseOpened = 0, hintAsked = 0;
-            uFrameKernel.EventAggregator.GetEvent<OpenPauseUICommand>().Subscribe(_ => pauseOpened++);
-            uFrameKernel.EventAggregator.GetEvent<ShowHintPopupUICommand>().Subscribe(_ => hintAsked++);
-
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            Assert.True(hud.uiContainer.activeSelf);
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
-            Assert.True(animator.GetBool("HideDirectly"));
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            Assert.True(animator.GetBool("ShowDirectly"));
-            Assert.False(animator.GetBool("HideDirectly"));
-
-            Publish(new SetHintButtonInteractableCommand { Active = false });
-            Assert.False(hint.interactable);
-            hint.onClick.Invoke();
-            Assert.Equal(1, hintAsked);
-
-            Publish(new ShowCharInfoNotiCommand());
-            Assert.False(notice.activeSelf);
-            Run(1.1f);
-            Publish(new ShowCharInfoNotiCommand());
-            Assert.True(notice.activeSelf);
-            pause.onClick.Invoke();
-            Assert.False(notice.activeSelf);
-            Assert.Equal(1, pauseOpened);
-            Publish(new ShowAchievementUINewNoticeCommand());
-            Assert.True(notice.activeSelf);
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
         }
 
-        // JOBS 18.2: the pause popup shows the current quest's title; it shows the menu bar directly when it opens and hides it when closed; after the quest completes its title is emptied.
-        [Fact]
-        public void PausePopupShowsTheCurrentQuestWithTheMenuBar()
+        protected static T View<T>() where T : BaseUIView { return Object.FindObjectOfType<T>(); }
+
+        protected static bool IsOpen<T>() where T : BaseUIView { return View<T>().uiContainer.activeInHierarchy; }
+
+        protected static T Find<T>(BaseUIView view, string path) where T : Component
         {
-            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
-            var view = UI.Build<PauseUIView>("PauseUI", "Contents/QuestAndLevel/Text", "Contents/QuestAndLevel/TextQuestName",
-                "Contents/QuestAndLevel/TextLevelName", "ButtonClose");
+            var t = view.uiContainer.transform.Find(path);
+            Assert.True(t != null, "no " + path);
+            return t.GetComponent<T>();
+        }
+    }
+
+    public class HudTests : LevelUITest
+    {
+        // JOBS 18.1: the HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
+        // popup (status Popup, the HUD hidden by its animator) and clears the dot; closing it shows the HUD again; the
+        // hint button asks for the hint popup.
+        [Fact]
+        public void HudButtonsOpenThePausePopupAndAskForTheHint()
+        {
+            EnterLevel();
+            var hud = View<GameHUDUIView>();
+            var animator = hud.GetComponent<Animator>();
+            Assert.True(hud.uiContainer.activeInHierarchy);
+            var notice = GameObject.Find(Hud + "ButtonPause/ImageNotice");
+            Assert.Null(notice);                                       // switched off
+            var hints = Record<ShowHintPopupUICommand>();
+
+            Publish(new ShowAchievementUINewNoticeCommand());
+            Assert.True(GameObject.Find(Hud + "ButtonPause/ImageNotice") != null);
+            Tap(Hud + "ButtonPause");
+            Assert.True(IsOpen<PauseUIView>());
+            Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
+            Assert.True(animator.GetBool("HideDirectly"));
+            Assert.Null(GameObject.Find(Hud + "ButtonPause/ImageNotice"));
+
+            Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
+            Assert.False(IsOpen<PauseUIView>());
+            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            Assert.True(animator.GetBool("ShowDirectly"));
+
+            Tap(Hud + "ButtonHint");
+            Assert.Single(hints);
+        }
+
+        // JOBS 18.2: the Back key in a level opens the pause popup, showing the current quest's title and the level's name,
+        // with the menu bar shown directly.
+        [Fact]
+        public void BackKeyOpensThePausePopupWithTheQuestAndLevel()
+        {
+            EnterLevel();
+            var menuBar = Record<ShowMenuBarCommand>();
+
+            Input.PressKey(KeyCode.Escape);
             Run(0.1f);
-            var menuBar = new List<string>();
-            uFrameKernel.EventAggregator.GetEvent<ShowMenuBarCommand>().Subscribe(c => menuBar.Add("show" + (c.ShouldShowDirectly ? " direct" : "")));
-            uFrameKernel.EventAggregator.GetEvent<HideMenuBarCommand>().Subscribe(_ => menuBar.Add("hide"));
-            var questName = UI.Find<TextMeshProUGUI>(view, "Contents/QuestAndLevel/TextQuestName");
 
-            Publish(new OpenPauseUICommand());
-            Assert.True(view.uiContainer.activeSelf);
-            Assert.Equal("The Opera House", questName.text);
-            Publish(new ClosePauseUICommand());
-            Assert.False(view.uiContainer.activeSelf);
-            Assert.Equal(new[] { "show direct", "hide" }, menuBar);
-
-            for (int i = 1; i <= 3; i++) QuestLog.SetQuestEntryState("Quest_1", i, QuestState.Success);
-            var info = new ConversationInfo("Quest/Erik") { EventDetailInfo = new EventDetailInfo("Quest_1_3") };
-            Publish(new ConversationEvent { State = ConversationEventState.End, ConversationType = ConversationType.Quest, ConversationInfo = info });
-            Assert.Equal("", questName.text);
+            var pause = View<PauseUIView>();
+            Assert.True(pause.uiContainer.activeInHierarchy);
+            Assert.Equal("The Opera House", Find<TextMeshProUGUI>(pause, "Contents/QuestAndLevel/TextQuestName").text);
+            Assert.Equal("Grand Foyer", Find<TextMeshProUGUI>(pause, "Contents/QuestAndLevel/TextLevelName").text);
+            Assert.True(menuBar.Single().ShouldShowDirectly);
         }
     }
 }

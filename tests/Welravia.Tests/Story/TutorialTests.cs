@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Host;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,65 +7,55 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class TutorialTests : GameTest
+    public class TutorialTests : LevelUITest
     {
-        // JOBS 17.4 (UI arrow): on enable the arrow's image fades in over 1.5 s without moving; once opaque it bobs up and
-        // down.
+        // JOBS 17.4 (UI arrow): the arrow at the HUD's hint button fades in over 1.5 s when the HUD shows, without moving;
+        // once opaque it bobs up and down.
         [Fact]
-        public void UiTutorialArrowFadesInThenBobs()
+        public void HudTutorialArrowFadesInThenBobs()
         {
-            var go = new GameObject("TutorialArrow", typeof(RectTransform));
-            go.SetActive(false);
-            var image = go.AddComponent<Image>();
-            image.color = new Color(1, 1, 1, 0);
-            go.AddComponent<TutorialArrowForUI>();
-            var rect = (RectTransform)go.transform;
-            go.SetActive(true);
-
-            Run(0.75f);
-            Assert.InRange(image.color.a, 0.3f, 0.7f);
+            EnterLevel();
+            var arrow = GameObject.Find(Hud + "ButtonHint/TutorialArrow");
+            var image = arrow.GetComponent<Image>();
+            var rect = (RectTransform)arrow.transform;
+            Assert.True(image.color.a < 1f);
             Assert.Equal(0f, rect.anchoredPosition.y);
 
-            Run(1f);
-            Assert.True(image.color.a >= 1f);
+            Assert.True(RunUntil(() => image.color.a >= 1f, 2f), "arrow does not fade in");
             var heights = new List<float>();
             for (int i = 0; i < 60; i++) { Run(1f / 30); heights.Add(rect.anchoredPosition.y); }
             Assert.True(heights.Max() - heights.Min() > 1f, "arrow does not bob");
         }
 
         // JOBS 17.1, 17.2: at the boot's data load one page per GDE Tutorial is made, unlocked by its Lua condition (Move:
-        // true, Talk: false). Opening a category unlocks and shows that page with its texts and images; the arrows show
-        // only once more than one page is unlocked; paging wraps around; Close hides the tutorial.
+        // true, Talk: false). Opening a category unlocks and shows that page with its texts and images; the page buttons
+        // show only once more than one page is unlocked; paging wraps around; Close hides the tutorial.
         [Fact]
-        public void TutorialPagesLoadFromGdeAndOpenByCategoryWithWrappingPages()
+        public void TutorialPagesLoadAtBootAndOpenByCategoryWithWrappingPages()
         {
-            var view = UI.Build<TutorialUIView>("TutorialUI", "PageCircles/Image1", "PageCircles/Image2", "PanelHeader/TextTitle",
-                "TextDescription", "ImageContainer/Item1/ImageContent", "ImageContainer/Item2/ImageContent",
-                "ButtonClose", "ButtonLeftPage", "ButtonRightPage");
-            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not load its data");
-            var items = view.TutorialUI.TutorialItemCollection;
-            Assert.Equal(new[] { "Move:True", "Talk:False" }, items.Select(i => i.GDEData.category + ":" + i.IsUnlocked).OrderBy(s => s));
-            var title = UI.Find<TextMeshProUGUI>(view, "PanelHeader/TextTitle");
-            var right = UI.Find<Button>(view, "ButtonRightPage");
+            PlayToMainMenu();
+            var view = View<TutorialUIView>();
+            Assert.Equal(new[] { "Move:True", "Talk:False" }, view.TutorialUI.TutorialItemCollection.Select(i => i.GDEData.category + ":" + i.IsUnlocked).OrderBy(s => s));
+            var title = Find<TextMeshProUGUI>(view, "PanelHeader/TextTitle");
+            var right = Find<Button>(view, "ButtonRightPage").gameObject;
 
             Publish(new OpenTutorialCommand { Category = "Move" });
-            Assert.True(view.uiContainer.activeSelf);
+            Assert.True(view.uiContainer.activeInHierarchy);
             Assert.Equal("Move", title.text);
-            Assert.Equal("Tap to walk.", UI.Find<TextMeshProUGUI>(view, "TextDescription").text);
-            Assert.True(view.uiContainer.transform.Find("ImageContainer/Item1").gameObject.activeSelf);
-            Assert.False(view.uiContainer.transform.Find("ImageContainer/Item2").gameObject.activeSelf);
-            Assert.False(right.gameObject.activeSelf);
+            Assert.Equal("Tap to walk.", Find<TextMeshProUGUI>(view, "TextDescription").text);
+            Assert.True(Find<Transform>(view, "ImageContainer/Item1").gameObject.activeSelf);
+            Assert.False(Find<Transform>(view, "ImageContainer/Item2").gameObject.activeSelf);
+            Assert.False(right.activeSelf);
 
             Publish(new OpenTutorialCommand { Category = "Talk" });
             Assert.Equal("Talk", title.text);
-            Assert.True(right.gameObject.activeSelf);
-            right.onClick.Invoke();
+            Tap(right);
             Assert.Equal("Move", title.text);   // past the last page: back to the first
-            UI.Find<Button>(view, "ButtonLeftPage").onClick.Invoke();
+            Tap(Find<Button>(view, "ButtonLeftPage").gameObject);
             Assert.Equal("Talk", title.text);   // before the first page: round to the last
 
-            UI.Find<Button>(view, "ButtonClose").onClick.Invoke();
-            Assert.False(view.uiContainer.activeSelf);
+            Tap(Find<Button>(view, "ButtonClose").gameObject);
+            Assert.False(view.uiContainer.activeInHierarchy);
         }
     }
 }

@@ -1,9 +1,12 @@
+using Host;
+using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
 {
+    /// The game started on a screen of a given shape (the boot waits for the test to set it).
     public class ScreenFitTests : GameTest
     {
         public ScreenFitTests() : base(false) { }
@@ -14,44 +17,44 @@ namespace Welravia.Tests
             base.Dispose();
         }
 
-        // JOBS 21.11
-        [Fact]
-        public void WideScreensArePillarBoxedAndCanvasesMatchTheScreenShape()
+        void BootOn(int width, int height)
         {
-            Screen.SetResolution(2400, 1000, true);            // 2.4:1, wider than 2:1
-            var camera = new GameObject("Main Camera").AddComponent<Camera>();
-            var fit = camera.gameObject.AddComponent<CameraAspectUtility>();
-            fit.SetCamera();
-            Assert.Equal(1f / 12f, camera.rect.x, 4);
-            Assert.Equal(5f / 6f, camera.rect.width, 4);
-            var background = GameObject.Find("BackgroundCam").GetComponent<Camera>();
-            Assert.Equal(Color.black, background.backgroundColor);
-            Assert.True(background.depth < camera.depth);
-            fit.SetCamera();
-            Assert.Single(Object.FindObjectsOfType<Camera>(), c => c.name == "BackgroundCam");
+            Screen.SetResolution(width, height, true);
+            Boot.Start(DataDir);
+            Assert.True(RunUntil(() => uFrameKernel.IsKernelLoaded, 5f), "kernel did not load");
+        }
 
-            var canvas = new GameObject("Canvas");
-            canvas.SetActive(false);
-            canvas.AddComponent<Canvas>();
-            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
-            canvas.AddComponent<AdaptiveCanvasScaleSetter>();
-            new GameObject("UICamera").AddComponent<Camera>();
-            canvas.AddComponent<UICameraAssignInLevelScene>();
-            canvas.SetActive(true);
-            Assert.Equal(1f, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);   // wider: match height
+        static CanvasScaler Scaler(string path) { return GameObject.Find(path).GetComponent<CanvasScaler>(); }
+
+        // JOBS 21.11: on a screen wider than 2:1 the cameras are pillar-boxed to 2:1 with one black background camera
+        // behind them; the level's canvas, drawn by the UI camera on the UI layer, matches the screen's height.
+        [Fact]
+        public void WideScreenIsPillarBoxedAndTheLevelCanvasMatchesHeight()
+        {
+            BootOn(2400, 1000);                                    // 2.4:1
+            Assert.Equal(1f / 12f, Camera.main.rect.x, 4);
+            Assert.Equal(5f / 6f, Camera.main.rect.width, 4);
+            Assert.Equal(5f / 6f, GameObject.Find("UICamera").GetComponent<Camera>().rect.width, 4);
+            var background = Assert.Single(Object.FindObjectsOfType<Camera>(), c => c.name == "BackgroundCam");
+            Assert.Equal(Color.black, background.backgroundColor);
+            Assert.True(background.depth < Camera.main.depth);
+
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            var canvas = GameObject.Find("_GameSceneRoot/GameUICanvas");
+            Assert.Equal(1f, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);
             Assert.Equal("UICamera", canvas.GetComponent<Canvas>().worldCamera.name);
             Assert.Equal("UI", canvas.GetComponent<Canvas>().sortingLayerName);
+        }
 
-            Screen.SetResolution(1080, 1920, true);             // portrait: match width, no pillar box
-            var narrow = new GameObject("Other Camera").AddComponent<Camera>();
-            narrow.gameObject.AddComponent<CameraAspectUtility>().SetCamera();
-            Assert.Equal(new Rect(0, 0, 1, 1), narrow.rect);
-            var canvas2 = new GameObject("Canvas2");
-            canvas2.SetActive(false);
-            canvas2.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
-            canvas2.AddComponent<AdaptiveCanvasScaleSetter>();
-            canvas2.SetActive(true);
-            Assert.Equal(0f, canvas2.GetComponent<CanvasScaler>().matchWidthOrHeight);
+        // JOBS 21.11: a screen narrower than the canvases' 16:9 keeps the whole viewport and matches width.
+        [Fact]
+        public void NarrowScreenKeepsTheViewportAndCanvasesMatchWidth()
+        {
+            BootOn(1080, 1920);
+            Assert.Equal(new Rect(0, 0, 1, 1), Camera.main.rect);
+            Assert.Equal(0f, Scaler("DontDestroyObject/TutorialCanvas").matchWidthOrHeight);
         }
     }
 }

@@ -1,0 +1,100 @@
+// Part of the scene table (Scenes.cs): the in-level UI on each level's GameUICanvas (the HUD with its pause and hint
+// buttons, the ads HUD, the hint board and the pause popup), and the tutorial, which loads its pages at the intro's
+// data load and opens from the settings as from the story, so it sits with the game-wide screens under IntroScene's
+// DontDestroyObject. Each view holds the children it finds by path under its uiContainer, hidden until the view shows
+// it; the buttons carry ButtonSoundActivator. The canvases fit the screen (AdaptiveCanvasScaleSetter), the level's is
+// drawn by the UI camera (UICameraAssignInLevelScene).
+using DoozyUI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Welravia;
+
+namespace Host
+{
+    public static class LevelHud
+    {
+        /// The level's UI, on its GameUICanvas (which already holds its 1280x720 scaler).
+        public static void Build(GameObject gameUI)
+        {
+            gameUI.AddComponent<AdaptiveCanvasScaleSetter>();
+            gameUI.AddComponent<UICameraAssignInLevelScene>();
+
+            // The HUD: shown in Normal status, hidden by its animator in popups and events. The UI tutorial arrow points
+            // at the hint button and fades in whenever the HUD shows.
+            var hud = Screen<GameHUDUIView>(gameUI, "GameHUDUI");
+            hud.gameObject.AddComponent<Animator>();
+            var top = Scenes.Child(hud.uiContainer, "GameHUD/GroupTopUI");
+            var hint = Button(top, "ButtonHint");
+            var pause = Button(top, "ButtonPause");
+            Scenes.Child<Image>(pause.gameObject, "ImageNotice");
+            Scenes.Child<TextMeshProUGUI>(pause.gameObject, "TextName");
+            var arrow = Scenes.Child<Image>(hint.gameObject, "TutorialArrow");
+            arrow.color = new Color(1, 1, 1, 0);
+            arrow.gameObject.AddComponent<TutorialArrowForUI>();
+
+            // The ads HUD: its container is its button (it shows itself unless all-in-one is owned).
+            var ads = Screen<AdsHUDView>(gameUI, "AdsHUD");
+            Button(ads.gameObject, "UIContainer");
+            Scenes.Child<TextMeshProUGUI>(ads.uiContainer, "TextTime");
+            Scenes.Child<TextMeshProUGUI>(Scenes.Child<Image>(ads.uiContainer, "ImageCost").gameObject, "Text");
+
+            // The hint board: hidden (switched off) until a hint is bought; its toggle slides the board in and out.
+            var hintUI = Screen<HintUIView>(gameUI, "HintUI");
+            var showHide = Scenes.Child<UIElement>(hintUI.uiContainer, "HintBoardShowHide");
+            showHide.startHidden = showHide.disableWhenHidden = true;
+            var inOut = Scenes.Child<UIElement>(showHide.gameObject, "HintBoardInOut");
+            inOut.startHidden = true;
+            var background = Scenes.Child<Image>(inOut.gameObject, "ImageBackground").gameObject;
+            Scenes.Child<TextMeshProUGUI>(background, "TextHint");
+            var toggle = Scenes.Child<Toggle>(background, "ToggleHint");
+            toggle.gameObject.AddComponent<UIToggle>();
+            toggle.onValueChanged.AddListener(on => { if (on) inOut.Show(); else inOut.Hide(); });
+
+            // The pause popup (HUD pause button, Back and Home keys): the current quest and level, and its close button.
+            var pauseUI = Screen<PauseUIView>(gameUI, "PauseUI");
+            foreach (var text in new[] { "Text", "TextQuestName", "TextLevelName" })
+                Scenes.Child<TextMeshProUGUI>(pauseUI.uiContainer, "Contents/QuestAndLevel/" + text);
+            Button(pauseUI.uiContainer, "ButtonClose");
+        }
+
+        /// The tutorial pages (OpenTutorialCommand), under IntroScene's DontDestroyObject: a page circle and an image slot
+        /// per tutorial of the data, title, description, the page buttons and Close.
+        public static void BuildGameWide(GameObject dontDestroyObject)
+        {
+            var canvas = Scenes.Child(dontDestroyObject, "TutorialCanvas");
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
+            canvas.AddComponent<AdaptiveCanvasScaleSetter>();
+            var tutorial = Screen<TutorialUIView>(canvas, "TutorialUI");
+            var container = tutorial.uiContainer;
+            for (int i = 1; i <= 2; i++)
+            {
+                Scenes.Child<Image>(container, "PageCircles/Image" + i);
+                Scenes.Child<Image>(container, "ImageContainer/Item" + i + "/ImageContent");
+            }
+            Scenes.Child<TextMeshProUGUI>(container, "PanelHeader/TextTitle");
+            Scenes.Child<TextMeshProUGUI>(container, "TextDescription");
+            foreach (var name in new[] { "ButtonClose", "ButtonLeftPage", "ButtonRightPage" }) Button(container, name);
+        }
+
+        /// A view on its object with its uiContainer, hidden until the view shows it.
+        static T Screen<T>(GameObject canvas, string name) where T : BaseUIView
+        {
+            var go = Scenes.Child(canvas, name);
+            var container = Scenes.Child(go, "UIContainer");
+            container.SetActive(false);
+            var view = go.AddComponent<T>();
+            view.uiContainer = container;
+            return view;
+        }
+
+        /// A button with the game's click sound.
+        static Button Button(GameObject parent, string path)
+        {
+            var button = Scenes.Child<Button>(parent, path);
+            button.gameObject.AddComponent<ButtonSoundActivator>();
+            return button;
+        }
+    }
+}
