@@ -25,6 +25,7 @@ namespace Host
             var hud = Screen<GameHUDUIView>(gameUI, "GameHUDUI");
             hud.gameObject.AddComponent<Animator>();
             var top = Scenes.Child(hud.uiContainer, "GameHUD/GroupTopUI");
+            hud.gameObject.AddComponent<AnimatorShowHide>().target = top.transform.parent.gameObject;
             var hint = Button(top, "ButtonHint");
             var pause = Button(top, "ButtonPause");
             Scenes.Child<Image>(pause.gameObject, "ImageNotice");
@@ -76,6 +77,24 @@ namespace Host
             Scenes.Child<TextMeshProUGUI>(container, "PanelHeader/TextTitle");
             Scenes.Child<TextMeshProUGUI>(container, "TextDescription");
             foreach (var name in new[] { "ButtonClose", "ButtonLeftPage", "ButtonRightPage" }) Button(container, name);
+        }
+
+        /// Stands in for the clips of a view's animator (the HUD's): the last trigger the view set, Show/ShowDirectly or
+        /// Hide/HideDirectly, scales the target in or out of sight; here it switches the target on or off, so a hidden
+        /// HUD takes no taps.
+        public class AnimatorShowHide : MonoBehaviour
+        {
+            public GameObject target;
+            Animator _animator;
+
+            void Awake() { _animator = GetComponent<Animator>(); }
+
+            void LateUpdate()
+            {
+                bool show = _animator.GetBool("Show") || _animator.GetBool("ShowDirectly");
+                bool hide = _animator.GetBool("Hide") || _animator.GetBool("HideDirectly");
+                if (show != hide && target.activeSelf != show) target.SetActive(show);
+            }
         }
 
         /// A view on its object with its uiContainer, hidden until the view shows it.

@@ -48,6 +48,7 @@ namespace Welravia.Tests
 
         static void PauseAndResume()
         {
+            Run(0.1f);
             Tap(Hud + "ButtonPause");
             Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
             Run(0.1f);

@@ -34,8 +34,8 @@ namespace Welravia.Tests
     public class HudTests : LevelUITest
     {
         // JOBS 18.1: the HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
-        // popup (status Popup, the HUD hidden by its animator) and clears the dot; closing it shows the HUD again; the
-        // hint button asks for the hint popup.
+        // popup (status Popup, the HUD hidden by its animator, taking no taps) and clears the dot; closing it shows the HUD
+        // again; the hint button asks for the hint popup.
         [Fact]
         public void HudButtonsOpenThePausePopupAndAskForTheHint()
         {
@@ -54,11 +54,14 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
             Assert.True(animator.GetBool("HideDirectly"));
             Assert.Null(GameObject.Find(Hud + "ButtonPause/ImageNotice"));
+            Run(0.1f);
+            Assert.Null(GameObject.Find(Hud + "ButtonPause"));            // the hidden HUD takes no taps
 
             Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
             Assert.False(IsOpen<PauseUIView>());
             Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
             Assert.True(animator.GetBool("ShowDirectly"));
+            Run(0.1f);
 
             Tap(Hud + "ButtonHint");
             Assert.Single(hints);
