@@ -4,6 +4,7 @@
 // no placeholders.
 using System.Collections.Generic;
 using Anima2D;
+using BehaviorDesigner.Runtime;
 using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.TextMeshPro;
 using PolyNav;
@@ -35,6 +36,9 @@ namespace Host
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
             foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
+            // One item per item actor of the dialogue database (MMTools.CreateItem loads "Prefabs/Items/<name>").
+            foreach (var actor in Resources.Load<DialogueDatabase>(DialogueSystemController.DefaultDatabasePath).actors)
+                if (actor.LookupValue("ObjectType") == "Item") Resources.RegisterPrefab("Prefabs/Items/" + actor.Name, BuildItem);
             // The debug canvas the intro adds in debug builds (its root view shows and hides the button bar) and the
             // level selection panel's button (LevelSelectionDebugUIView writes the level's name to its "Text").
             Resources.RegisterPrefab("Debug/DebugUICanvas", BuildDebugUICanvas);
@@ -100,6 +104,32 @@ namespace Host
             triggerBoxVC.boxCollider2D = triggerBox;
             Scenes.SetField(view, "_BaseNPCTriggerBoxVC", triggerBoxVC);
             Scenes.SetField(view, "_BaseNPCAutoGossipTriggerBoxVC", TriggerBox(go, "AutoGossipTriggerBox").gameObject.AddComponent<BaseNPCAutoGossipTriggerBoxVC>());
+            // The child tree BaseCharacterView.FollowTarget enables with its "target": the NPC's agent walks after the
+            // target, setting out again every half second.
+            var follow = Scenes.Child<BehaviorTree>(go, "FollowTarget");
+            follow.BehaviorName = "FollowTarget";
+            follow.Group = 1;   // not the group the run-away minigame starts (MinigameUIView.SetRunawayMinigame)
+            follow.StartWhenEnabled = false;
+            follow.RestartWhenComplete = true;
+            follow.AddTask(new FollowTargetWithPolyNavAgent
+            {
+                target = new SharedGameObject { Name = "target", IsShared = true },
+                maxSpeed = 2f, stoppingDistance = 1f, slowingDistance = 0.5f, duration = 0.5f,
+            });
+        }
+
+        // An interactable item: its trigger box, its trigger icon (a world canvas with its button), its colliders by
+        // status ("Collider/Default") and its sprite.
+        static void BuildItem(GameObject go)
+        {
+            go.AddComponent<SpriteRenderer>();
+            TriggerBox(go, "TriggerBox").gameObject.AddComponent<BaseInteractableItemTriggerBoxVC>();
+            var icon = Scenes.Child(go, "TriggerIcon");
+            WorldCanvas(icon);
+            Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
+            icon.AddComponent<TriggerIconNewVC>();
+            Scenes.Child(go, "Collider/Default");
+            go.AddComponent<InteractableItemView>();
         }
 
         /// What every character parent holds: the view's iso transform and navigation agent, a kinematic body without
@@ -119,6 +149,18 @@ namespace Host
             var bark = Scenes.Child(go, "BarkUI");
             WorldCanvas(bark);
             bark.AddComponent<TextMeshProBarkUI>().textComponent = Scenes.Child<TextMeshProUGUI>(bark, "Text");
+            // The running and buff effects (RunningFxController finds its "RunningFx" and "BuffFx" in Awake).
+            var fx = Scenes.Child(go, "RunningFxController");
+            var dust = Scenes.Child<ParticleSystem>(fx, "RunningFx").main;
+            dust.playOnAwake = false;
+            var buff = Scenes.Child<ParticleSystem>(fx, "BuffFx");
+            var buffMain = buff.main;
+            buffMain.playOnAwake = false;
+            var sound = buff.gameObject.AddComponent<AudioSource>();
+            sound.clip = Resources.Load<AudioClip>("Sound/BuffActivate");
+            sound.playOnAwake = false;
+            fx.AddComponent<SpriteRenderer>();
+            fx.AddComponent<RunningFxController>();
         }
 
         /// A canvas in the world, over the character (name label, trigger icon, bark bubble).

@@ -12,10 +12,12 @@ namespace PixelCrushers.DialogueSystem
         readonly Transform _actor;
         readonly Transform _conversant;
         readonly bool _allowLuaExceptions;
+        readonly bool _startsAtEntry;
         readonly Dictionary<int, CharacterInfo> _characterInfoCache = new Dictionary<int, CharacterInfo>();
 
         public ConversationState FirstState { get; private set; }
-        public bool HasValidEntry { get { return FirstState != null && FirstState.HasAnyResponses; } }
+        /// A conversation started at a chosen entry shows that entry itself, so it is valid with or without links.
+        public bool HasValidEntry { get { return FirstState != null && (FirstState.HasAnyResponses || _startsAtEntry); } }
         public Conversation Conversation { get { return _conversation; } }
         public Transform Actor { get { return _actor; } }
         public Transform Conversant { get { return _conversant; } }
@@ -31,6 +33,7 @@ namespace PixelCrushers.DialogueSystem
             if (_conversation == null) return;
             var start = initialDialogueEntryID >= 0 ? _conversation.GetDialogueEntry(initialDialogueEntryID) : _conversation.GetFirstDialogueEntry();
             if (start == null) return;
+            _startsAtEntry = initialDialogueEntryID >= 0;
             FirstState = GetState(start);
             if (initialDialogueEntryID < 0 && string.IsNullOrEmpty(FirstState.subtitle.sequence)) FirstState.subtitle.sequence = "None()";
         }

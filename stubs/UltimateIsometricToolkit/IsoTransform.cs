@@ -1,8 +1,9 @@
 // Stand-in for Ultimate Isometric Toolkit's core (Assets.UltimateIsometricToolkit.Scripts.Core/.Utils):
 // IsoTransform holds an isometric Position and Size and keeps transform.position in sync (through the active
 // SortingStrategy's Resolve, else by Isometric.IsoToUnitySpace keeping z); Depth is the Unity z used for drawing
-// order. SortingStrategy (the game's IsoSizeSorting/IsoTopologicalSorting derive from it) sorts its entities
-// each frame after a change. Isometric converts iso space to Unity space.
+// order. A move of the transform by someone else (a PolyNav agent walking it) is taken back into Position (keeping
+// the iso height) at the end of the frame. SortingStrategy (the game's IsoSizeSorting/IsoTopologicalSorting derive
+// from it) sorts its entities each frame after a change. Isometric converts iso space to Unity space.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,13 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Utils
                                isoVector.y + (isoVector.x + isoVector.z) * Sin30,
                                isoVector.x + isoVector.z - isoVector.y);
         }
+
+        // The iso point at the given height shown at the Unity point's x and y.
+        internal static Vector3 UnityToIso(Vector3 unity, float isoHeight)
+        {
+            float xMinusZ = unity.x / Cos30, xPlusZ = (unity.y - isoHeight) / Sin30;
+            return new Vector3((xPlusZ + xMinusZ) / 2f, isoHeight, (xPlusZ - xMinusZ) / 2f);
+        }
     }
 }
 
@@ -32,6 +40,7 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Core
         [SerializeField] Vector3 _position;
         [SerializeField] Vector3 _size = new Vector3(1, 1, 1);
         SortingStrategy resolvedBy;
+        Vector2 placed;   // the transform's x and y as Position last placed it
 
         public Vector3 Position
         {
@@ -57,6 +66,12 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Core
 
         void OnEnable() { Resolve(); }
 
+        void LateUpdate()
+        {
+            Vector2 now = transform.position;
+            if (now != placed) Position = Isometric.UnityToIso(transform.position, _position.y);
+        }
+
         void OnDisable()
         {
             if (resolvedBy != null) { resolvedBy.Remove(this); resolvedBy.MarkDirty(); }
@@ -72,11 +87,13 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Core
                 strategy.Resolve(this);
                 resolvedBy = strategy;
                 strategy.MarkDirty();
+                placed = transform.position;
                 return;
             }
             var pos = Isometric.IsoToUnitySpace(_position);
             pos.z = transform.position.z;
             transform.position = pos;
+            placed = pos;
         }
     }
 

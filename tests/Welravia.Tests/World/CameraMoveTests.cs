@@ -4,19 +4,17 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The camera jobs inside a level: the level scene is loaded through the game's scene transition and started by
-    /// its level manager (the camera then tracks the player, standing at the origin). The level's boundary is 40 x 20 units around the origin;
+    /// The camera jobs inside the first level of a new game (the camera tracks the player, standing at the origin).
+    /// The level's camera boundary is 40 x 20 units around the origin;
     /// at 1920x1080 with the 1280x720 UI reference the camera shows 3.6 units up and 6.4 across, so its centre stays
     /// within x -13.6..13.6 and y -6.4..6.4.
-    public class CameraMoveTests : GameTest
+    public class CameraMoveTests : WorldLevel
     {
         readonly Camera camera;
         readonly CameraMoveControllerVC mover;
 
         public CameraMoveTests()
         {
-            WorldLevel.Load("Hall1910", () =>
-                GameObject.Find("_GameSceneRoot/Field/CameraBoundary").GetComponent<BoxCollider2D>().size = new Vector2(40, 20));
             camera = Camera.main;
             mover = camera.GetComponent<CameraMoveControllerVC>();
         }
@@ -36,25 +34,30 @@ namespace Welravia.Tests
 
         // JOBS 21.1
         [Fact]
-        public void CameraFollowsItsTargetWithTheOffsetInsideTheBoundaryUntilTheLevelEnds()
+        public void CameraFollowsThePlayerWithTheOffsetInsideTheBoundaryUntilTheLevelEnds()
         {
             Assert.Equal(3.6f, camera.orthographicSize, 3);
             Assert.True(mover.isTargetTracking);
-            var target = Target(5, 2);
-            Publish(new ChangeCameraTargetCommand { targetObject = target, isDirect = false });
-            Run(0.1f);
-            Assert.True(camera.transform.position.x > 0.1f && camera.transform.position.x < 4f, "lerps toward the target");
+            var agent = Player.GetComponent<PolyNav.PolyNavAgent>();
+            TapGround(new Vector2(3, 2));
+            Run(0.5f);
+            Assert.True(camera.transform.position.x > 0.1f && camera.transform.position.x < 2.5f, "lerps after the player");
+            Assert.True(RunUntil(() => !agent.hasPath));
             Run(5f);
-            AssertCameraAt(5f, 2.43f);
+            AssertCameraAt(Player.transform.position.x, Player.transform.position.y + 0.43f);
 
-            target.position = new Vector3(30, -30, 0);
+            for (int i = 0; i < 16; i++)                       // out of the level: the camera stays inside it
+            {
+                TapGround((Vector2)Player.transform.position + new Vector2(2.5f, 1.5f));   // a tap on the screen
+                Assert.True(RunUntil(() => !agent.hasPath));
+            }
             Run(5f);
-            AssertCameraAt(13.6f, -6.4f);
+            AssertCameraAt(13.6f, 6.4f);
 
             Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
-            target.position = Vector3.zero;
+            Publish(new ChangeCameraTargetCommand { targetObject = Target(0, 0), isDirect = false });
             Run(1f);
-            AssertCameraAt(13.6f, -6.4f);
+            AssertCameraAt(13.6f, 6.4f);
         }
 
         // JOBS 21.2

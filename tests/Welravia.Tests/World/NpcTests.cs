@@ -7,19 +7,13 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Erik stands in the started level Level_Hall1910, away from the player; the player is then placed on him.
-    public class NpcTests : GameTest
+    /// Erik stands where the level's data places him in Level_Hall1910, away from the player, who walks up to him.
+    public class NpcTests : WorldLevel
     {
+        static readonly Vector3 AtErik = new Vector3(3, 0, 3);
         readonly GameObject erik;
-        readonly BaseCharacterView player;
 
-        public NpcTests()
-        {
-            WorldLevel.Load();
-            erik = MMTools.CreateObject(ObjectType.Character, "Erik", new Vector3(3, 0, 3), false, ObjectDirection.LeftDown);
-            player = WorldLevel.Player.GetComponent<BaseCharacterView>();
-            Engine.RunFrames(2);
-        }
+        public NpcTests() { erik = Field("Characters/Erik"); }
 
         Canvas Icon { get { return erik.transform.Find("TriggerIcon").GetComponent<Canvas>(); } }
 
@@ -28,8 +22,7 @@ namespace Welravia.Tests
         public void NearAnNpcWithAConversationTheIconShowsAndATapStartsIt()
         {
             Assert.False(Icon.enabled);
-            player.SetPosition(new Vector3(3, 0, 3));
-            Engine.RunFrames(2);
+            WalkTo(AtErik);
             Assert.True(Icon.enabled, "icon shown");
 
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
@@ -42,13 +35,13 @@ namespace Welravia.Tests
             {
                 if (e.State == ConversationEventState.Start) started = e.ConversationInfo.Name;
             });
-            Icon.GetComponentInChildren<Button>().onClick.Invoke();
+            Tap(Icon.GetComponentInChildren<Button>().gameObject);
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 2f));
             Assert.Equal("Action/Erik", started);
             DialogueManager.StopConversation();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f));
 
-            player.SetPosition(Vector3.zero);                      // walking away hides it
+            WalkTo(Vector3.zero);                                  // walking away hides it
             Engine.RunFrames(2);
             Assert.False(Icon.enabled);
         }
@@ -59,20 +52,17 @@ namespace Welravia.Tests
         {
             var name = erik.GetComponent<BaseNPCView>().textName;
             Assert.False(name.enabled);
-            player.SetPosition(new Vector3(3, 0, 3));
-            Engine.RunFrames(2);
+            WalkTo(AtErik);
             Assert.True(name.enabled);
             Assert.Equal("InGameUI", erik.GetComponent<BaseNPCView>().nameUI.GetComponent<Canvas>().sortingLayerName);
             Run(4.2f);
             Assert.Equal("Default", erik.GetComponent<BaseNPCView>().nameUI.GetComponent<Canvas>().sortingLayerName);
-            player.SetPosition(Vector3.zero);
-            Engine.RunFrames(2);
+            WalkTo(Vector3.zero);
             Assert.False(name.enabled);
 
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
-            player.SetPosition(new Vector3(3, 0, 3));
-            Engine.RunFrames(2);
-            Assert.False(name.enabled);                            // not in Event status
+            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Minigame });   // the player still walks
+            WalkTo(AtErik);
+            Assert.False(name.enabled);                            // only in Normal status
         }
 
         // JOBS 20.10

@@ -1,6 +1,5 @@
 using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
-using HedgehogTeam.EasyTouch;
 using PixelCrushers.DialogueSystem;
 using PolyNav;
 using uFrame.Kernel;
@@ -11,24 +10,15 @@ using Xunit;
 namespace Welravia.Tests
 {
     /// The player and characters in a started level (Level_Hall1910; the player, Christine, stands at the entrance).
-    public class PlayerTests : GameTest
+    public class PlayerTests : WorldLevel
     {
         readonly GameObject player;
         readonly PolyNavAgent agent;
 
         public PlayerTests()
         {
-            WorldLevel.Load();
-            player = WorldLevel.Player;
+            player = Player;
             agent = player.GetComponent<PolyNavAgent>();
-        }
-
-        static void Tap(Vector2 world, bool overUI = false)
-        {
-            var g = new Gesture { position = Camera.main.WorldToScreenPoint(new Vector3(world.x, world.y, 0)) };
-            EasyTouch.RaiseTouchDown(g);
-            if (overUI) EasyTouch.RaiseOverUIElement(g);
-            EasyTouch.RaiseTouchUp(g);
         }
 
         static Vector2 Pos(GameObject go) { return go.transform.position; }
@@ -38,16 +28,15 @@ namespace Welravia.Tests
         public void TappingTheGroundWalksThePlayerThereUnlessTheTapIsTooCloseOrOnUI()
         {
             var start = Pos(player);
-            Tap(start + new Vector2(0.2f, 0.1f));                  // closer than 0.35: ignored
+            TapGround(start + new Vector2(0.2f, 0.1f));                  // closer than 0.35: ignored
             Assert.False(agent.hasPath);
-            Tap(start + new Vector2(2, 0), overUI: true);          // a tap on UI: ignored once
+            TapGround(start + new Vector2(2, 0), overUI: true);          // a tap on UI: ignored once
             Assert.False(agent.hasPath);
 
             var goal = start + new Vector2(2, 1);
-            Tap(goal);
+            TapGround(goal);
             Assert.True(agent.hasPath);
-            var pointer = Object.FindObjectsOfType<Animator>().First(a => a.name.StartsWith("TouchPointerUI"));
-            Assert.True(Vector2.Distance(pointer.transform.position, goal) < 0.01f);
+            Assert.Contains(Object.FindObjectsOfType<Animator>(), a => a.name.StartsWith("TouchPointerUI") && Vector2.Distance(a.transform.position, goal) < 0.01f);
             Assert.True(RunUntil(() => !agent.hasPath, 5f));
             Assert.True(Vector2.Distance(Pos(player), goal) <= agent.stoppingDistance + 0.01f, "player at " + Pos(player));
         }
@@ -59,13 +48,13 @@ namespace Welravia.Tests
             var basePlayer = player.GetComponent<BasePlayerView>().BasePlayer;
             Assert.True(basePlayer.IsControllable);
             Assert.False(Camera.main.GetComponent<AudioListener>().enabled);   // the player hears instead
-            Tap(Pos(player) + new Vector2(3, 0));
+            TapGround(Pos(player) + new Vector2(3, 0));
             Engine.Tick(1f / 30);
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
             Assert.False(basePlayer.IsControllable);
             Assert.False(agent.hasPath);
             var stopped = Pos(player);
-            Tap(stopped + new Vector2(-3, 0));
+            TapGround(stopped + new Vector2(-3, 0));
             Run(0.5f);
             Assert.Equal(stopped, Pos(player));
 
@@ -117,22 +106,23 @@ namespace Welravia.Tests
             var unity = new Vector3(1, 0, 2).IsoToUnitySpace();
             Assert.True(Vector2.Distance(Pos(player), unity) < 0.01f);
 
-            // Follow: Erik's child tree "FollowTarget" gets the target and runs until told to stop.
-            var erik = MMTools.CreateObject(ObjectType.Character, "Erik", new Vector3(3, 0, 3), false, ObjectDirection.LeftDown);
-            var treeObject = new GameObject("FollowTarget");
-            treeObject.transform.SetParent(erik.transform, false);
-            var follow = treeObject.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
-            follow.BehaviorName = "FollowTarget";
-            follow.StartWhenEnabled = false;
-            follow.AddTask(new ChaseTarget { target = erik, speed = 1f, duration = 10f });
-            Engine.RunFrames(2);
+            // Follow: Erik's child tree "FollowTarget" gets the target and walks him after it until told to stop.
+            var erik = Field("Characters/Erik");
+            var follow = erik.transform.Find("FollowTarget").GetComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
             Publish(new FollowTargetCommand { SubjectNameInUnity = "Erik", TargetNameInUnity = "Player" });
             Assert.Same(player, follow.GetVariable("target").GetValue());
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
+            Run(3f);
+            Assert.True(Vector2.Distance(Pos(erik), Pos(player)) <= 1.1f, "Erik at " + Pos(erik) + ", player at " + Pos(player));
             Publish(new StopFollowingCommand { SubjectNameInUnity = "Raoul" });      // another character: no effect
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
+            WalkTo(Vector3.zero);
+            Run(1f);
+            Assert.True(Vector2.Distance(Pos(erik), Pos(player)) <= 1.1f, "Erik at " + Pos(erik) + ", player at " + Pos(player));
             Publish(new StopFollowingCommand { SubjectNameInUnity = "Erik" });
-            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, follow.ExecutionStatus);
+            Engine.RunFrames(2);
+            var stopped = Pos(erik);
+            WalkTo(new Vector3(-3, 0, 3));
+            Assert.Equal(stopped, Pos(erik));
         }
 
         // JOBS 20.12

@@ -1,28 +1,59 @@
+using Assets.UltimateIsometricToolkit.Scripts.Utils;
+using HedgehogTeam.EasyTouch;
+using PolyNav;
 using UnityEngine;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Loads a level through the game's scene transition (as the quest start does) and runs until its level manager
-    /// has started it (GameStatus Normal).
-    public static class WorldLevel
+    /// A new game played as a user does: through the intro to the main menu, "tap to start", and on into the first
+    /// level, Level_Hall1910, started by its level manager (GameStatus Normal). The player stands at the entrance (iso
+    /// origin); the level's data places Erik (while Quest_1 runs) at Pos_Erik (3, 0, 3) and the music box at Pos_Music_Box (-3, 0, 3); the
+    /// level holds the event tile Tile_FoyerStairs at (3, 0, -3) and the portal Portal_X_Front1910 at (-3, 0, -3).
+    public abstract class WorldLevel : GameTest
     {
-        public static void Load(string level = "Hall1910", System.Action whileLoading = null)
+        protected WorldLevel()
+        {
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+        }
+
+        /// The level loaded straight from the intro by the game's scene transition, with no quest running (so the
+        /// level's data places no Erik), for the tests that place their own characters.
+        public static void Load()
         {
             Engine.RunSeconds(1f);                               // the intro's first second
             uFrame.Kernel.uFrameKernel.EventAggregator.Publish(new SceneTransitionCommand
             {
-                UnloadSceneName = "IntroScene", LoadSceneName = "Level_" + level, LoadingType = LoadingType.BlackScreen,
+                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
                 SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
             });
-            if (whileLoading != null)
-            {
-                Assert.True(Host.Boot.RunUntil(() => GameObject.Find("_GameSceneRoot/Field") != null, 20f), "level field active");
-                whileLoading();
-            }
             Assert.True(Host.Boot.RunUntil(() => Host.Boot.GameManager.GameStatus == GameStatus.Normal, 20f), "level started");
         }
 
         public static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
+
+        /// The level's object at the path under _GameSceneRoot/Field ("Characters/Erik", "Portals/...").
+        protected static GameObject Field(string path) { return GameObject.Find("_GameSceneRoot/Field/" + path); }
+
+        /// The user taps the ground at the Unity point (EasyTouch's touch down and up at its screen point).
+        protected static void TapGround(Vector2 world, bool overUI = false)
+        {
+            var g = new Gesture { position = Camera.main.WorldToScreenPoint(new Vector3(world.x, world.y, 0)) };
+            EasyTouch.RaiseTouchDown(g);
+            if (overUI) EasyTouch.RaiseOverUIElement(g);
+            EasyTouch.RaiseTouchUp(g);
+        }
+
+        /// The user taps the ground at the iso point and the player walks there.
+        protected static void WalkTo(Vector3 iso)
+        {
+            TapGround(iso.IsoToUnitySpace());
+            var agent = Player.GetComponent<PolyNavAgent>();
+            Assert.True(agent.hasPath, "no walk to " + iso);
+            Assert.True(RunUntil(() => !agent.hasPath, 10f), "walk to " + iso + " did not end");
+            Engine.RunFrames(2);
+        }
     }
 }
