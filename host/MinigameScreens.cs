@@ -24,6 +24,8 @@ namespace Host
             SecretDoor(gameUI);
             ReadLetter(gameUI);
             StoryTeller(gameUI.transform.parent.gameObject);
+            var level = gameUI.transform.parent.GetComponent<LevelScene>();
+            MinigamePrefabs.AddZones(level.levelField, level.levelName);   // the minigame zones and spots (MinigamePrefabs.cs)
         }
 
         /// The tap QTE: the moving tap button and the target image; #1 is a door tapped at three positions, shaking,

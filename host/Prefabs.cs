@@ -34,7 +34,7 @@ namespace Host
             Resources.RegisterPrefab("DirectionFx/Fx_Loop", go => Particle(go, true));
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
-            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
+            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, go => { BuildBody(go); MinigamePrefabs.AddRunawayTrees(go, bodyType); });
             // The debug canvas the intro adds in debug builds (its root view shows and hides the button bar) and the
             // level selection panel's button (LevelSelectionDebugUIView writes the level's name to its "Text").
             Resources.RegisterPrefab("Debug/DebugUICanvas", BuildDebugUICanvas);

@@ -14,16 +14,28 @@ namespace Welravia.Tests
     public class MinigameScreenTests : GameTest
     {
 
-        /// Loads Hall1910 through the game's scene transition and runs until its level manager has started it.
-        static void LoadLevel()
+        /// A new game, played to Hall1910.
+        void EnterHall1910()
         {
-            Run(1f);
-            Publish(new SceneTransitionCommand
-            {
-                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
-                SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
-            });
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level started");
+            PlayToMainMenu();
+            TapToStart();
+            MinigamePlay.InHall1910(() => GameManager);
+        }
+
+        /// The user talks to the character who starts the minigame.
+        void StartWith(string character)
+        {
+            MinigamePlay.TalkTo(character);
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
+            Engine.RunFrames(2);
+        }
+
+        /// After the minigame: back in the conversation, continued to its end.
+        void EndTheTalk()
+        {
+            Assert.Equal(GameStatus.Event, GameManager.GameStatus);
+            MinigamePlay.TalkToTheEnd();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f), "back to normal");
         }
 
         static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
@@ -42,32 +54,30 @@ namespace Welravia.Tests
         [Fact]
         public void TapMinigameMovesTheButtonThroughItsPositionsThenFinishesAndRestoresTheStatus()
         {
-            LoadLevel();
+            EnterHall1910();
             var ui = Screen<TouchMinigameUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
-            DialogueManager.PlaySequence("QTETap(1)");
-            Engine.RunFrames(2);
-            Assert.Equal(GameStatus.Minigame, GameManager.GameStatus);
+            StartWith("Angel");                                                           // QTETap(2)
             Assert.True(ui.gameObject.activeInHierarchy);
             var button = ui.Find("TapButton").GetComponent<Button>();
             var image = ui.Find("TargetImage").GetComponent<Image>();
             Assert.True(image.gameObject.activeSelf);                                   // the door (no art here)
             Assert.Equal(ui.Find("Positions/0").rectTransform().anchoredPosition, button.rectTransform().anchoredPosition);
 
-            button.onClick.Invoke();
+            Tap(button.gameObject);
             Run(1f);
             Assert.Equal(ui.Find("Positions/1").rectTransform().anchoredPosition, button.rectTransform().anchoredPosition);
-            button.onClick.Invoke();
+            Tap(button.gameObject);
             Run(1f);
             Assert.Equal(ui.Find("Positions/2").rectTransform().anchoredPosition, button.rectTransform().anchoredPosition);
             Assert.Empty(finishes);
-            button.onClick.Invoke();                                                     // the last position
+            Tap(button.gameObject);                                                      // the last position
             Assert.Equal(new[] { "PaperFlip_03", "PaperFlip_03", "PaperCrumpled_01" }, sounds);
             Run(2f);
             Assert.Single(finishes);
             Assert.False(ui.gameObject.activeSelf);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            EndTheTalk();
 
             // A success event ends it early.
             Publish(new StartMinigameCommand { MinigameCategory = MinigameCategory.Tap, MinigameNumber = 1 });
@@ -87,12 +97,11 @@ namespace Welravia.Tests
         [Fact]
         public void SwipeMinigameFillsTheGaugeOnlyForTheRightQuickSwipeThenMovesOnAndFinishes()
         {
-            LoadLevel();
+            EnterHall1910();
             var ui = Screen<QTESwipeUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
-            DialogueManager.PlaySequence("QTESwipe(1)");
-            Engine.RunFrames(2);
+            StartWith("Meg");                                                          // QTESwipe(1)
             Assert.True(ui.gameObject.activeInHierarchy);
             Assert.True(Player.GetComponent<PlayerView>().BasePlayer.ForceBlockControl);
             var arrow = ui.Find("Arrow");
@@ -123,26 +132,25 @@ namespace Welravia.Tests
             Assert.Single(finishes);
             Assert.False(ui.gameObject.activeSelf);
             Assert.False(Player.GetComponent<PlayerView>().BasePlayer.ForceBlockControl);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            EndTheTalk();
         }
 
         // JOBS 19.5
         [Fact]
         public void SecretDoorPlaysTheSequenceReplaysItAfterAMistakeAndFinishesWhenRepeated()
         {
-            LoadLevel();
+            EnterHall1910();
             var ui = Screen<SecretDoorMinigameUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var messages = Record<MinigameMessageCommand>();
             var sounds = Sounds();
-            DialogueManager.PlaySequence("SecretDoorMinigame(1)");
-            Engine.RunFrames(2);
+            StartWith("Giry");                                                          // SecretDoorMinigame(1)
             Assert.True(ui.gameObject.activeInHierarchy);
             Assert.Equal(new Vector2(145f, 222f), ui.Find("Buttons").GetComponent<GridLayoutGroup>().cellSize);   // the mirror's grid
             Assert.False(ui.Find("Buttons").gameObject.activeSelf);
             Button Door(int n) { return ui.Find("Buttons/" + n).GetComponent<Button>(); }
 
-            ui.Find("StartPopup/Button").GetComponent<Button>().onClick.Invoke();
+            Tap(ui.Find("StartPopup/Button").GetComponent<Button>().gameObject);
             Assert.True(ui.Find("Buttons").gameObject.activeSelf);
             Assert.False(Door(1).interactable);
             Run(2f);                                                                       // 1 s, then button 1 lights
@@ -151,8 +159,8 @@ namespace Welravia.Tests
             Assert.Equal(3, sounds.Count(s => s == "SecretDoorXylo"));
             Assert.True(Door(1).interactable);
 
-            Door(1).onClick.Invoke();
-            Door(4).onClick.Invoke();                                                      // a mistake
+            Tap(Door(1).gameObject);
+            Tap(Door(4).gameObject);                                                      // a mistake
             Engine.RunFrames(1);
             Assert.Equal("MinigameMsg_SecretDoor_Fail_1", messages.Last().Message);
             Assert.False(Door(1).interactable);
@@ -160,21 +168,21 @@ namespace Welravia.Tests
             Assert.Equal(6, sounds.Count(s => s == "SecretDoorXylo"));
             Assert.True(Door(1).interactable);
 
-            foreach (var n in new[] { 1, 5, 9 }) Door(n).onClick.Invoke();
+            foreach (var n in new[] { 1, 5, 9 }) Tap(Door(n).gameObject);
             Assert.Equal("MinigameMsg_SecretDoor_Clear_1", messages.Last().Message);
             Run(2.5f);
             Assert.Empty(finishes);
             Run(1f);
             Assert.Single(finishes);
             Assert.False(ui.gameObject.activeSelf);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            EndTheTalk();
         }
 
         // JOBS 22.2
         [Fact]
         public void GenerateFxToTargetAttachesTrackedFxAndRefusesAOneShotWithoutALooper()
         {
-            LoadLevel();
+            WorldLevel.Load();
             DialogueManager.PlaySequence("GenerateFxToTarget(Aura, Fx_Loop, Character, Player, true, 0)");
             DialogueManager.PlaySequence("GenerateFxToTarget(Burst, Fx_Once, Character, Player, false, 1.5)");
             DialogueManager.PlaySequence("GenerateFxToTarget(Bad, Fx_OnceNoLooper, Character, Player, true, 1)");
@@ -197,7 +205,7 @@ namespace Welravia.Tests
         [Fact]
         public void ReadLetterRevealsTouchedKeywordsFailsOnAMissedBarRetriesSlowerAndFinishesWithTheFullText()
         {
-            LoadLevel();
+            EnterHall1910();
             var ui = Screen<ReadLetterMinigameUIView>();
             var letter = ui.Find("PnlLetter");
             var game = letter.Find("PnlGame");
@@ -206,8 +214,7 @@ namespace Welravia.Tests
             var successes = Record<MinigameSuccessEvent>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
-            DialogueManager.PlaySequence("LetterMinigame(1)");
-            Engine.RunFrames(2);
+            StartWith("Carlotta");                                                          // LetterMinigame(1)
             Assert.True(ui.Find("PnlStartPopup").gameObject.activeSelf);
             Assert.False(letter.gameObject.activeSelf);
             // The layout: a bar over each cursive word (60 px wider), the others hidden; lines 5 to 8 hidden; keywords localised.
@@ -221,7 +228,7 @@ namespace Welravia.Tests
 
             var start = ui.Find("PnlStartPopup/ButtonStart").GetComponent<Button>();
             System.Action touchBar = () => { EasyTouch.RaiseOverUIElement(new Gesture()); Engine.RunFrames(2); };
-            start.onClick.Invoke();
+            Tap(start.gameObject);
             Run(1f);
             Assert.Equal(-325f, cursor.anchoredPosition.x);                                // the 3-2-1 countdown first
             Assert.True(RunUntil(() => cursor.anchoredPosition.x > -40f, 5f));              // over the first bar
@@ -237,7 +244,7 @@ namespace Welravia.Tests
             Assert.Equal(0f, keyword1.alpha, 2);
 
             // The retry runs slower (7% per failure).
-            start.onClick.Invoke();
+            Tap(start.gameObject);
             Assert.True(RunUntil(() => cursor.anchoredPosition.x > -325f, 5f));
             float x0 = cursor.anchoredPosition.x;
             Run(0.4f);
@@ -252,25 +259,24 @@ namespace Welravia.Tests
             Assert.Equal(1f, letter.Find("FullText").GetComponent<TextMeshProUGUI>().alpha, 2);
             var close = letter.Find("CloseButton").GetComponent<Button>();
             Assert.True(close.interactable);
-            close.onClick.Invoke();
+            Tap(close.gameObject);
             Run(2f);
             Assert.Single(finishes);
             Assert.False(ui.gameObject.activeSelf);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            EndTheTalk();
         }
 
         // JOBS 19.6
         [Fact]
         public void StoryTellerSnapsCardsDroppedInOrderResetsAfterAWrongSlotAndFinishesWhenAllArePlaced()
         {
-            LoadLevel();
+            EnterHall1910();
             var view = Object.FindObjectOfType<StoryTellerMinigameUIView>();
             var ui = view.uiContainer.transform;
             var finishes = Record<FinishMinigameCommand>();
             var messages = Record<MinigameMessageCommand>();
             var sounds = Sounds();
-            DialogueManager.PlaySequence("StoryTellerMinigame(1)");
-            Engine.RunFrames(2);
+            StartWith("Buquet");                                                          // StoryTellerMinigame(1)
             var blocked = Player.GetComponent<PlayerView>().BasePlayer;
             Assert.True(blocked.ForceBlockControl);
             Assert.True(ui.Find("StartGuide").gameObject.activeSelf);
@@ -279,7 +285,7 @@ namespace Welravia.Tests
             Assert.True(Card(3).gameObject.activeSelf && !Card(4).gameObject.activeSelf);     // three pictures
             Assert.True(Board("A3").gameObject.activeSelf && !Board("L3").gameObject.activeSelf);
 
-            ui.Find("StartGuide/ButtonStart").GetComponent<Button>().onClick.Invoke();
+            Tap(ui.Find("StartGuide/ButtonStart").GetComponent<Button>().gameObject);
             Run(0.2f);
             var camera = GameObject.Find("UICamera").GetComponent<Camera>();
             // The user drags a card with a finger onto a target (EasyTouch's drag gestures, which the card's QuickDrag passes on).
@@ -311,7 +317,7 @@ namespace Welravia.Tests
             Assert.Single(finishes);
             Assert.False(ui.gameObject.activeSelf);
             Assert.False(blocked.ForceBlockControl);
-            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            EndTheTalk();
         }
     }
 }

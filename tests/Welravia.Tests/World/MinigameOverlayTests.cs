@@ -63,47 +63,5 @@ namespace Welravia.Tests
             Assert.True(string.IsNullOrEmpty(time.text));                // the timer coroutine stopped
             Assert.Equal(1, timeups);
         }
-
-        static BehaviorDesigner.Runtime.BehaviorTree Tree(GameObject owner, int group)
-        {
-            var go = new GameObject("Tree" + group);
-            go.transform.SetParent(owner.transform, false);
-            var tree = go.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
-            tree.StartWhenEnabled = false;
-            tree.Group = group;
-            tree.AddTask(new ChaseTarget { target = WorldLevel.Player, speed = 1f, duration = 10f });   // a chase
-            return tree;
-        }
-
-        // JOBS 19.7
-        [Fact]
-        public void RunawayStartsTheChaserGroupZeroTreeAndConfiguresTheBurningHeadTreesByGroup()
-        {
-            WorldLevel.Load();
-            var erik = MMTools.CreateObject(ObjectType.Character, "Erik", new Vector3(3, 0, 3), false, ObjectDirection.LeftDown);
-            var watch = Tree(erik, 1);
-            var chase = Tree(erik, 0);
-            Engine.RunFrames(2);
-            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, chase.ExecutionStatus);
-            Publish(new StartMinigameCommand { MinigameCategory = MinigameCategory.Runaway, MinigameNumber = 1 });
-            Engine.RunFrames(2);
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, chase.ExecutionStatus);
-            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, watch.ExecutionStatus);
-
-            // #2: the head's trees get the messages (group 0), the start positions (group 2) and the goal area (group 3).
-            var head = MMTools.CreateObject(ObjectType.Character, "BurningHead", new Vector3(-3, 0, -3), false, ObjectDirection.LeftDown);
-            var positions = Tree(head, 2);
-            var goal = Tree(head, 3);
-            var main = Tree(head, 0);
-            Engine.RunFrames(2);
-            Publish(new StartMinigameCommand { MinigameCategory = MinigameCategory.Runaway, MinigameNumber = 2 });
-            Engine.RunFrames(2);
-            Assert.Equal("MinigameMsg_Runaway_2", main.GetVariable("minigameMsg").GetValue());
-            Assert.Equal("MinigameMsg_Runaway_Clear_2", main.GetVariable("clearMinigameMsg").GetValue());
-            Assert.Equal(new Vector3(-10.68f, 0, -10.6f), positions.GetVariable("playerStartPosition").GetValue());
-            Assert.Equal(new Rect(11.74f, 6.7f, 5f, 5f), goal.GetVariable("destinationBoundary").GetValue());
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, main.ExecutionStatus);
-            Assert.NotEqual(BehaviorDesigner.Runtime.Tasks.TaskStatus.Running, positions.ExecutionStatus);
-        }
     }
 }

@@ -1,49 +1,43 @@
-using uFrame.Kernel;
-using UniRx;
+using System.Linq;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using Xunit;
 
 namespace Welravia.Tests
 {
+    /// A new game in Hall1910: the Phantom (placed by the level's data) starts run-away #1, and its goal zone under
+    /// Field/Minigames ends it.
     public class MinigameZoneTests : GameTest
     {
-        // JOBS 19.8
+        // JOBS 19.7, 19.8
         [Fact]
-        public void APlayerEnteringTheZonePublishesItsResultOnlyDuringAMinigame()
+        public void TheRunawayStartedByThePhantomIsWonByWalkingIntoItsGoalZone()
         {
-            int successes = 0;
-            uFrameKernel.EventAggregator.GetEvent<MinigameSuccessEvent>().Subscribe(_ => successes++);
+            PlayToMainMenu();
+            TapToStart();
+            MinigamePlay.InHall1910(() => GameManager);
+            var successes = Record<MinigameSuccessEvent>();
+            var finishes = Record<FinishMinigameCommand>();
+            var timers = Record<SetMinigameTimerCommand>();
+            var goal = GameObject.Find("_GameSceneRoot/Field/Minigames/RunawayGoal_1").transform.position;
+            MinigamePlay.WalkTo(goal);                                            // in Normal status the zone does nothing
+            Assert.Empty(successes);
 
-            var zone = new GameObject("GoalZone");
-            zone.AddComponent<BoxCollider2D>().isTrigger = true;
-            zone.AddComponent<PublishMinigameCommand>().result = MinigameResult.Success;
+            MinigamePlay.TalkTo("Phantom");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            var erik = MMTools.GetObject(ObjectType.Character, "Erik");
+            var chase = erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
+            Engine.RunFrames(2);
+            Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);                // Erik's chase, with its 30 s timer
+            Assert.Equal(30f, Assert.Single(timers).Time);
+            Assert.True(erik.GetComponent<PolyNav.PolyNavAgent>().hasPath);
 
-            var player = new GameObject("Player") { tag = "Player" };
-            player.transform.position = new Vector3(10, 0, 0);
-            var box = new GameObject("PlayerTriggerBox");
-            box.transform.SetParent(player.transform, false);
-            box.AddComponent<BoxCollider2D>();
-            var stranger = new GameObject("Cat");
-            stranger.transform.position = new Vector3(10, 0, 0);
-            var strangerBox = new GameObject("Box");
-            strangerBox.transform.SetParent(stranger.transform, false);
-            strangerBox.AddComponent<BoxCollider2D>();
-
-            player.transform.position = Vector3.zero;          // in Normal status: nothing
-            Engine.Tick(1f / 30);
-            Assert.Equal(0, successes);
-            player.transform.position = new Vector3(10, 0, 0);
-            Engine.Tick(1f / 30);
-
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Minigame });
-            stranger.transform.position = Vector3.zero;        // not under a Player-tagged object
-            Engine.Tick(1f / 30);
-            Assert.Equal(0, successes);
-            player.transform.position = Vector3.zero;
-            Engine.Tick(1f / 30);
-            Assert.Equal(1, successes);
-            Engine.RunFrames(5);                               // staying inside publishes no more
-            Assert.Equal(1, successes);
+            MinigamePlay.WalkTo(goal);
+            Assert.Single(successes);
+            MinigamePlay.TalkToTheEnd();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f), "back to normal");
+            Assert.Single(finishes);
         }
     }
 }
