@@ -35,7 +35,7 @@ namespace Host
             Resources.RegisterPrefab("DirectionFx/Fx_Loop", go => Particle(go, true));
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
-            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, BuildBody);
+            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, go => { BuildBody(go); MinigamePrefabs.AddRunawayTrees(go, bodyType); });
             // One item per item actor of the dialogue database (MMTools.CreateItem loads "Prefabs/Items/<name>").
             foreach (var actor in Resources.Load<DialogueDatabase>(DialogueSystemController.DefaultDatabasePath).actors)
                 if (actor.LookupValue("ObjectType") == "Item") Resources.RegisterPrefab("Prefabs/Items/" + actor.Name, BuildItem);
