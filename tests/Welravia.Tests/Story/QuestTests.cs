@@ -80,6 +80,30 @@ namespace Welravia.Tests
             Assert.Equal("ChapterDirection_1", ((ChapterSceneSettings)toChapter.SceneSettings).gdeChapterDirectionData.Key);
         }
 
+        // JOBS 12.2, 12.7: a completed quest that ends no chapter (Quest_2, chapter 1 goes on with Quest_3) unlocks the
+        // quests of its UnlockEventList and goes to the main menu (1.5 s fade) with no chapter change.
+        [Fact]
+        public void CompletingAQuestThatEndsNoChapterUnlocksTheNextAndGoesToTheMainMenu()
+        {
+            DialogueLua.SetVariable("CurQuestMainName", "Quest_2");
+            var chapters = Record<ChangeChapterCommand>();
+            var transitions = Record<SceneTransitionCommand>();
+            Assert.False(DialogueLua.GetQuestField("Quest_3", "IsEventUnlocked").AsBool);
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Raoul)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.Equal("Quest_2_1", Quests.CurQuestInfo.FullName);
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Run(0.5f);
+
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_2"));
+            Assert.True(DialogueLua.GetQuestField("Quest_3", "IsEventUnlocked").AsBool);
+            Assert.Empty(chapters);
+            var toMenu = Assert.Single(transitions);
+            Assert.Equal("MainMenuScene", toMenu.LoadSceneName);
+            Assert.Equal(1.5f, toMenu.FadeOutDuration);
+        }
+
         // JOBS 12.4: a refresh tracks the given quest only while it is Active (from entry 0); a data reset drops it.
         [Fact]
         public void RefreshTracksOnlyAnActiveQuestAndResetDropsIt()
