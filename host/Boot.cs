@@ -1,7 +1,9 @@
 // The start: does what the Unity player does when the game starts. It names the scenes (Scenes.cs) and the prefabs
-// (Prefabs.cs), creates the kernel scene (the uFrame kernel with the game's system loaders and services, the Dialogue
-// System's manager with the game's dialogue UI, and the global objects the game looks up by tag or type), then loads
-// the first scene, IntroScene. Running the player loop (Engine.Tick) does the rest through the game's own code.
+// (Prefabs.cs) and the kernel scene (the uFrame kernel with the game's system loaders and services and the global
+// objects the game looks up by tag or type; the Dialogue System's manager with the game's dialogue UI sits in
+// IntroScene), then loads the first scene, ObbScene (Online.cs), whose boot step opens IntroScene; IntroScene's uFrame
+// scene loads the kernel scene beside it. Running the player loop (Engine.Tick) does the rest through the game's own
+// code.
 using System;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
@@ -17,7 +19,7 @@ namespace Host
     public static class Boot
     {
         public const string KernelScene = "KernelScene";
-        public const string FirstScene = "IntroScene";
+        public const string FirstScene = Online.ObbScene;   // the Android build's first scene: it opens IntroScene
         public const float FrameTime = 1f / 30;
 
         // The system loaders the kernel holds: every concrete SystemLoader of the game. Each pair (X / Jekyll_X)
@@ -47,8 +49,8 @@ namespace Host
             typeof(FxService),
         };
 
-        /// Clears the engine, points it at the data folders, names the scenes, creates the kernel scene and loads
-        /// IntroScene. dataPath: Application.persistentDataPath (default: env WELRAVIA_DATA, else ~/.welravia);
+        /// Clears the engine, points it at the data folders, names the scenes and loads the first scene.
+        /// dataPath: Application.persistentDataPath (default: env WELRAVIA_DATA, else ~/.welravia);
         /// resourcesRoot: the Resources folder (default: env WELRAVIA_RESOURCES, else src/Resources copied beside the
         /// assembly). developmentBuild: Debug.isDebugBuild, which the game reads to keep its log on (IntroSceneRootView)
         /// and to add its debug UI.
@@ -61,13 +63,16 @@ namespace Host
             Debug.isDebugBuild = developmentBuild;
             SceneManager.RegisterScene(KernelScene, BuildKernelScene);
             Scenes.Register();
+            Online.Register();
             Prefabs.Register();
-            SceneManager.LoadScene(KernelScene);
             AddLevelManager();
-            Scenes.RegisterLevels();
-            SceneManager.LoadScene(FirstScene, LoadSceneMode.Additive);
-            SceneManager.SetActiveScene(SceneManager.GetSceneByName(FirstScene));
+            SceneManager.sceneLoaded -= RegisterLevels;
+            SceneManager.sceneLoaded += RegisterLevels;
+            SceneManager.LoadScene(FirstScene);   // it opens IntroScene, whose uFrame scene loads the kernel scene beside it
         }
+
+        // The level scenes are named from the dialogue database once the kernel scene is loaded.
+        static void RegisterLevels(UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode) { if (scene.name == KernelScene) Scenes.RegisterLevels(); }
 
         /// A start in a process that already ran the game begins as a fresh player does: the game's static caches of
         /// engine objects and view models (MMTools' managers), its singletons' own instances (IAPHelper) and the store
@@ -139,7 +144,7 @@ namespace Host
         // ---------------- the kernel scene ----------------
         /// The level manager sets up each level scene as it loads (SceneLoaderEvent) and starts it; it outlives the
         /// levels, as its "first level since play" flag shows. Its _LevelScene stays empty (a level is handed to it by
-        /// the event), so it is added once the kernel scene is built, where the engine gives it no placeholder.
+        /// the event), so it is added outside a scene build, where the engine gives it no placeholder.
         static void AddLevelManager()
         {
             var levelManager = new GameObject("LevelManager");
@@ -183,7 +188,15 @@ namespace Host
             var uiCameraManager = uiCamera.AddComponent<UICameraManagerView>();
             Scenes.SetField(uiCameraManager, "_UICameraFxControllerVC", uiCamera.AddComponent<UICameraFxControllerVC>());
 
-            // The Dialogue Manager (its database: Resources/Data/dialogue_database) with the game's dialogue UI.
+            foreach (var root in SceneManager.GetSceneByName(KernelScene).GetRootGameObjects())
+                UnityEngine.Object.DontDestroyOnLoad(root);
+        }
+
+        /// The Dialogue Manager (its database: Resources/Data/dialogue_database) with the game's dialogue UI. It sits in
+        /// IntroScene, the first scene that asks for it (the intro sets its language on Awake, before the kernel
+        /// loads), and keeps itself across scenes.
+        public static void BuildDialogueManager()
+        {
             var dialogueManager = new GameObject("Dialogue Manager");
             var controller = dialogueManager.AddComponent<DialogueSystemController>();
             var canvas = Scenes.Child(dialogueManager, "Canvas");
@@ -191,9 +204,6 @@ namespace Host
             var dialogueUI = Scenes.BuildDialogueUI(canvas);
             controller.displaySettings.dialogueUI = dialogueUI.gameObject;
             dialogueManager.AddComponent<ConversationCallback>();   // turns conversation start/end into game events
-
-            foreach (var root in SceneManager.GetSceneByName(KernelScene).GetRootGameObjects())
-                UnityEngine.Object.DontDestroyOnLoad(root);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Host
             }
 
             Boot.Start();
-            Console.WriteLine("[host] kernel scene created, " + Boot.FirstScene + " loaded");
+            Console.WriteLine("[host] " + Boot.FirstScene + " loaded (it opens IntroScene, which loads the kernel scene)");
 
             float waitingSince = -1f;
             for (float t = 0; t < seconds; t += Boot.FrameTime)

@@ -281,9 +281,12 @@ public static class MMTools
          return html;
      }
  
+     // The page IsInternetConnected reads (a setting: a host may point it elsewhere).
+     public static string InternetCheckUri = "http://google.com";
+
      public static bool IsInternetConnected()
      {
-         string HtmlText = GetHtmlFromUri("http://google.com");
+         string HtmlText = GetHtmlFromUri(InternetCheckUri);
 
 		Debug.Log("HtmlText : " + HtmlText);
 

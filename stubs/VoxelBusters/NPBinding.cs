@@ -1,8 +1,11 @@
 // Stand-in for Voxel Busters Native Plugins (global NPBinding, VoxelBusters.NativePlugins): a sign-in and cloud
-// key-value service. No account is signed in unless NPBinding.SignedInAccount (stand-in only) is set; with an
-// account the key-value data is kept in memory per account, and Initialise/Synchronise report success on the
-// next frame (failure when signed out) through the CloudServices events.
+// key-value service. One local player is signed in. The key-value store keeps its keys in a file under the data folder
+// (Engine.DataPath/cloud_kvs.json), so what was stored outlives a reset of the game's data and a restart.
+// Initialise/Synchronise report on the next frame through the CloudServices events (Synchronise fails before
+// Initialise).
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 
@@ -13,10 +16,7 @@ public class NPBinding : MonoBehaviour
     static readonly GameServices game = new GameServices();
     readonly List<System.Action> pending = new List<System.Action>();
 
-    static NPBinding() { Engine.Resetting += () => { SignedInAccount = null; cloud.ResetState(); }; }
-
-    // Stand-in only: the account signed in on this device (null = none).
-    public static string SignedInAccount { get; set; }
+    static NPBinding() { Engine.Resetting += () => cloud.ResetState(); }
 
     public static CloudServices CloudServices { get { return cloud; } }
     public static GameServices GameServices { get { return game; } }
@@ -45,10 +45,10 @@ namespace VoxelBusters.NativePlugins
 {
     public enum eCloudDataStoreValueChangeReason { SERVER, INITIAL_SYNC, QUOTA_VIOLATION, STORE_ACCOUNT_CHANGED }
 
+    // The device's one local player, signed in.
     public class LocalUser
     {
-        public bool IsAuthenticated { get { return NPBinding.SignedInAccount != null; } }
-        public string Identifier { get { return NPBinding.SignedInAccount; } }
+        public bool IsAuthenticated { get { return true; } }
     }
 
     public class GameServices
@@ -67,7 +67,7 @@ namespace VoxelBusters.NativePlugins
         public static event KeyValueStoreDidSynchronise KeyValueStoreDidSynchroniseEvent;
         public static event KeyValueStoreDidChangeExternally KeyValueStoreDidChangeExternallyEvent;
 
-        static readonly Dictionary<string, Dictionary<string, object>> stores = new Dictionary<string, Dictionary<string, object>>();
+        Dictionary<string, string[]> values;   // key -> [kind ("s", "l", "d"), value]
         bool initialised;
 
         static CloudServices()
@@ -75,32 +75,46 @@ namespace VoxelBusters.NativePlugins
             Engine.Resetting += () =>
             {
                 KeyValueStoreDidInitialiseEvent = null; KeyValueStoreDidSynchroniseEvent = null;
-                KeyValueStoreDidChangeExternallyEvent = null; stores.Clear();
+                KeyValueStoreDidChangeExternallyEvent = null;
             };
         }
 
-        // The signed-in account's store (an empty throwaway one when signed out).
-        Dictionary<string, object> Store
+        static string FilePath { get { return Path.Combine(Engine.DataPath, "cloud_kvs.json"); } }
+
+        // The stored keys, read from the file on first use.
+        Dictionary<string, string[]> Values
         {
             get
             {
-                var account = NPBinding.SignedInAccount;
-                if (account == null) return new Dictionary<string, object>();
-                Dictionary<string, object> s;
-                if (!stores.TryGetValue(account, out s)) stores[account] = s = new Dictionary<string, object>();
-                return s;
+                if (values == null)
+                    values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath)) : new Dictionary<string, string[]>();
+                return values;
             }
         }
 
-        public bool IsInitialised() { return initialised && NPBinding.SignedInAccount != null; }
-        internal void ResetState() { initialised = false; }
+        void Set(string key, string kind, string value)
+        {
+            Values[key] = new[] { kind, value };
+            Save();
+        }
+
+        void Save()
+        {
+            Directory.CreateDirectory(Engine.DataPath);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+        }
+
+        string Get(string key, string kind) { string[] v; return Values.TryGetValue(key, out v) && v[0] == kind ? v[1] : null; }
+
+        public bool IsInitialised() { return initialised; }
+        internal void ResetState() { initialised = false; values = null; }
 
         public void Initialise()
         {
             NPBinding.Later(() =>
             {
-                initialised = NPBinding.SignedInAccount != null;
-                if (KeyValueStoreDidInitialiseEvent != null) KeyValueStoreDidInitialiseEvent(initialised);
+                initialised = true;
+                if (KeyValueStoreDidInitialiseEvent != null) KeyValueStoreDidInitialiseEvent(true);
             });
         }
 
@@ -108,24 +122,23 @@ namespace VoxelBusters.NativePlugins
         {
             NPBinding.Later(() =>
             {
-                bool ok = IsInitialised();
-                if (KeyValueStoreDidSynchroniseEvent != null) KeyValueStoreDidSynchroniseEvent(ok);
+                if (KeyValueStoreDidSynchroniseEvent != null) KeyValueStoreDidSynchroniseEvent(initialised);
             });
         }
 
-        public string GetString(string _key) { object v; return Store.TryGetValue(_key, out v) ? v as string : null; }
-        public long GetLong(string _key) { object v; return Store.TryGetValue(_key, out v) && v is long ? (long)v : 0L; }
-        public double GetDouble(string _key) { object v; return Store.TryGetValue(_key, out v) && v is double ? (double)v : 0.0; }
-        public void SetString(string _key, string _value) { Store[_key] = _value; }
-        public void SetLong(string _key, long _value) { Store[_key] = _value; }
-        public void SetDouble(string _key, double _value) { Store[_key] = _value; }
-        public void RemoveKey(string _key) { Store.Remove(_key); }
+        public string GetString(string _key) { return Get(_key, "s"); }
+        public long GetLong(string _key) { var v = Get(_key, "l"); return v == null ? 0L : long.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
+        public double GetDouble(string _key) { var v = Get(_key, "d"); return v == null ? 0.0 : double.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
+        public void SetString(string _key, string _value) { Set(_key, "s", _value); }
+        public void SetLong(string _key, long _value) { Set(_key, "l", _value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+        public void SetDouble(string _key, double _value) { Set(_key, "d", _value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
+        public void RemoveKey(string _key) { if (Values.Remove(_key)) Save(); }
 
-        // Stand-in only: another device (or the store) changed these keys of the signed-in account's data to the
-        // given values; the service reports it as the native side does.
+        // Stand-in only: another device (or the store) changed these keys to the given values; the service reports it
+        // as the native side does.
         public void ChangeExternally(eCloudDataStoreValueChangeReason reason, params KeyValuePair<string, string>[] changes)
         {
-            foreach (var c in changes) Store[c.Key] = c.Value;
+            foreach (var c in changes) Set(c.Key, "s", c.Value);
             var keys = new string[changes.Length];
             for (int i = 0; i < changes.Length; i++) keys[i] = changes[i].Key;
             if (KeyValueStoreDidChangeExternallyEvent != null) KeyValueStoreDidChangeExternallyEvent(reason, keys);

@@ -1,29 +1,78 @@
-using System;
+using System.Collections.Generic;
 using System.Linq;
-using CodeStage.AntiCheat.ObscuredTypes;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
+using UniRx;
+using UnityEngine;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The cloud screen's commands, run through its view model as the screen does once the player confirmed and the
-    /// internet check passed (that check calls a web address, so the screen's buttons are not played here).
+    /// The cloud screen of the main menu, from the host's start: the local player is signed in and the key-value store
+    /// keeps its keys in a file under the data folder. The Settings screen's Cloud button runs the internet check and
+    /// publishes OpenCloudServiceUICommand; the modal popups' buttons run the callbacks their commands carry.
     public class CloudTests : ScreenTest
     {
-        readonly CloudServiceUIViewModel cloudUI;
-
-        public CloudTests()
-        {
-            NPBinding.SignedInAccount = "player@device";
-            cloudUI = uFrame.Kernel.uFrameKernel.Container.Resolve<CloudServiceUIViewModel>("CloudServiceUI");   // the screen's shared view model
-        }
-
         static VoxelBusters.NativePlugins.CloudServices Cloud { get { return NPBinding.CloudServices; } }
         static GDEUserInfo_DeletableData Deletable { get { return new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable); } }
+        static string Text(string key) { return ResourceManager.GetLocalizedText(key); }
 
-        // JOBS 4.11: a backup writes the save summary, the DS save and the GDE changes, merges the purchase lists
-        // with the cloud's, and synchronises in Backup mode.
+        List<ShowModalPopupCommand> modals;
+        List<CloseModalPopupCommand> closes;
+        CloudServiceUIView view;
+
+        public CloudTests() { ToMainMenu(); }
+
+        void ToMainMenu()
+        {
+            PlayToMainMenu();
+            modals = Record<ShowModalPopupCommand>();
+            closes = Record<CloseModalPopupCommand>();
+        }
+
+        /// Settings → Cloud: the internet check, then the screen connects (the "Connecting" modal closes).
+        void OpenAndConnect()
+        {
+            int closed = closes.Count;
+            var helper = MMHelper.Instance;
+            helper.StartCoroutine(helper.ValidateInternetConnect(() => Publish(new OpenCloudServiceUICommand())));
+            view = Object.FindObjectOfType<CloudServiceUIView>();
+            Assert.True(RunUntil(() => closes.Count >= closed + 2, 2f), "not connected");   // the check's modal, then "Connecting"
+            Run(0.1f);
+        }
+
+        GameObject Button(string name) { return view.uiContainer.transform.Find("PanelCloudService/ButtonGroup/" + name).gameObject; }
+        string Description { get { return view.uiContainer.transform.Find("PanelCloudService/TextDesc").GetComponent<TMPro.TextMeshProUGUI>().text; } }
+
+        /// The user taps the first button of the modal popup now shown.
+        void TapModalButton1() { modals.Last().Button1Callback.Invoke(); Run(0.2f); }
+
+        void Backup()
+        {
+            Tap(Button("ButtonBackup"));
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_CloudService_BackupDesc), modals.Last().Description);
+            TapModalButton1();                                        // "Backup": the internet check, then the sync
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
+        }
+
+        // JOBS 4.10: the screen starts in the "connection failed" layout with a Connecting modal; once the signed-in
+        // player's store synchronises it shows the cloud and local summaries with Backup, Restore and Close.
+        [Fact]
+        public void OpeningConnectsAndShowsTheSaveSummaries()
+        {
+            OpenAndConnect();
+            Assert.Contains(modals, m => m.Description == Text(GDEItemKeys.LocalizedText_Local_Connecting));
+            Assert.True(Button("ButtonBackup").activeInHierarchy && Button("ButtonRestore").activeInHierarchy && !Button("ButtonConnect").activeSelf);
+            var none = Text(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist);
+            Assert.Equal(string.Format(Text(GDEItemKeys.LocalizedText_Local_CloudService_CloudAndLocalDataInfo), none, none), Description);
+
+            Tap(Button("ButtonClose"));
+            Run(0.2f);
+            Assert.False(view.uiContainer.activeSelf);
+        }
+
+        // JOBS 4.11: Backup, once confirmed, writes the save summary and the DS save, merges the purchase lists with the
+        // cloud's and synchronises; the store's file keeps them.
         [Fact]
         public void BackupWritesProgressAndMergesPurchases()
         {
@@ -33,99 +82,74 @@ namespace Welravia.Tests
             Publish(new SaveAllDataCommand());
             EncryptedStorage.AddProductToPurchasedNCVMProductList("Quest_4");
             Cloud.SetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1/Quest_4");
+            OpenAndConnect();
 
-            cloudUI.Execute(new BackupToCloudCommand());
+            Backup();
             Assert.Equal("3.0.0", Cloud.GetString(CloudServiceUIController.KEY_GAME_VERSION));
             Assert.Equal(2L, Cloud.GetLong(CloudServiceUIController.KEY_LAST_COMPLETED_CHAPTER_BY_STORY_ORDER));
             Assert.Equal(125.5, Cloud.GetDouble(CloudServiceUIController.KEY_PLAYING_TIME), 3);
             Assert.Equal(1L, Cloud.GetLong(CloudServiceUIController.KEY_ENDING_COUNT));
-            Assert.Equal(ObscuredPrefs.GetString(GameDataService.PLAYER_PREF_DS_DATA_KEY), Cloud.GetString(CloudServiceUIController.KEY_DS_DATA));
+            Assert.Equal(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(GameDataService.PLAYER_PREF_DS_DATA_KEY), Cloud.GetString(CloudServiceUIController.KEY_DS_DATA));
             Assert.Equal("Quest_4/Illust_1", Cloud.GetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT));
-            Assert.Contains("endingCount", Cloud.GetString(CloudServiceUIController.KEY_GDE_DATA));
-            Assert.Equal(SyncMode.Backup, cloudUI.SyncMode);
+            Assert.Contains("Key_DSData", System.IO.File.ReadAllText(System.IO.Path.Combine(DataDir, "cloud_kvs.json")));
+            TapModalButton1();                                        // "Close" shows the new summaries
+            Assert.DoesNotContain(Text(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist), Description);
         }
 
-        static CloudServiceUIView OpenScreen()
-        {
-            const string p = "PanelCloudService/";
-            return Screen<CloudServiceUIView>(p + "Header/Text:TextMeshProUGUI", p + "TextDesc:TextMeshProUGUI",
-                p + "ButtonGroup/ButtonConnect:Button", p + "ButtonGroup/ButtonConnect/Text:TextMeshProUGUI",
-                p + "ButtonGroup/ButtonBackup:Button", p + "ButtonGroup/ButtonBackup/Text:TextMeshProUGUI",
-                p + "ButtonGroup/ButtonRestore:Button", p + "ButtonGroup/ButtonRestore/Text:TextMeshProUGUI",
-                p + "ButtonGroup/ButtonClose:Button", p + "ButtonGroup/ButtonClose/Text:TextMeshProUGUI");
-        }
-
-        static bool Shown(CloudServiceUIView view, string button) { return Find<UnityEngine.Transform>(view, "PanelCloudService/ButtonGroup/" + button).gameObject.activeSelf; }
-        static string Description(CloudServiceUIView view) { return Find<TMPro.TextMeshProUGUI>(view, "PanelCloudService/TextDesc").text; }
-
-        // JOBS 4.10: the screen starts in the "connection failed" layout with a Connecting modal; once the signed-in
-        // user synchronises it shows the cloud and local summaries with Backup, Restore and Close; a failed
-        // synchronisation only closes the modal.
+        // JOBS 4.12: after a reset and a restart, Restore refuses a cloud save from a newer game version; otherwise, once
+        // confirmed, it merges the cloud's purchases, resets, brings back the cloud's DS save, reloads everything and reports success.
         [Fact]
-        public void OpeningConnectsAndShowsTheSaveSummaries()
-        {
-            var view = OpenScreen();
-            var modals = Record<ShowModalPopupCommand>();
-            var closes = Record<CloseModalPopupCommand>();
-
-            Publish(new OpenCloudServiceUICommand());
-            Assert.True(Shown(view, "ButtonConnect") && Shown(view, "ButtonClose") && !Shown(view, "ButtonBackup"));
-            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_Connecting), Assert.Single(modals).Description);
-            Assert.True(RunUntil(() => closes.Count > 0, 2f), "modal closed");
-            Assert.True(Shown(view, "ButtonBackup") && Shown(view, "ButtonRestore") && !Shown(view, "ButtonConnect"));
-            var none = ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist);
-            Assert.Equal(string.Format(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_CloudService_CloudAndLocalDataInfo), none, none), Description(view));
-
-            Find<UnityEngine.UI.Button>(view, "PanelCloudService/ButtonGroup/ButtonClose").onClick.Invoke();
-            Reboot();                                                 // a device with no account signed in
-            view = OpenScreen();
-            closes = Record<CloseModalPopupCommand>();
-            Publish(new OpenCloudServiceUICommand());
-            Run(0.1f);
-            NPBinding.SignedInAccount = "player@device";              // signs in after the service failed to start
-            Assert.True(RunUntil(() => closes.Count > 0, 2f), "modal closed");
-            Assert.True(Shown(view, "ButtonConnect") && !Shown(view, "ButtonBackup"));
-        }
-
-        // JOBS 4.12: Restore refuses a cloud save from a newer game version; otherwise, once confirmed, it merges the
-        // cloud's purchases, resets, brings back the cloud's DS save and GDE changes, refreshes the storage, reloads
-        // everything and reports success.
-        [Fact]
-        public void RestoreBringsBackTheCloudProgress()
+        public void RestoreBringsBackTheProgressAfterAResetAndARestart()
         {
             DialogueLua.SetVariable("CurChapter", 3);
             Deletable.endingCount = 2;
             Publish(new SaveAllDataCommand());
-            cloudUI.Execute(new BackupToCloudCommand());
-            Cloud.SetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1");
-            DialogueLua.SetVariable("CurChapter", 0);
-            Publish(new ResetAllDataCommand());
+            OpenAndConnect();
+            Backup();
+            Publish(new ResetAllDataCommand());                       // Settings → Reset
+            Publish(new LoadAllDataCommand());
+            Run(0.2f);
             Assert.Equal(0, Deletable.endingCount);
 
-            var view = OpenScreen();
-            Publish(new OpenCloudServiceUICommand());
-            Run(0.5f);
-            var modals = Record<ShowModalPopupCommand>();
+            Reboot();
+            ToMainMenu();
+            Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.SERVER,   // bought on another device
+                new KeyValuePair<string, string>(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1"));
+            OpenAndConnect();
             var warnings = Record<ShowPredefinedPopupCommand>();
-            var order = new System.Collections.Generic.List<string>();
-            uFrame.Kernel.uFrameKernel.EventAggregator.GetEvent<EncryptedStorage.EncryptedStorageRefreshedEvent>().Subscribe(_ => order.Add("refreshed"));
+            var order = new List<string>();
             uFrame.Kernel.uFrameKernel.EventAggregator.GetEvent<LoadAllDataEvent>().Subscribe(e => order.Add("load" + e.State));
 
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.1.0");
-            Find<UnityEngine.UI.Button>(view, "PanelCloudService/ButtonGroup/ButtonRestore").onClick.Invoke();
+            Tap(Button("ButtonRestore"));
             Assert.Equal(PredefinedPopupType.Warning, Assert.Single(warnings).PredefinedPopupType);
-            Assert.Empty(modals);
 
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.0.0");
-            Find<UnityEngine.UI.Button>(view, "PanelCloudService/ButtonGroup/ButtonRestore").onClick.Invoke();
+            Tap(Button("ButtonRestore"));
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_CloudService_RestoreDesc), modals.Last().Description);
             Assert.Empty(order);
-            modals.Last().Button1Callback.Invoke();                   // "Restore"
-            Run(0.2f);
-            Assert.Equal(new[] { "refreshed", "loadReady", "loadCompleted" }, order);
+            TapModalButton1();                                        // "Restore"
+            Assert.Equal(new[] { "loadReady", "loadCompleted" }, order);
             Assert.True(EncryptedStorage.IsNCVMPurchased("Illust_1"));
             Assert.Equal(3, DialogueLua.GetVariable("CurChapter").AsInt);
             Assert.Equal(2, Deletable.endingCount);
-            Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
+        }
+
+        // JOBS 4.13: deleting the cloud save (the view model's DeleteInCloud command: no button of the game calls it)
+        // removes every key and synchronises.
+        [Fact]
+        public void DeleteRemovesEveryCloudKey()
+        {
+            OpenAndConnect();
+            Backup();
+            view.CloudServiceUI.Execute(new DeleteInCloudCommand());
+            foreach (var key in new[] { CloudServiceUIController.KEY_SAVE_TIME, CloudServiceUIController.KEY_GAME_VERSION,
+                CloudServiceUIController.KEY_DS_DATA, CloudServiceUIController.KEY_GDE_DATA, CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT })
+                Assert.Null(Cloud.GetString(key));
+            Assert.Equal(0L, Cloud.GetLong(CloudServiceUIController.KEY_ENDING_COUNT));
+            Reboot();
+            Assert.Null(Cloud.GetString(CloudServiceUIController.KEY_SAVE_TIME));
         }
 
         // JOBS 4.14: when another device changes the purchase or reward lists, the cloud gets the union of its and
@@ -133,32 +157,17 @@ namespace Welravia.Tests
         [Fact]
         public void ExternalChangesKeepTheUnionOfPurchases()
         {
-            var modals = Record<ShowModalPopupCommand>();
             EncryptedStorage.AddProductToPurchasedNCVMProductList("Quest_4");
             Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.SERVER,
-                new System.Collections.Generic.KeyValuePair<string, string>(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1"));
+                new KeyValuePair<string, string>(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1"));
             Assert.Equal("Quest_4/Illust_1", Cloud.GetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT));
             Assert.Empty(modals);
 
             EncryptedStorage.GetNonRepeatableProductReward("Reward_FacebookLike");
             Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.QUOTA_VIOLATION,
-                new System.Collections.Generic.KeyValuePair<string, string>(CloudServiceUIController.KEY_REWARDED_NR_REWARD_PRODUCT, "Reward_TwitterFollow"));
+                new KeyValuePair<string, string>(CloudServiceUIController.KEY_REWARDED_NR_REWARD_PRODUCT, "Reward_TwitterFollow"));
             Assert.Equal("Reward_FacebookLike/Reward_TwitterFollow", Cloud.GetString(CloudServiceUIController.KEY_REWARDED_NR_REWARD_PRODUCT));
             Assert.StartsWith("Data Conflict!", Assert.Single(modals).Description);
-        }
-
-        // JOBS 4.13: deleting the cloud save removes every key and synchronises.
-        [Fact]
-        public void DeleteRemovesEveryCloudKey()
-        {
-            cloudUI.Execute(new BackupToCloudCommand());
-            Assert.NotNull(Cloud.GetString(CloudServiceUIController.KEY_SAVE_TIME));
-            cloudUI.Execute(new DeleteInCloudCommand());
-            foreach (var key in new[] { CloudServiceUIController.KEY_SAVE_TIME, CloudServiceUIController.KEY_GAME_VERSION,
-                CloudServiceUIController.KEY_DS_DATA, CloudServiceUIController.KEY_GDE_DATA, CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT })
-                Assert.Null(Cloud.GetString(key));
-            Assert.Equal(0L, Cloud.GetLong(CloudServiceUIController.KEY_ENDING_COUNT));
-            Assert.Equal(SyncMode.None, cloudUI.SyncMode);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
+using Host;
+using uFrame.Kernel;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -8,20 +9,24 @@ namespace Welravia.Tests
 {
     public class ObbTests : GameTest
     {
-        // JOBS 1.1: on a device where the expansion file is present, the Android boot step opens IntroScene at once.
+        public ObbTests() : base(boot: false) { }
+
+        // JOBS 1.1: the host's first scene holds the Android boot step; on a device where the expansion file is present
+        // it opens IntroScene at once, and the intro's scene loads the kernel beside it.
         [Fact]
-        public void ExpansionFilePresentOpensTheIntroAtOnce()
+        public void TheBootPassesThroughObbDownloaderToTheIntro()
         {
-            var loaded = new List<Tuple<string, LoadSceneMode>>();
-            Action<Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded.Add(Tuple.Create(scene.name, mode));
+            var loaded = new List<string>();
+            Action<UnityEngine.SceneManagement.Scene, LoadSceneMode> onLoaded = (scene, mode) => loaded.Add(scene.name + " " + mode);
             SceneManager.sceneLoaded += onLoaded;
             try
             {
-                new GameObject("ObbDownloader").AddComponent<ObbDownloader>();
-                Run(0.1f);
+                Boot.Start(DataDir);
+                Assert.True(RunUntil(() => uFrameKernel.IsKernelLoaded, 5f), "kernel did not load");
             }
             finally { SceneManager.sceneLoaded -= onLoaded; }
-            Assert.Equal(Tuple.Create("IntroScene", LoadSceneMode.Single), Assert.Single(loaded));
+            Assert.Equal(new[] { "ObbScene Single", "IntroScene Single", "KernelScene Additive" }, loaded);
+            Assert.False(Boot.IsSceneLoaded(Boot.FirstScene));
         }
     }
 }
