@@ -76,7 +76,7 @@ namespace Host
                 contents + "Center/RightGroupButton/ButtonCredit:Button", contents + "Center/RightGroupButton/ButtonCredit/Text:TextMeshProUGUI",
                 contents + "SNS/ButtonFacebook:Button", contents + "SNS/ButtonNavercafe:Button", contents + "SNS/ButtonTwitter:Button",
                 contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button");
-            view.mixer = Object.FindObjectOfType<GameSoundService>().mixer;
+            view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset the sound service holds too
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider").onValueChanged.AddListener(view.SetVolumeBGM);
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider").onValueChanged.AddListener(view.SetVolumeSFX);
         }
