@@ -45,8 +45,9 @@ namespace Host
             AddSoundActivators(canvas);
         }
 
-        /// The menu bar: its Doozy elements (shown/hidden, slid in/out: the hidden bar is switched off), the toggle button,
-        /// the screen buttons with their labels and "new" badges. It stays active (the view hides it by its canvas group).
+        /// The menu bar: its Doozy elements (shown/hidden, slid in/out), the toggle button, the screen buttons with their
+        /// labels and "new" badges. Its container stays active (the view keeps the bar's view model active and hides the bar
+        /// through its canvas group and show/hide element, which switches the hidden bar off).
         static void MenuBar(GameObject canvas)
         {
             const string bar = "GroupBottomUI/BottomMenuInOut/";
