@@ -65,7 +65,8 @@ namespace Host
             container.SetActive(true);
         }
 
-        /// Settings: its buttons and texts, and the volume sliders wired to its setters; its mixer is the sound service's.
+        /// Settings: its buttons and texts, and the volume sliders wired to its setters; its mixer is the sound service's
+        /// (the kernel scene's GameSoundService loads the same asset).
         static void Settings(GameObject canvas)
         {
             const string contents = "PanelBackground/Contents/", left = contents + "Center/LeftGroupButton/";
@@ -77,7 +78,7 @@ namespace Host
                 contents + "Center/RightGroupButton/ButtonCredit:Button", contents + "Center/RightGroupButton/ButtonCredit/Text:TextMeshProUGUI",
                 contents + "SNS/ButtonFacebook:Button", contents + "SNS/ButtonNavercafe:Button", contents + "SNS/ButtonTwitter:Button",
                 contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button");
-            view.mixer = Object.FindObjectOfType<GameSoundService>().mixer;
+            view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset of the sound service
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider").onValueChanged.AddListener(view.SetVolumeBGM);
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider").onValueChanged.AddListener(view.SetVolumeSFX);
         }

@@ -31,13 +31,13 @@ namespace Welravia.Tests
             Tap(hintButton.gameObject);
             Assert.Contains("30", modals.Single().Footer1);
             Assert.Single(currencyBars);
-            modals.Single().Button1Callback();                          // "Use"
+            Tap("DontDestroyObject/PopupCanvas/BaseModalPopupUI/UIContainer/PnlPopupUI/BtnGroup/BtnButton1");   // "Use"
             Assert.Equal(PredefinedPopupType.ShortageOfCurrency, popups.Single().PredefinedPopupType);
             Assert.False(board.gameObject.activeSelf);
 
             EncryptedStorage.IncreaseCurrency(40);
             Tap(hintButton.gameObject);
-            modals.Last().Button1Callback();
+            Tap("DontDestroyObject/PopupCanvas/BaseModalPopupUI/UIContainer/PnlPopupUI/BtnGroup/BtnButton1");
             Assert.Equal(10, EncryptedStorage.GetCurrency());
             Assert.True(board.gameObject.activeSelf && board.isVisible);
             Assert.Equal("Erik waits in the foyer.", Find<TextMeshProUGUI>(hint, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").text);
