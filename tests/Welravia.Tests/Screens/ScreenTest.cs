@@ -26,7 +26,6 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-
         /// The menu bar's buttons ("LeftButtonGroup/ButtonAchievement", "RightButtonGroup/ButtonSettings", ...).
         protected const string MenuBar = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/";
 
