@@ -75,8 +75,7 @@ namespace Welravia.Tests
             var filters = Record<SetUIColorFilterCommand>();
             var pauses = Record<ClosePauseUICommand>();
             var transitions = Record<SceneTransitionCommand>();
-            Publish(new ShowMenuBarCommand { ShouldShowDirectly = true, ShouldOutDirectly = true });   // as the pause popup does
-
+            Tap("_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause");   // the pause popup shows the bar
             Tap(MenuBar + "RightButtonGroup/ButtonMainMenu");
             Assert.Empty(transitions);                                               // asks first
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ToMainMenu"), Assert.Single(modals).Header);
