@@ -1,9 +1,6 @@
-using System.Collections.Generic;
-using Host;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Welravia.Tests
@@ -15,38 +12,31 @@ namespace Welravia.Tests
     {
         const string Dialogue = "PanelContents/PanelBody/PanelDialogue/ScrollRect/";
 
-        static StoryReviewUIView OpenReview()
+        /// With Quest_1's entry 1 played, the user taps "tap to start" and chapter 0: its quests and the menu bar show.
+        static void ToChapterZeroQuests()
         {
-            const string list = "PanelContents/PanelBody/PanelQuestElementList/ScrollRect";
-            var specs = new List<string> { "PanelContents/ToggleGroupChapter:ToggleGroup", list + ":ScrollRect", list + "/Viewport/Content:ToggleGroup",
-                Dialogue.TrimEnd('/') + ":ScrollRect", Dialogue + "Viewport/Content/TextDialogue:TextMeshProUGUI",
-                Dialogue + "EntryIndicator/ButtonLeft:Button", Dialogue + "EntryIndicator/ButtonRight:Button" };
-            for (int i = 0; i < 5; i++) specs.Add("PanelContents/ToggleGroupChapter/Chapter" + i + ":Toggle");
-            for (int i = 0; i < 2; i++) specs.Add(list + "/Viewport/Content/Quest" + i + ":Toggle");
-            for (int i = 0; i < 2; i++) specs.Add(list + "/Viewport/Content/Quest" + i + "/TextName:TextMeshProUGUI");
-            for (int i = 0; i < 17; i++) specs.Add(Dialogue + "EntryIndicator/EntryNodes/Node" + i + ":Image");
-            for (int i = 0; i < 17; i++) specs.Add(Dialogue + "EntryIndicator/EntryNodes/Node" + i + "/Focus");
-            var view = Screen<StoryReviewUIView>(null, specs.ToArray());
-            var scroll = Find<ScrollRect>(view, list);
-            scroll.content = (RectTransform)Find<Transform>(view, list + "/Viewport/Content");
-            scroll.viewport = (RectTransform)Find<Transform>(view, list + "/Viewport");
-            Find<ScrollRect>(view, Dialogue.TrimEnd('/')).content = (RectTransform)Find<Transform>(view, Dialogue + "Viewport/Content");
-            foreach (var group in view.GetComponentsInChildren<ToggleGroup>(true))
-                foreach (Transform child in group.transform) child.GetComponent<Toggle>().group = group;
-            return view;
-        }
-
-        static string ReviewText(StoryReviewUIView view)
-        {
-            view.Close();
+            PlayToMainMenu();
             DialogueLua.SetVariable("CurChapter", 0);
             DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 0);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
             DialogueLua.SetVariable("LastCompletedQuestMainName", "Quest_1");
             DialogueLua.SetVariable("LastCompletedQuestFullName", "Quest_1_1");
-            Publish(new OpenStoryReviewUICommand());
-            return Find<TextMeshProUGUI>(view, Dialogue + "Viewport/Content/TextDialogue").text;
+            TapToStart();
+            Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_0/UIContainer");
+            Assert.True(RunUntil(() => GameObject.Find(MenuBar) != null, 2f), "no menu bar");
+        }
+
+        /// The user opens the story review from the menu bar, reads entry 1's archived text and closes it (Back key).
+        static string ReviewText()
+        {
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
+            var view = Object.FindObjectOfType<StoryReviewUIView>();
+            var text = Find<TextMeshProUGUI>(view, Dialogue + "Viewport/Content/TextDialogue").text;
+            Input.PressKey(KeyCode.Escape);
+            Run(0.1f);
+            Assert.False(view.uiContainer.activeSelf);
+            return text;
         }
 
         static void Play(bool askTheAngel)
@@ -55,6 +45,7 @@ namespace Welravia.Tests
             DialogueManager.StartConversation("Quest/OperaHouse");
             Assert.True(DialogueManager.IsConversationActive, "conversation did not start");
             Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameObject.Find(MenuBar) != null, 2f), "no menu bar after the conversation");
         }
 
         // JOBS 11.2: the review of entry 1 holds the main answer but not the side branch; playing the conversation along
@@ -63,20 +54,18 @@ namespace Welravia.Tests
         [Fact]
         public void SideBranchJoinsTheArchiveOnceItWasPlayed()
         {
-            Assert.True(RunUntil(() => Boot.OpenConsentButton() != null), "intro did not wait for consent");
-            DSManager.SetDialogueConversationDatabase(0);   // as the quest selection does for chapter 0
-            var view = OpenReview();
-            var text = ReviewText(view);
+            ToChapterZeroQuests();
+            var text = ReviewText();
             Assert.Contains("A friend.", text);
             Assert.DoesNotContain("Angel of Music", text);
 
             Play(false);
             Assert.False(GameDataEditor.GDEDataManager.GetBool("AdditionalDialogue_101_7", "isUnlocked", false));
-            Assert.DoesNotContain("Angel of Music", ReviewText(view));
+            Assert.DoesNotContain("Angel of Music", ReviewText());
 
             Play(true);
             Assert.True(GameDataEditor.GDEDataManager.GetBool("AdditionalDialogue_101_7", "isUnlocked", false));
-            text = ReviewText(view);
+            text = ReviewText();
             Assert.Contains("Your Angel of Music.", text);
             Assert.Contains("A friend.", text);
         }
