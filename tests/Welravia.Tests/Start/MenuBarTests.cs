@@ -18,7 +18,9 @@ namespace Welravia.Tests
             var view = Object.FindObjectOfType<MenuBarUIView>();
             var badge = Find<Transform>(view, "GroupBottomUI/BottomMenuInOut/ImageBackground/LeftButtonGroup/ButtonAchievement/ImageNotice").gameObject;
             var inOut = Find<UIElement>(view, "GroupBottomUI/BottomMenuInOut");
-            Assert.Null(GameObject.Find(MenuBar));                                   // hidden on the title: no taps
+            Assert.Null(GameObject.Find(MenuBar));                                   // hidden on the title: no taps,
+            Assert.Null(GameObject.Find("MainMenuScene/Canvas/QuestSelectionScreen_1/UIContainer/ButtonClose"));   // as the
+            Assert.Null(GameObject.Find("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer"));              // hidden screens
             Publish(new ShowAchievementUINewNoticeCommand());
             Assert.False(badge.activeSelf);                                          // armed, shown with the bar
 
@@ -78,7 +80,7 @@ namespace Welravia.Tests
             Tap(MenuBar + "RightButtonGroup/ButtonMainMenu");
             Assert.Empty(transitions);                                               // asks first
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ToMainMenu"), Assert.Single(modals).Header);
-            modals[0].Button1Callback();                                             // confirm
+            TapModalButton(1);                                                       // confirm
             Assert.Equal(0f, Assert.Single(filters).Duration);
             Assert.Equal(Color.black, filters[0].Color);
             Assert.Single(pauses);
