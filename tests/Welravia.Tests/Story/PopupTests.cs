@@ -9,47 +9,6 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Builds a UI view as its prefab holds it: an inactive object with its "UIContainer" and the children the view finds
-    /// by path (a path ending in "Btn..."/"Button..." gets a Button, "Text..."/".../Text" a TextMeshProUGUI, "Img..."/"Image..."
-    /// an Image), then the view, then activates it (Awake runs).
-    static class UI
-    {
-        public static T Build<T>(string name, params string[] paths) where T : BaseUIView { return Build<T>(name, null, paths); }
-
-        /// As Build, with an Animator on the view (the view takes it in Awake).
-        public static T Build<T>(string name, bool animator, params string[] paths) where T : BaseUIView
-        {
-            return Build<T>(name, animator ? (System.Action<GameObject>)(c => c.transform.parent.gameObject.AddComponent<Animator>()) : null, paths);
-        }
-
-        /// As Build; arrange gets the container to add the other components the prefab holds before the view wakes.
-        public static T Build<T>(string name, System.Action<GameObject> arrange, params string[] paths) where T : BaseUIView
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            var container = Host.Scenes.Child(go, "UIContainer");
-            foreach (var path in paths)
-            {
-                var leaf = path.Substring(path.LastIndexOf('/') + 1);
-                if (leaf.StartsWith("Btn") || leaf.StartsWith("Button")) Host.Scenes.Child<Button>(container, path);
-                else if (leaf.StartsWith("Text")) Host.Scenes.Child<TextMeshProUGUI>(container, path);
-                else if (leaf.StartsWith("Img") || leaf.StartsWith("Image")) Host.Scenes.Child<Image>(container, path);
-                else Host.Scenes.Child(container, path);
-            }
-            container.SetActive(false);
-            if (arrange != null) arrange(container);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            go.SetActive(true);
-            return view;
-        }
-
-        public static T Find<T>(BaseUIView view, string path) where T : Component
-        {
-            return view.uiContainer.transform.Find(path).GetComponent<T>();
-        }
-    }
-
     public class PopupTests : GameTest
     {
         static BaseModalPopupUIView Modal { get { return Object.FindObjectOfType<BaseModalPopupUIView>(); } }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Host;
 using TMPro;
 using uFrame.Kernel;
 using UniRx;
@@ -10,52 +9,66 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class ShopTests : GameTest
+    public class ShopTests : ScreenTest
     {
         const string Chapter12 = "dorvivex.thephantomoftheopera.chapter1chapter2package";
-        const string Chapter3 = "dorvivex.thephantomoftheopera.chapter3package";
+        const string Contents = "Root/Contents/";
+        const string Packages = Contents + "PanelPackageProducts/ScrollRect/Viewport/Content/";
 
         readonly List<string> _purchased = new List<string>();
 
         public ShopTests()
         {
-            PlayToMainMenu();
-            Assert.True(IAPHelper.IsInitialized(), "store not initialised");
             uFrameKernel.EventAggregator.GetEvent<PurchasedNCRMProductEvent>().Subscribe(e => _purchased.Add(e.RMProductID));
         }
 
+        static IAPShopUIView Shop { get { return Object.FindObjectOfType<IAPShopUIView>(); } }
         static PackagePopupRootView PackagePopup { get { return Object.FindObjectOfType<PackagePopupRootView>(); } }
-
         static PackagePopupView Package(string id) { return PackagePopup.packagePopupViews.Single(v => v.rmProductID == id); }
 
-        // JOBS 15.1, 15.5 (package popup), 15.2/15.3 (issue 11): at boot the store holds the catalogue with prices. The
-        // package popup opened for a bundle shows only that package, with its price against the "origin" price. Its
-        // Purchase (and a currency pack's) is answered unpaid (payment declined) by the billing service: nothing is granted
-        // or recorded.
-        [Fact]
-        public void PackagePopupShowsOneBundleAndAnUnpaidPurchaseGrantsNothing()
+        /// From the quest selection, the user taps the menu bar's shop button; the shop shows once the internet check
+        /// (its modal) has passed.
+        internal static IAPShopUIView OpenShop()
         {
-            foreach (var id in new[] { "currency600", "currency1050", "currency2200", "allinonepackage", "allinonepackagedc",
-                "chapter1chapter2package", "chapter3package", "chapter4chapter5package", "earlybird1package", "earlybird2package" })
-                Assert.NotNull(IAPHelper.GetProduct("dorvivex.thephantomoftheopera." + id));
-            var popup = PackagePopup;
-            var bundle = Package(Chapter12);
+            ToQuestSelection();
+            Tap(MenuBar + "RightButtonGroup/ButtonShop");
+            Assert.True(RunUntil(() => Shop.uiContainer.activeSelf, 2f), "shop did not open");
+            Assert.False(Object.FindObjectOfType<BaseModalPopupUIView>().uiContainer.activeSelf);
+            return Shop;
+        }
+
+        // JOBS 15.5, 14.9, 14.6, 15.1, 15.2, 15.3 (issue 11): the menu bar's shop opens after the internet check's modal has
+        // closed, with the currency packs' store prices and the ad reward; a package's tap opens the package popup with
+        // only that package, priced against its "origin" price. Its Purchase (and a currency pack's) is answered unpaid
+        // (payment declined) by the billing service: nothing is granted or recorded. Close closes the popup.
+        [Fact]
+        public void ShopOpensAfterTheInternetCheckAndAnUnpaidPurchaseGrantsNothing()
+        {
+            var checks = Record<ShowModalPopupCommand>();
+            var shop = OpenShop();
+            Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.LocalizedText_Local_InternetConnectionCheck), Assert.Single(checks).Description);
+            var price600 = Find<TextMeshProUGUI>(shop, Contents + "PanelCurrencyProducts/CurrencyProducts/currency600/ButtonPurchase/TextPrice").text;
+            Assert.Equal(IAPHelper.GetPriceText("dorvivex.thephantomoftheopera.currency600"), price600);
+            Assert.False(string.IsNullOrEmpty(price600));
+            var ads = new GameDataEditor.GDEProductReward_RepeatableData(GameDataEditor.GDEItemKeys.ProductReward_Repeatable_RepeatableRewardProduct_Ads).rewardVirtualMoney;
+            Assert.Equal("+ " + ads, Find<TextMeshProUGUI>(shop, Contents + "PanelFreeCharge/FreeCharge/ButtonAds/Reward/Text").text);
             var currency = EncryptedStorage.GetCurrency();
             var declined = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => { if (text.StartsWith("OnPurchaseFailed")) declined.Add(text); };
             Application.logMessageReceived += onLog;
 
-            Publish(new OpenPackagePopupCommand { PackageProductID = Chapter12 });
+            Tap(shop, Packages + "chapter1chapter2package/ButtonPurchase");
             Run(0.1f);
-            Assert.True(popup.uiContainer.activeSelf);
+            var bundle = Package(Chapter12);
+            Assert.True(PackagePopup.uiContainer.activeSelf);
+            Assert.Single(PackagePopup.packagePopupViews, v => v.gameObject.activeSelf);
             Assert.True(bundle.gameObject.activeSelf);
-            Assert.Single(popup.packagePopupViews, v => v.gameObject.activeSelf);
             Assert.Equal(IAPHelper.GetPriceText(Chapter12), bundle._priceText.text);
             Assert.Equal(IAPHelper.GetPriceText(Chapter12 + "origin"), bundle._originPriceText.text);
-            Assert.False(string.IsNullOrEmpty(bundle._priceText.text));
-
             Tap(bundle.purchaseButton.gameObject);
-            IAPHelper.BuyProduct("dorvivex.thephantomoftheopera.currency600");
+            Tap(PackagePopup.uiContainer.transform.Find("ButtonClose").gameObject);
+            Assert.False(PackagePopup.uiContainer.activeSelf);
+            Tap(shop, Contents + "PanelCurrencyProducts/CurrencyProducts/currency600/ButtonPurchase");
             Run(1f);
             Application.logMessageReceived -= onLog;
 
@@ -64,7 +77,6 @@ namespace Welravia.Tests
             Assert.All(declined, d => Assert.EndsWith("PaymentDeclined", d));
             Assert.Empty(_purchased);
             Assert.False(EncryptedStorage.IsNCRMPurchased(Chapter12));
-            Assert.False(EncryptedStorage.IsNCVMPurchased("Quest_4"));
             Assert.Equal(currency, EncryptedStorage.GetCurrency());
             Assert.True(bundle.purchaseButton.interactable);
             Assert.False(bundle.purchasedImage.gameObject.activeSelf);
@@ -90,39 +102,36 @@ namespace Welravia.Tests
             Assert.Equal(new[] { succeeded }, popups);
         }
 
-        // JOBS 15.6: the promotion banner opens with the all-in-one countdown (24 h from its first showing), a tap opens the
-        // shop, and it closes once all-in-one is bought; once the window has passed the banner button hides.
+        // JOBS 15.6, 15.5: the quest selection opens the promotion banner with the all-in-one countdown (24 h from its first
+        // showing); the shop then offers the discounted all-in-one package; a tap on the banner opens the shop, and the
+        // banner closes once all-in-one is bought; once the window has passed the banner button hides.
         [Fact]
         public void PromotionBannerCountsDownOpensTheShopAndClosesForAllInOne()
         {
-            var banner = UI.Build<PromotionUIView>("PromotionUI", "Root/ButtonBanner", "Root/PromotionTimeRemaining/Text");
-            Run(0.1f);
-            int shop = 0;
-            uFrameKernel.EventAggregator.GetEvent<OpenIAPShopCommand>().Subscribe(_ => shop++);
-            var button = UI.Find<Button>(banner, "Root/ButtonBanner");
+            ToQuestSelection();
+            var banner = Object.FindObjectOfType<PromotionUIView>();
+            Assert.True(RunUntil(() => banner.uiContainer.activeSelf, 1f), "no promotion banner");
+            Assert.Matches("Remaining 2[34]:[0-5][0-9]:[0-5][0-9]$", Find<TextMeshProUGUI>(banner, "Root/PromotionTimeRemaining/Text").text);
 
-            Publish(new OpenPromotionUICommand());
-            Run(0.1f);
-            Assert.True(banner.uiContainer.activeSelf);
-            Assert.Matches("Remaining 2[34]:[0-5][0-9]:[0-5][0-9]$", UI.Find<TextMeshProUGUI>(banner, "Root/PromotionTimeRemaining/Text").text);
-            button.onClick.Invoke();
-            Assert.Equal(1, shop);
+            Tap(banner, "Root/ButtonBanner");
+            Assert.True(RunUntil(() => Shop.uiContainer.activeSelf, 2f), "shop did not open");
+            Assert.True(Find<Transform>(Shop, Packages + "allinonepackagedc").gameObject.activeSelf);
             Publish(new PurchasedNCRMProductEvent { RMProductID = "dorvivex.thephantomoftheopera.allinonepackagedc" });
             Assert.False(banner.uiContainer.activeSelf);
 
             EncryptedStorage.SetDateTime("Key_AllInOnePromotionStartDate", System.DateTime.Now - System.TimeSpan.FromHours(25));
             Publish(new OpenPromotionUICommand());
             Run(0.1f);
-            Assert.False(button.gameObject.activeSelf);
+            Assert.False(Find<Transform>(banner, "Root/ButtonBanner").gameObject.activeSelf);
         }
 
         // JOBS 15.3: a bundle granted through PurchasedProduct (the patch path) records the bundle, unlocks its chapters'
-        // quests and illustration (not the next chapter's), and the open package shows "purchase completed" with its button
-        // disabled.
+        // quests and illustration (not the next chapter's), and the shop and its open package popup show it purchased.
         [Fact]
         public void GrantedBundleUnlocksItsChaptersAndMarksThePackagePurchased()
         {
-            Publish(new OpenPackagePopupCommand { PackageProductID = Chapter12 });
+            var shop = OpenShop();
+            Tap(shop, Packages + "chapter1chapter2package/ButtonPurchase");
             Run(0.1f);
 
             IAPHelper.PurchasedProduct(Chapter12);
@@ -134,6 +143,8 @@ namespace Welravia.Tests
             Assert.False(EncryptedStorage.IsNCVMPurchased("Quest_23"));
             Assert.False(Package(Chapter12).purchaseButton.interactable);
             Assert.True(Package(Chapter12).purchasedImage.gameObject.activeSelf);
+            Assert.True(Find<Transform>(shop, Packages + "chapter1chapter2package/PurchaseCompleted").gameObject.activeSelf);
+            Assert.False(Find<Button>(shop, Packages + "chapter1chapter2package/ButtonPurchase").interactable);
         }
     }
 }

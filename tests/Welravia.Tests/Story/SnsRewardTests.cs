@@ -5,23 +5,23 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class SnsRewardTests : GameTest
+    public class SnsRewardTests : ScreenTest
     {
-        // JOBS 15.7: the scene's SNS popup opens on its command (the shop's SNS button) and shows each reward; "Get" opens
-        // the page and grants the GDE reward once (the button turns to "got"; a second tap grants nothing); a reward got
+        // JOBS 15.7: the shop's SNS button opens the SNS popup (after its internet check), which shows each reward; "Get"
+        // opens the page and grants the GDE reward once (the button turns to "got"; a second tap grants nothing); a reward got
         // elsewhere shows as got after EncryptedStorageRefreshedEvent; "close" closes the popup.
         [Fact]
         public void EachSocialRewardIsGrantedOnceAndShownAsGot()
         {
-            PlayToMainMenu();
+            var shop = ShopTests.OpenShop();
             var view = Object.FindObjectOfType<SNSRewardPopupUIView>();
             System.Func<string, string, Transform> part = (i, p) => view.uiContainer.transform.Find("PanelBackground/RewardGridGroup/" + i + "/ButtonGet" + p);
             var reward = new GameDataEditor.GDEProductReward_NonRepeatableData("NonRepeatableRewardProduct_Reward_FacebookLike").rewardVirtualMoney;
             Assert.True(reward > 0);
             var currency = EncryptedStorage.GetCurrency();
 
-            Publish(new OpenSNSRewardPopupCommand());
-            Assert.True(view.uiContainer.activeSelf);
+            Tap(shop, "Root/Contents/PanelFreeCharge/FreeCharge/ButtonSNS");
+            Assert.True(RunUntil(() => view.uiContainer.activeSelf, 1f), "no SNS popup");
             Assert.Equal("+ " + reward, part("Facebook", "/Reward/Text").GetComponent<TextMeshProUGUI>().text);
             Assert.False(part("Facebook", "/Got").gameObject.activeSelf);
 
