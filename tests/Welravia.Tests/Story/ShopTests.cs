@@ -12,6 +12,7 @@ namespace Welravia.Tests
     public class ShopTests : ScreenTest
     {
         const string Chapter12 = "dorvivex.thephantomoftheopera.chapter1chapter2package";
+        const string AllInOneDC = "dorvivex.thephantomoftheopera.allinonepackagedc";
         const string Contents = "Root/Contents/";
         const string Packages = Contents + "PanelPackageProducts/ScrollRect/Viewport/Content/";
 
@@ -103,8 +104,9 @@ namespace Welravia.Tests
         }
 
         // JOBS 15.6, 15.5: the quest selection opens the promotion banner with the all-in-one countdown (24 h from its first
-        // showing); the shop then offers the discounted all-in-one package; a tap on the banner opens the shop, and the
-        // banner closes once all-in-one is bought; once the window has passed the banner button hides.
+        // showing); a tap on the banner opens the shop, whose discounted all-in-one package opens with the same countdown;
+        // once it is bought the banner closes and the package's countdown stops; once the window has passed the banner
+        // button hides.
         [Fact]
         public void PromotionBannerCountsDownOpensTheShopAndClosesForAllInOne()
         {
@@ -115,9 +117,16 @@ namespace Welravia.Tests
 
             Tap(banner, "Root/ButtonBanner");
             Assert.True(RunUntil(() => Shop.uiContainer.activeSelf, 2f), "shop did not open");
-            Assert.True(Find<Transform>(Shop, Packages + "allinonepackagedc").gameObject.activeSelf);
-            Publish(new PurchasedNCRMProductEvent { RMProductID = "dorvivex.thephantomoftheopera.allinonepackagedc" });
+            Tap(Shop, Packages + "allinonepackagedc/ButtonPurchase");
+            Run(0.1f);
+            var discounted = Package(AllInOneDC);
+            var remaining = discounted.uiContainer.transform.Find("PromotionTimeRemaining");
+            Assert.Matches("Remaining 2[34]:[0-5][0-9]:[0-5][0-9]$", remaining.Find("Text").GetComponent<TextMeshProUGUI>().text);
+            Assert.True(discounted.purchaseButton.interactable);
+            Publish(new PurchasedNCRMProductEvent { RMProductID = AllInOneDC });
             Assert.False(banner.uiContainer.activeSelf);
+            Assert.False(remaining.gameObject.activeSelf);
+            Assert.False(discounted.purchaseButton.interactable);
 
             EncryptedStorage.SetDateTime("Key_AllInOnePromotionStartDate", System.DateTime.Now - System.TimeSpan.FromHours(25));
             Publish(new OpenPromotionUICommand());
