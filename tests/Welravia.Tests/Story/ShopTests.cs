@@ -41,7 +41,7 @@ namespace Welravia.Tests
         // JOBS 15.5, 14.9, 14.6, 15.1, 15.2, 15.3 (issue 11): the menu bar's shop opens after the internet check's modal has
         // closed, with the currency packs' store prices and the ad reward; a package's tap opens the package popup with
         // only that package, priced against its "origin" price. Its Purchase (and a currency pack's) is answered unpaid
-        // (payment declined) by the billing service: nothing is granted or recorded. Close closes the popup.
+        // (payment declined) by the billing service: nothing is granted or recorded. Close closes the popup, then the shop.
         [Fact]
         public void ShopOpensAfterTheInternetCheckAndAnUnpaidPurchaseGrantsNothing()
         {
@@ -81,6 +81,8 @@ namespace Welravia.Tests
             Assert.Equal(currency, EncryptedStorage.GetCurrency());
             Assert.True(bundle.purchaseButton.interactable);
             Assert.False(bundle.purchasedImage.gameObject.activeSelf);
+            Tap(shop, "ButtonClose");
+            Assert.False(shop.uiContainer.activeSelf);
         }
 
         // JOBS 15.4: restoring purchases does nothing off Apple platforms; on iOS the store's restore runs and its success
