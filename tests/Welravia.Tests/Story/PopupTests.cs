@@ -9,47 +9,6 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Builds a UI view as its prefab holds it: an inactive object with its "UIContainer" and the children the view finds
-    /// by path (a path ending in "Btn..."/"Button..." gets a Button, "Text..."/".../Text" a TextMeshProUGUI, "Img..."/"Image..."
-    /// an Image), then the view, then activates it (Awake runs).
-    static class UI
-    {
-        public static T Build<T>(string name, params string[] paths) where T : BaseUIView { return Build<T>(name, null, paths); }
-
-        /// As Build, with an Animator on the view (the view takes it in Awake).
-        public static T Build<T>(string name, bool animator, params string[] paths) where T : BaseUIView
-        {
-            return Build<T>(name, animator ? (System.Action<GameObject>)(c => c.transform.parent.gameObject.AddComponent<Animator>()) : null, paths);
-        }
-
-        /// As Build; arrange gets the container to add the other components the prefab holds before the view wakes.
-        public static T Build<T>(string name, System.Action<GameObject> arrange, params string[] paths) where T : BaseUIView
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            var container = Host.Scenes.Child(go, "UIContainer");
-            foreach (var path in paths)
-            {
-                var leaf = path.Substring(path.LastIndexOf('/') + 1);
-                if (leaf.StartsWith("Btn") || leaf.StartsWith("Button")) Host.Scenes.Child<Button>(container, path);
-                else if (leaf.StartsWith("Text")) Host.Scenes.Child<TextMeshProUGUI>(container, path);
-                else if (leaf.StartsWith("Img") || leaf.StartsWith("Image")) Host.Scenes.Child<Image>(container, path);
-                else Host.Scenes.Child(container, path);
-            }
-            container.SetActive(false);
-            if (arrange != null) arrange(container);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            go.SetActive(true);
-            return view;
-        }
-
-        public static T Find<T>(BaseUIView view, string path) where T : Component
-        {
-            return view.uiContainer.transform.Find(path).GetComponent<T>();
-        }
-    }
-
     public class PopupTests : GameTest
     {
         static BaseModalPopupUIView Modal { get { return Object.FindObjectOfType<BaseModalPopupUIView>(); } }
@@ -129,12 +88,14 @@ namespace Welravia.Tests
             QuestLog.SetQuestState("Quest_1", QuestState.Active);
             QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
-            DialogueLua.SetVariable("CurChapter", 1);
+            var chapter = DialogueManager.MasterDatabase.GetItem("Quest_1").LookupInt("Chapter");
+            DialogueLua.SetVariable("CurChapter", chapter);
             var starts = Record<StartQuestCommand>();
             TapToStart();
             const string menu = "MainMenuScene/Canvas/";
-            TapUntil(menu + "ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_1/UIContainer", menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer");
-            TapUntil(menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer", menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
+            var quest = menu + "QuestSelectionScreen_" + chapter + "/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer";
+            TapUntil(menu + "ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_" + chapter + "/UIContainer", quest);
+            TapUntil(quest, menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
 
             Tap(menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
             Assert.True(Modal.uiContainer.activeSelf);
