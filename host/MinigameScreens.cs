@@ -173,10 +173,12 @@ namespace Host
 
         // ---------------- helpers ----------------
         /// One setting per minigame number, 1 to the highest number the data starts with the sequencer command (in the
-        /// dialogue database's sequences and the levels' GDE LevelObjectSetting actions); at least #1.
+        /// sequences of the dialogue databases, the master one and each chapter's, and the levels' GDE LevelObjectSetting
+        /// actions); at least #1.
         static object[] Each(string command, Func<int, object> setting)
         {
-            var sequences = DialogueManager.MasterDatabase.conversations.SelectMany(c => c.dialogueEntries).Select(e => e.Sequence).ToList();
+            var sequences = DSManager.dialogueConversationDatabases.Concat(new[] { DialogueManager.MasterDatabase })
+                .SelectMany(d => d.conversations).SelectMany(c => c.dialogueEntries).Select(e => e.Sequence).ToList();
             List<string> keys;
             if (GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelObjectSetting", out keys))
                 sequences.AddRange(keys.Select(k => new GameDataEditor.GDELevelObjectSettingData(k).action));
