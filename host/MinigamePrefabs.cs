@@ -2,6 +2,7 @@
 // (MinigameUIView.SetRunawayMinigame looks for them among the character's children), on the bodies of the characters
 // it names (every body type the GDE ObjectStatusData rows give them), and the minigame zones of the level scenes.
 using System.Collections.Generic;
+using Assets.UltimateIsometricToolkit.Scripts.Core;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using GameDataEditor;
@@ -54,33 +55,33 @@ namespace Host
         }
 
         /// The zones of the level's minigames under Field/Minigames (PublishMinigameCommand on a trigger box) and the spots
-        /// the level's data places their characters at (Field/Positions): in Hall1910 the Phantom, who starts run-away
-        /// #1, Erik's start and the goal the player reaches to win it (a success, then the finish that ends it), and the
-        /// characters who start the minigame screens.
+        /// the level's data places their characters at (Field/Positions), clear of the level's other objects: in Hall1910
+        /// the Phantom, who starts run-away #1, Erik's start and the goal the player reaches to win it (a success, then
+        /// the finish that ends it), and the characters who start the minigame screens.
         public static void AddZones(GameObject field, string levelName)
         {
             if (levelName != "Hall1910") return;
-            Position(field, "Minigame_Phantom", new Vector3(4f, 0f, 0f));
-            Position(field, "Minigame_Erik", new Vector3(6f, 0f, 6f));
-            Position(field, "Minigame_Angel", new Vector3(-3f, 0f, -3f));       // who start the minigame screens
-            Position(field, "Minigame_Meg", new Vector3(-1f, 0f, -5f));
-            Position(field, "Minigame_Giry", new Vector3(-5f, 0f, -1f));
-            Position(field, "Minigame_Carlotta", new Vector3(-5f, 0f, -5f));
-            Position(field, "Minigame_Buquet", new Vector3(-3f, 0f, -7f));
-            Zone(field, "RunawayGoal_1", new Vector2(-4f, 1f), MinigameResult.Success, MinigameResult.Finish);
+            Position(field, "Minigame_Phantom", new Vector3(6f, 0f, 0f));
+            Position(field, "Minigame_Erik", new Vector3(9f, 0f, 0f));
+            Zone(field, "RunawayGoal_1", new Vector3(0f, 0f, 7f), MinigameResult.Success, MinigameResult.Finish);
+            Position(field, "Minigame_Angel", new Vector3(-6f, 0f, 0f));
+            Position(field, "Minigame_Meg", new Vector3(0f, 0f, -6f));
+            Position(field, "Minigame_Giry", new Vector3(-6f, 0f, -6f));
+            Position(field, "Minigame_Carlotta", new Vector3(6f, 0f, -6f));
+            Position(field, "Minigame_Buquet", new Vector3(-7f, 0f, 7f));
         }
 
         static void Position(GameObject field, string name, Vector3 isoPosition)
         {
-            Scenes.Child<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>(field, "Positions/" + name).Position = isoPosition;
+            Scenes.Child<IsoTransform>(field, "Positions/" + name).Position = isoPosition;
         }
 
-        static void Zone(GameObject field, string name, Vector2 position, params MinigameResult[] results)
+        static void Zone(GameObject field, string name, Vector3 isoPosition, params MinigameResult[] results)
         {
             var zone = Scenes.Child<BoxCollider2D>(field, "Minigames/" + name);
             zone.isTrigger = true;
             zone.size = new Vector2(1.5f, 1.5f);
-            zone.transform.localPosition = position;
+            zone.gameObject.AddComponent<IsoTransform>().Position = isoPosition;
             foreach (var result in results) zone.gameObject.AddComponent<PublishMinigameCommand>().result = result;
         }
     }

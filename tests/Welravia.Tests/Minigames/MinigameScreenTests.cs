@@ -11,21 +11,13 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class MinigameScreenTests : GameTest
+    public class MinigameScreenTests : MinigameLevel
     {
-
-        /// A new game, played to Hall1910.
-        void EnterHall1910()
-        {
-            PlayToMainMenu();
-            TapToStart();
-            MinigamePlay.InHall1910(() => GameManager);
-        }
 
         /// The user talks to the character who starts the minigame.
         void StartWith(string character)
         {
-            MinigamePlay.TalkTo(character);
+            TalkTo(character);
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
             Engine.RunFrames(2);
         }
@@ -34,7 +26,7 @@ namespace Welravia.Tests
         void EndTheTalk()
         {
             Assert.Equal(GameStatus.Event, GameManager.GameStatus);
-            MinigamePlay.TalkToTheEnd();
+            TalkToTheEnd();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f), "back to normal");
         }
 
@@ -54,7 +46,6 @@ namespace Welravia.Tests
         [Fact]
         public void TapMinigameMovesTheButtonThroughItsPositionsThenFinishesAndRestoresTheStatus()
         {
-            EnterHall1910();
             var ui = Screen<TouchMinigameUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
@@ -97,7 +88,6 @@ namespace Welravia.Tests
         [Fact]
         public void SwipeMinigameFillsTheGaugeOnlyForTheRightQuickSwipeThenMovesOnAndFinishes()
         {
-            EnterHall1910();
             var ui = Screen<QTESwipeUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
@@ -139,7 +129,6 @@ namespace Welravia.Tests
         [Fact]
         public void SecretDoorPlaysTheSequenceReplaysItAfterAMistakeAndFinishesWhenRepeated()
         {
-            EnterHall1910();
             var ui = Screen<SecretDoorMinigameUIView>();
             var finishes = Record<FinishMinigameCommand>();
             var messages = Record<MinigameMessageCommand>();
@@ -182,7 +171,6 @@ namespace Welravia.Tests
         [Fact]
         public void GenerateFxToTargetAttachesTrackedFxAndRefusesAOneShotWithoutALooper()
         {
-            WorldLevel.Load();
             DialogueManager.PlaySequence("GenerateFxToTarget(Aura, Fx_Loop, Character, Player, true, 0)");
             DialogueManager.PlaySequence("GenerateFxToTarget(Burst, Fx_Once, Character, Player, false, 1.5)");
             DialogueManager.PlaySequence("GenerateFxToTarget(Bad, Fx_OnceNoLooper, Character, Player, true, 1)");
@@ -205,7 +193,6 @@ namespace Welravia.Tests
         [Fact]
         public void ReadLetterRevealsTouchedKeywordsFailsOnAMissedBarRetriesSlowerAndFinishesWithTheFullText()
         {
-            EnterHall1910();
             var ui = Screen<ReadLetterMinigameUIView>();
             var letter = ui.Find("PnlLetter");
             var game = letter.Find("PnlGame");
@@ -270,7 +257,6 @@ namespace Welravia.Tests
         [Fact]
         public void StoryTellerSnapsCardsDroppedInOrderResetsAfterAWrongSlotAndFinishesWhenAllArePlaced()
         {
-            EnterHall1910();
             var view = Object.FindObjectOfType<StoryTellerMinigameUIView>();
             var ui = view.uiContainer.transform;
             var finishes = Record<FinishMinigameCommand>();

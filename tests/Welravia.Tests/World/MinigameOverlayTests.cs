@@ -4,16 +4,13 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class MinigameOverlayTests : GameTest
+    public class MinigameOverlayTests : MinigameLevel
     {
         // JOBS 19.1: the run-away the Phantom starts in a new game shows its timer, which blinks from 10 s and times out
         // into the fail fade; the goal zone still ends the minigame afterwards.
         [Fact]
         public void TheRunawayTimerCountsDownBlinksAndTimesOutIntoTheFailFade()
         {
-            PlayToMainMenu();
-            TapToStart();
-            MinigamePlay.InHall1910(() => GameManager);
             var ui = Object.FindObjectOfType<MinigameUIView>().transform;
             var time = ui.Find("TimerPanel/PnlTimer/Time").GetComponent<TextMeshProUGUI>();
             var blink = time.GetComponent<Animator>();
@@ -21,7 +18,7 @@ namespace Welravia.Tests
             var overs = Record<MinigameOverEvent>();
             var finishes = Record<FinishMinigameCommand>();
 
-            MinigamePlay.TalkTo("Phantom");
+            TalkTo("Phantom");
             Assert.True(RunUntil(() => time.text == "0:30", 5f), "timer shown");
             Assert.True(ui.Find("TimerPanel").gameObject.activeInHierarchy);
             Assert.False(blink.GetBool("Blink"));
@@ -37,9 +34,9 @@ namespace Welravia.Tests
             Assert.False(fade.uiColorFilterFull_active);
             Assert.Equal(GameStatus.Minigame, GameManager.GameStatus);
 
-            MinigamePlay.WalkTo(GameObject.Find("_GameSceneRoot/Field/Minigames/RunawayGoal_1").transform.position);
+            WalkTo(Iso(Field("Minigames/RunawayGoal_1")));
             Assert.Single(finishes);
-            MinigamePlay.TalkToTheEnd();
+            TalkToTheEnd();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f), "back to normal");
         }
     }
