@@ -11,9 +11,11 @@ using Xunit;
 
 namespace Welravia.Tests
 {
+    /// Each minigame screen played as the user plays it: in a new game's Hall1910, the character the level's data places
+    /// for it is talked to (Angel QTETap(2), Meg QTESwipe(1), Giry SecretDoorMinigame(1), Carlotta LetterMinigame(1),
+    /// Buquet StoryTellerMinigame(1)), the screen gets taps, swipes, touches and drags, then the dialogue is continued.
     public class MinigameScreenTests : MinigameLevel
     {
-
         /// The user talks to the character who starts the minigame.
         void StartWith(string character)
         {
@@ -29,8 +31,6 @@ namespace Welravia.Tests
             TalkToTheEnd();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f), "back to normal");
         }
-
-        static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
 
         static Transform Screen<T>() where T : BaseUIView { return Object.FindObjectOfType<T>().uiContainer.transform; }
 
