@@ -16,10 +16,11 @@ namespace Welravia.Tests
         /// The gallery as the game holds it (bound at boot; its items loaded by the intro's data load).
         static IllustGalleryUIView Gallery() { return Object.FindObjectOfType<IllustGalleryUIView>(); }
 
-        /// From the menu bar (the Level illustrations), then the type toggle of the asked type.
+        /// From the menu bar (the Level illustrations) in chapter 1, then the type toggle of the asked type.
         static IllustGalleryUIView OpenGallery(string typeToggle)
         {
             var view = OpenFromMenuBar<IllustGalleryUIView>("LeftButtonGroup/ButtonIllustGallery");
+            DialogueLua.SetVariable("CurChapter", 1);                 // Illust_1's condition holds
             if (typeToggle != "ToggleLevel") Tap(view, "Center/IllustTypeToggle/" + typeToggle);
             return view;
         }
@@ -117,13 +118,13 @@ namespace Welravia.Tests
 
             Click(view, "Center/IllustList/Item0");
             Assert.Contains("200", Assert.Single(modals).Footer1);
-            modals[0].Button1Callback.Invoke();                        // Confirm
+            TapModalButton(1);                                        // Confirm
             Assert.Equal(PredefinedPopupType.ShortageOfCurrency, Assert.Single(popups).PredefinedPopupType);
             Assert.False(Item(view, "Illust_1").GDEIllustData.isUnlocked);
 
             EncryptedStorage.IncreaseCurrency(100);
             Click(view, "Center/IllustList/Item0");
-            modals.Last().Button1Callback.Invoke();                   // (modals[1]: the shortage popup the modal popup shows)
+            TapModalButton(1);
             Assert.Equal(50, EncryptedStorage.GetCurrency());
             Assert.True(EncryptedStorage.IsNCVMPurchased("Illust_1"));
             Assert.True(Item(view, "Illust_1").IsPurchased);
@@ -135,10 +136,7 @@ namespace Welravia.Tests
         [Fact]
         public void LockedItemsExplainHowToGetThem()
         {
-            ToQuestSelection();
-            DialogueLua.SetVariable("CurChapter", 0);
-            Tap(MenuBar + "LeftButtonGroup/ButtonIllustGallery");
-            var view = Gallery();
+            var view = OpenFromMenuBar<IllustGalleryUIView>("LeftButtonGroup/ButtonIllustGallery");
             var modals = Record<ShowModalPopupCommand>();
             Click(view, "Center/IllustTypeToggle/ToggleStory");
             Click(view, "Center/ButtonRight");                        // Illust_4 (Ending)
