@@ -20,6 +20,8 @@ namespace Host
                 {
                     { "Positions/Pos_Erik", new Vector3(3, 0, 3) },
                     { "Positions/Pos_Music_Box", new Vector3(-3, 0, 3) },
+                    { "Positions/Pos_Raoul", new Vector3(0, 0, 6) },          // the story's NPCs (h17)
+                    { "Positions/Pos_Daroga", new Vector3(6, 0, -3) },
                     { "EventTiles/Tile_FoyerStairs", new Vector3(3, 0, -3) },
                     { "Portals/Portal_X_Front1910", new Vector3(-3, 0, -3) },
                 }
