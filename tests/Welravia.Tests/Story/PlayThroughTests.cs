@@ -1,6 +1,5 @@
 using System.Linq;
 using Host;
-using HedgehogTeam.EasyTouch;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
@@ -91,6 +90,7 @@ namespace Welravia.Tests
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_63"));
             var close = Object.FindObjectOfType<EndingView>().transform.Find("ButtonClose").gameObject;
             Assert.True(RunUntil(() => close.activeInHierarchy, 120f), "the ending showed no close button");
+            Assert.Equal(1, new GameDataEditor.GDEUserInfo_DeletableData(GameDataEditor.GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);
             Tap(close);
             Assert.True(RunUntil(Boot.IsMainMenuReached, 20f), "not back in the main menu");
         }
@@ -108,7 +108,7 @@ namespace Welravia.Tests
 
         static GameObject Field(string path)
         {
-            var go = GameObject.Find("_GameSceneRoot/Field/" + path);
+            var go = WorldLevel.Field(path);
             Assert.True(go != null, path + " is not in the level");
             return go;
         }
@@ -126,11 +126,8 @@ namespace Welravia.Tests
         /// The user taps the ground at the object (the touch input) and the player walks there.
         static void WalkTo(GameObject target)
         {
-            var player = MMTools.GetObject(ObjectType.Character, "Player");
-            var agent = player.GetComponent<PolyNav.PolyNavAgent>();
-            var g = new Gesture { position = Camera.main.WorldToScreenPoint(target.transform.position) };
-            EasyTouch.RaiseTouchDown(g);
-            EasyTouch.RaiseTouchUp(g);
+            WorldLevel.TapGround(target.transform.position);
+            var agent = WorldLevel.Player.GetComponent<PolyNav.PolyNavAgent>();
             Assert.True(RunUntil(() => !agent.hasPath, 20f), "the player did not arrive at " + target.name);
             Run(0.2f);
         }
@@ -143,7 +140,7 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 3f), npc.name + "'s conversation did not start");
         }
 
-        /// Taps each line's continue button (and the first response offered) until the conversation ends.
+        /// Taps each line's continue button, as the user does, until the conversation ends.
         static bool TapThroughConversation()
         {
             var ui = Object.FindObjectOfType<MMDialogueUI>();

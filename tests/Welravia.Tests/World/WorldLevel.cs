@@ -35,10 +35,10 @@ namespace Welravia.Tests
         public static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
 
         /// The level's object at the path under _GameSceneRoot/Field ("Characters/Erik", "Portals/...").
-        protected static GameObject Field(string path) { return GameObject.Find("_GameSceneRoot/Field/" + path); }
+        internal static GameObject Field(string path) { return GameObject.Find("_GameSceneRoot/Field/" + path); }
 
         /// The user taps the ground at the Unity point (EasyTouch's touch down and up at its screen point).
-        protected static void TapGround(Vector2 world, bool overUI = false)
+        internal static void TapGround(Vector2 world, bool overUI = false)
         {
             var g = new Gesture { position = Camera.main.WorldToScreenPoint(new Vector3(world.x, world.y, 0)) };
             EasyTouch.RaiseTouchDown(g);
