@@ -18,10 +18,10 @@ namespace Host
         {
             { "Hall1910", new Dictionary<string, Vector3>
                 {
-                    { "Positions/Pos_Erik", new Vector3(3, 0, 3) },
-                    { "Positions/Pos_Music_Box", new Vector3(-3, 0, 3) },
-                    { "Positions/Pos_Raoul", new Vector3(0, 0, 6) },          // the story's NPCs (h17)
-                    { "Positions/Pos_Daroga", new Vector3(6, 0, -3) },
+                    { "Positions/Position_Erik", new Vector3(3, 0, 3) },
+                    { "Positions/Position_Raoul", new Vector3(5, 0, 5) },
+                    { "Positions/Position_Daroga", new Vector3(-5, 0, 5) },
+                    { "Positions/Position_Music_Box", new Vector3(-3, 0, 3) },
                     { "EventTiles/Tile_FoyerStairs", new Vector3(3, 0, -3) },
                     { "Portals/Portal_X_Front1910", new Vector3(-3, 0, -3) },
                 }

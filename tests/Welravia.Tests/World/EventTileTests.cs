@@ -1,3 +1,4 @@
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +10,19 @@ namespace Welravia.Tests
         [Fact]
         public void SteppingOnATileWithAValidEventStartsItAtOnceButOnlyInNormalStatus()
         {
-            // The level's tile Tile_FoyerStairs (Quest/Tile_FoyerStairs in the dialogue database) at (3, 0, -3).
+            // The level's tile Tile_FoyerStairs at (3, 0, -3) offers Quest_1_2 (Quest/Tile_FoyerStairs) once Quest_1_1,
+            // talking to Erik, is done.
             var onTile = new Vector3(3, 0, -3);
             var started = Record<StartEventCommand>();
-            // The tile's entry Quest_1_2 is offered once Quest_1's first entry is done.
-            PixelCrushers.DialogueSystem.DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
-            new EventDetailInfo("Quest_1_1").SetEventEntryState(1, PixelCrushers.DialogueSystem.QuestState.Success, true);
-            Publish(new RefreshQuestCommand { Argument = new EventDetailInfo("Quest_1") });
+            WalkTo(onTile);
+            Assert.Empty(started);                                    // no valid event yet
+
+            WalkTo(new Vector3(3, 0, 3));
+            Tap(Field("Characters/Erik/TriggerIcon/ButtonTriggerIcon"));
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 2f), "Erik does not talk");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f));
+            started.Clear();
 
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Minigame });   // the player still walks
             WalkTo(onTile);

@@ -37,7 +37,7 @@ namespace Welravia.Tests
             });
             Tap(Icon.GetComponentInChildren<Button>().gameObject);
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 2f));
-            Assert.Equal("Quest/Erik", started);                   // a new game: Erik offers Quest_1
+            Assert.Equal("Quest/Erik", started);                   // he offers Quest_1_1
             DialogueManager.StopConversation();
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 3f));
 

@@ -75,14 +75,13 @@ namespace Welravia.Tests
         {
             int changed = 0;
             uFrameKernel.EventAggregator.GetEvent<PlayerCharacterChangedEvent>().Subscribe(_ => changed++);
-            var raoul = MMTools.CreateObject(ObjectType.Character, "Raoul", new Vector3(3, 0, 1), false, ObjectDirection.LeftDown);
-            Engine.Tick(1f / 30);
+            var raoul = Field("Characters/Raoul");                  // placed by the level's data at Position_Raoul
             var playerIso = player.GetComponent<BaseCharacterView>().isoTransform.Position;
 
             Publish(new SetPlayerCharacterCommand { PlayerCharacter = PlayableCharacter.Raoul });
             Assert.Equal("Raoul", DialogueLua.GetActorField("Player", "PlayerCharacter").AsString);
             Assert.Equal(1, changed);
-            Assert.Equal(new Vector3(3, 0, 1), player.GetComponent<BaseCharacterView>().isoTransform.Position);
+            Assert.Equal(new Vector3(5, 0, 5), player.GetComponent<BaseCharacterView>().isoTransform.Position);
             Assert.Equal(playerIso, raoul.GetComponent<BaseCharacterView>().isoTransform.Position);
             Assert.Equal("Raoul", player.GetComponent<BasePlayerView>().BasePlayer.NameInGame);
         }
@@ -129,7 +128,7 @@ namespace Welravia.Tests
         [Fact]
         public void AtLevelEndTheCharactersGoBackToThePoolAndLeaveTheCollection()
         {
-            var raoul = MMTools.CreateObject(ObjectType.Character, "Raoul", new Vector3(3, 0, 1), false, ObjectDirection.LeftDown);
+            var raoul = Field("Characters/Raoul");
             var characters = GameManager.CharacterCollection;
             Assert.Contains(raoul, characters);
             Assert.Contains(player, characters);

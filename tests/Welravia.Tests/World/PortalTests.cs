@@ -16,11 +16,9 @@ namespace Welravia.Tests
             var portal = Field("Portals/Portal_X_Front1910");
             var sprite = portal.transform.Find("Sprite").gameObject;
             var nameUI = portal.transform.Find("NameUI").gameObject;
-            Assert.True(sprite.activeSelf && nameUI.activeSelf);      // the new game's chapter 1 unlocked it
+            Assert.False(sprite.activeSelf);                           // chapter 0: still locked
             Assert.Equal("To the Opera Front", nameUI.GetComponentInChildren<TextMeshProUGUI>(true).text);
 
-            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", false)");
-            Assert.False(sprite.activeSelf);
             var transitions = Record<SceneTransitionCommand>();
             WalkTo(atPortal);
             Assert.Empty(transitions);                                 // a locked portal does nothing

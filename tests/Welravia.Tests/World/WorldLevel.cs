@@ -8,8 +8,9 @@ namespace Welravia.Tests
 {
     /// A new game played as a user does: through the intro to the main menu, "tap to start", and on into the first
     /// level, Level_Hall1910, started by its level manager (GameStatus Normal). The player stands at the entrance (iso
-    /// origin); the level's data places Erik (while Quest_1 runs) at Pos_Erik (3, 0, 3) and the music box at Pos_Music_Box (-3, 0, 3); the
-    /// level holds the event tile Tile_FoyerStairs at (3, 0, -3) and the portal Portal_X_Front1910 at (-3, 0, -3).
+    /// origin); while a quest runs the level's data places Erik at Position_Erik (3, 0, 3) and Raoul at Position_Raoul
+    /// (5, 0, 5), and always the music box at Position_Music_Box (-3, 0, 3); the level holds the event tile
+    /// Tile_FoyerStairs at (3, 0, -3) and the portal Portal_X_Front1910 at (-3, 0, -3).
     public abstract class WorldLevel : GameTest
     {
         protected WorldLevel()
@@ -19,8 +20,7 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
         }
 
-        /// The level loaded straight from the intro by the game's scene transition, with no quest running (so the
-        /// level's data places no Erik), for the tests that place their own characters.
+        /// The level loaded straight from the intro by the game's scene transition, with no quest running.
         public static void Load()
         {
             Engine.RunSeconds(1f);                               // the intro's first second
