@@ -129,12 +129,11 @@ namespace Welravia.Tests
             QuestLog.SetQuestState("Quest_1", QuestState.Active);
             QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
-            DialogueLua.SetVariable("CurChapter", 1);
             var starts = Record<StartQuestCommand>();
             TapToStart();
             const string menu = "MainMenuScene/Canvas/";
-            TapUntil(menu + "ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_1/UIContainer", menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer");
-            TapUntil(menu + "QuestSelectionScreen_1/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer", menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
+            TapUntil(menu + "ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_0/UIContainer", menu + "QuestSelectionScreen_0/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer");
+            TapUntil(menu + "QuestSelectionScreen_0/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer", menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
 
             Tap(menu + "QuestSummaryPopupUI/UIContainer/ButtonStartOver");
             Assert.True(Modal.uiContainer.activeSelf);
