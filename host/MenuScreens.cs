@@ -45,8 +45,9 @@ namespace Host
             AddSoundActivators(canvas);
         }
 
-        /// The menu bar: its Doozy elements (shown/hidden, slid in/out: the hidden bar is switched off), the toggle button,
-        /// the screen buttons with their labels and "new" badges. It stays active (the view hides it by its canvas group).
+        /// The menu bar: its Doozy elements (shown/hidden, slid in/out), the toggle button, the screen buttons with their
+        /// labels and "new" badges. Its container stays active (the view keeps the bar's view model active and hides the bar
+        /// through its canvas group and show/hide element, which switches the hidden bar off).
         static void MenuBar(GameObject canvas)
         {
             const string bar = "GroupBottomUI/BottomMenuInOut/";
@@ -64,7 +65,8 @@ namespace Host
             container.SetActive(true);
         }
 
-        /// Settings: its buttons and texts, and the volume sliders wired to its setters; its mixer is the sound service's.
+        /// Settings: its buttons and texts, and the volume sliders wired to its setters; its mixer is the sound service's
+        /// (the kernel scene's GameSoundService loads the same asset).
         static void Settings(GameObject canvas)
         {
             const string contents = "PanelBackground/Contents/", left = contents + "Center/LeftGroupButton/";
@@ -76,7 +78,7 @@ namespace Host
                 contents + "Center/RightGroupButton/ButtonCredit:Button", contents + "Center/RightGroupButton/ButtonCredit/Text:TextMeshProUGUI",
                 contents + "SNS/ButtonFacebook:Button", contents + "SNS/ButtonNavercafe:Button", contents + "SNS/ButtonTwitter:Button",
                 contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button");
-            view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset the sound service holds too
+            view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset of the sound service
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider").onValueChanged.AddListener(view.SetVolumeBGM);
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider").onValueChanged.AddListener(view.SetVolumeSFX);
         }

@@ -21,7 +21,8 @@ namespace Welravia.Tests
             var hint = View<HintUIView>();
             var board = Find<UIElement>(hint, "HintBoardShowHide");
             var hintButton = UnityEngine.GameObject.Find(Hud + "ButtonHint").GetComponent<Button>();
-            var modals = Record<ShowModalPopupCommand>();
+            var modal = View<BaseModalPopupUIView>();
+            var use = Find<Button>(modal, "PnlPopupUI/BtnGroup/BtnButton1").gameObject;
             var currencyBars = Record<ShowCurrencyUICommand>();
             var popups = Record<ShowPredefinedPopupCommand>();
             var uses = Record<AnalyticsHintUseEvent>();
@@ -29,15 +30,19 @@ namespace Welravia.Tests
 
             EncryptedStorage.DecreaseCurrency(EncryptedStorage.GetCurrency());
             Tap(hintButton.gameObject);
-            Assert.Contains("30", modals.Single().Footer1);
+            Assert.True(modal.uiContainer.activeInHierarchy);
+            Assert.Contains("30", Find<TextMeshProUGUI>(modal, "PnlPopupUI/TextFooter1").text);
             Assert.Single(currencyBars);
-            modals.Single().Button1Callback();                          // "Use"
+            Tap(use);
             Assert.Equal(PredefinedPopupType.ShortageOfCurrency, popups.Single().PredefinedPopupType);
             Assert.False(board.gameObject.activeSelf);
+            Assert.True(modal.uiContainer.activeInHierarchy);                // the shortage popup
+            Tap(Find<Button>(modal, "PnlPopupUI/BtnGroup/BtnButton2").gameObject);
 
             EncryptedStorage.IncreaseCurrency(40);
+            Run(0.1f);
             Tap(hintButton.gameObject);
-            modals.Last().Button1Callback();
+            Tap(use);
             Assert.Equal(10, EncryptedStorage.GetCurrency());
             Assert.True(board.gameObject.activeSelf && board.isVisible);
             Assert.Equal("Erik waits in the foyer.", Find<TextMeshProUGUI>(hint, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").text);
@@ -45,6 +50,7 @@ namespace Welravia.Tests
             Assert.False(hintButton.interactable);
             Assert.Equal("Quest_1_1", uses.Single().EventID);
 
+            Run(0.1f);
             Tap(Hud + "ButtonPause");
             Assert.False(board.gameObject.activeSelf);
             Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
