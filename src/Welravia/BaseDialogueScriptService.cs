@@ -31,6 +31,7 @@ namespace Welravia
             Lua.RegisterFunction("IsLastCompletedChapterByStoryOrder", this, SymbolExtensions.GetMethodInfo(() => IsLastCompletedChapterByStoryOrder(0)));
             Lua.RegisterFunction("ShouldChapterChange", this, SymbolExtensions.GetMethodInfo(() => ShouldChapterChange()));
             Lua.RegisterFunction("SetObjectStatus", this, SymbolExtensions.GetMethodInfo(() => SetObjectStatus("", "", 0)));
+            Lua.RegisterFunction("SetEquip", this, SymbolExtensions.GetMethodInfo(() => SetEquip("", 0, false)));
             Lua.RegisterFunction("SetFellow", this, SymbolExtensions.GetMethodInfo(() => SetFellow("", false)));
             Lua.RegisterFunction("SetCharacterUnlocked", this, SymbolExtensions.GetMethodInfo(() => SetCharacterUnlocked("", false)));
             Lua.RegisterFunction("IsPlayerCharacter", this, SymbolExtensions.GetMethodInfo(() => IsPlayerCharacter("")));
@@ -65,6 +66,7 @@ namespace Welravia
             Lua.UnregisterFunction("IsLastCompletedChapterByStoryOrder");
             Lua.UnregisterFunction("ShouldChapterChange");
             Lua.UnregisterFunction("SetObjectStatus");
+            Lua.UnregisterFunction("SetEquip");
             Lua.UnregisterFunction("SetFellow");
             Lua.UnregisterFunction("IsPlayerCharacter");
             Lua.UnregisterFunction("SetCharacterUnlocked");
@@ -168,6 +170,16 @@ namespace Welravia
 
 			DialogueLua.SetActorField (characterName, "IsPlayer", isFellow);
     
+        }
+
+        /// <summary>
+        /// (Luaから使用) : キャラのアイテム装備設定
+        /// </summary>
+        public void SetEquip(string characterName, double itemIndex, bool isEquipped)
+        {
+            Debug.LogFormat("[SetEquip] characterName : {0}, itemIndex : {1}, isEquipped : {2}", characterName, itemIndex, isEquipped);
+
+            DialogueLua.SetActorField(characterName, "Item_" + (int)itemIndex, isEquipped);
         }
 
         /// <summary>

@@ -13,6 +13,11 @@ namespace Welravia
         public override void Setup()
         {
             base.Setup();
+            this.OnEvent<TrySequenceTriggerCommand>().Subscribe(this.TrySequenceTriggerCommandHandler);
+        }
+
+        public virtual void TrySequenceTriggerCommandHandler(TrySequenceTriggerCommand data)
+        {
         }
     }
 }

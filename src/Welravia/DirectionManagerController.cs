@@ -27,6 +27,11 @@ namespace Welravia
                 OnLoadGameDataCompleted();
             }).DisposeWith(ConversationManager.DirectionManager);
             
+            OnEvent<SaveDSDataEvent>().Where(a => a.State == EventState.Ready).Subscribe(_ =>
+            {
+                OnSaveGameDataReady();
+            }).DisposeWith(ConversationManager.DirectionManager);
+            
             OnEvent<RefreshDirectionCommand>().Subscribe(a =>
             {
                 ConversationManager.DirectionManager.ExecuteRefreshDirection(a.Argument);
@@ -90,6 +95,12 @@ namespace Welravia
                 directionManager.CurDirectionInfo = directionDetailInfo;
                 directionManager.CurDirectionInfo.SetEntryNum(0);
             }
+        }
+
+        private void OnSaveGameDataReady()
+        {
+            var curDirectionInfo = ConversationManager.DirectionManager.CurDirectionInfo;
+            DialogueLua.SetVariable("LastSavedDirectionFullName", curDirectionInfo == null ? string.Empty : curDirectionInfo.FullName);
         }
 
         private void OnLoadGameDataCompleted()

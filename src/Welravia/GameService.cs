@@ -168,6 +168,12 @@ namespace Welravia
             this.Publish(_cacheGameStatusChangedEvent);
         }
 
+        public override void RequestAdsCommandHandler(RequestAdsCommand data)
+        {
+            base.RequestAdsCommandHandler(data);
+            Ads.Advertising.ShowRewardedAd(data.CallbackOnSuccess, data.CallbackOnFail);
+        }
+
         void AddNormalStatusAction(EventDetailInfo eventDetailInfo, System.Action action)
         {
             var normalStatusActionInfo = new NormalStatusActionInfo();

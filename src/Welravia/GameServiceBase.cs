@@ -14,6 +14,7 @@ namespace Welravia
             OnEvent<AddActionToNormalStatusActionCommand>().Subscribe(AddActionToNormalStatusActionCommandHandler);
             OnEvent<GameStatusChangeCommand>().Subscribe(GameStatusChangeCommandHandler);
             OnEvent<GameStatusChangeToPrevStatusCommand>().Subscribe(GameStatusChangeToPrevStatusCommandHandler);
+            OnEvent<RequestAdsCommand>().Subscribe(RequestAdsCommandHandler);
         }
 
         public virtual void AddActionToMainMenuStatusActionCommandHandler(AddActionToMainMenuStatusActionCommand data)
@@ -32,6 +33,11 @@ namespace Welravia
         }
 
         public virtual void GameStatusChangeToPrevStatusCommandHandler(GameStatusChangeToPrevStatusCommand data)
+        {
+                
+        }
+
+        public virtual void RequestAdsCommandHandler(RequestAdsCommand data)
         {
                 
         }

@@ -69,6 +69,7 @@ namespace Welravia
             yield return null;
 
             this.Publish(new LoadAllDataCommand());
+            this.Publish(new GameStartEvent());
 
             yield return new WaitForSeconds(_timeHeadphoneDuration);
             _isShowingLogoFinished = true;

@@ -1,5 +1,6 @@
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using BehaviorDesigner.Runtime;
+using Host;
 using BehaviorDesigner.Runtime.Tasks;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -11,7 +12,9 @@ namespace Welravia.Tests
     /// Sequencer commands and tasks that act on a started level (Level_Hall1910, the player at its entrance).
     public class LevelScriptTests : GameTest
     {
-        public LevelScriptTests()
+        public LevelScriptTests() { EnterLevel(); }
+
+        static void EnterLevel()
         {
             Run(1f);   // the intro's first second
             Publish(new SceneTransitionCommand
@@ -21,6 +24,15 @@ namespace Welravia.Tests
             });
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level did not start");
         }
+
+        /// The game started again on the same device and the level entered again.
+        void Restart()
+        {
+            Boot.Start(DataDir);
+            EnterLevel();
+        }
+
+        static float PlayingTime { get { return DialogueLua.GetVariable("PlayingTime").AsFloat; } }
 
         static Sequencer Play(string sequence) { return DialogueManager.PlaySequence(sequence); }
 
@@ -113,6 +125,51 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => !seq.IsPlaying, 20f), "ChangeLevel did not stop");
             Assert.True(SceneManager.GetSceneByName("Level_Front1910").isLoaded);
             Assert.False(SceneManager.GetSceneByName("Level_Hall1910").isLoaded);
+        }
+
+        // JOBS 29.15: GoToMainMenu() wipes the progress and leaves the level it was played in for the main menu.
+        [Fact]
+        public void GoToMainMenuWipesProgressAndReturnsToTheMainMenu()
+        {
+            QuestLog.SetQuestState("Quest_1", QuestState.Active);
+            var transitions = Record<SceneTransitionCommand>();
+            Play("GoToMainMenu()");
+            Assert.True(RunUntil(Boot.IsMainMenuReached, 20f), "main menu not reached");
+            var t = Assert.Single(transitions);
+            Assert.Equal("Level_Hall1910", t.UnloadSceneName);
+            Assert.Equal(LoadingType.BlackScreen, t.LoadingType);
+            Assert.False(SceneManager.GetSceneByName("Level_Hall1910").isLoaded);
+            Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestState("Quest_1"));
+        }
+
+        // JOBS 4.7: each session's clock starts once the intro has loaded the data: a save in the level adds the time
+        // played so far, and after a restart the next save adds the new session's time to the saved total.
+        [Fact]
+        public void PlayingTimeAddsUpAcrossARestart()
+        {
+            Run(5f);
+            Publish(new SaveAllDataCommand());
+            var first = PlayingTime;
+            Assert.InRange(first, 5f, Time.realtimeSinceStartup);
+
+            Restart();
+            Run(1f);
+            Publish(new SaveAllDataCommand());
+            Assert.InRange(PlayingTime - first, 1f, Time.realtimeSinceStartup);
+        }
+
+        // JOBS 12.5: the save at a direction's end records the direction in progress, and the next start's load tracks it
+        // again from its entry 0.
+        [Fact]
+        public void ADirectionInProgressIsTrackedAgainAfterARestart()
+        {
+            Play("StartEvent(Direction/Raoul)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "direction did not start");
+            Assert.True(ConversationTests.TapThroughConversation(), "direction did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 2f));
+
+            Restart();
+            Assert.Equal("Direction_1_0", MMTools.ConversationManager.DirectionManager.CurDirectionInfo.FullName);
         }
 
         // JOBS 29.4

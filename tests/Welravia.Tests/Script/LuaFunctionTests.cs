@@ -60,7 +60,7 @@ namespace Welravia.Tests
             Assert.True(IsTrue("IsEventDone(\"Quest_1\")"));
         }
 
-        // JOBS 27.4
+        // JOBS 27.4, 23.2
         [Fact]
         public void ActorFunctionsSetTheActorFieldsOfAbsentObjects()
         {
@@ -68,6 +68,8 @@ namespace Welravia.Tests
             Assert.Equal(5, DialogueLua.GetActorField("Erik", "Status").AsInt);
             Lua.Run("SetFellow(\"Erik\", true)");
             Assert.True(DialogueLua.GetActorField("Erik", "IsPlayer").AsBool);
+            Lua.Run("SetEquip(\"Erik\", 2, true)");
+            Assert.True(DialogueLua.GetActorField("Erik", "Item_2").AsBool);
             Lua.Run("SetCharacterUnlocked(\"Raoul\", true)");
             Assert.True(DialogueLua.GetActorField("Raoul", "IsUnlocked").AsBool);
             Lua.Run("SetPortalUnlocked(\"Portal_Stage\", true)");

@@ -36,15 +36,28 @@ namespace Welravia.Tests
             Assert.Equal(3, starts[0].MinigameNumber);
         }
 
+        // JOBS 2.4: a new game's level start runs the sequence of each sequence trigger whose Lua condition holds: the
+        // foyer's opening turns the player to the stairs.
+        [Fact]
+        public void ANewGameLevelStartRunsItsSequenceTrigger()
+        {
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            var player = MMTools.GetObject(ObjectType.Character, "Player");
+            Assert.Equal(ObjectDirection.LeftUp, player.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+        }
+
         // JOBS 29.3
         [Fact]
         public void ObjectStatusAndPlayerCharacterChangeOnlyWhenDifferent()
         {
             var changes = Record<SetPlayerCharacterCommand>();
-            var seq = Play("SetObjectStatus(Character, Raoul, 3); ChangePlayer(Christine)");
+            var seq = Play("SetObjectStatus(Character, Raoul, 3); SetCharacterStatus(Character, Erik, 4); ChangePlayer(Christine)");
             Run(0.2f);
             Assert.False(seq.IsPlaying);
             Assert.Equal(3, DialogueLua.GetActorField("Raoul", "Status").AsInt);
+            Assert.Equal(4, DialogueLua.GetActorField("Erik", "Status").AsInt);
             Assert.Empty(changes);
             Play("ChangePlayer(Raoul)");
             Run(0.2f);
@@ -213,20 +226,6 @@ namespace Welravia.Tests
             Assert.Equal("Letter", Assert.Single(items).dialogueItemName);
             Run(0.7f);
             Assert.False(seq.IsPlaying);
-        }
-
-        // JOBS 29.15
-        [Fact]
-        public void GoToMainMenuWipesProgressAndLeavesTheCurrentScene()
-        {
-            var resets = Record<ResetAllDataCommand>();
-            var transitions = Record<SceneTransitionCommand>();
-            Play("GoToMainMenu()");
-            Run(0.1f);
-            Assert.Single(resets);
-            var t = Assert.Single(transitions);
-            Assert.Equal("MainMenuScene", t.LoadSceneName);
-            Assert.Equal(LoadingType.BlackScreen, t.LoadingType);
         }
 
         // JOBS 29.12

@@ -41,6 +41,43 @@ namespace Welravia.Tests
             Assert.False(hud.uiContainer.activeInHierarchy);
         }
 
+        static BaseModalPopupUIView Modal { get { return UnityEngine.Object.FindObjectOfType<BaseModalPopupUIView>(); } }
+
+        /// Taps the ads button, then "watch" in the popup that shows the reward.
+        static void AskForAnAd(AdsHUDView hud)
+        {
+            Tap(hud.uiContainer);
+            var watch = Modal.uiContainer.transform.Find("PnlPopupUI/BtnGroup/BtnButton1").gameObject;
+            Assert.True(RunUntil(() => watch.activeInHierarchy, 2f), "no ads popup");
+            Tap(watch);
+            Run(0.2f);
+        }
+
+        // JOBS 16.1: "watch" asks the ad service for an ad; a failed ad pays nothing and frees the button again; an ad
+        // played to the end pays the reward and starts the cooldown.
+        [Fact]
+        public void AnAdWatchedToTheEndPaysTheRewardAndAFailedOneFreesTheButton()
+        {
+            EnterLevel();
+            var hud = View<AdsHUDView>();
+            var button = hud.uiContainer.GetComponent<Button>();
+            var crowns = EncryptedStorage.GetCurrency();
+
+            Ads.Advertising.FailsToShow = true;
+            AskForAnAd(hud);
+            Assert.False(button.interactable);
+            Assert.True(RunUntil(() => button.interactable, 3f), "button not freed");
+            Assert.Equal(crowns, EncryptedStorage.GetCurrency());
+
+            Ads.Advertising.FailsToShow = false;
+            AskForAnAd(hud);
+            Assert.Equal(crowns, EncryptedStorage.GetCurrency());   // the ad still plays
+            Assert.True(RunUntil(() => EncryptedStorage.GetCurrency() == crowns + 20, 3f), "no reward");
+            Run(0.1f);
+            Assert.False(button.interactable);
+            Assert.Matches("^(10:00|09:5[0-9])$", Find<TextMeshProUGUI>(hud, "TextTime").text);
+        }
+
         // JOBS 16.2: a player who owns all-in-one never sees the ads HUD.
         [Fact]
         public void AdsHudStaysClosedForAnAllInOneOwner()

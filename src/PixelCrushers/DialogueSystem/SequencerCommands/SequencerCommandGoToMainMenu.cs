@@ -17,13 +17,15 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         public void Start()
         {
             Debug.Log("[GoToMainMenu]");
+            // read before the reset below reverts the Lua variables to their defaults
+            var curSceneName = DialogueLua.GetVariable("CurSceneName").AsString;
             
             Publish<ResetAllDataCommand>(new ResetAllDataCommand(
             ));
 
             Publish<SceneTransitionCommand>(new SceneTransitionCommand()
             {
-                UnloadSceneName = DialogueLua.GetVariable("CurSceneName").AsString,
+                UnloadSceneName = curSceneName,
                 LoadSceneName = "MainMenuScene",
                 LoadingType = LoadingType.BlackScreen
             });

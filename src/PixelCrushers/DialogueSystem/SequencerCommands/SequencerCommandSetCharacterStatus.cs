@@ -33,7 +33,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
       Debug.LogFormat("objType : {0}, objName : {1}, Status : {2}", objType, objName, status);
 
       StringBuilder builder = new StringBuilder();
-      builder.AppendFormat("return SetObjStatus({0}, {1}, {2})",
+      builder.AppendFormat("return SetObjectStatus({0}, {1}, {2})",
         "\"" + EscapeLuaString(objType.ToString()) + "\"",
         "\"" + EscapeLuaString(objName) + "\"",
         "\"" + EscapeLuaString(status) + "\"");
