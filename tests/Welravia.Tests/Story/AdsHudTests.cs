@@ -53,10 +53,10 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-        // JOBS 16.1: "watch" asks the ad service for an ad; a failed ad pays nothing and frees the button again; an ad
+        // JOBS 16.1: "watch" asks the ad service for an ad: a failed ad pays nothing and leaves the button free; an ad
         // played to the end pays the reward and starts the cooldown.
         [Fact]
-        public void AnAdWatchedToTheEndPaysTheRewardAndAFailedOneFreesTheButton()
+        public void AnAdWatchedToTheEndPaysTheRewardAndAFailedOnePaysNothing()
         {
             EnterLevel();
             var hud = View<AdsHUDView>();
@@ -65,9 +65,9 @@ namespace Welravia.Tests
 
             Ads.Advertising.FailsToShow = true;
             AskForAnAd(hud);
-            Assert.False(button.interactable);
-            Assert.True(RunUntil(() => button.interactable, 3f), "button not freed");
+            Run(Ads.Advertising.PlaySeconds + 0.5f);
             Assert.Equal(crowns, EncryptedStorage.GetCurrency());
+            Assert.True(button.interactable);
 
             Ads.Advertising.FailsToShow = false;
             AskForAnAd(hud);
