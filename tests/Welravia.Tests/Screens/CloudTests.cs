@@ -8,44 +8,41 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The cloud screen of the main menu, from the host's start: the local player is signed in and the key-value store
-    /// keeps its keys in a file under the data folder. The Settings screen's Cloud button runs the internet check and
-    /// publishes OpenCloudServiceUICommand; the modal popups' buttons run the callbacks their commands carry.
+    /// The cloud screen, from the host's start with taps: Settings → Cloud (after the internet check against the page the
+    /// host serves on this machine). The local player is signed in; the cloud's key-value store keeps its keys in a file
+    /// under the data folder.
     public class CloudTests : ScreenTest
     {
+        const string Left = "PanelBackground/Contents/Center/LeftGroupButton/";
         static VoxelBusters.NativePlugins.CloudServices Cloud { get { return NPBinding.CloudServices; } }
         static GDEUserInfo_DeletableData Deletable { get { return new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable); } }
         static string Text(string key) { return ResourceManager.GetLocalizedText(key); }
 
         List<ShowModalPopupCommand> modals;
-        List<CloseModalPopupCommand> closes;
+        SettingsUIView settings;
         CloudServiceUIView view;
 
-        public CloudTests() { ToMainMenu(); }
+        public CloudTests() { modals = Record<ShowModalPopupCommand>(); }
 
-        void ToMainMenu()
-        {
-            PlayToMainMenu();
-            modals = Record<ShowModalPopupCommand>();
-            closes = Record<CloseModalPopupCommand>();
-        }
-
-        /// Settings → Cloud: the internet check, then the screen connects (the "Connecting" modal closes).
+        /// The user opens Settings from the menu bar and taps Cloud: the internet check, then the screen connects.
         void OpenAndConnect()
         {
-            int closed = closes.Count;
-            var helper = MMHelper.Instance;
-            helper.StartCoroutine(helper.ValidateInternetConnect(() => Publish(new OpenCloudServiceUICommand())));
+            settings = OpenFromMenuBar<SettingsUIView>("RightButtonGroup/ButtonSettings");
+            Tap(settings, Left + "ButtonCloudService");
             view = Object.FindObjectOfType<CloudServiceUIView>();
-            Assert.True(RunUntil(() => closes.Count >= closed + 2, 2f), "not connected");   // the check's modal, then "Connecting"
+            Assert.True(RunUntil(() => Button("ButtonBackup").activeInHierarchy, 2f), "not connected");
             Run(0.1f);
         }
 
         GameObject Button(string name) { return view.uiContainer.transform.Find("PanelCloudService/ButtonGroup/" + name).gameObject; }
         string Description { get { return view.uiContainer.transform.Find("PanelCloudService/TextDesc").GetComponent<TMPro.TextMeshProUGUI>().text; } }
 
-        /// The user taps the first button of the modal popup now shown.
-        void TapModalButton1() { modals.Last().Button1Callback.Invoke(); Run(0.2f); }
+        /// The user taps the first button of the modal popup now showing.
+        static void TapModalButton1()
+        {
+            Tap(Object.FindObjectOfType<BaseModalPopupUIView>().uiContainer.transform.Find("PnlPopupUI/BtnGroup/BtnButton1").gameObject);
+            Run(0.2f);
+        }
 
         void Backup()
         {
@@ -53,6 +50,7 @@ namespace Welravia.Tests
             Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_CloudService_BackupDesc), modals.Last().Description);
             TapModalButton1();                                        // "Backup": the internet check, then the sync
             Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
+            TapModalButton1();                                        // "Close" shows the new summaries
         }
 
         // JOBS 4.10: the screen starts in the "connection failed" layout with a Connecting modal; once the signed-in
@@ -62,27 +60,27 @@ namespace Welravia.Tests
         {
             OpenAndConnect();
             Assert.Contains(modals, m => m.Description == Text(GDEItemKeys.LocalizedText_Local_Connecting));
-            Assert.True(Button("ButtonBackup").activeInHierarchy && Button("ButtonRestore").activeInHierarchy && !Button("ButtonConnect").activeSelf);
+            Assert.False(Object.FindObjectOfType<BaseModalPopupUIView>().uiContainer.activeSelf);
+            Assert.True(Button("ButtonRestore").activeInHierarchy && Button("ButtonClose").activeInHierarchy && !Button("ButtonConnect").activeSelf);
             var none = Text(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist);
             Assert.Equal(string.Format(Text(GDEItemKeys.LocalizedText_Local_CloudService_CloudAndLocalDataInfo), none, none), Description);
 
             Tap(Button("ButtonClose"));
-            Run(0.2f);
             Assert.False(view.uiContainer.activeSelf);
         }
 
         // JOBS 4.11: Backup, once confirmed, writes the save summary and the DS save, merges the purchase lists with the
-        // cloud's and synchronises; the store's file keeps them.
+        // cloud's and synchronises; the store's file keeps them and the screen shows the cloud's summary.
         [Fact]
         public void BackupWritesProgressAndMergesPurchases()
         {
+            OpenAndConnect();
             DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", 2);
             DialogueLua.SetVariable("PlayingTime", 125.5f);
             Deletable.endingCount = 1;
             Publish(new SaveAllDataCommand());
             EncryptedStorage.AddProductToPurchasedNCVMProductList("Quest_4");
             Cloud.SetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1/Quest_4");
-            OpenAndConnect();
 
             Backup();
             Assert.Equal("3.0.0", Cloud.GetString(CloudServiceUIController.KEY_GAME_VERSION));
@@ -92,37 +90,37 @@ namespace Welravia.Tests
             Assert.Equal(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(GameDataService.PLAYER_PREF_DS_DATA_KEY), Cloud.GetString(CloudServiceUIController.KEY_DS_DATA));
             Assert.Equal("Quest_4/Illust_1", Cloud.GetString(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT));
             Assert.Contains("Key_DSData", System.IO.File.ReadAllText(System.IO.Path.Combine(DataDir, "cloud_kvs.json")));
-            TapModalButton1();                                        // "Close" shows the new summaries
             Assert.DoesNotContain(Text(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist), Description);
         }
 
-        // JOBS 4.12: after a reset and a restart, Restore refuses a cloud save from a newer game version; otherwise, once
-        // confirmed, it merges the cloud's purchases, resets, brings back the cloud's DS save, reloads everything and reports success.
+        // JOBS 4.12: after Settings → Reset and a restart, Restore refuses a cloud save from a newer game version;
+        // otherwise, once confirmed, it merges the cloud's purchases, resets, brings back the cloud's DS save, reloads
+        // everything and reports success.
         [Fact]
         public void RestoreBringsBackTheProgressAfterAResetAndARestart()
         {
+            OpenAndConnect();
             DialogueLua.SetVariable("CurChapter", 3);
             Deletable.endingCount = 2;
             Publish(new SaveAllDataCommand());
-            OpenAndConnect();
             Backup();
-            Publish(new ResetAllDataCommand());                       // Settings → Reset
-            Publish(new LoadAllDataCommand());
-            Run(0.2f);
+            Tap(Button("ButtonClose"));
+            Tap(settings, Left + "ButtonReset");
+            TapModalButton1();                                        // "Reset"
             Assert.Equal(0, Deletable.endingCount);
 
             Reboot();
-            ToMainMenu();
+            modals = Record<ShowModalPopupCommand>();
+            OpenAndConnect();
             Cloud.ChangeExternally(VoxelBusters.NativePlugins.eCloudDataStoreValueChangeReason.SERVER,   // bought on another device
                 new KeyValuePair<string, string>(CloudServiceUIController.KEY_PURCHASED_NC_VM_PRODUCT, "Illust_1"));
-            OpenAndConnect();
-            var warnings = Record<ShowPredefinedPopupCommand>();
             var order = new List<string>();
             uFrame.Kernel.uFrameKernel.EventAggregator.GetEvent<LoadAllDataEvent>().Subscribe(e => order.Add("load" + e.State));
 
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.1.0");
             Tap(Button("ButtonRestore"));
-            Assert.Equal(PredefinedPopupType.Warning, Assert.Single(warnings).PredefinedPopupType);
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_Warning), modals.Last().Header);   // "update the game first"
+            TapModalButton1();
 
             Cloud.SetString(CloudServiceUIController.KEY_GAME_VERSION, "3.0.0");
             Tap(Button("ButtonRestore"));
@@ -137,7 +135,7 @@ namespace Welravia.Tests
         }
 
         // JOBS 4.13: deleting the cloud save (the view model's DeleteInCloud command: no button of the game calls it)
-        // removes every key and synchronises.
+        // removes every key and synchronises; a restart finds none.
         [Fact]
         public void DeleteRemovesEveryCloudKey()
         {
