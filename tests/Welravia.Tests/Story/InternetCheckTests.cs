@@ -7,50 +7,45 @@ using Xunit;
 namespace Welravia.Tests
 {
     /// The internet check before an online action reads the page at MMTools.InternetCheckUri: the host points it at the
-    /// stand-in page served on this machine.
-    public class InternetCheckTests : GameTest
+    /// stand-in page it serves on this machine. The user opens the shop from the menu bar.
+    public class InternetCheckTests : ScreenTest
     {
         readonly List<ShowModalPopupCommand> modals;
-        readonly List<CloseModalPopupCommand> closes;
 
-        public InternetCheckTests()
-        {
-            PlayToMainMenu();
-            modals = Record<ShowModalPopupCommand>();
-            closes = Record<CloseModalPopupCommand>();
-        }
+        public InternetCheckTests() { modals = Record<ShowModalPopupCommand>(); }
 
         static string Text(string key) { return ResourceManager.GetLocalizedText(key); }
+        static GameObject Modal { get { return Object.FindObjectOfType<BaseModalPopupUIView>().uiContainer; } }
 
-        /// Settings → Cloud: the check, then the cloud screen on success.
-        static GameObject CheckThenOpenCloud()
+        /// The user taps the menu bar's Shop button; the shop's container.
+        static GameObject TapShop()
         {
-            var helper = MMHelper.Instance;
-            helper.StartCoroutine(helper.ValidateInternetConnect(() => Publish(new OpenCloudServiceUICommand())));
+            ToQuestSelection();
+            Tap(MenuBar + "RightButtonGroup/ButtonShop");
             Run(0.2f);
-            return Object.FindObjectOfType<CloudServiceUIView>().uiContainer;
+            return Object.FindObjectOfType<IAPShopUIView>().uiContainer;
         }
 
-        // JOBS 14.9: a "checking connection" modal, closed once the page answers; then the online action runs.
+        // JOBS 14.9, 15.5: a "checking connection" modal, closed once the page answers; then the shop opens.
         [Fact]
-        public void TheActionRunsAfterTheCheck()
+        public void TheShopOpensAfterTheCheck()
         {
-            var screen = CheckThenOpenCloud();
-            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_InternetConnectionCheck), modals.First().Description);
-            Assert.NotEmpty(closes);
-            Assert.True(screen.activeSelf);
+            var shop = TapShop();
+            Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_InternetConnectionCheck), Assert.Single(modals).Description);
+            Assert.False(Modal.activeSelf);
+            Assert.True(shop.activeSelf);
         }
 
-        // JOBS 14.9: with the address pointing nowhere the check shows the "connection failed" popup and the action
-        // does not run.
+        // JOBS 14.9: with the address pointing nowhere the check shows the "connection failed" popup and the shop stays
+        // closed.
         [Fact]
         public void NoAnswerShowsTheFailurePopup()
         {
             MMTools.InternetCheckUri = "http://127.0.0.1:1/";
-            var screen = CheckThenOpenCloud();
+            var shop = TapShop();
             Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_InternetConnectionFailed), modals.Last().Description);
-            Assert.Empty(closes);
-            Assert.False(screen.activeSelf);
+            Assert.True(Modal.activeSelf);
+            Assert.False(shop.activeSelf);
         }
     }
 }
