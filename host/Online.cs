@@ -35,6 +35,7 @@ namespace Host
             foreach (var button in new[] { "ButtonConnect", "ButtonBackup", "ButtonRestore", "ButtonClose" })
                 Scenes.Child<TextMeshProUGUI>(Scenes.Child<Button>(panel, "ButtonGroup/" + button).gameObject, "Text");
             container.SetActive(false);
+            MenuScreens.AddSoundActivators(go);   // the buttons play the click sound, as on the other screens
             go.AddComponent<CloudServiceUIView>().uiContainer = container;
         }
     }
