@@ -1,6 +1,7 @@
 // The host's online parts: the internet check's address (a setting of MMTools, pointed at the stand-in page served on
 // this machine, or at env WELRAVIA_INTERNET_CHECK), the Android build's first scene (ObbScene: the ObbDownloader boot
-// step, which opens IntroScene through its own code) and the cloud service screen of MainMenuScene.
+// step, which opens IntroScene through its own code) and the cloud service screen, on the game-wide canvas beside the
+// Settings screen that opens it.
 using System;
 using Stubs.Web;
 using TMPro;
@@ -34,6 +35,7 @@ namespace Host
             foreach (var button in new[] { "ButtonConnect", "ButtonBackup", "ButtonRestore", "ButtonClose" })
                 Scenes.Child<TextMeshProUGUI>(Scenes.Child<Button>(panel, "ButtonGroup/" + button).gameObject, "Text");
             container.SetActive(false);
+            MenuScreens.AddSoundActivators(go);   // the buttons play the click sound, as on the other screens
             go.AddComponent<CloudServiceUIView>().uiContainer = container;
         }
     }
