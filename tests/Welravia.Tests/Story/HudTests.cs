@@ -34,8 +34,8 @@ namespace Welravia.Tests
     public class HudTests : LevelUITest
     {
         // JOBS 18.1: the HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
-        // popup (status Popup, the HUD hidden by its animator, taking no taps) and clears the dot; closing it shows the HUD
-        // again; the hint button asks for the hint popup.
+        // popup with a click sound (status Popup, the HUD hidden by its animator, taking no taps) and clears the dot;
+        // closing it shows the HUD again; the hint button asks for the hint popup.
         [Fact]
         public void HudButtonsOpenThePausePopupAndAskForTheHint()
         {
@@ -46,10 +46,12 @@ namespace Welravia.Tests
             var notice = GameObject.Find(Hud + "ButtonPause/ImageNotice");
             Assert.Null(notice);                                       // switched off
             var hints = Record<ShowHintPopupUICommand>();
+            var sounds = Record<PlayUIEffectSoundCommand>();
 
             Publish(new ShowAchievementUINewNoticeCommand());
             Assert.True(GameObject.Find(Hud + "ButtonPause/ImageNotice") != null);
             Tap(Hud + "ButtonPause");
+            Assert.Equal("button", sounds.Single().SoundName);           // the button's click sound
             Assert.True(IsOpen<PauseUIView>());
             Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
             Assert.True(animator.GetBool("HideDirectly"));
