@@ -65,49 +65,7 @@ namespace Welravia.Tests
             return new ConversationEvent { State = ConversationEventState.End, ConversationType = ConversationType.Quest, ConversationInfo = info };
         }
 
-        /// A screen as a scene holds it: an inactive object on a canvas with the children the view finds by path
-        /// under its uiContainer ("path", "path:Type" for a component, "/path" under the view itself), the view added,
-        /// then activated and bound by the kernel.
-        protected static T Screen<T>(params string[] children) where T : BaseUIView
-        {
-            return Screen<T>(null, children);
-        }
-
-        /// The same, with arrange putting more under the uiContainer before the view is added.
-        protected static T Screen<T>(Action<GameObject> arrange, params string[] children) where T : BaseUIView
-        {
-            var canvas = new GameObject("Canvas");
-            canvas.AddComponent<Canvas>();
-            canvas.AddComponent<UnityEngine.UI.CanvasScaler>();
-            var go = Scenes.Child(canvas, typeof(T).Name);
-            go.SetActive(false);
-            var container = Scenes.Child(go, "UIContainer");
-            container.SetActive(false);
-            foreach (var spec in children)
-                if (spec.StartsWith("/")) AddChild(go, spec.Substring(1)); else AddChild(container, spec);
-            if (arrange != null) arrange(container);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            go.SetActive(true);
-            Assert.True(RunUntil(() => view.IsBound, 2f), typeof(T).Name + " was not bound");
-            Run(0.1f);
-            return view;
-        }
-
-        protected static GameObject AddChild(GameObject parent, string spec)
-        {
-            var parts = spec.Split(':');
-            var child = Scenes.Child(parent, parts[0]);
-            for (int i = 1; i < parts.Length; i++)
-            {
-                var type = Type.GetType("UnityEngine.UI." + parts[i] + ", Stubs") ?? Type.GetType("TMPro." + parts[i] + ", Stubs")
-                           ?? Type.GetType("UnityEngine." + parts[i] + ", Stubs") ?? Type.GetType("DoozyUI." + parts[i] + ", Stubs");
-                Assert.True(type != null, "no type " + parts[i]);
-                if (child.GetComponent(type) == null) child.AddComponent(type);
-            }
-            return child;
-        }
-
+        /// The component T at the path under the screen's uiContainer ("/path": under the view itself).
         protected static T Find<T>(Component view, string path) where T : Component
         {
             var t = path.StartsWith("/") ? view.transform.Find(path.Substring(1)) : ((BaseUIView)view).uiContainer.transform.Find(path);
