@@ -62,7 +62,6 @@ namespace Host
         {
             if (levelName != "Hall1910") return;
             Position(field, "Minigame_Phantom", new Vector3(6f, 0f, 0f));
-            Position(field, "Minigame_Erik", new Vector3(9f, 0f, 0f));
             Zone(field, "RunawayGoal_1", new Vector3(0f, 0f, 7f), MinigameResult.Success, MinigameResult.Finish);
             Position(field, "Minigame_Angel", new Vector3(-6f, 0f, 0f));
             Position(field, "Minigame_Meg", new Vector3(0f, 0f, -6f));

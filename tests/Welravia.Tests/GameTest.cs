@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Boots the game as the host does (kernel scene, then IntroScene) in a fresh data folder, and clears the engine
+    /// Boots the game as the host does (ObbScene, then IntroScene, which loads the kernel scene) in a fresh data folder, and clears the engine
     /// afterwards. Tests drive it through the player loop, the game's commands and the stand-ins' input entry points.
     public abstract class GameTest : IDisposable
     {
