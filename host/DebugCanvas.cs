@@ -41,11 +41,7 @@ namespace Host
         /// A panel: its view on an object of that name, its controls under the hidden UIContainer, and a close button.
         static T Panel<T>(GameObject canvas, string name, out GameObject container) where T : BaseUIView
         {
-            var go = Scenes.Child(canvas, name);
-            container = Scenes.Child(go, "UIContainer");
-            container.SetActive(false);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
+            var view = Scenes.Screen<T>(canvas, name, out container);
             Button(container, "ButtonClose").onClick.AddPersistentListener(view.Close);
             return view;
         }

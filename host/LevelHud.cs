@@ -22,12 +22,12 @@ namespace Host
 
             // The HUD: shown in Normal status, hidden by its animator in popups and events. The UI tutorial arrow points
             // at the hint button and fades in whenever the HUD shows.
-            var hud = Screen<GameHUDUIView>(gameUI, "GameHUDUI");
+            var hud = Scenes.Screen<GameHUDUIView>(gameUI, "GameHUDUI", out _);
             hud.gameObject.AddComponent<Animator>();
             var top = Scenes.Child(hud.uiContainer, "GameHUD/GroupTopUI");
             hud.gameObject.AddComponent<AnimatorShowHide>().target = top.transform.parent.gameObject;
-            var hint = Button(top, "ButtonHint");
-            var pause = Button(top, "ButtonPause");
+            var hint = Scenes.SoundButton(top, "ButtonHint");
+            var pause = Scenes.SoundButton(top, "ButtonPause");
             Scenes.Child<Image>(pause.gameObject, "ImageNotice");
             Scenes.Child<TextMeshProUGUI>(pause.gameObject, "TextName");
             var arrow = Scenes.Child<Image>(hint.gameObject, "TutorialArrow");
@@ -35,13 +35,13 @@ namespace Host
             arrow.gameObject.AddComponent<TutorialArrowForUI>();
 
             // The ads HUD: its container is its button (it shows itself unless all-in-one is owned).
-            var ads = Screen<AdsHUDView>(gameUI, "AdsHUD");
-            Button(ads.gameObject, "UIContainer");
+            var ads = Scenes.Screen<AdsHUDView>(gameUI, "AdsHUD", out _);
+            Scenes.SoundButton(ads.gameObject, "UIContainer");
             Scenes.Child<TextMeshProUGUI>(ads.uiContainer, "TextTime");
             Scenes.Child<TextMeshProUGUI>(Scenes.Child<Image>(ads.uiContainer, "ImageCost").gameObject, "Text");
 
             // The hint board: hidden (switched off) until a hint is bought; its toggle slides the board in and out.
-            var hintUI = Screen<HintUIView>(gameUI, "HintUI");
+            var hintUI = Scenes.Screen<HintUIView>(gameUI, "HintUI", out _);
             var showHide = Scenes.Child<UIElement>(hintUI.uiContainer, "HintBoardShowHide");
             showHide.startHidden = showHide.disableWhenHidden = true;
             var inOut = Scenes.Child<UIElement>(showHide.gameObject, "HintBoardInOut");
@@ -53,10 +53,10 @@ namespace Host
             toggle.onValueChanged.AddListener(on => { if (on) inOut.Show(); else inOut.Hide(); });
 
             // The pause popup (HUD pause button, Back and Home keys): the current quest and level, and its close button.
-            var pauseUI = Screen<PauseUIView>(gameUI, "PauseUI");
+            var pauseUI = Scenes.Screen<PauseUIView>(gameUI, "PauseUI", out _);
             foreach (var text in new[] { "Text", "TextQuestName", "TextLevelName" })
                 Scenes.Child<TextMeshProUGUI>(pauseUI.uiContainer, "Contents/QuestAndLevel/" + text);
-            Button(pauseUI.uiContainer, "ButtonClose");
+            Scenes.SoundButton(pauseUI.uiContainer, "ButtonClose");
         }
 
         /// The tutorial pages (OpenTutorialCommand), under IntroScene's DontDestroyObject: a page circle and an image slot
@@ -67,7 +67,7 @@ namespace Host
             canvas.AddComponent<Canvas>();
             canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
             canvas.AddComponent<AdaptiveCanvasScaleSetter>();
-            var tutorial = Screen<TutorialUIView>(canvas, "TutorialUI");
+            var tutorial = Scenes.Screen<TutorialUIView>(canvas, "TutorialUI", out _);
             var container = tutorial.uiContainer;
             for (int i = 1; i <= 2; i++)
             {
@@ -76,7 +76,7 @@ namespace Host
             }
             Scenes.Child<TextMeshProUGUI>(container, "PanelHeader/TextTitle");
             Scenes.Child<TextMeshProUGUI>(container, "TextDescription");
-            foreach (var name in new[] { "ButtonClose", "ButtonLeftPage", "ButtonRightPage" }) Button(container, name);
+            foreach (var name in new[] { "ButtonClose", "ButtonLeftPage", "ButtonRightPage" }) Scenes.SoundButton(container, name);
         }
 
         /// Stands in for the clips of a view's animator (the HUD's): the last trigger the view set, Show/ShowDirectly or
@@ -95,25 +95,6 @@ namespace Host
                 bool hide = _animator.GetBool("Hide") || _animator.GetBool("HideDirectly");
                 if (show != hide && target.activeSelf != show) target.SetActive(show);
             }
-        }
-
-        /// A view on its object with its uiContainer, hidden until the view shows it.
-        static T Screen<T>(GameObject canvas, string name) where T : BaseUIView
-        {
-            var go = Scenes.Child(canvas, name);
-            var container = Scenes.Child(go, "UIContainer");
-            container.SetActive(false);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            return view;
-        }
-
-        /// A button with the game's click sound.
-        static Button Button(GameObject parent, string path)
-        {
-            var button = Scenes.Child<Button>(parent, path);
-            button.gameObject.AddComponent<ButtonSoundActivator>();
-            return button;
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Host
         static void Tap(GameObject gameUI)
         {
             GameObject container;
-            var view = Screen<TouchMinigameUIView>(gameUI, "TouchMinigameUI", out container);
+            var view = Scenes.Screen<TouchMinigameUIView>(gameUI, "TouchMinigameUI", out container);
             Scenes.Child<Button>(container, "TapButton").gameObject.AddComponent<Animator>();
             Scenes.Child<Image>(container, "TargetImage");
             var positions = new Transform[3];
@@ -52,7 +52,7 @@ namespace Host
         static void Swipe(GameObject gameUI)
         {
             GameObject container;
-            var view = Screen<QTESwipeUIView>(gameUI, "QTESwipeUI", out container);
+            var view = Scenes.Screen<QTESwipeUIView>(gameUI, "QTESwipeUI", out container);
             Scenes.Child<Image>(container, "Arrow/PnlArrow/ImageFilled");
             var directions = new[] { EasyTouch.SwipeDirection.Right, EasyTouch.SwipeDirection.Up };
             var positionLists = new object[directions.Length];
@@ -74,7 +74,7 @@ namespace Host
         static void SecretDoor(GameObject gameUI)
         {
             GameObject container;
-            var view = Screen<SecretDoorMinigameUIView>(gameUI, "SecretDoorMinigameUI", out container);
+            var view = Scenes.Screen<SecretDoorMinigameUIView>(gameUI, "SecretDoorMinigameUI", out container);
             Scenes.Child<Button>(container, "StartPopup/Button");
             Scenes.Child<Image>(container, "ImageDoor");
             var buttons = Scenes.Child<GridLayoutGroup>(container, "Buttons").gameObject;
@@ -148,7 +148,7 @@ namespace Host
             canvas.AddComponent<UICameraAssignInLevelScene>();
             canvas.AddComponent<GraphicRaycaster>();
             GameObject container;
-            var view = Screen<StoryTellerMinigameUIView>(canvas, "StoryTellerMinigameUI", out container);
+            var view = Scenes.Screen<StoryTellerMinigameUIView>(canvas, "StoryTellerMinigameUI", out container);
             Scenes.Child<Button>(container, "StartGuide/ButtonStart");
             var grid = Scenes.Child<GridLayoutGroup>(container, "GridContainer/ImageGrid").gameObject;
             grid.transform.localPosition = new Vector3(0f, 200f, 0f);
@@ -196,17 +196,6 @@ namespace Host
             var array = System.Array.CreateInstance(type, items.Length);
             for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
             return array;
-        }
-
-        /// A minigame screen: the view on an object of the game UI canvas, its hidden uiContainer.
-        static T Screen<T>(GameObject gameUI, string name, out GameObject container) where T : BaseUIView
-        {
-            var go = Scenes.Child(gameUI, name);
-            container = Scenes.Child(go, "UIContainer");
-            container.SetActive(false);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            return view;
         }
 
         /// An inspector value of a serializable type nested in the view, with the given (field, value) pairs; enum

@@ -33,24 +33,24 @@ namespace Host
         static void Shop(GameObject canvas)
         {
             GameObject container;
-            var view = Screen<IAPShopUIView>(canvas, "IAPShopUI", out container);
+            var view = Scenes.Screen<IAPShopUIView>(canvas, "IAPShopUI", out container);
             var contents = Scenes.Child(container, "Root/Contents");
-            var ads = Button(contents, "PanelFreeCharge/FreeCharge/ButtonAds").gameObject;
+            var ads = Scenes.SoundButton(contents, "PanelFreeCharge/FreeCharge/ButtonAds").gameObject;
             Scenes.Child<TextMeshProUGUI>(ads, "WaitingTime/Text");
             Scenes.Child<TextMeshProUGUI>(ads, "Reward/Text");
-            Button(contents, "PanelFreeCharge/FreeCharge/ButtonSNS");
-            var restore = Button(contents, "PanelPackageProducts/ButtonRestore");
+            Scenes.SoundButton(contents, "PanelFreeCharge/FreeCharge/ButtonSNS");
+            var restore = Scenes.SoundButton(contents, "PanelPackageProducts/ButtonRestore");
             Scenes.Child<TextMeshProUGUI>(restore.gameObject, "ImageIcon/Text");
             restore.onClick.AddListener(view.OnRestorePurchaseButtonClicked);
             foreach (var currency in new[] { "currency600", "currency1050", "currency2200" })
-                Scenes.Child<TextMeshProUGUI>(Button(contents, "PanelCurrencyProducts/CurrencyProducts/" + currency + "/ButtonPurchase").gameObject, "TextPrice");
+                Scenes.Child<TextMeshProUGUI>(Scenes.SoundButton(contents, "PanelCurrencyProducts/CurrencyProducts/" + currency + "/ButtonPurchase").gameObject, "TextPrice");
             foreach (var package in Packages)
             {
                 var product = Scenes.Child(contents, "PanelPackageProducts/ScrollRect/Viewport/Content/" + package);
-                Button(product, "ButtonPurchase");
+                Scenes.SoundButton(product, "ButtonPurchase");
                 Scenes.Child<Image>(product, "PurchaseCompleted");
             }
-            Button(container, "ButtonClose").onClick.AddListener(view.Close);
+            Scenes.SoundButton(container, "ButtonClose").onClick.AddListener(view.Close);
         }
 
         /// The package popup: one package view per package of the shop (the discounted all-in-one one counts down its
@@ -58,7 +58,7 @@ namespace Host
         static void PackagePopup(GameObject canvas)
         {
             GameObject container;
-            var view = Screen<PackagePopupRootView>(canvas, "PackagePopupRoot", out container);
+            var view = Scenes.Screen<PackagePopupRootView>(canvas, "PackagePopupRoot", out container);
             view.packagePopupViews = new PackagePopupView[Packages.Length];
             for (int i = 0; i < Packages.Length; i++)
             {
@@ -73,7 +73,7 @@ namespace Host
                 package.uiContainer = packageContainer;
                 package.rmProductID = Package + Packages[i];
                 package.comparisonRMProductID = Package + (i < 2 ? "allinonepackage" : Packages[i]) + "origin";
-                package.purchaseButton = Button(packageContainer, "ButtonPurchase");
+                package.purchaseButton = Scenes.SoundButton(packageContainer, "ButtonPurchase");
                 Scenes.Child<TextMeshProUGUI>(package.purchaseButton.gameObject, "Text");
                 package.purchaseButton.onClick.AddListener(package.OnPurchaseButtonClicked);
                 package.purchasedImage = Scenes.Child<Image>(packageContainer, "ImagePurchased");
@@ -81,40 +81,40 @@ namespace Host
                 package._originPriceText = Scenes.Child<TextMeshProUGUI>(packageContainer, "TextOriginPrice");
                 view.packagePopupViews[i] = package;
             }
-            Button(container, "ButtonClose").onClick.AddListener(view.Close);
+            Scenes.SoundButton(container, "ButtonClose").onClick.AddListener(view.Close);
         }
 
         /// The SNS reward popup: the four reward items in SNSRewardPopupUIView's order, and the close button.
         static void SNSRewardPopup(GameObject canvas)
         {
             GameObject container;
-            var view = Screen<SNSRewardPopupUIView>(canvas, "SNSRewardPopupUI", out container);
+            var view = Scenes.Screen<SNSRewardPopupUIView>(canvas, "SNSRewardPopupUI", out container);
             foreach (var item in new[] { "Facebook", "NaverCafe", "Twitter", "Instagram" })
             {
-                var get = Button(container, "PanelBackground/RewardGridGroup/" + item + "/ButtonGet").gameObject;
+                var get = Scenes.SoundButton(container, "PanelBackground/RewardGridGroup/" + item + "/ButtonGet").gameObject;
                 Scenes.Child<TextMeshProUGUI>(get, "Reward/Text");
                 Scenes.Child(get, "Got");
             }
-            Button(container, "ButtonClose").onClick.AddListener(view.Close);
+            Scenes.SoundButton(container, "ButtonClose").onClick.AddListener(view.Close);
         }
 
         /// The modal popup: image or text header, description, footers and up to three buttons (wired by the view).
         static void ModalPopup(GameObject canvas)
         {
             GameObject container;
-            Screen<BaseModalPopupUIView>(canvas, "BaseModalPopupUI", out container);
+            Scenes.Screen<BaseModalPopupUIView>(canvas, "BaseModalPopupUI", out container);
             var panel = Scenes.Child(container, "PnlPopupUI");
             Scenes.Child<Image>(panel, "ImgHeader");
             foreach (var text in new[] { "Header/Text", "TextDesc", "TextFooter1", "TextFooter2" }) Scenes.Child<TextMeshProUGUI>(panel, text);
             Scenes.Child(panel, "SpaceFooterStart");
             Scenes.Child(panel, "SpaceFooterEnd");
-            for (int i = 1; i <= 3; i++) Scenes.Child<TextMeshProUGUI>(Button(panel, "BtnGroup/BtnButton" + i).gameObject, "Text");
+            for (int i = 1; i <= 3; i++) Scenes.Child<TextMeshProUGUI>(Scenes.SoundButton(panel, "BtnGroup/BtnButton" + i).gameObject, "Text");
         }
 
         static void SystemMessageUI(GameObject canvas)
         {
             GameObject container;
-            Screen<BaseSystemMessageUIView>(canvas, "BaseSystemMessageUI", out container);
+            Scenes.Screen<BaseSystemMessageUIView>(canvas, "BaseSystemMessageUI", out container);
             Scenes.Child<TextMeshProUGUI>(container, "PnlSystemMessage/TextMessage");
         }
 
@@ -132,25 +132,6 @@ namespace Host
                 piece._TextMessage = Scenes.Child<TextMeshProUGUI>(pieceGo, "TextMessage");
             }
             go.AddComponent<GameMessageUIView>().uiContainer = container;
-        }
-
-        /// A popup view whose children sit under its uiContainer, hidden until the popup shows.
-        static T Screen<T>(GameObject canvas, string name, out GameObject container) where T : BaseUIView
-        {
-            var go = Scenes.Child(canvas, name);
-            container = Scenes.Child(go, "UIContainer");
-            container.SetActive(false);
-            var view = go.AddComponent<T>();
-            view.uiContainer = container;
-            return view;
-        }
-
-        /// A button with its click sound.
-        static Button Button(GameObject parent, string path)
-        {
-            var button = Scenes.Child<Button>(parent, path);
-            button.gameObject.AddComponent<ButtonSoundActivator>();
-            return button;
         }
     }
 }
