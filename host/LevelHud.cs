@@ -69,7 +69,7 @@ namespace Host
             canvas.AddComponent<AdaptiveCanvasScaleSetter>();
             var tutorial = Scenes.Screen<TutorialUIView>(canvas, "TutorialUI", out _);
             var container = tutorial.uiContainer;
-            for (int i = 1; i <= 2; i++)
+            for (int i = 1; i <= 3; i++)
             {
                 Scenes.Child<Image>(container, "PageCircles/Image" + i);
                 Scenes.Child<Image>(container, "ImageContainer/Item" + i + "/ImageContent");

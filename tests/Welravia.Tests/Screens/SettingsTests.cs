@@ -125,7 +125,7 @@ namespace Welravia.Tests
             Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_SystemMessage_AllDataResetDone), note.Description);
         }
 
-        // JOBS 5.5: the Tutorial button asks for the interaction tutorial.
+        // JOBS 5.5: the Tutorial button opens the interaction tutorial's page.
         [Fact]
         public void TutorialButtonOpensTheInteractionTutorial()
         {
@@ -133,6 +133,9 @@ namespace Welravia.Tests
             var tutorials = Record<OpenTutorialCommand>();
             Click(view, Left + "ButtonTutorial");
             Assert.Equal("Interaction", Assert.Single(tutorials).Category);
+            var tutorial = Object.FindObjectOfType<TutorialUIView>();
+            Assert.True(tutorial.uiContainer.activeInHierarchy);
+            Assert.Equal("Interaction", Find<TextMeshProUGUI>(tutorial, "PanelHeader/TextTitle").text);
         }
 
         // JOBS 5.6: the language screen pre-selects the current language; another choice sets the language, stores

@@ -28,14 +28,14 @@ namespace Welravia.Tests
         }
 
         // JOBS 17.1, 17.2: at the boot's data load one page per GDE Tutorial is made, unlocked by its Lua condition (Move:
-        // true, Talk: false). Opening a category unlocks and shows that page with its texts and images; the page buttons
+        // true, Talk and Interaction: false). Opening a category unlocks and shows that page with its texts and images; the page buttons
         // show only once more than one page is unlocked; paging wraps around; Close hides the tutorial.
         [Fact]
         public void TutorialPagesLoadAtBootAndOpenByCategoryWithWrappingPages()
         {
             PlayToMainMenu();
             var view = View<TutorialUIView>();
-            Assert.Equal(new[] { "Move:True", "Talk:False" }, view.TutorialUI.TutorialItemCollection.Select(i => i.GDEData.category + ":" + i.IsUnlocked).OrderBy(s => s));
+            Assert.Equal(new[] { "Interaction:False", "Move:True", "Talk:False" }, view.TutorialUI.TutorialItemCollection.Select(i => i.GDEData.category + ":" + i.IsUnlocked).OrderBy(s => s));
             var title = Find<TextMeshProUGUI>(view, "PanelHeader/TextTitle");
             var right = Find<Button>(view, "ButtonRightPage").gameObject;
 
@@ -50,9 +50,11 @@ namespace Welravia.Tests
             Publish(new OpenTutorialCommand { Category = "Talk" });
             Assert.Equal("Talk", title.text);
             Tap(right);
+            Assert.Equal("Interaction", title.text);
+            Tap(right);
             Assert.Equal("Move", title.text);   // past the last page: back to the first
             Tap(Find<Button>(view, "ButtonLeftPage").gameObject);
-            Assert.Equal("Talk", title.text);   // before the first page: round to the last
+            Assert.Equal("Interaction", title.text);   // before the first page: round to the last
 
             Tap(Find<Button>(view, "ButtonClose").gameObject);
             Assert.False(view.uiContainer.activeInHierarchy);
