@@ -186,14 +186,14 @@ namespace Welravia.Tests
         }
 
         /// Plays the user: taps the continue button of the shown line each frame until the conversation ends.
-        internal static bool TapThroughConversation(float maxSeconds = 20f)
+        internal static bool TapThroughConversation(float maxSeconds = 30f)
         {
             var ui = Object.FindObjectOfType<MMDialogueUI>();
             return RunUntil(() =>
             {
                 if (!DialogueManager.IsConversationActive) return true;
                 foreach (var b in new[] { ui.dialogue.pcSubtitle.continueButton, ui.dialogue.npcSubtitle.continueButton })
-                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { b.onClick.Invoke(); break; }
+                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { Tap(b.gameObject); break; }
                 return !DialogueManager.IsConversationActive;
             }, maxSeconds);
         }

@@ -30,7 +30,7 @@ namespace Welravia.Tests
 
             WalkTo(Field("EventTiles/Tile_FoyerStairs"));              // the tile starts its entry at once
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 5f), "the stairs tile started nothing");
-            Assert.True(TapThroughConversation(), "the stairs conversation did not end");
+            Assert.True(ConversationTests.TapThroughConversation(), "the stairs conversation did not end");
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "status: " + GameManager.GameStatus);
             Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 2));
 
@@ -42,7 +42,7 @@ namespace Welravia.Tests
             WalkTo(Field("Entrances/Entrance_Hall1910"));
             WalkTo(erik);
             TapIcon(erik);
-            Assert.True(TapThroughConversation(), "Erik's last conversation did not end");
+            Assert.True(ConversationTests.TapThroughConversation(), "Erik's last conversation did not end");
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
 
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.ChapterDirection, 10f), "no chapter card; status: " + GameManager.GameStatus);
@@ -86,8 +86,14 @@ namespace Welravia.Tests
             AssertLevelStarted("Hall1910");
             Assert.Equal("Quest_63", DialogueLua.GetVariable("CurQuestMainName").AsString);
 
+            var transitions = Record<SceneTransitionCommand>();
+            var chapters = Record<ChangeChapterCommand>();
             TalkTo("Daroga", GameStatus.Ending);
             Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_63"));
+            var toEnding = Assert.Single(transitions);                 // with a 2.5 s fade, ahead of the chapter card
+            Assert.Equal("EndingScene", toEnding.LoadSceneName);      // whose GDE direction condition holds as well
+            Assert.Equal(2.5f, toEnding.FadeOutDuration);
+            Assert.Empty(chapters);
             var close = Object.FindObjectOfType<EndingView>().transform.Find("ButtonClose").gameObject;
             Assert.True(RunUntil(() => close.activeInHierarchy, 120f), "the ending showed no close button");
             Assert.Equal(1, new GameDataEditor.GDEUserInfo_DeletableData(GameDataEditor.GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);
@@ -119,7 +125,7 @@ namespace Welravia.Tests
             var npc = Field("Characters/" + character);
             WalkTo(npc);
             TapIcon(npc);
-            Assert.True(TapThroughConversation(), character + "'s conversation did not end");
+            Assert.True(ConversationTests.TapThroughConversation(), character + "'s conversation did not end");
             Assert.True(RunUntil(() => GameManager.GameStatus == then, 20f), "status: " + GameManager.GameStatus);
         }
 
@@ -138,19 +144,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => icon.GetComponent<Canvas>().enabled, 3f), npc.name + " offers nothing");
             Tap(icon.GetComponentInChildren<Button>().gameObject);
             Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 3f), npc.name + "'s conversation did not start");
-        }
-
-        /// Taps each line's continue button, as the user does, until the conversation ends.
-        static bool TapThroughConversation()
-        {
-            var ui = Object.FindObjectOfType<MMDialogueUI>();
-            return RunUntil(() =>
-            {
-                if (!DialogueManager.IsConversationActive) return true;
-                foreach (var b in new[] { ui.dialogue.pcSubtitle.continueButton, ui.dialogue.npcSubtitle.continueButton })
-                    if (b != null && b.gameObject.activeInHierarchy && b.interactable) { Tap(b.gameObject); break; }
-                return !DialogueManager.IsConversationActive;
-            }, 30f);
         }
     }
 }

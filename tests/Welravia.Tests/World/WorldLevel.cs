@@ -20,18 +20,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
         }
 
-        /// The level loaded straight from the intro by the game's scene transition, with no quest running.
-        public static void Load()
-        {
-            Engine.RunSeconds(1f);                               // the intro's first second
-            uFrame.Kernel.uFrameKernel.EventAggregator.Publish(new SceneTransitionCommand
-            {
-                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
-                SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
-            });
-            Assert.True(Host.Boot.RunUntil(() => Host.Boot.GameManager.GameStatus == GameStatus.Normal, 20f), "level started");
-        }
-
         public static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
 
         /// The level's object at the path under _GameSceneRoot/Field ("Characters/Erik", "Portals/...").
