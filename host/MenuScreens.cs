@@ -81,6 +81,10 @@ namespace Host
             view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset the sound service holds too
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider").onValueChanged.AddListener(view.SetVolumeBGM);
             Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider").onValueChanged.AddListener(view.SetVolumeSFX);
+            // The reset button's label is the one the view leaves alone: it localizes itself.
+            var reset = Scenes.Child<TextMeshProUGUI>(view.uiContainer, left + "ButtonReset/Text").gameObject.AddComponent<TextLocalizer>();
+            reset.localizedTextKey = "Local_DataReset";
+            reset.textLocalStyles = new TextLocalStyle[0];
         }
 
         /// Achievements: one button per item order (0..3; each opens its item's popup), the popup, the switch toggle.

@@ -41,8 +41,9 @@ namespace Welravia.Tests
             Assert.True(MMTools.IsNullOrEmptyOrNil(""));
             Assert.False(MMTools.IsNullOrEmptyOrNil("Quest_1"));
 
-            var group = new GameObject("Panel").AddComponent<CanvasGroup>();
-            group.gameObject.SetActive(false);
+            // The dialogue UI's item panel, which the game fades in and out around a dialogue item (hidden until then).
+            var group = Object.FindObjectOfType<MMDialogueUI>().transform.Find("PanelDialogue/PanelDialogueItem").GetComponent<CanvasGroup>();
+            Assert.False(group.gameObject.activeSelf);
             MMHelper.Instance.StartCoroutine(MMHelper.Instance.FadeIn(group, 1f));
             Assert.True(group.gameObject.activeSelf);
             Run(0.5f);
@@ -97,9 +98,11 @@ namespace Welravia.Tests
         [Fact]
         public void TwinkleTextAppearsAfterTheDelay()
         {
-            var go = new GameObject("TapToStart");
-            var text = go.AddComponent<TextMeshProUGUI>();
-            go.AddComponent<TwinkleText>();
+            // The title's "tap to start" label: it wakes when its button shows, 2 s after the title.
+            PlayToMainMenu();
+            var button = Object.FindObjectOfType<TitleScreenView>().uiContainer.transform.Find("ButtonTapToStart").gameObject;
+            var text = button.transform.Find("TextTapToStart").GetComponent<TextMeshProUGUI>();
+            Assert.True(RunUntil(() => button.activeInHierarchy, 5f), "no tap to start");
             Assert.False(text.enabled);
             Run(1f);
             Assert.False(text.enabled);

@@ -188,18 +188,24 @@ namespace Welravia.Tests
         [Fact]
         public void GameManagerCollectionsLoseRemovedObjectsAndClearAtLevelSetup()
         {
-            GameObject npc = new GameObject("NPC"), player = new GameObject("Player"), item = new GameObject("Item");
-            GameManager.CharacterCollection.Add(npc);
-            GameManager.CharacterCollection.Add(player);
-            GameManager.ItemCollection.Add(item);
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            // The first level's objects: the player, Erik (placed while Quest_1 runs) and the music box.
+            GameObject npc = WorldLevel.Field("Characters/Erik"), player = WorldLevel.Player, item = WorldLevel.Field("Items/Music_Box");
+            Assert.Contains(npc, GameManager.CharacterCollection);
+            Assert.Contains(player, GameManager.CharacterCollection);
+            Assert.Contains(item, GameManager.ItemCollection);
+            var characters = GameManager.CharacterCollection.Where(c => c != npc).ToArray();
+            var items = GameManager.ItemCollection.ToArray();
 
             Publish(new RemoveItemInGameManagerCollectionCommand { CollectionType = CollectionType.Item, Item = npc });   // not an item
             Publish(new RemoveItemInGameManagerCollectionCommand { CollectionType = CollectionType.Character, Item = npc });
-            Assert.Equal(new[] { player }, GameManager.CharacterCollection);
-            Assert.Equal(new[] { item }, GameManager.ItemCollection);
+            Assert.Equal(characters, GameManager.CharacterCollection);
+            Assert.Equal(items, GameManager.ItemCollection);
 
             Publish(new LevelSceneSetupEvent { State = LevelSceneSetupEventState.Instantiated });
-            Assert.Single(GameManager.CharacterCollection);
+            Assert.Equal(characters, GameManager.CharacterCollection);
             Publish(new LevelSceneSetupEvent { State = LevelSceneSetupEventState.SetupStart });
             Assert.Empty(GameManager.CharacterCollection);
             Assert.Empty(GameManager.ItemCollection);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class LocalizationTests : GameTest
+    public class LocalizationTests : ScreenTest
     {
         readonly string language = Localization.Language;
 
@@ -41,26 +41,29 @@ namespace Welravia.Tests
         [Fact]
         public void TextLocalizerSetsTheLabelOnAwakeAndAgainWithItsStyleWhenTheLanguageChanges()
         {
+            ToQuestSelection();
             Localization.Language = "en";
-            var go = InactiveLabel(out var label);
-            var localizer = go.AddComponent<TextLocalizer>();
-            localizer.localizedTextKey = "Local_Cancel";
+            // Settings' reset button label, which wakes when Settings first shows; given a French style as the
+            // inspector would (the host's label holds none).
+            var settings = Object.FindObjectOfType<SettingsUIView>();
+            var label = Find<TextMeshProUGUI>(settings, "PanelBackground/Contents/Center/LeftGroupButton/ButtonReset/Text");
+            var localizer = label.GetComponent<TextLocalizer>();
             localizer.textLocalStyles = new[] { new TextLocalStyle { language = TextLocalStyle.Language.fr, fontSize = 40 } };
-            label.fontSize = 20;
-            go.SetActive(true);
-            Assert.Equal("Cancel", label.text);
-            Assert.Equal(20f, label.fontSize);               // no style for "en"
+            var size = label.fontSize;
+            Tap(MenuBar + "RightButtonGroup/ButtonSettings");
+            Assert.Equal("Data Reset", label.text);
+            Assert.Equal(size, label.fontSize);              // no style for "en"
 
             Localization.Language = "fr";
             Publish(new LanguageChangedEvent { Language = "fr" });
-            Assert.Equal("[fr] Cancel", label.text);
+            Assert.Equal("[fr] Data Reset", label.text);
             Assert.Equal(40f, label.fontSize);
 
-            Object.Destroy(go);                              // the subscription goes with the component
+            Object.Destroy(localizer);                       // the subscription goes with the component
             Engine.Tick(1f / 30);
             Localization.Language = "de";
             Publish(new LanguageChangedEvent { Language = "de" });
-            Assert.Equal("[fr] Cancel", label.text);
+            Assert.Equal("[fr] Data Reset", label.text);
         }
 
         // JOBS 26.3
@@ -118,8 +121,7 @@ namespace Welravia.Tests
         public void AnOpenScreenReReadsItsLabelsWhenTheLanguageChanges()
         {
             Localization.Language = "en";
-            Run(1f);
-            Publish(new SceneTransitionCommand { UnloadSceneName = "IntroScene", LoadSceneName = "MainMenuScene", LoadingType = LoadingType.BlackScreen });
+            PlayToMainMenu();
             TextMeshProUGUI label = null;
             Assert.True(RunUntil(() => (label = FindLabel("TextTapToStart")) != null && label.text == "Tap To Start", 20f));
 
