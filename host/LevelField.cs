@@ -1,8 +1,10 @@
 // The field objects of the level scenes (called from Scenes.BuildLevelScene), as a level's scene file holds them: the
-// sorting of the field's iso objects, the camera's boundary sized to the level, the spots the level's data places
-// objects at (Field/Positions/<name>: the GDE LevelObjectSetting rows' CreateCharacter/CreateItem), the event tiles
-// (named like their conversation "Quest/<tile>") and the portals (named like their actor "Portal_X_<next levels>"),
-// each at its iso position. NPCs and items are not scene objects: the level's data creates them at the spots.
+// sorting of the field's iso objects (the game has two sorters: Front1910 uses the topological one, every other level
+// the size one), the iso animator (GOAnim), the camera's boundary and the walkable floor sized to the level, the spots
+// the level's data places objects at (Field/Positions/<name>: the GDE LevelObjectSetting rows' CreateCharacter/
+// CreateItem), the event tiles (named like their conversation "Quest/<tile>") and the portals (named like their actor
+// "Portal_X_<next levels>"), each at its iso position. NPCs and items are not scene objects: the level's data creates
+// them at the spots.
 using System.Collections.Generic;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using TMPro;
@@ -28,13 +30,22 @@ namespace Host
             },
         };
 
-        /// The camera's boundary around the level's centre (CameraMoveControllerVC keeps its view inside it).
+        /// The camera's boundary and the walkable floor around the level's centre (CameraMoveControllerVC keeps its view
+        /// inside the boundary; the PolyNav2D map Scenes.BuildLevelScene adds reads the floor from its polygon).
         static readonly Vector2 LevelSize = new Vector2(40, 20);
 
         public static void Build(GameObject field, string levelName)
         {
-            Scenes.Child(field, "IsoSorting").AddComponent<IsoSizeSorting>();
+            var sorting = Scenes.Child(field, "IsoSorting");
+            if (levelName == "Front1910") sorting.AddComponent<IsoTopologicalSorting>();
+            else sorting.AddComponent<IsoSizeSorting>();
+            Scenes.Child(field, "GOAnim").AddComponent<GOAnim>();
             Scenes.Child<BoxCollider2D>(field, "CameraBoundary").size = LevelSize;
+            var half = LevelSize / 2f;
+            // The floor's polygon only shapes the map: disabled, it touches no trigger box.
+            var floor = Scenes.Child<PolygonCollider2D>(field, "PolyNav2D");
+            floor.points = new[] { -half, new Vector2(half.x, -half.y), half, new Vector2(-half.x, half.y) };
+            floor.enabled = false;
             Dictionary<string, Vector3> layout;
             if (!Layouts.TryGetValue(levelName, out layout)) return;
             foreach (var spot in layout)

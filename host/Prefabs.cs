@@ -30,8 +30,8 @@ namespace Host
             Resources.RegisterPrefab("Prefabs/UI/TouchPointerUI", go => go.AddComponent<Animator>());
             // The camera's rain (CameraFxControllerVC.SetRainFxToCamera drives the emission of its "Rain" particles).
             Resources.RegisterPrefab("DirectionFx/FieldFx_Rain_TinStory", go => Scenes.Child<ParticleSystem>(go, "Rain"));
-            // FX attached to objects (GenerateFxToTarget): a looping particle, a one-shot one replayed by its ParticleLooper,
-            // and a one-shot one without a looper (which the FX service refuses).
+            // FX the sequences spawn (GenerateFx, GenerateFxToTarget; the data names none): a looping particle, a one-shot
+            // one replayed by its ParticleLooper, and a one-shot one without a looper (which GenerateFxToTarget refuses).
             Resources.RegisterPrefab("DirectionFx/Fx_Loop", go => Particle(go, true));
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));

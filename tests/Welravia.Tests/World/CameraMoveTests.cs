@@ -19,12 +19,8 @@ namespace Welravia.Tests
             mover = camera.GetComponent<CameraMoveControllerVC>();
         }
 
-        static Transform Target(float x, float y)
-        {
-            var t = new GameObject("Target").transform;
-            t.position = new Vector3(x, y, 0);
-            return t;
-        }
+        /// The level's music box, at iso (-3, 0, 3): Unity (-5.196, 0).
+        static Transform MusicBox { get { return Field("Items/Music_Box").transform; } }
 
         void AssertCameraAt(float x, float y, float precision = 0.05f)
         {
@@ -55,7 +51,7 @@ namespace Welravia.Tests
             AssertCameraAt(13.6f, 6.4f);
 
             Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
-            Publish(new ChangeCameraTargetCommand { targetObject = Target(0, 0), isDirect = false });
+            Publish(new ChangeCameraTargetCommand { targetObject = MusicBox, isDirect = false });
             Run(1f);
             AssertCameraAt(13.6f, 6.4f);
         }
@@ -137,17 +133,17 @@ namespace Welravia.Tests
             Publish(new ResetCameraOffsetCommand());
             Assert.Equal(new Vector2(0, 0.43f), mover.targetOffset);
 
-            var target = Target(4, 3);
-            Publish(new ChangeCameraTargetCommand { targetObject = target, isDirect = true });
-            AssertCameraAt(4f, 3f);                           // snapped, without the offset
+            Publish(new ChangeCameraTargetCommand { targetObject = MusicBox, isDirect = true });
+            AssertCameraAt(-5.196f, 0f);                      // snapped, without the offset
 
             Publish(new SetCameraTargetTrackingCommand { active = false });
-            target.position = new Vector3(-4, -3, 0);
+            Publish(new ChangeCameraTargetCommand { targetObject = Player.transform, isDirect = false });
+            WalkTo(new Vector3(2, 0, -2));                    // the player, the target again, walks towards Unity (3.46, 0)
             Run(1f);
-            AssertCameraAt(4f, 3f);
+            AssertCameraAt(-5.196f, 0f);
             Publish(new SetCameraTargetTrackingCommand { active = true });
             Run(5f);
-            AssertCameraAt(-4f, -2.57f);
+            AssertCameraAt(Player.transform.position.x, Player.transform.position.y + 0.43f);
         }
     }
 }

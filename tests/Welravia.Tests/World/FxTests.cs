@@ -1,18 +1,27 @@
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    public class FxTests : GameTest
+    /// The FX service in the first level, reached as the game's conversations reach it: through the sequencer commands
+    /// GenerateFx, PlayFx, StopFx and ClearFx. The data names no FX prefab; the host's prefab table holds a looping
+    /// particle (Fx_Loop) and a one-shot one replayed by its ParticleLooper (Fx_Once).
+    public class FxTests : WorldLevel
     {
         static Transform FxRoot { get { return GameObject.Find("FxRoot").transform; } }
+
+        static void Sequence(string sequence)
+        {
+            DialogueManager.PlaySequence(sequence);
+            Engine.RunFrames(2);
+        }
 
         // JOBS 22.1
         [Fact]
         public void GenerateFxPlacesANamedInstanceUnderTheFxRootAtTheIsoPosition()
         {
-            Publish(new GenerateFxCommand { Name = "Sparkle_1", FxName = "Sparkle", Position = new Vector3(2, 1, 0), PlayOnAwake = false });
-            Publish(new GenerateFxCommand { Name = "Sparkle_2", FxName = "Sparkle", Position = Vector3.zero, PlayOnAwake = true });
+            Sequence("GenerateFx(Sparkle_1, Fx_Loop, 2, 1, false, 0); GenerateFx(Sparkle_2, Fx_Loop, 0, 0, true, 0)");
             var fx = FxRoot.Find("Sparkle_1");
             Assert.NotNull(fx);
             Assert.False(fx.gameObject.activeSelf);
@@ -24,15 +33,14 @@ namespace Welravia.Tests
         [Fact]
         public void ControlFxPlaysAndStopsTheFxOfThatNameOnly()
         {
-            Publish(new GenerateFxCommand { Name = "Glow", FxName = "Glow", PlayOnAwake = false });
-            Publish(new GenerateFxCommand { Name = "Other", FxName = "Glow", PlayOnAwake = false });
+            Sequence("GenerateFx(Glow, Fx_Once, 0, 0, false, 1); GenerateFx(Other, Fx_Once, 0, 0, false, 1)");
             var glow = FxRoot.Find("Glow").gameObject;
-            Publish(new ControlFxCommand { ObjectName = "Glow", ControlCommand = "play" });
+            var particles = glow.GetComponent<ParticleSystem>();
+            Sequence("PlayFx(Glow)");
             Assert.True(glow.activeSelf);
+            Assert.True(particles.isPlaying);                // its looper plays it
             Assert.False(FxRoot.Find("Other").gameObject.activeSelf);
-            Publish(new ControlFxCommand { ObjectName = "Glow", ControlCommand = "pause" });   // unknown word: logged only
-            Assert.True(glow.activeSelf);
-            Publish(new ControlFxCommand { ObjectName = "Glow", ControlCommand = "stop" });
+            Sequence("StopFx(Glow)");
             Assert.False(glow.activeSelf);
         }
 
@@ -40,17 +48,20 @@ namespace Welravia.Tests
         [Fact]
         public void ClearFxAndLevelEndDestroyEveryTrackedFx()
         {
-            Publish(new GenerateFxCommand { Name = "A", FxName = "Glow", PlayOnAwake = true });
-            Publish(new GenerateFxCommand { Name = "B", FxName = "Glow", PlayOnAwake = false });
-            Publish(new ClearFxCommand());
-            Engine.Tick(1f / 30);
+            Sequence("GenerateFx(A, Fx_Loop, 0, 0, true, 0); GenerateFx(B, Fx_Loop, 0, 0, false, 0)");
+            Assert.Equal(2, FxRoot.childCount);
+            Sequence("ClearFx()");
             Assert.Equal(0, FxRoot.childCount);
 
-            Publish(new GenerateFxCommand { Name = "C", FxName = "Glow", PlayOnAwake = true });
-            Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.Start });
-            Engine.Tick(1f / 30);
+            // The player takes the (unlocked) portal to Front1910: the FX lasts until the level has ended.
+            Sequence("GenerateFx(C, Fx_Loop, 0, 0, true, 0)");
+            var ends = Record<LevelEndReadyEvent>();
+            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", true)");
+            WalkTo(new Vector3(-3, 0, -3));
+            Assert.True(RunUntil(() => ends.Count > 0, 5f), "the level did not end");
+            Assert.Equal(LevelEndReadyEventState.Start, ends[0].State);
             Assert.Equal(1, FxRoot.childCount);
-            Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
+            Assert.True(RunUntil(() => ends.Exists(e => e.State == LevelEndReadyEventState.End), 5f), "no level end");
             Engine.Tick(1f / 30);
             Assert.Equal(0, FxRoot.childCount);
         }

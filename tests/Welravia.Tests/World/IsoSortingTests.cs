@@ -1,81 +1,94 @@
-using System.Collections.Generic;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
+using Assets.UltimateIsometricToolkit.Scripts.Utils;
+using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
 
 namespace Welravia.Tests
 {
-    public class IsoSortingTests : GameTest
+    /// The sorting of the level's own iso objects: Hall1910's field sorts by size, Front1910's (behind Hall1910's
+    /// portal) topologically. Erik (3, 0, 3) and Raoul (5, 0, 5) stand behind the player (origin) on the diagonal.
+    public class IsoSortingTests : WorldLevel
     {
-        public IsoSortingTests() : base(false) { }
+        static IsoTransform Iso(GameObject go) { return go.GetComponent<IsoTransform>(); }
 
-        // Three overlapping boxes, each a half step further back on x and z than the one before.
-        static IsoTransform[] ThreeOverlapping()
+        // The sequence the game's conversations remove a character with; returns once it is gone from the field.
+        static void DestroyCharacter(IsoTransform character)
         {
-            var isos = new IsoTransform[3];
-            for (int i = 0; i < 3; i++)
-            {
-                isos[i] = new GameObject("Iso" + i).AddComponent<IsoTransform>();
-                isos[i].Position = new Vector3(0.5f * i, 0, 0.5f * i);
-            }
-            return isos;
+            DialogueManager.PlaySequence("DestroyCharacter(" + character.name + ", false)");
+            Assert.True(RunUntil(() => character == null || !character.gameObject.activeInHierarchy, 2f), character.name + " stays");
+            Engine.RunFrames(1);
         }
 
         // JOBS 25.1
         [Fact]
         public void SizeSortingGivesTheFrontmostTheLowestDepthAndResortsAfterAMoveOrRemoval()
         {
-            new GameObject("Sorter").AddComponent<IsoSizeSorting>();
-            var iso = ThreeOverlapping();
-            Engine.Tick(1f / 30);
-            Assert.Equal(new[] { 298f, 299f, 300f }, new[] { iso[0].Depth, iso[1].Depth, iso[2].Depth });
+            var player = Iso(Player);
+            var erik = Iso(Field("Characters/Erik"));
+            var raoul = Iso(Field("Characters/Raoul"));
+            Assert.True(player.Depth < erik.Depth && erik.Depth < raoul.Depth, "depths " + player.Depth + ", " + erik.Depth + ", " + raoul.Depth);
+            Assert.Equal(300f, raoul.Depth);                  // in front of nothing
             // Placed on screen from the iso position (x and y), keeping the depth.
-            Assert.Equal(Assets.UltimateIsometricToolkit.Scripts.Utils.Isometric.IsoToUnitySpace(iso[1].Position).x, iso[1].transform.position.x, 3);
+            var musicBox = Iso(Field("Items/Music_Box"));
+            Assert.Equal(musicBox.Position.IsoToUnitySpace().x, musicBox.transform.position.x, 3);
 
-            iso[0].Position = new Vector3(5, 0, 5);          // now behind the two others
-            Engine.Tick(1f / 30);
-            Assert.Equal(new[] { 300f, 298f, 299f }, new[] { iso[0].Depth, iso[1].Depth, iso[2].Depth });
+            var erikDepth = erik.Depth;
+            WalkTo(new Vector3(5, 0, 9));                     // now behind the two others (walking round them)
+            Assert.Equal(300f, player.Depth);
+            Assert.Equal(299f, raoul.Depth);
+            Assert.Equal(erikDepth - 1, erik.Depth);
 
-            iso[1].gameObject.SetActive(false);              // removed from the sorting
-            Engine.Tick(1f / 30);
-            Assert.Equal(299f, iso[2].Depth);
-            Assert.Equal(300f, iso[0].Depth);
+            DestroyCharacter(raoul);                          // removed from the sorting
+            Assert.Equal(erikDepth, erik.Depth);
+            Assert.Equal(300f, player.Depth);
         }
 
         // JOBS 25.2
         [Fact]
         public void TopologicalSortingWritesDecreasingDepthsFromTheBackAndKeepsWorkingAfterARemoval()
         {
-            new GameObject("Sorter").AddComponent<IsoTopologicalSorting>();
-            var iso = ThreeOverlapping();
-            Engine.Tick(1f / 30);
-            Assert.Equal(new[] { 298f, 299f, 300f }, new[] { iso[0].Depth, iso[1].Depth, iso[2].Depth });
+            // Through the portal to Front1910, where the data creates Erik at the entrance (the origin).
+            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", true)");
+            WalkTo(new Vector3(-3, 0, -3));
+            Assert.True(RunUntil(() => DialogueLua.GetVariable("CurLevelName").AsString == "Front1910" && GameManager.GameStatus == GameStatus.Normal, 20f),
+                "not in Front1910");
+            Assert.IsType<IsoTopologicalSorting>(Field("IsoSorting").GetComponent<SortingStrategy>());
+            var player = Iso(Player);
+            var erik = Iso(Field("Characters/Erik"));
+            var entrance = Iso(Field("Entrances/Entrance_Front1910"));
 
-            iso[1].gameObject.SetActive(false);
-            Engine.Tick(1f / 30);
-            Assert.Equal(299f, iso[0].Depth);
-            Assert.Equal(300f, iso[2].Depth);
+            WalkTo(new Vector3(2, 0, 2));                     // behind Erik and the entrance, which overlap each other
+            Assert.Equal(300f, player.Depth);
+            Assert.Equal(new[] { 298f, 299f }, new[] { Mathf.Min(erik.Depth, entrance.Depth), Mathf.Max(erik.Depth, entrance.Depth) });
+
+            DestroyCharacter(erik);
+            WalkTo(new Vector3(-2, 0, -2));                   // in front of the entrance
+            Assert.Equal(299f, player.Depth);
+            Assert.Equal(300f, entrance.Depth);
         }
 
         // JOBS 25.3
         [Fact]
         public void GOAnimMovesAndJumpsAnIsoObjectOverTimeThroughCoroutines()
         {
-            var anim = new GameObject("GOAnim").AddComponent<GOAnim>();
-            Assert.Same(anim, GOAnim.instance);
-            var iso = new GameObject("Mover").AddComponent<IsoTransform>();
+            // The field's GOAnim (nothing in the game calls it) moves the level's music box from (-3, 0, 3).
+            var anim = GOAnim.instance;
+            Assert.Same(Field("GOAnim").GetComponent<GOAnim>(), anim);
+            var iso = Iso(Field("Items/Music_Box"));
+            Assert.Equal(new Vector3(-3, 0, 3), iso.Position);
 
-            anim.StartCoroutine(GOAnim.instance.MoveTo(iso, new Vector3(3, 0, 0), 3f));
+            anim.StartCoroutine(anim.MoveTo(iso, new Vector3(0, 0, 3), 3f));
             Engine.RunSeconds(0.5f);
-            Assert.InRange(iso.Position.x, 1.2f, 1.8f);      // halfway after half the time
+            Assert.InRange(iso.Position.x, -1.8f, -1.2f);     // halfway after half the time
             Engine.RunSeconds(1f);
-            Assert.InRange(iso.Position.x, 2.89f, 3.11f);
+            Assert.InRange(iso.Position.x, -0.11f, 0.11f);
 
-            anim.StartCoroutine(GOAnim.instance.Jump(iso, new Vector3(3, 0, 2), 1f, 2f));
+            anim.StartCoroutine(anim.Jump(iso, new Vector3(0, 0, 5), 1f, 2f));
             Engine.RunFrames(15);                            // half way: the arc adds the full height
-            Assert.InRange(iso.Position.z, 1.8f, 2.1f);
+            Assert.InRange(iso.Position.z, 4.8f, 5.1f);
             Engine.RunFrames(30);
-            Assert.Equal(new Vector3(3, 0, 2), iso.Position);
+            Assert.Equal(new Vector3(0, 0, 5), iso.Position);
         }
     }
 }

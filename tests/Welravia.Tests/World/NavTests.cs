@@ -1,4 +1,3 @@
-using Assets.UltimateIsometricToolkit.Scripts.Core;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
@@ -8,23 +7,10 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class NavTests : GameTest
+    /// No tree the host's scenes or prefabs hold runs the path-finding tasks, so the test gives one to a character the
+    /// level already places: Erik, at (3, 0, 3) in the first level, walked by his agent on the level's PolyNav map.
+    public class NavTests : WorldLevel
     {
-        public NavTests() : base(false) { }
-
-        // A walkable square map (-10..10) and a character with an iso transform and a PolyNav agent.
-        static PolyNavAgent Walker()
-        {
-            var map = new GameObject("PolyNav2D").AddComponent<PolyNav2D>();
-            map.masterPolygon = new[] { new Vector2(-10, -10), new Vector2(10, -10), new Vector2(10, 10), new Vector2(-10, 10) };
-            var character = new GameObject("Christine");
-            character.AddComponent<IsoTransform>();
-            var agent = character.AddComponent<PolyNavAgent>();
-            agent.map = map;
-            agent.maxSpeed = 3f;
-            return agent;
-        }
-
         static BehaviorTree Tree(GameObject owner, Task task)
         {
             var tree = owner.AddComponent<BehaviorTree>();
@@ -43,29 +29,31 @@ namespace Welravia.Tests
         [Fact]
         public void PathFindingTasksWalkTheCharacterToTheIsoDestination()
         {
-            var agent = Walker();
-            var go = agent.gameObject;
-            var tree = Tree(go, new MoveFindingPath { destination = new Vector3(2, 0, 1) });
+            var go = Field("Characters/Erik");
+            var agent = go.GetComponent<PolyNavAgent>();
+            Assert.Same(Field("PolyNav2D").GetComponent<PolyNav2D>(), agent.map);
+            var speed = agent.maxSpeed;
+            var tree = Tree(go, new MoveFindingPath { destination = new Vector3(5, 0, 1) });
             Engine.Tick(1f / 30);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);   // sets the goal and succeeds at once
             Assert.True(agent.hasPath);
             Engine.RunSeconds(3f);
-            AssertAt(new Vector3(2, 0, 1), agent);
+            AssertAt(new Vector3(5, 0, 1), agent);
             Assert.False(agent.hasPath);
 
             // With speed: runs until the agent arrives, at the given speed, then restores the agent's speed.
             Object.Destroy(tree);
             Engine.Tick(1f / 30);
-            tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(-2, 0, -2), speed = 6f });
+            tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(1, 0, 5), speed = 6f });
             Engine.Tick(1f / 30);
             Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
             Assert.Equal(6f, agent.maxSpeed);
             Engine.RunSeconds(3f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
-            AssertAt(new Vector3(-2, 0, -2), agent);
-            Assert.Equal(3f, agent.maxSpeed);
+            AssertAt(new Vector3(1, 0, 5), agent);
+            Assert.Equal(speed, agent.maxSpeed);
 
-            // A goal off the map ends the move at once, speed restored, the character stays.
+            // A goal off the level's floor ends the move at once, speed restored, the character stays.
             Object.Destroy(tree);
             Engine.Tick(1f / 30);
             var before = agent.position;
@@ -73,7 +61,7 @@ namespace Welravia.Tests
             Engine.RunFrames(2);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal(before, agent.position);
-            Assert.Equal(3f, agent.maxSpeed);
+            Assert.Equal(speed, agent.maxSpeed);
         }
     }
 }

@@ -3,46 +3,32 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class RunningFxTests : GameTest
+    /// The player's running and buff effects in the first level (the RunningFxController every character holds).
+    /// Nothing in the game's code turns them on (its animations would), so the test calls the controller's switches.
+    public class RunningFxTests : WorldLevel
     {
-        public RunningFxTests() : base(false) { }
-
-        static ParticleSystem Particles(GameObject parent, string name, float lifetime)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            var ps = go.AddComponent<ParticleSystem>();
-            var main = ps.main;
-            main.playOnAwake = false;
-            main.startLifetime = lifetime;
-            main.duration = 0.5f;
-            return ps;
-        }
-
         // JOBS 20.14
         [Fact]
         public void DustTrailPlaysAgainstTheMotionOnlyWhileMovingAndTheBuffBurstHidesAfterItsDuration()
         {
-            var character = new GameObject("RunningFxController");
-            character.SetActive(false);
-            var dust = Particles(character, "RunningFx", 0.05f);
-            var buff = Particles(character, "BuffFx", 0.05f);
-            var sound = buff.gameObject.AddComponent<AudioSource>();
-            sound.clip = Resources.Load<AudioClip>("Sound/BuffActivate");
-            sound.playOnAwake = false;
-            var sprite = character.AddComponent<SpriteRenderer>();
-            var fx = character.AddComponent<RunningFxController>();
-            character.SetActive(true);
+            var controller = Player.transform.Find("RunningFxController");
+            var fx = controller.GetComponent<RunningFxController>();
+            var dust = controller.Find("RunningFx").GetComponent<ParticleSystem>();
+            var buff = controller.Find("BuffFx").GetComponent<ParticleSystem>();
+            var sound = buff.GetComponent<AudioSource>();
+            var sprite = controller.GetComponent<SpriteRenderer>();
             Assert.False(dust.gameObject.activeSelf);
             Assert.False(sprite.enabled);
 
             fx.RunningFxOn();
             Assert.True(dust.gameObject.activeSelf);
-            Engine.Tick(1f / 30);
-            character.transform.position += new Vector3(0.5f, 0, 0);    // moving right: trail points left
-            Engine.Tick(1f / 30);
+            var agent = Player.GetComponent<PolyNav.PolyNavAgent>();
+            TapGround(new Vector2(3, 0));                                // walking right: the trail points left
+            Engine.RunFrames(5);
+            Assert.True(agent.hasPath);
             Assert.True(dust.isPlaying);
             Assert.Equal(90f, dust.transform.eulerAngles.z, 1);
+            Assert.True(RunUntil(() => !agent.hasPath));
             Engine.RunFrames(3);                                         // standing still
             Assert.False(dust.isEmitting);
             fx.RunningFxOff();
@@ -51,7 +37,7 @@ namespace Welravia.Tests
             fx.ActivateSoundAndFx();
             Assert.True(buff.gameObject.activeSelf);
             Assert.Single(sound.playedClips);
-            Engine.RunSeconds(0.6f);
+            Engine.RunSeconds(buff.main.duration + 0.1f);
             Assert.False(buff.gameObject.activeSelf);
 
             fx.FxOn();
