@@ -56,6 +56,8 @@ namespace Host
                 else if (parent == "Portals") Portal(go);
                 var iso = go.GetComponent<IsoTransform>();
                 (iso != null ? iso : go.AddComponent<IsoTransform>()).Position = spot.Value;
+                var view = go.GetComponent<BaseObjectView>();
+                if (view != null) view.isoTransform = iso;             // the view's own iso transform (it requires one)
             }
         }
 

@@ -123,7 +123,8 @@ namespace Host
             Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
             icon.AddComponent<TriggerIconNewVC>();
             Scenes.Child(go, "Collider/Default");
-            go.AddComponent<InteractableItemView>();
+            var view = go.AddComponent<InteractableItemView>();
+            view.isoTransform = go.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
         }
 
         /// What every character parent holds: the view's iso transform and navigation agent, a kinematic body without
