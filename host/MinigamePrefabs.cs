@@ -27,7 +27,8 @@ namespace Host
         }
 
         /// #1, group 0 (enabled by the minigame): the 30 s timer, Erik sent after the player, then it waits for the
-        /// minigame's result (MinigameState: a success counts the clear; a time-out fails it).
+        /// minigame's result (MinigameState: a success counts the clear and sets the tree's "minigameResult"; a time-out
+        /// fails it).
         static void ErikChase(GameObject body)
         {
             var tree = Tree(body, "Runaway_1", 0);
@@ -35,7 +36,7 @@ namespace Host
             tree.AddTask(new GetPlayerObject { result = player });
             tree.AddTask(new StartMinigameTimer { timeLimit = 30f, gameCategory = MinigameCategory.Runaway });
             tree.AddTask(new ChaseTarget { target = Shared<SharedGameObject>(tree, "player"), shouldUseAgent = true, minDistance = 0.5f, duration = 0f });
-            tree.AddTask(new MinigameState());
+            tree.AddTask(new MinigameState { minigameResult = Shared<SharedBool>(tree, "minigameResult") });
         }
 
         static BehaviorTree Tree(GameObject owner, string name, int group)

@@ -104,12 +104,13 @@ namespace Welravia.Tests
         [Fact]
         public void PlayerControlTasksBlockAndFreeThePlayer()
         {
-            var block = new GameObject("Tree").AddComponent<BehaviorTree>();
+            // Trees on the player, as an event's tree would hold them.
+            var block = Character("Player").AddComponent<BehaviorTree>();
             block.AddTask(new DisablePlayerContol());
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, block.ExecutionStatus);
             Assert.True(MMTools.Player.BasePlayer.ForceBlockControl);
-            var free = new GameObject("Tree").AddComponent<BehaviorTree>();
+            var free = Character("Player").AddComponent<BehaviorTree>();
             free.AddTask(new EnablePlayerContol());
             Run(0.1f);
             Assert.False(MMTools.Player.BasePlayer.ForceBlockControl);

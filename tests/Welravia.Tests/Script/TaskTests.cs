@@ -2,6 +2,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Basic.UnityTransform;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.UltimateIsometricToolkit.Scripts.Core;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -13,11 +14,20 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    public class TaskTests : GameTest
+    /// The game's own tasks, each run by a tree on what the new game's Hall1910 holds (MinigameLevel): the tree assets
+    /// are the game's prefabs, absent here, so a test adds the tree to the level object that would hold it; trees the
+    /// host does hold (Erik's run-away) are reached by playing.
+    public class TaskTests : MinigameLevel
     {
-        // A tree holding the given tasks, started by the player loop on the next frame.
-        static BehaviorTree Tree(params Task[] tasks) { return Tree(new GameObject("Tree"), tasks); }
+        static GameObject Erik { get { return Field("Characters/Erik"); } }
+        static GameObject Raoul { get { return Field("Characters/Raoul"); } }
+        static GameObject MusicBox { get { return Field("Items/Music_Box"); } }
+        static GameObject EventTile { get { return Field("EventTiles/Tile_FoyerStairs"); } }
 
+        /// The HUD's pause button: a UI object, outside iso space and without a navigation agent.
+        static GameObject PauseButton { get { return GameObject.Find("_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause"); } }
+
+        // A tree on the owner holding the given tasks, started by the player loop on the next frame.
         static BehaviorTree Tree(GameObject go, params Task[] tasks)
         {
             var tree = go.AddComponent<BehaviorTree>();
@@ -29,21 +39,23 @@ namespace Welravia.Tests
         [Fact]
         public void SetFellowNameWritesTheCurrentQuestFieldAndFailsWithoutQuestOrName()
         {
-            var noQuest = Tree(new SetFellowName { fellowName = "Erik" });
-            Run(0.1f);
-            Assert.Equal(TaskStatus.Failure, noQuest.ExecutionStatus);
-
-            DialogueLua.SetVariable("CurQuestMainName", "Quest_1");
-            var noName = Tree(new SetFellowName { fellowName = "" });
-            var tree = Tree(new SetFellowName { fellowName = "Erik" });
+            // The new game runs Quest_1; the fellow is Erik, whose trees remember him.
+            var noName = Tree(Erik, new SetFellowName { fellowName = "" });
+            var tree = Tree(Erik, new SetFellowName { fellowName = "Erik" });
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, noName.ExecutionStatus);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal("Erik", DialogueLua.GetQuestField("Quest_1", "LastFellowName").AsString);
 
-            Tree(new RemoveFellowName());
+            Tree(Erik, new RemoveFellowName());
             Run(0.1f);
             Assert.True(string.IsNullOrEmpty(DialogueLua.GetQuestField("Quest_1", "LastFellowName").AsString));
+
+            // A level is only played under a quest (QuestService sets CurQuestMainName): cleared here to stand for none.
+            DialogueLua.SetVariable("CurQuestMainName", "");
+            var noQuest = Tree(Erik, new SetFellowName { fellowName = "Erik" });
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Failure, noQuest.ExecutionStatus);
         }
 
         // JOBS 28.3
@@ -51,7 +63,7 @@ namespace Welravia.Tests
         public void CameraFadeTasksStayRunningUntilTheFilterCallback()
         {
             var fx = Camera.main.GetComponent<CameraFxControllerVC>();
-            var tree = Tree(new CameraFxFadeOut { duration = 1f }, new CameraFxFadeIn { duration = 1f });
+            var tree = Tree(EventTile, new CameraFxFadeOut { duration = 1f }, new CameraFxFadeIn { duration = 1f });
             Run(0.5f);
             Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
             Assert.True(fx.colorFilterFull_active);
@@ -66,10 +78,11 @@ namespace Welravia.Tests
         [Fact]
         public void CheckGameStatusSucceedsOnlyOnTheCurrentStatus()
         {
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
-            var unset = Tree(new CheckGameStatus());
-            var wrong = Tree(new CheckGameStatus { gameStatus = GameStatus.Ending });
-            var right = Tree(new CheckGameStatus { gameStatus = GameStatus.Popup });
+            Tap(PauseButton);   // the pause popup opens: Popup status
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Popup, 2f), "no pause popup");
+            var unset = Tree(Player, new CheckGameStatus());
+            var wrong = Tree(Player, new CheckGameStatus { gameStatus = GameStatus.Ending });
+            var right = Tree(Player, new CheckGameStatus { gameStatus = GameStatus.Popup });
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, unset.ExecutionStatus);
             Assert.Equal(TaskStatus.Failure, wrong.ExecutionStatus);
@@ -80,38 +93,54 @@ namespace Welravia.Tests
         [Fact]
         public void MinigameTasksStartTheGameAndWaitForItsResult()
         {
+            // StartMiniGame on the Phantom, who starts minigames. The category is the run-away's: the task gives no minigame
+            // number, which the level's other minigame screens would look their level up by.
             var starts = Record<StartMinigameCommand>();
             var clears = Record<AnalyticsMinigameClearEvent>();
             var goal = new SharedInt { Value = 5 };
-            var won = new SharedBool();
-            var tree = Tree(new StartMiniGame { goal = goal, timer = 10f, gameCategory = MinigameCategory.Tap }, new MinigameState { minigameResult = won });
+            var tree = Tree(Field("Characters/Phantom"), new StartMiniGame { goal = goal, timer = 10f, gameCategory = MinigameCategory.Runaway });
             Run(0.5f);
-            Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
+            Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             var start = Assert.Single(starts);
             Assert.Equal(5, start.Goal);
             Assert.Equal(10f, start.Timer);
-            Assert.Equal(MinigameCategory.Tap, start.MinigameCategory);
-            Publish(new MinigameSuccessEvent());
-            Run(0.1f);
-            Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
-            Assert.True(won.Value);
-            Assert.Single(clears);
+            Assert.Equal(MinigameCategory.Runaway, start.MinigameCategory);
             Assert.Equal(0, goal.Value);   // zeroed when the behaviour completes
+            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);   // number 0 starts no run-away
 
-            var lost = Tree(new MinigameState());
-            Run(0.1f);
-            Publish(new MinigameOverEvent());
-            Run(0.1f);
-            Assert.Equal(TaskStatus.Failure, lost.ExecutionStatus);
+            // MinigameState ends Erik's run-away tree: running while the run-away #1 the Phantom starts is played, a
+            // success once the player reaches its goal.
+            TalkTo("Phantom");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            var chase = Erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
+            Run(0.5f);
+            Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);
+            Assert.Equal(false, chase.GetVariable("minigameResult").GetValue());
+            WalkTo(Iso(Field("Minigames/RunawayGoal_1")));
+            Assert.Equal(TaskStatus.Success, chase.ExecutionStatus);
+            Assert.Equal(true, chase.GetVariable("minigameResult").GetValue());
+            Assert.Single(clears);
+        }
+
+        // JOBS 28.1: a run-away whose time runs out fails Erik's tree (its MinigameState takes the time-out's game over).
+        [Fact]
+        public void MinigameStateFailsTheTreeOnGameOver()
+        {
+            TalkTo("Phantom");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            var chase = Erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
+            Run(0.5f);
+            Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);
+            Assert.True(RunUntil(() => chase.ExecutionStatus != TaskStatus.Running, 35f), "no time-out");
+            Assert.Equal(TaskStatus.Failure, chase.ExecutionStatus);
         }
 
         // JOBS 28.7
         [Fact]
         public void IsoTasksTeleportThenLerpToTheDestination()
         {
-            var go = new GameObject("Walker");
-            var iso = go.AddComponent<IsoTransform>();
-            var tree = Tree(go, new SetIsoPosition { isoPos = new Vector3(1, 0, 1) },
+            var iso = Raoul.GetComponent<IsoTransform>();
+            var tree = Tree(Raoul, new SetIsoPosition { isoPos = new Vector3(1, 0, 1) },
                 new MoveToPosition { destination = new Vector3(3, 0, 1), characterSpeed = 2f });
             Run(0.5f);
             Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
@@ -120,7 +149,7 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal(new Vector3(3, 0, 1), iso.Position);
 
-            var noIso = Tree(new SetIsoPosition { isoPos = Vector3.one });
+            var noIso = Tree(PauseButton, new SetIsoPosition { isoPos = Vector3.one });
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, noIso.ExecutionStatus);
         }
@@ -129,11 +158,9 @@ namespace Welravia.Tests
         [Fact]
         public void RandomPositionStaysInsideTheBoundaryOrAtTheGivenPoint()
         {
-            var go = new GameObject("Seeker");
-            go.AddComponent<IsoTransform>();
             var inBox = new SharedVector3();
             var atPoint = new SharedVector3();
-            var tree = Tree(go,
+            var tree = Tree(Erik,
                 new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useBoundary, boundary = new Rect(2, 4, 1, 1), result = inBox },
                 new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useSpecificPosition, specificPosition = new Vector3(7, 0, 8), result = atPoint });
             Run(0.1f);
@@ -147,30 +174,34 @@ namespace Welravia.Tests
         [Fact]
         public void ChildTasksListTheChildrenAndCountTheActiveOnes()
         {
-            var parent = new GameObject("Parent");
-            for (int i = 0; i < 3; i++) new GameObject("C" + i).transform.SetParent(parent.transform);
-            parent.transform.GetChild(1).gameObject.SetActive(false);
+            // The portal, locked in a new game: its name label and its sprite are hidden.
+            var portal = Field("Portals/Portal_X_Front1910");
+            var children = portal.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+            Assert.False(portal.transform.Find("NameUI").gameObject.activeSelf || portal.transform.Find("Sprite").gameObject.activeSelf);
             var list = new SharedGameObjectList { Value = new List<GameObject>() };
             var count = new SharedInt();
-            Tree(parent, new GetChildObjectList { result = list }, new GetActiveChildCount { result = count });
+            Tree(portal, new GetChildObjectList { result = list }, new GetActiveChildCount { result = count });
             Run(0.1f);
-            Assert.Equal(new[] { "C0", "C1", "C2" }, list.Value.ConvertAll(g => g.name).ToArray());
-            Assert.Equal(2, count.Value);
+            Assert.Equal(children, list.Value);
+            Assert.Contains(portal.transform.Find("NameUI").gameObject, list.Value);
+            Assert.Equal(children.Count - 2, count.Value);
         }
 
         // JOBS 28.11
         [Fact]
         public void QuestConditionalsFollowTheQuestLog()
         {
-            var inactive = Tree(new IsQuestActive { questName = "Quest_1" });
-            var entryOpen = Tree(new IsQuestEntrySuccess { questName = "Quest_1", questEntry = 2 });
+            // On the event tile, whose event follows Quest_1: before and after the user talks to Erik (Quest_1_1).
+            var inactive = Tree(EventTile, new IsQuestActive { questName = "Quest_1" });
+            var entryOpen = Tree(EventTile, new IsQuestEntrySuccess { questName = "Quest_1", questEntry = 1 });
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, inactive.ExecutionStatus);
             Assert.Equal(TaskStatus.Failure, entryOpen.ExecutionStatus);
-            QuestLog.SetQuestState("Quest_1", QuestState.Active);
-            QuestLog.SetQuestEntryState("Quest_1", 2, QuestState.Success);
-            var active = Tree(new IsQuestActive { questName = "Quest_1" });
-            var entryDone = Tree(new IsQuestEntrySuccess { questName = "Quest_1", questEntry = 2 });
+            TalkTo("Erik");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f));
+            var active = Tree(EventTile, new IsQuestActive { questName = "Quest_1" });
+            var entryDone = Tree(EventTile, new IsQuestEntrySuccess { questName = "Quest_1", questEntry = 1 });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, active.ExecutionStatus);
             Assert.Equal(TaskStatus.Success, entryDone.ExecutionStatus);
@@ -180,14 +211,15 @@ namespace Welravia.Tests
         [Fact]
         public void SetActiveAllHidesTheListAndDestroySelfRemovesTheObject()
         {
-            var a = new GameObject("A");
-            var b = new GameObject("B");
-            var hide = Tree(new SetActiveAll { targetList = new List<GameObject> { a, b }, active = false });
-            var doomed = new GameObject("Doomed");
+            // The event tile's tree hides the quest's NPCs; the music box's own tree removes it.
+            var erik = Erik;
+            var raoul = Raoul;
+            var hide = Tree(EventTile, new SetActiveAll { targetList = new List<GameObject> { erik, raoul }, active = false });
+            var doomed = MusicBox;
             Tree(doomed, new DestroySelf());
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, hide.ExecutionStatus);
-            Assert.False(a.activeSelf || b.activeSelf);
+            Assert.False(erik.activeSelf || raoul.activeSelf);
             Assert.True(doomed == null);
         }
 
@@ -195,14 +227,20 @@ namespace Welravia.Tests
         [Fact]
         public void SpriteTasksTintAndHideTheIcon()
         {
+            // The music box's sprite is tinted; it holds no collider of its own (its trigger box is a child), so
+            // SetIconStatus fails on it.
+            var tint = Tree(MusicBox, new SetSpriteColor { color = Color.red });
+            var bare = Tree(MusicBox, new SetIconStatus { active = false });
+            // An icon with its sprite and its collider on one object: nothing the level or the code names holds one, so
+            // it stays the test's own.
             var icon = new GameObject("Icon");
             var sprite = icon.AddComponent<SpriteRenderer>();
             var box = icon.AddComponent<BoxCollider2D>();
-            var tree = Tree(icon, new SetSpriteColor { color = Color.red }, new SetIconStatus { active = false });
-            var bare = Tree(new SetIconStatus { active = false });
+            var tree = Tree(icon, new SetIconStatus { active = false });
             Run(0.1f);
+            Assert.Equal(TaskStatus.Success, tint.ExecutionStatus);
+            Assert.Equal(Color.red, MusicBox.GetComponent<SpriteRenderer>().color);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
-            Assert.Equal(Color.red, sprite.color);
             Assert.False(sprite.enabled || box.enabled);
             Assert.Equal(TaskStatus.Failure, bare.ExecutionStatus);
         }
@@ -211,28 +249,25 @@ namespace Welravia.Tests
         [Fact]
         public void TreesActivateChildTreesAndSendEventsToTheParent()
         {
-            var parent = new GameObject("Parent");
-            var waiting = Tree(parent, new HasReceivedEvent { eventName = "Open" });
+            // Erik's tree waits for an event that a tree on his body sends up.
+            var erik = Erik;
+            var waiting = Tree(erik, new HasReceivedEvent { eventName = "Open" });
             Run(0.1f);
-            var child = new GameObject("Child");
-            child.transform.SetParent(parent.transform);
-            Tree(child, new SendEventToParent { eventName = "Open" });
+            Tree(erik.transform.Find("Body").gameObject, new SendEventToParent { eventName = "Open" });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, waiting.ExecutionStatus);
 
-            var root = new GameObject("Root");
-            var off = new GameObject("Off");
-            off.transform.SetParent(root.transform);
+            // Switched-off trees on two of Erik's children, in group 0 and group 1; his own tree activates group 0's.
+            var off = erik.transform.Find("CustomSetting").gameObject;
             var group0 = Tree(off, new DestroySelf());
             group0.enabled = false;
-            var other = new GameObject("Other");
-            other.transform.SetParent(root.transform);
+            var other = erik.transform.Find("BarkUI").gameObject;
             var group1 = Tree(other, new DestroySelf());
             group1.enabled = false;
             group1.Group = 1;
             Run(0.1f);
             Assert.True(off != null);
-            Tree(root, new ActivateAllChildBehaviorTree());
+            Tree(erik, new ActivateAllChildBehaviorTree());
             Run(0.2f);
             Assert.True(off == null);
             Assert.True(other != null);
@@ -242,7 +277,8 @@ namespace Welravia.Tests
         [Fact]
         public void RectTransformTaskMovesToTheCursorXAndTargetY()
         {
-            var ui = new GameObject("Cursor");
+            // The read-the-letter minigame's cursor.
+            var ui = GameObject.Find("_GameSceneRoot/GameUICanvas/ReadLetterMinigameUI/UIContainer/PnlLetter/PnlGame/Cursor");
             var tree = Tree(ui, new SetRectTransformLocalPosition { targetPosition = new Vector3(1, 2, 3), cursorPositionX = 5f });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
@@ -256,7 +292,9 @@ namespace Welravia.Tests
             var button = new GameObject("Hold").AddComponent<Button>();
             var fill = new GameObject("Fill").AddComponent<Image>();
             fill.fillAmount = 0f;
-            var tree = Tree(new ButtonHold { buttonObject = button.gameObject, time = 1f, filledImage = fill.gameObject });
+            // A hold button with its fill image: nothing the level or the code names holds one, so both stay the test's
+            // own, and the tree sits on the button.
+            var tree = Tree(button.gameObject, new ButtonHold { buttonObject = button.gameObject, time = 1f, filledImage = fill.gameObject });
             try
             {
                 Run(0.5f);
@@ -280,11 +318,10 @@ namespace Welravia.Tests
         [Fact]
         public void AgentTasksChangeSpeedAndSlowingDistanceAndFailWithoutAgent()
         {
-            var go = new GameObject("Walker");
-            go.AddComponent<IsoTransform>();
-            var agent = go.AddComponent<PolyNavAgent>();
-            var tree = Tree(go, new ChangeMoveSpeed { target = go, speed = 7f }, new SetSlowingDistance { slowingDistance = 0.25f });
-            var noAgent = Tree(new SetSlowingDistance { slowingDistance = 0.25f });
+            var raoul = Raoul;
+            var agent = raoul.GetComponent<PolyNavAgent>();
+            var tree = Tree(raoul, new ChangeMoveSpeed { target = raoul, speed = 7f }, new SetSlowingDistance { slowingDistance = 0.25f });
+            var noAgent = Tree(PauseButton, new SetSlowingDistance { slowingDistance = 0.25f });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal(7f, agent.maxSpeed);
@@ -296,21 +333,21 @@ namespace Welravia.Tests
         [Fact]
         public void ChildParticleTasksPlayAndHideTheDirectChildren()
         {
-            var holder = new GameObject("Holder");
-            var fxGo = new GameObject("Sparks");
-            fxGo.transform.SetParent(holder.transform);
-            var ps = fxGo.AddComponent<ParticleSystem>();
-            fxGo.SetActive(false);
-            var on = Tree(new ActivateChildParticleFx { target = holder });
+            // The player's effects: the dust and the buff burst (with its sound), hidden at rest.
+            var holder = Player.transform.Find("RunningFxController").gameObject;
+            var fxs = holder.GetComponentsInChildren<ParticleSystem>(true);
+            Assert.Equal(2, fxs.Length);
+            Assert.DoesNotContain(fxs, ps => ps.gameObject.activeSelf);
+            var sound = holder.transform.Find("BuffFx").GetComponent<AudioSource>();
+            var on = Tree(Player, new ActivateChildParticleFx { target = holder });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, on.ExecutionStatus);
-            Assert.True(fxGo.activeSelf);
-            Assert.True(ps.isPlaying);
-            Tree(new DeactivateChildParticleFx { target = holder });
+            Assert.All(fxs, ps => Assert.True(ps.gameObject.activeSelf && ps.isPlaying));
+            Assert.Single(sound.playedClips);
+            Tree(Player, new DeactivateChildParticleFx { target = holder });
             Run(0.1f);
-            Assert.False(fxGo.activeSelf);
-            Assert.False(ps.isEmitting);
-            var none = Tree(new ActivateChildParticleFx());
+            Assert.All(fxs, ps => Assert.False(ps.gameObject.activeSelf || ps.isEmitting));
+            var none = Tree(Player, new ActivateChildParticleFx());
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, none.ExecutionStatus);
         }
@@ -319,9 +356,10 @@ namespace Welravia.Tests
         [Fact]
         public void CharacterTasksFailOnAMissingCharacterOrUnsetInput()
         {
-            var missing = Tree(new DestroyCharacter { objType = ObjectType.Character, objName = "Erik" });
-            var unset = Tree(new ChangeCharacter { characterNameToLoad = "Erik" });
-            var set = Tree(new ChangeCharacter { target = new GameObject("Body"), characterNameToLoad = "Erik" });
+            // Daroga has a spot in Hall1910 but Quest_1 does not place him; the player's body is the one to change.
+            var missing = Tree(Player, new DestroyCharacter { objType = ObjectType.Character, objName = "Daroga" });
+            var unset = Tree(Player, new ChangeCharacter { characterNameToLoad = "Erik" });
+            var set = Tree(Player, new ChangeCharacter { target = Player.transform.Find("Body").gameObject, characterNameToLoad = "Erik" });
             Run(0.1f);
             Assert.Equal(TaskStatus.Failure, missing.ExecutionStatus);
             Assert.Equal(TaskStatus.Failure, unset.ExecutionStatus);
@@ -332,12 +370,14 @@ namespace Welravia.Tests
         [Fact]
         public void SortingLayerTaskSetsTheChildSkinnedRenderer()
         {
+            // A body with a skinned mesh (Anima2dCharacterAutoAction measures its character by them): the host's character
+            // bodies hold none yet, so this body stays the test's own, and holds its tree.
             var body = new GameObject("Body");
             var mesh = new GameObject("Mesh");
             mesh.transform.SetParent(body.transform);
             var renderer = mesh.AddComponent<SkinnedMeshRenderer>();
-            var tree = Tree(new ChangeSortingLayer { target = body, sortingLayerName = "Front", sortingOrder = 4 });
-            var noLayer = Tree(new ChangeSortingLayer { target = body });
+            var tree = Tree(body, new ChangeSortingLayer { target = body, sortingLayerName = "Front", sortingOrder = 4 });
+            var noLayer = Tree(body, new ChangeSortingLayer { target = body });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal("Front", renderer.sortingLayerName);
