@@ -168,13 +168,14 @@ namespace Host
             return box;
         }
 
-        // A character body (Anima2dCharacterAutoAction): front and back animators, each with its sprite meshes.
+        // A character body (Anima2dCharacterAutoAction): front and back animators, each with its sprite meshes, drawn by
+        // their skinned mesh renderers (which the body measures and the sorting tasks set).
         static void BuildBody(GameObject go)
         {
             foreach (var side in new[] { "Front", "Back" })
             {
                 Scenes.Child<Animator>(go, side);
-                Scenes.Child<SpriteMeshInstance>(go, side + "/Sprites/Body");
+                Scenes.Child<SpriteMeshInstance>(go, side + "/Sprites/Body").gameObject.AddComponent<SkinnedMeshRenderer>();
             }
             go.AddComponent<Anima2dCharacterAutoAction>();
         }

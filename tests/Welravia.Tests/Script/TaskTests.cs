@@ -370,14 +370,10 @@ namespace Welravia.Tests
         [Fact]
         public void SortingLayerTaskSetsTheChildSkinnedRenderer()
         {
-            // A body with a skinned mesh (Anima2dCharacterAutoAction measures its character by them): the host's character
-            // bodies hold none yet, so this body stays the test's own, and holds its tree.
-            var body = new GameObject("Body");
-            var mesh = new GameObject("Mesh");
-            mesh.transform.SetParent(body.transform);
-            var renderer = mesh.AddComponent<SkinnedMeshRenderer>();
-            var tree = Tree(body, new ChangeSortingLayer { target = body, sortingLayerName = "Front", sortingOrder = 4 });
-            var noLayer = Tree(body, new ChangeSortingLayer { target = body });
+            var body = Player.transform.Find("Body").gameObject;      // the task sets the first skinned renderer under it
+            var renderer = body.GetComponentInChildren<SkinnedMeshRenderer>();
+            var tree = Tree(Player, new ChangeSortingLayer { target = body, sortingLayerName = "Front", sortingOrder = 4 });
+            var noLayer = Tree(Player, new ChangeSortingLayer { target = body });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal("Front", renderer.sortingLayerName);
