@@ -80,6 +80,14 @@ namespace Welravia.Tests
             Tap(tap);
         }
 
+        /// Plays the user to the main menu and taps "tap to start": a new game's first level, once it has started (Normal).
+        protected static void PlayToLevel()
+        {
+            PlayToMainMenu();
+            TapToStart();
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started: " + GameManager.GameStatus);
+        }
+
         /// The user taps the object (a button, a toggle...): it must be showing and take the tap.
         protected static void Tap(GameObject target)
         {

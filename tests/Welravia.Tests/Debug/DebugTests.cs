@@ -114,9 +114,7 @@ namespace Welravia.Tests
         [Fact]
         public void LevelSelectionOffersTheTopLevelLocationsAndJumpsToTheChosenLevel()
         {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level started");
+            PlayToLevel();
             var p = Open("LevelSelection");
             var container = At(p + "LevelBtnContainer").transform;
             var names = container.Cast<Transform>().Select(t => t.name).ToArray();

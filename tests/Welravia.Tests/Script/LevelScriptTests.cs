@@ -12,24 +12,13 @@ namespace Welravia.Tests
     /// Sequencer commands and tasks that act on a started level (Level_Hall1910, the player at its entrance).
     public class LevelScriptTests : GameTest
     {
-        public LevelScriptTests() { EnterLevel(); }
-
-        static void EnterLevel()
-        {
-            Run(1f);   // the intro's first second
-            Publish(new SceneTransitionCommand
-            {
-                UnloadSceneName = "IntroScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.BlackScreen,
-                SceneSettings = new LevelSceneSettings { prevSceneName = "IntroScene" }
-            });
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level did not start");
-        }
+        public LevelScriptTests() { PlayToLevel(); }
 
         /// The game started again on the same device and the level entered again.
         void Restart()
         {
             Boot.Start(DataDir);
-            EnterLevel();
+            PlayToLevel();
         }
 
         static float PlayingTime { get { return DialogueLua.GetVariable("PlayingTime").AsFloat; } }
@@ -44,30 +33,31 @@ namespace Welravia.Tests
         [Fact]
         public void AppearPlacesACharacterThatCanBeTurnedMovedAndDestroyed()
         {
-            DialogueLua.SetActorField("Erik", "Status", 1);
-            DialogueLua.SetActorField("Raoul", "Status", 0);
-            var seq = Play("Appear(Character, Erik, Entrance, Entrance_Hall1910, false, 7); Appear(Character, Raoul, Entrance, Entrance_Hall1910, false, 2)");
+            // Daroga and BurningHead, whom Quest_1 does not place in the new game's level.
+            DialogueLua.SetActorField("Daroga", "Status", 1);
+            DialogueLua.SetActorField("BurningHead", "Status", 0);
+            var seq = Play("Appear(Character, Daroga, Entrance, Entrance_Hall1910, false, 7); Appear(Character, BurningHead, Entrance, Entrance_Hall1910, false, 2)");
             Assert.True(RunUntil(() => !seq.IsPlaying, 3f));
-            var erik = Character("Erik");
-            Assert.NotNull(erik);
-            Assert.Null(Character("Raoul"));   // status 0: not in the level
-            Assert.Equal("Characters", erik.transform.parent.name);
-            Assert.Equal(EntranceIso, erik.GetComponent<IsoTransform>().Position);
+            var daroga = Character("Daroga");
+            Assert.NotNull(daroga);
+            Assert.Null(Character("BurningHead"));   // status 0: not in the level
+            Assert.Equal("Characters", daroga.transform.parent.name);
+            Assert.Equal(EntranceIso, daroga.GetComponent<IsoTransform>().Position);
             Assert.Same(Character("Player"), Character("Christine"));   // the player character answers to "Player"
-            Assert.Equal(ObjectDirection.RightDown, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+            Assert.Equal(ObjectDirection.RightDown, daroga.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
 
             Character("Player").GetComponent<IsoTransform>().Position = EntranceIso + new Vector3(2, 0, 1);
-            Play("SetCharacterPosition(Erik, Player, 5)");
+            Play("SetCharacterPosition(Daroga, Player, 5)");
             Run(0.2f);
-            Assert.Equal(EntranceIso + new Vector3(2, 0, 1), erik.GetComponent<IsoTransform>().Position);
-            Assert.Equal(ObjectDirection.RightUp, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
-            Play("SetCharacterDirection(Erik, 3)");
+            Assert.Equal(EntranceIso + new Vector3(2, 0, 1), daroga.GetComponent<IsoTransform>().Position);
+            Assert.Equal(ObjectDirection.RightUp, daroga.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+            Play("SetCharacterDirection(Daroga, 3)");
             Run(0.2f);
-            Assert.Equal(ObjectDirection.LeftUp, erik.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
+            Assert.Equal(ObjectDirection.LeftUp, daroga.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
 
-            var destroy = Play("DestroyCharacter(Erik, false)");
+            var destroy = Play("DestroyCharacter(Daroga, false)");
             Assert.True(RunUntil(() => !destroy.IsPlaying, 3f));
-            Assert.Null(Character("Erik"));
+            Assert.Null(Character("Daroga"));
         }
 
         // JOBS 29.6

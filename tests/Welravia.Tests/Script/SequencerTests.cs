@@ -41,9 +41,7 @@ namespace Welravia.Tests
         [Fact]
         public void ANewGameLevelStartRunsItsSequenceTrigger()
         {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            PlayToLevel();
             var player = MMTools.GetObject(ObjectType.Character, "Player");
             Assert.Equal(ObjectDirection.LeftUp, player.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
         }

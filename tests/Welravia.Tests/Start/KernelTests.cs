@@ -188,9 +188,7 @@ namespace Welravia.Tests
         [Fact]
         public void GameManagerCollectionsLoseRemovedObjectsAndClearAtLevelSetup()
         {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            PlayToLevel();
             // The first level's objects: the player, Erik (placed while Quest_1 runs) and the music box.
             GameObject npc = WorldLevel.Field("Characters/Erik"), player = WorldLevel.Player, item = WorldLevel.Field("Items/Music_Box");
             Assert.Contains(npc, GameManager.CharacterCollection);

@@ -17,7 +17,7 @@ namespace Welravia.Tests
         public void AdsHudShowsTheRewardOrTheCooldownAndClosesForAllInOne()
         {
             EncryptedStorage.SetDateTime("Key_LastWatchAdsDate", DateTime.Now - TimeSpan.FromMinutes(5));
-            EnterLevel();
+            PlayToLevel();
             Run(0.1f);
             var hud = View<AdsHUDView>();
             var button = hud.uiContainer.GetComponent<Button>();
@@ -58,7 +58,7 @@ namespace Welravia.Tests
         [Fact]
         public void AnAdWatchedToTheEndPaysTheRewardAndAFailedOnePaysNothing()
         {
-            EnterLevel();
+            PlayToLevel();
             var hud = View<AdsHUDView>();
             var button = hud.uiContainer.GetComponent<Button>();
             var crowns = EncryptedStorage.GetCurrency();
@@ -83,7 +83,7 @@ namespace Welravia.Tests
         public void AdsHudStaysClosedForAnAllInOneOwner()
         {
             EncryptedStorage.AddProductToPurchasedNCRMProductList("dorvivex.thephantomoftheopera.allinonepackagedc");
-            EnterLevel();
+            PlayToLevel();
             Assert.False(View<AdsHUDView>().uiContainer.activeInHierarchy);
         }
     }

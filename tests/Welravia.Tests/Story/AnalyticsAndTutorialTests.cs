@@ -31,7 +31,7 @@ namespace Welravia.Tests
         [Fact]
         public void StoryTutorialOpensAtTheNextNormalStatusUnlessTheEndingWasSeenTwice()
         {
-            EnterLevel();
+            PlayToLevel();
             var tutorial = View<TutorialUIView>();
 
             Lua.Run("ShowTutorial('Move')");

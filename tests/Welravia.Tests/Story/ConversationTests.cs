@@ -177,14 +177,6 @@ namespace Welravia.Tests
             Assert.Equal(new[] { "Sing for me.", "The mask stays on.", "Sing for me." }, said);
         }
 
-        /// Plays the user to the main menu and taps "tap to start": a new game's first level, once it has started (Normal).
-        internal static void PlayToLevel()
-        {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 30f), "level did not start: " + GameManager.GameStatus);
-        }
-
         /// Plays the user: taps the continue button of the shown line each frame until the conversation ends.
         internal static bool TapThroughConversation(float maxSeconds = 30f)
         {

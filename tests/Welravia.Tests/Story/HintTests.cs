@@ -17,7 +17,7 @@ namespace Welravia.Tests
         [Fact]
         public void BuyingAHintShowsTheNextEntrysHintAndShortageAsksForThePredefinedPopup()
         {
-            EnterLevel();
+            PlayToLevel();
             var hint = View<HintUIView>();
             var board = Find<UIElement>(hint, "HintBoardShowHide");
             var hintButton = UnityEngine.GameObject.Find(Hud + "ButtonHint").GetComponent<Button>();

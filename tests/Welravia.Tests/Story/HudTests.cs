@@ -12,13 +12,6 @@ namespace Welravia.Tests
     {
         protected const string Hud = "_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
 
-        protected static void EnterLevel()
-        {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
-        }
-
         protected static T View<T>() where T : BaseUIView { return Object.FindObjectOfType<T>(); }
 
         protected static bool IsOpen<T>() where T : BaseUIView { return View<T>().uiContainer.activeInHierarchy; }
@@ -39,7 +32,7 @@ namespace Welravia.Tests
         [Fact]
         public void HudButtonsOpenThePausePopupAndAskForTheHint()
         {
-            EnterLevel();
+            PlayToLevel();
             var hud = View<GameHUDUIView>();
             var animator = hud.GetComponent<Animator>();
             Assert.True(hud.uiContainer.activeInHierarchy);
@@ -74,7 +67,7 @@ namespace Welravia.Tests
         [Fact]
         public void BackKeyOpensThePausePopupWithTheQuestAndLevel()
         {
-            EnterLevel();
+            PlayToLevel();
             var menuBar = Record<ShowMenuBarCommand>();
 
             Input.PressKey(KeyCode.Escape);

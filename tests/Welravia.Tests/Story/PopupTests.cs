@@ -160,7 +160,7 @@ namespace Welravia.Tests
         [Fact]
         public void HomeKeyInALevelOpensThePause()
         {
-            ConversationTests.PlayToLevel();
+            PlayToLevel();
             var pause = Record<OpenPauseUICommand>();
             var quit = Record<ShowPredefinedPopupCommand>();
 

@@ -14,7 +14,7 @@ namespace Welravia.Tests
         [Fact]
         public void HudTutorialArrowFadesInThenBobs()
         {
-            EnterLevel();
+            PlayToLevel();
             var arrow = GameObject.Find(Hud + "ButtonHint/TutorialArrow");
             var image = arrow.GetComponent<Image>();
             var rect = (RectTransform)arrow.transform;

@@ -56,8 +56,7 @@ namespace Welravia.Tests
             // The player takes the (unlocked) portal to Front1910: the FX lasts until the level has ended.
             Sequence("GenerateFx(C, Fx_Loop, 0, 0, true, 0)");
             var ends = Record<LevelEndReadyEvent>();
-            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", true)");
-            WalkTo(new Vector3(-3, 0, -3));
+            WalkOntoTheFront1910Portal();
             Assert.True(RunUntil(() => ends.Count > 0, 5f), "the level did not end");
             Assert.Equal(LevelEndReadyEventState.Start, ends[0].State);
             Assert.Equal(1, FxRoot.childCount);

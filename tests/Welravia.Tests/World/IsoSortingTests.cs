@@ -49,8 +49,7 @@ namespace Welravia.Tests
         public void TopologicalSortingWritesDecreasingDepthsFromTheBackAndKeepsWorkingAfterARemoval()
         {
             // Through the portal to Front1910, where the data creates Erik at the entrance (the origin).
-            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", true)");
-            WalkTo(new Vector3(-3, 0, -3));
+            WalkOntoTheFront1910Portal();
             Assert.True(RunUntil(() => DialogueLua.GetVariable("CurLevelName").AsString == "Front1910" && GameManager.GameStatus == GameStatus.Normal, 20f),
                 "not in Front1910");
             Assert.IsType<IsoTopologicalSorting>(Field("IsoSorting").GetComponent<SortingStrategy>());

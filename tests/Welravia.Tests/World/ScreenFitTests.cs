@@ -39,9 +39,7 @@ namespace Welravia.Tests
             Assert.Equal(Color.black, background.backgroundColor);
             Assert.True(background.depth < Camera.main.depth);
 
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            PlayToLevel();
             var canvas = GameObject.Find("_GameSceneRoot/GameUICanvas");
             Assert.Equal(1f, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);
             Assert.Equal("UICamera", canvas.GetComponent<Canvas>().worldCamera.name);

@@ -1,5 +1,6 @@
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
 using HedgehogTeam.EasyTouch;
+using PixelCrushers.DialogueSystem;
 using PolyNav;
 using UnityEngine;
 using Xunit;
@@ -15,9 +16,7 @@ namespace Welravia.Tests
     {
         protected WorldLevel()
         {
-            PlayToMainMenu();
-            TapToStart();
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 20f), "level not started");
+            PlayToLevel();
         }
 
         public static GameObject Player { get { return MMTools.GetObject(ObjectType.Character, "Player"); } }
@@ -32,6 +31,13 @@ namespace Welravia.Tests
             EasyTouch.RaiseTouchDown(g);
             if (overUI) EasyTouch.RaiseOverUIElement(g);
             EasyTouch.RaiseTouchUp(g);
+        }
+
+        /// The portal to Front1910 unlocked (as from chapter 1), the player walks onto it.
+        protected static void WalkOntoTheFront1910Portal()
+        {
+            Lua.Run("SetPortalUnlocked(\"Portal_X_Front1910\", true)");
+            WalkTo(new Vector3(-3, 0, -3));
         }
 
         /// The user taps the ground at the iso point and the player walks there.
