@@ -10,9 +10,8 @@ using Xunit;
 namespace Welravia.Tests
 {
     /// Sequencer commands and tasks that act on a started level (Level_Hall1910, the player at its entrance).
-    public class LevelScriptTests : GameTest
+    public class LevelScriptTests : WorldLevel
     {
-        public LevelScriptTests() { PlayToLevel(); }
 
         /// The game started again on the same device and the level entered again.
         void Restart()
@@ -27,7 +26,7 @@ namespace Welravia.Tests
 
         static GameObject Character(string name) { return MMTools.GetObject(ObjectType.Character, name); }
 
-        static Vector3 EntranceIso { get { return GameObject.Find("_GameSceneRoot/Field/Entrances/Entrance_Hall1910").GetComponent<IsoTransform>().Position; } }
+        static Vector3 EntranceIso { get { return Field("Entrances/Entrance_Hall1910").GetComponent<IsoTransform>().Position; } }
 
         // JOBS 29.1, 29.2, 30.2
         [Fact]
@@ -79,8 +78,7 @@ namespace Welravia.Tests
         public void ActivateBehaviorTreeEnablesTheTreesOfTheNamedObject()
         {
             var player = Character("Player");
-            var tree = player.AddComponent<BehaviorTree>();
-            tree.AddTask(new DisablePlayerContol());
+            var tree = Tree(player, new DisablePlayerContol());
             tree.enabled = false;
             Run(0.1f);
             Assert.Equal(TaskStatus.Inactive, tree.ExecutionStatus);
@@ -95,13 +93,11 @@ namespace Welravia.Tests
         public void PlayerControlTasksBlockAndFreeThePlayer()
         {
             // Trees on the player, as an event's tree would hold them.
-            var block = Character("Player").AddComponent<BehaviorTree>();
-            block.AddTask(new DisablePlayerContol());
+            var block = Tree(Character("Player"), new DisablePlayerContol());
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, block.ExecutionStatus);
             Assert.True(MMTools.Player.BasePlayer.ForceBlockControl);
-            var free = Character("Player").AddComponent<BehaviorTree>();
-            free.AddTask(new EnablePlayerContol());
+            Tree(Character("Player"), new EnablePlayerContol());
             Run(0.1f);
             Assert.False(MMTools.Player.BasePlayer.ForceBlockControl);
         }

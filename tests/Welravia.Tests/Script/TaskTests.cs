@@ -27,14 +27,6 @@ namespace Welravia.Tests
         /// The HUD's pause button: a UI object, outside iso space and without a navigation agent.
         static GameObject PauseButton { get { return GameObject.Find("_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause"); } }
 
-        // A tree on the owner holding the given tasks, started by the player loop on the next frame.
-        static BehaviorTree Tree(GameObject go, params Task[] tasks)
-        {
-            var tree = go.AddComponent<BehaviorTree>();
-            foreach (var t in tasks) tree.AddTask(t);
-            return tree;
-        }
-
         // JOBS 28.12
         [Fact]
         public void SetFellowNameWritesTheCurrentQuestFieldAndFailsWithoutQuestOrName()

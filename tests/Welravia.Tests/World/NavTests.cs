@@ -11,13 +11,6 @@ namespace Welravia.Tests
     /// level already places: Erik, at (3, 0, 3) in the first level, walked by his agent on the level's PolyNav map.
     public class NavTests : WorldLevel
     {
-        static BehaviorTree Tree(GameObject owner, Task task)
-        {
-            var tree = owner.AddComponent<BehaviorTree>();
-            tree.AddTask(task);
-            return tree;
-        }
-
         static void AssertAt(Vector3 iso, PolyNavAgent agent)
         {
             var unity = iso.IsoToUnitySpace();

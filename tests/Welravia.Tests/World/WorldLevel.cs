@@ -1,4 +1,5 @@
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
+using BehaviorDesigner.Runtime;
 using HedgehogTeam.EasyTouch;
 using PixelCrushers.DialogueSystem;
 using PolyNav;
@@ -31,6 +32,15 @@ namespace Welravia.Tests
             EasyTouch.RaiseTouchDown(g);
             if (overUI) EasyTouch.RaiseOverUIElement(g);
             EasyTouch.RaiseTouchUp(g);
+        }
+
+        /// A tree on the level object holding the given tasks, started by the player loop on the next frame (the game's
+        /// tree assets, which its prefabs hold, are absent here).
+        protected static BehaviorTree Tree(GameObject owner, params BehaviorDesigner.Runtime.Tasks.Task[] tasks)
+        {
+            var tree = owner.AddComponent<BehaviorTree>();
+            foreach (var t in tasks) tree.AddTask(t);
+            return tree;
         }
 
         /// The portal to Front1910 unlocked (as from chapter 1), the player walks onto it.
