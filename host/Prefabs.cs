@@ -3,6 +3,7 @@
 // them as Unity does (Awake once the copy is complete). Serialized fields the prefab assigns are set here, so they get
 // no placeholders.
 using System.Collections.Generic;
+using System.Linq;
 using Anima2D;
 using BehaviorDesigner.Runtime;
 using PixelCrushers.DialogueSystem;
@@ -36,6 +37,11 @@ namespace Host
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
             foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, go => { BuildBody(go); MinigamePrefabs.AddRunawayTrees(go, bodyType); });
+            // The sprites of the sprite sheets the GDE Sprite records name (path + sheet name, sprite name; the base and each
+            // language's pair): ResourceManager loads a sheet whole (Resources.LoadAll) and picks a sprite by name.
+            foreach (var sprite in GdeItems("Sprite"))
+                foreach (var language in new[] { "", "Kr", "Jp", "En", "Ge", "Fr" })
+                    Resources.RegisterSubAsset((string)sprite["path"] + sprite["sheetName" + language], (string)sprite["spriteName" + language], typeof(Sprite));
             // One item per item actor of the dialogue database (MMTools.CreateItem loads "Prefabs/Items/<name>").
             foreach (var actor in Resources.Load<DialogueDatabase>(DialogueSystemController.DefaultDatabasePath).actors)
                 if (actor.LookupValue("ObjectType") == "Item") Resources.RegisterPrefab("Prefabs/Items/" + actor.Name, BuildItem);
@@ -47,22 +53,21 @@ namespace Host
 
         static void Particle(GameObject go, bool loop) { var main = go.AddComponent<ParticleSystem>().main; main.loop = loop; }
 
-        /// The body types of the GDE data file (Data/gde_data, as IntroSceneRootView reads it).
-        static IEnumerable<string> BodyTypes()
+        /// The items of one schema in the GDE data file (Data/gde_data, as IntroSceneRootView reads it).
+        static IEnumerable<Dictionary<string, object>> GdeItems(string schema)
         {
             var data = Resources.Load<TextAsset>("Data/gde_data");
             var items = data == null ? null : MiniJson.Deserialize(data.text) as Dictionary<string, object>;
-            var found = new HashSet<string>();
-            if (items == null) return found;
-            foreach (var item in items.Values)
-            {
-                var fields = item as Dictionary<string, object>;
-                object schema, bodyType;
-                if (fields != null && fields.TryGetValue("_gdeSchema", out schema) && (schema as string) == "ObjectStatusData"
-                    && fields.TryGetValue("bodyType", out bodyType) && !string.IsNullOrEmpty(bodyType as string))
-                    found.Add((string)bodyType);
-            }
-            return found;
+            object found;
+            return (items ?? new Dictionary<string, object>()).Values.OfType<Dictionary<string, object>>()
+                .Where(fields => fields.TryGetValue("_gdeSchema", out found) && (found as string) == schema);
+        }
+
+        /// The body types of the GDE data (ObjectStatusData bodyType).
+        static IEnumerable<string> BodyTypes()
+        {
+            object bodyType;
+            return GdeItems("ObjectStatusData").Select(f => f.TryGetValue("bodyType", out bodyType) ? bodyType as string : null).Where(b => !string.IsNullOrEmpty(b)).Distinct();
         }
 
         // The player: PlayerView (IsoTransform, PolyNavAgent, Rigidbody2D and Selector come with it) with its touch and

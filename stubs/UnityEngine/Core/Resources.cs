@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources, TextAsset, ScriptableObject and ResourceRequest: text/data from real files under Engine.ResourcesRoot; missing art and prefabs answer blank placeholders named by the path.
+// Stand-in for UnityEngine.Resources, TextAsset, ScriptableObject and ResourceRequest: text/data from real files under Engine.ResourcesRoot; missing art and prefabs answer blank placeholders named by the path (LoadAll answers those of the sub-assets the host names, e.g. a sheet's sprites).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,11 +52,14 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         static readonly List<KeyValuePair<Type, Func<string, Object>>> loaders = new List<KeyValuePair<Type, Func<string, Object>>>();
+        static readonly Dictionary<string, Type> subAssets = new Dictionary<string, Type>();
 
         /// Stand-in only: how the prefab at this Resources path is built (its components and children are added to the given template).
         public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
         /// Stand-in only: a package's own loader for assets of type T (e.g. a database read from a data file); returns null when it has none.
         public static void RegisterLoader(Type type, Func<string, Object> load) { loaders.Add(new KeyValuePair<Type, Func<string, Object>>(type, load)); }
+        /// Stand-in only: the asset at path + "/" + name (e.g. a sprite of the sprite sheet at path) is a sub-asset of that type, which LoadAll(path) answers as Load does.
+        public static void RegisterSubAsset(string path, string name, Type type) { subAssets[path + "/" + name] = type; }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -76,9 +79,10 @@ namespace UnityEngine
         public static Object[] LoadAll(string path, Type type)
         {
             var dir = Path.Combine(Engine.ResourcesRoot, path ?? "");
-            if (!type.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return new Object[0];
+            var subs = subAssets.Where(a => a.Key.StartsWith((path ?? "").TrimEnd('/') + "/") && type.IsAssignableFrom(a.Value)).OrderBy(a => a.Key, StringComparer.Ordinal).Select(a => Load(a.Key, a.Value));
+            if (!type.IsAssignableFrom(typeof(TextAsset)) || !Directory.Exists(dir)) return subs.ToArray();
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => Load(Path.ChangeExtension(Path.GetRelativePath(Engine.ResourcesRoot, f), null).Replace('\\', '/'), typeof(TextAsset))).Where(o => o != null).ToArray();
+                .Select(f => Load(Path.ChangeExtension(Path.GetRelativePath(Engine.ResourcesRoot, f), null).Replace('\\', '/'), typeof(TextAsset))).Where(o => o != null).Concat(subs).ToArray();
         }
 
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }

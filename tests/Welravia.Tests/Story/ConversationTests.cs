@@ -63,9 +63,9 @@ namespace Welravia.Tests
             Assert.Equal(status, GameManager.GameStatus);
         }
 
-        // JOBS 13.7: the NPC line shows in the NPC panel with the speaker's name; a tap before the line's sequence has
-        // finished does nothing; once it has, the skip icon shows and a tap moves on to the player's line, shown in the
-        // PC panel under the player character's name.
+        // JOBS 13.7: the NPC line shows in the NPC panel with the speaker's name and portrait (Erik_1's GDE portrait sprite);
+        // a tap before the line's sequence has finished does nothing; once it has, the skip icon shows and a tap moves on to
+        // the player's line, shown in the PC panel under the player character's name.
         [Fact]
         public void LinesShowInTheSpeakersPanelAndContinueWaitsForTheSequence()
         {
@@ -79,6 +79,9 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => npc.line.text == "You came back.", 2f), "NPC line not shown");
             Assert.True(ui.transform.Find("PanelDialogue/PanelNPC/NPC").gameObject.activeInHierarchy);
             Assert.Equal("Erik", npc.portraitName.text);
+            var portrait = ui.transform.Find("PanelDialogue/PanelNPC/NPC/Portrait/ImagePortrait").GetComponent<UnityEngine.UI.Image>();
+            Assert.True(portrait.gameObject.activeInHierarchy, "no portrait");
+            Assert.Equal("Sprite_UI_Portrait_Erik_Normal", portrait.sprite.name);
             var npcSkip = npc.continueButton.transform.Find("ImgSkip").gameObject;
             Assert.False(npcSkip.activeSelf);
 
