@@ -204,17 +204,20 @@ namespace UnityEngine.EventSystems
     public class StandaloneInputModule : BaseInputModule { }
 
     /// The user's pointer, played by whoever stands in for the user (the host or a test): a tap presses, releases and
-    /// clicks on the target as Unity's input module does. Only an active object takes it (a hidden screen's buttons
-    /// take no taps); true if a click handler took it.
+    /// clicks on the target as Unity's input module does. Only a shown object takes it (a hidden screen's buttons and
+    /// what a disabled Canvas holds take no taps); true if a click handler took it and the target is no non-interactable
+    /// Selectable (a locked button ignores the tap).
     public static class UserInput
     {
         public static bool Tap(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) return false;
+            if (target == null || !target.activeInHierarchy || target.GetComponentsInParent<Canvas>().Any(c => !c.enabled)) return false;
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = target };
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
-            return ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+            var selectable = target.GetComponent<Selectable>();
+            bool interactable = selectable == null || selectable.IsInteractable();
+            return ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler) && interactable;
         }
 
         /// The user taps the input field on the target, types the text and ends the edit (submit); true if it took it.

@@ -146,7 +146,7 @@ namespace Welravia.Tests
             ExecuteEvents.Execute(node, data, ExecuteEvents.pointerUpHandler);
             Assert.Empty(sounds);
 
-            Tap(nodes + "ChapterNode_5/UIContainer");
+            Assert.False(UserInput.Tap(GameObject.Find(nodes + "ChapterNode_5/UIContainer")));
             Assert.Empty(sounds);
             Tap(node);
             Assert.Equal("button", Assert.Single(sounds).SoundName);

@@ -3,6 +3,7 @@ using Host;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,7 +16,8 @@ namespace Welravia.Tests
         // JOBS 3.2, 3.6, 2.3, 2.4, 20.1, 20.4, 13.1, 13.2, 13.7, 12.1, 12.2, 20.8, 12.5, 12.7, 2.5, 3.1, 3.4: a new game
         // lands in Hall1910, where Erik offers Quest_1; its entries are played (Erik, the stairs tile, Erik again) with
         // Raoul's direction between them; the finished quest, which ends chapter 0, shows chapter 1's card and sets
-        // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused.
+        // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused and the locked Quest_3
+        // takes no tap.
         [Fact]
         public void ANewGamePlaysQuest1ToTheNextChaptersCardAndTheMenuOffersQuest2()
         {
@@ -57,6 +59,7 @@ namespace Welravia.Tests
             Assert.True(DialogueLua.GetQuestField("Quest_2", "IsEventUnlocked").AsBool);
             var node = quests.uiContainer.transform.Find("ScrollRect/Viewport/Content/Quest_2/UIContainer");
             Assert.Equal("The Vicomte", node.Find("QuestTitle/Text").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(UserInput.Tap(node.parent.parent.Find("Quest_3/UIContainer").gameObject), "the locked Quest_3 took a tap");
             Tap(node.gameObject);                                      // focused: its summary offers to start it
             Assert.True(RunUntil(() => SummaryButton("ButtonStart").activeInHierarchy, 3f), "Quest_2 is not offered");
         }

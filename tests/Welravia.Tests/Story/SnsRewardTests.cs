@@ -26,7 +26,7 @@ namespace Welravia.Tests
             Assert.False(part("Facebook", "/Got").gameObject.activeSelf);
 
             Tap(part("Facebook", "").gameObject);
-            Tap(part("Facebook", "").gameObject);
+            Assert.False(UnityEngine.EventSystems.UserInput.Tap(part("Facebook", "").gameObject));   // got: no second tap
             Assert.Equal(currency + reward, EncryptedStorage.GetCurrency());
             Assert.Single(Application.OpenedURLs, u => u.Contains("facebook"));
             Assert.False(part("Facebook", "").GetComponent<Button>().interactable);

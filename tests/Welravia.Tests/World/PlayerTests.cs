@@ -5,6 +5,7 @@ using PolyNav;
 using uFrame.Kernel;
 using UniRx;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Welravia.Tests
@@ -193,6 +194,7 @@ namespace Welravia.Tests
             Assert.True(icon.enabled);                                  // GossipTouch/Christine has a line
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
             Assert.False(icon.enabled);
+            Assert.False(UserInput.Tap(icon.GetComponentInChildren<UnityEngine.UI.Button>().gameObject), "the hidden icon took a tap");
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
             Assert.True(icon.enabled);
 
