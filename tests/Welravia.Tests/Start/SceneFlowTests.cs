@@ -230,9 +230,14 @@ namespace Welravia.Tests
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ChapterNum_0"), ChapterNode(0).Find("TextChapterNum").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.False(ChapterNode(5).GetComponent<Button>().interactable);   // chapters 5+ disabled
             Assert.Equal("", ChapterNode(5).Find("TextChapterProgress").GetComponent<TMPro.TextMeshProUGUI>().text);
+            var scroll = screen.uiContainer.transform.Find("ScrollRect").GetComponent<ScrollRect>();
+            Run(0.5f);
+            Assert.Equal(1f, scroll.horizontalNormalizedPosition, 2);        // scrolled to the far node 4
 
             ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // unfocused: focus it
             Assert.True(ChapterNode(0).Find("Focused").gameObject.activeSelf);
+            Run(0.5f);
+            Assert.Equal(0f, scroll.horizontalNormalizedPosition, 2);        // and back to node 0
             Assert.False(ChapterNode(4).Find("Focused").gameObject.activeSelf);
             Assert.Empty(quests);
             ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // focused: open its quests
