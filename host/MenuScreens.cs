@@ -65,8 +65,8 @@ namespace Host
             container.SetActive(true);
         }
 
-        /// Settings: its buttons and texts, and the volume sliders wired to its setters; its mixer is the sound service's
-        /// (the kernel scene's GameSoundService loads the same asset).
+        /// Settings: its buttons and texts, and the volume sliders and enable toggles wired to its setters; its mixer is the
+        /// sound service's (the kernel scene's GameSoundService loads the same asset).
         static void Settings(GameObject canvas)
         {
             const string contents = "PanelBackground/Contents/", left = contents + "Center/LeftGroupButton/";
@@ -79,21 +79,31 @@ namespace Host
                 contents + "SNS/ButtonFacebook:Button", contents + "SNS/ButtonNavercafe:Button", contents + "SNS/ButtonTwitter:Button",
                 contents + "SNS/ButtonInstagram:Button", "PanelBackground/ButtonDevelopPage:Button", "PanelBackground/ButtonReview:Button");
             view.mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("AudioMixer");   // the mixer asset the sound service holds too
-            Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider").onValueChanged.AddListener(view.SetVolumeBGM);
-            Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider").onValueChanged.AddListener(view.SetVolumeSFX);
+            // The sliders start full, as the mixer does, so that a saved volume (0 too) moves them; the toggles start on.
+            var bgm = Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/BGM/Slider");
+            var sfx = Scenes.Child<Slider>(view.uiContainer, contents + "SoundSetting/SFX/Slider");
+            bgm.value = sfx.value = 1f;
+            bgm.onValueChanged.AddListener(view.SetVolumeBGM);
+            sfx.onValueChanged.AddListener(view.SetVolumeSFX);
+            var bgmOn = Scenes.Child<Toggle>(view.uiContainer, contents + "SoundSetting/BGM/Toggle");
+            var sfxOn = Scenes.Child<Toggle>(view.uiContainer, contents + "SoundSetting/SFX/Toggle");
+            bgmOn.isOn = sfxOn.isOn = true;
+            bgmOn.onValueChanged.AddListener(view.SetEnableBGM);
+            sfxOn.onValueChanged.AddListener(view.SetEnableSFX);
             // The reset button's label is the one the view leaves alone: it localizes itself.
             var reset = Scenes.Child<TextMeshProUGUI>(view.uiContainer, left + "ButtonReset/Text").gameObject.AddComponent<TextLocalizer>();
             reset.localizedTextKey = "Local_DataReset";
             reset.textLocalStyles = new TextLocalStyle[0];
         }
 
-        /// Achievements: one button per item order (0..3; each opens its item's popup), the popup, the switch toggle.
+        /// Achievements: one button per item order (0..2, the data's orders, which the view takes as child indexes; each
+        /// opens its item's popup), the popup, the switch toggle.
         static void Achievements(GameObject canvas)
         {
             var view = Screen<AchievementUIView>(canvas, "AchievementUI", "ImageIllust/ImageHeader/TextHeader:TextMeshProUGUI", "ButtonClose:Button",
                 "ToggleSwitch:Toggle", "PnlPopup/PnlBoard/ButtonClosePopup:Button", "PnlPopup/PnlBoard/TextAchievementTitle:TextMeshProUGUI",
                 "PnlPopup/PnlBoard/TextDescription:TextMeshProUGUI");
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 3; i++)
             {
                 var button = Scenes.Child<Button>(view.uiContainer, "ImageIllust/Buttons/Button" + i);
                 button.gameObject.AddComponent<CanvasGroup>();
@@ -159,6 +169,10 @@ namespace Host
                 arrow.SetActive(false);
                 arrow.AddComponent<RelationArrow>().paths = ends.Select(end => (RectTransform)tiles.transform.Find(end)).ToArray();
             }
+            // As the main menu's hidden screens: the container starts active, so the tiles wake and bind before the
+            // intro's data load (which names them), then goes out of sight (HiddenScreenStart).
+            container.SetActive(true);
+            view.gameObject.AddComponent<HiddenScreenStart>().view = view;
         }
 
         /// The story review: chapter toggles 0..4, two quest toggles, the dialogue text with its entry indicator (17 nodes).

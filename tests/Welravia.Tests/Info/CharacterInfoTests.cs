@@ -48,14 +48,16 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-        // JOBS 10.1, 10.3, 10.5: a load with Quest_1 entries 1 and 2 completed unlocks Erik and Raoul (Daroga stays locked:
-        // black minimap icon, a tap shows the "not unlocked" modal); Erik's line with Raoul is unlocked but unverified, so it
-        // is orange under the quest header and raises the tile's notification dot, while his unplayed line with Daroga shows
-        // "? ? ? ?"; a tap on Erik's tile opens his popup. A language change re-reads the line text in that language.
+        // JOBS 10.1, 10.3, 10.5: the tiles are named from the start; a load with Quest_1 entries 1 and 2 completed unlocks
+        // Erik and Raoul (Daroga stays locked: black minimap icon, a tap shows the "not unlocked" modal); Erik's line with
+        // Raoul is unlocked but unverified, so it is orange under the quest header and raises the tile's notification dot,
+        // while his unplayed line with Daroga shows "? ? ? ?"; a tap on Erik's tile opens his popup. A language change
+        // re-reads the line text in that language.
         [Fact]
         public void LoadUnlocksCharactersAndLinesByCompletedEntries()
         {
             var view = OpenFromMenuBar<CharacterInfoUIView>("LeftButtonGroup/ButtonCharacterInfo");
+            Assert.Equal("Phantom", Tile(view, PhantomCharacters.Erik).Find("TextName").GetComponent<TextMeshProUGUI>().text);   // named by the intro's load
             var notis = Record<ShowCharInfoNotiCommand>();
             Run(0.5f);
             Load("1,2");

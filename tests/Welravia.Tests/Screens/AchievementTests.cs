@@ -37,13 +37,13 @@ namespace Welravia.Tests
             Publish(new LoadAllDataCommand());
             Assert.Equal(3, view.AchievementUI.AchievementItemCollection.Count);
             Assert.False(DialogueLua.GetVariable("AllAchievementUnlocked").AsBool);
-            Assert.Equal("Achievement Title First Steps", Title(view, 1).text);
-            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 1).color);
+            Assert.Equal("Achievement Title First Steps", Title(view, 0).text);
+            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 0).color);
 
-            Item(view, 1).isUnlocked = true;
+            Item(view, 0).isUnlocked = true;
             view.AchievementUI.ShouldRefreshUI = true;
-            Assert.Equal(MMTools.HexToColorRGBA("ffffffff"), Title(view, 1).color);
-            Assert.True(Notice(view, 1).activeSelf);
+            Assert.Equal(MMTools.HexToColorRGBA("ffffffff"), Title(view, 0).color);
+            Assert.True(Notice(view, 0).activeSelf);
             Assert.False(view.AchievementUI.ShouldRefreshUI);
         }
 
@@ -57,31 +57,32 @@ namespace Welravia.Tests
             var illusts = Record<UnlockIllustCommand>();
 
             Publish(QuestEnd("Quest_1_1"));                   // not completed yet
-            Assert.False(Item(view, 1).isUnlocked);
+            Assert.False(Item(view, 0).isUnlocked);
 
             CompleteQuest1();
             Publish(QuestEnd("Quest_1_3"));
-            Assert.True(Item(view, 1).isUnlocked);
-            Assert.False(Item(view, 2).isUnlocked);
+            Assert.True(Item(view, 0).isUnlocked);
+            Assert.False(Item(view, 1).isUnlocked);
             Assert.Single(notices);
 
             DialogueLua.SetQuestField("Quest_3", "IsIAPEvent", true);
             DialogueLua.SetQuestField("Quest_2", "IsCompletedAtLeastOnce", true);
             QuestLog.SetQuestEntryState("Quest_3", 1, QuestState.Success);    // Quest_3's one entry done
             Publish(QuestEnd("Quest_3_1"));                   // IAP event; Quest_3 not yet completed once
-            Assert.True(Item(view, 2).isUnlocked);
-            Assert.False(Item(view, 3).isUnlocked);
+            Assert.True(Item(view, 1).isUnlocked);
+            Assert.False(Item(view, 2).isUnlocked);
             Assert.Empty(illusts);
 
             DialogueLua.SetQuestField("Quest_3", "IsCompletedAtLeastOnce", true);
             Publish(QuestEnd("Quest_3_1"));
-            Assert.True(Item(view, 3).isUnlocked);
+            Assert.True(Item(view, 2).isUnlocked);
             Assert.True(DialogueLua.GetVariable("AllAchievementUnlocked").AsBool);
             Assert.Equal("Illust_0", Assert.Single(illusts).IllustID);
         }
 
-        // JOBS 7.3: opening shows the list (currency bar hidden, badge on the unlocked unverified item); reading an
-        // item verifies it; the toggle hides unlocked items; closing in the main menu shows the currency bar again.
+        // JOBS 7.3: opening shows the list (an item in every slot, currency bar hidden, badge on the unlocked unverified
+        // item); reading an item verifies it; the toggle hides unlocked items; closing in the main menu shows the currency
+        // bar again.
         [Fact]
         public void BrowseReadAndCloseTheScreen()
         {
@@ -95,23 +96,24 @@ namespace Welravia.Tests
             var view = Screen();
             Assert.True(view.uiContainer.activeSelf);
             Assert.False(currency.activeSelf);
-            Assert.True(Notice(view, 1).activeSelf);
-            Assert.False(Notice(view, 2).activeSelf);
+            foreach (Transform slot in Find<Transform>(view, "ImageIllust/Buttons")) Assert.NotEqual("", slot.Find("Title").GetComponent<TextMeshProUGUI>().text);
+            Assert.True(Notice(view, 0).activeSelf);
+            Assert.False(Notice(view, 1).activeSelf);
 
-            Tap(view, "ImageIllust/Buttons/Button1");
+            Tap(view, "ImageIllust/Buttons/Button0");
             Assert.True(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
             Assert.Equal("<Achievement Title First Steps>", Find<TextMeshProUGUI>(view, "PnlPopup/PnlBoard/TextAchievementTitle").text);
-            Assert.True(Item(view, 1).isVerified);
-            Assert.False(Notice(view, 1).activeSelf);
+            Assert.True(Item(view, 0).isVerified);
+            Assert.False(Notice(view, 0).activeSelf);
             Assert.Equal(UIDepthChangeType.Push, depth.Last().UIDepthChangeType);
             Tap(view, "PnlPopup/PnlBoard/ButtonClosePopup");
             Assert.False(Find<Transform>(view, "PnlPopup").gameObject.activeSelf);
 
             Tap(view, "ToggleSwitch");
-            Assert.Equal(0f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
-            Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button2").alpha);
-            Tap(view, "ToggleSwitch");
+            Assert.Equal(0f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button0").alpha);
             Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button1").alpha);
+            Tap(view, "ToggleSwitch");
+            Assert.Equal(1f, Find<CanvasGroup>(view, "ImageIllust/Buttons/Button0").alpha);
 
             Tap(view, "ButtonClose");
             Assert.False(view.BaseUI.IsActive);
@@ -126,12 +128,12 @@ namespace Welravia.Tests
             var view = Screen();
             CompleteQuest1();
             Publish(QuestEnd("Quest_1_3"));
-            Assert.True(Item(view, 1).isUnlocked);
+            Assert.True(Item(view, 0).isUnlocked);
 
             Publish(new ResetAllDataCommand());
-            Assert.False(Item(view, 1).isUnlocked);
-            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 1).color);
-            Assert.False(Notice(view, 1).activeSelf);
+            Assert.False(Item(view, 0).isUnlocked);
+            Assert.Equal(MMTools.HexToColorRGBA("535353ff"), Title(view, 0).color);
+            Assert.False(Notice(view, 0).activeSelf);
         }
     }
 }

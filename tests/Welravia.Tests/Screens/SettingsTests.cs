@@ -39,7 +39,7 @@ namespace Welravia.Tests
         }
 
         // JOBS 5.2: volume v sets the mixer to -80 + 80 * v^(1/4) dB (clamped to 0..10) and is kept in GDE; the
-        // enable toggles set 1 or 0 and lock the slider; a new settings screen seeds its sliders from GDE.
+        // enable toggles set 1 or 0 and lock the slider; a new settings screen seeds its sliders, and so the mixer, from GDE.
         [Fact]
         public void VolumeFollowsTheCurveIsStoredAndSeedsTheSliders()
         {
@@ -58,18 +58,21 @@ namespace Welravia.Tests
             view.SetVolumeSFX(-3f);
             Assert.Equal(-80f, Mixer(view, "SFXSettingParam"), 3);
 
-            view.SetEnableSFX(true);
+            Click(view, Contents + "SoundSetting/SFX/Toggle");              // off, then on: full
+            Click(view, Contents + "SoundSetting/SFX/Toggle");
             Assert.Equal(0f, Mixer(view, "SFXSettingParam"), 3);
-            view.SetEnableBGM(false);
+            Click(view, Contents + "SoundSetting/BGM/Toggle");              // off: muted
             Assert.Equal(-80f, Mixer(view, "BGMSettingParam"), 3);
             Assert.False(bgm.interactable);
             Assert.Equal(0f, GDEDataManager.GetFloat("SoundSettings", "BGMVolume", -1f));
 
             bgm.value = 0.25f;
+            Find<Slider>(view, Contents + "SoundSetting/SFX/Slider").value = 0f;
             Reboot();
             view = OpenSettings();
             Assert.Equal(0.25f, Find<Slider>(view, Contents + "SoundSetting/BGM/Slider").value);
-            Assert.Equal(1f, Find<Slider>(view, Contents + "SoundSetting/SFX/Slider").value);
+            Assert.Equal(0f, Find<Slider>(view, Contents + "SoundSetting/SFX/Slider").value);
+            Assert.Equal(-80f, Mixer(view, "SFXSettingParam"), 3);         // a saved 0 mutes the mixer again
         }
 
         // JOBS 5.3: policy and terms open the page of the current language; review opens the store page of the
