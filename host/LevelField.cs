@@ -40,9 +40,12 @@ namespace Host
             if (levelName == "Front1910") sorting.AddComponent<IsoTopologicalSorting>();
             else sorting.AddComponent<IsoSizeSorting>();
             Scenes.Child(field, "GOAnim").AddComponent<GOAnim>();
-            Scenes.Child<BoxCollider2D>(field, "CameraBoundary").size = LevelSize;
+            // The boundary and the floor's polygon are only measured (the camera reads the boundary's bounds, the map the
+            // floor's points): disabled, they touch no trigger box.
+            var boundary = Scenes.Child<BoxCollider2D>(field, "CameraBoundary");
+            boundary.size = LevelSize;
+            boundary.enabled = false;
             var half = LevelSize / 2f;
-            // The floor's polygon only shapes the map: disabled, it touches no trigger box.
             var floor = Scenes.Child<PolygonCollider2D>(field, "PolyNav2D");
             floor.points = new[] { -half, new Vector2(half.x, -half.y), half, new Vector2(-half.x, half.y) };
             floor.enabled = false;
@@ -61,21 +64,27 @@ namespace Host
             }
         }
 
-        // An event tile: its trigger box (the player stepping on it starts the tile's event).
+        // An event tile: its trigger box (the player stepping on it starts the tile's event) and a trigger icon, both held
+        // by its view, as every object's.
         static void EventTile(GameObject go)
         {
-            TriggerBox(go).AddComponent<BaseEventTileTriggerBoxVC>();
-            go.AddComponent<BaseEventTileView>();
+            var triggerBoxVC = TriggerBox(go).AddComponent<BaseEventTileTriggerBoxVC>();
+            var view = go.AddComponent<BaseEventTileView>();
+            Scenes.SetField(view, "_BaseEventTileTriggerBoxVC", triggerBoxVC);
+            Prefabs.TriggerIcon(go, view);
         }
 
-        // A portal: its name label (NameUI/TextName), its sprite (shown once unlocked) and its trigger box.
+        // A portal: its name label (NameUI/TextName), its sprite (shown once unlocked), its trigger box and a trigger icon,
+        // the last two held by its view.
         static void Portal(GameObject go)
         {
             Scenes.Child<Canvas>(go, "NameUI").renderMode = RenderMode.WorldSpace;
             Scenes.Child<TextMeshProUGUI>(go, "NameUI/TextName");
             Scenes.Child<SpriteRenderer>(go, "Sprite");
-            TriggerBox(go).AddComponent<BasePortalTriggerBoxVC>();
-            go.AddComponent<PortalView>();
+            var triggerBoxVC = TriggerBox(go).AddComponent<BasePortalTriggerBoxVC>();
+            var view = go.AddComponent<PortalView>();
+            Scenes.SetField(view, "_BasePortalTriggerBoxVC", triggerBoxVC);
+            Prefabs.TriggerIcon(go, view);
         }
 
         static GameObject TriggerBox(GameObject go)

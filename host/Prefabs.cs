@@ -113,18 +113,18 @@ namespace Host
         }
 
         // An interactable item: its trigger box, its trigger icon (a world canvas with its button), its colliders by
-        // status ("Collider/Default") and its sprite.
+        // status ("Collider/Default") and its sprite; the view and the trigger box hold theirs, as the NPC's do.
         static void BuildItem(GameObject go)
         {
             go.AddComponent<SpriteRenderer>();
-            TriggerBox(go, "TriggerBox").gameObject.AddComponent<BaseInteractableItemTriggerBoxVC>();
-            var icon = Scenes.Child(go, "TriggerIcon");
-            WorldCanvas(icon);
-            Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
-            icon.AddComponent<TriggerIconNewVC>();
+            var triggerBox = TriggerBox(go, "TriggerBox");
+            var triggerBoxVC = triggerBox.gameObject.AddComponent<BaseInteractableItemTriggerBoxVC>();
+            triggerBoxVC.boxCollider2D = triggerBox;
             Scenes.Child(go, "Collider/Default");
             var view = go.AddComponent<InteractableItemView>();
             view.isoTransform = go.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
+            Scenes.SetField(view, "_BaseInteractableItemTriggerBoxVC", triggerBoxVC);
+            TriggerIcon(go, view);
         }
 
         /// What every character parent holds: the view's iso transform and navigation agent, a kinematic body without
@@ -137,10 +137,7 @@ namespace Host
             if (body == null) body = go.AddComponent<Rigidbody2D>();
             body.bodyType = RigidbodyType2D.Kinematic;
             body.gravityScale = 0f;
-            var icon = Scenes.Child(go, "TriggerIcon");
-            WorldCanvas(icon);
-            Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
-            Scenes.SetField(view, "_TriggerIconNewVC", icon.AddComponent<TriggerIconNewVC>());
+            TriggerIcon(go, view);
             var bark = Scenes.Child(go, "BarkUI");
             WorldCanvas(bark);
             bark.AddComponent<TextMeshProBarkUI>().textComponent = Scenes.Child<TextMeshProUGUI>(bark, "Text");
@@ -156,6 +153,16 @@ namespace Host
             sound.playOnAwake = false;
             fx.AddComponent<SpriteRenderer>();
             fx.AddComponent<RunningFxController>();
+        }
+
+        /// The object's trigger icon, a world canvas with its button, which its view holds (TriggerIconNewVC hides the
+        /// canvas until the icon is shown).
+        internal static void TriggerIcon(GameObject go, BaseObjectView view)
+        {
+            var icon = Scenes.Child(go, "TriggerIcon");
+            WorldCanvas(icon);
+            Scenes.Child<Button>(icon, "ButtonTriggerIcon").gameObject.AddComponent<Image>();
+            Scenes.SetField(view, "_TriggerIconNewVC", icon.AddComponent<TriggerIconNewVC>());
         }
 
         /// A canvas in the world, over the character (name label, trigger icon, bark bubble).

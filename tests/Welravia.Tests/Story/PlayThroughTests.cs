@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using PixelCrushers.DialogueSystem;
@@ -15,10 +16,14 @@ namespace Welravia.Tests
         // JOBS 3.2, 3.6, 2.3, 2.4, 20.1, 20.4, 13.1, 13.2, 13.7, 12.1, 12.2, 20.8, 12.5, 12.7, 2.5, 3.1, 3.4: a new game
         // lands in Hall1910, where Erik offers Quest_1; its entries are played (Erik, the stairs tile, Erik again) with
         // Raoul's direction between them; the finished quest, which ends chapter 0, shows chapter 1's card and sets
-        // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused.
+        // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused. The level's
+        // objects are made as their views expect them: entering, playing and leaving it logs no exception.
         [Fact]
         public void ANewGamePlaysQuest1ToTheNextChaptersCardAndTheMenuOffersQuest2()
         {
+            var exceptions = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += onLog;
             PlayToMainMenu();
             TapToStart();
             AssertLevelStarted("Hall1910");
@@ -28,10 +33,7 @@ namespace Welravia.Tests
             Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 1));
             Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Quest_1"));
 
-            WalkTo(Field("EventTiles/Tile_FoyerStairs"));              // the tile starts its entry at once
-            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 5f), "the stairs tile started nothing");
-            Assert.True(ConversationTests.TapThroughConversation(), "the stairs conversation did not end");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "status: " + GameManager.GameStatus);
+            PlayTheStairsTile();
             Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 2));
 
             TalkTo("Raoul");
@@ -59,6 +61,8 @@ namespace Welravia.Tests
             Assert.Equal("The Vicomte", node.Find("QuestTitle/Text").GetComponent<TextMeshProUGUI>().text);
             Tap(node.gameObject);                                      // focused: its summary offers to start it
             Assert.True(RunUntil(() => SummaryButton("ButtonStart").activeInHierarchy, 3f), "Quest_2 is not offered");
+            Application.logMessageReceived -= onLog;
+            Assert.Empty(exceptions);
         }
 
         // JOBS 3.2, 3.3, 3.4, 3.5, 3.6, 2.3, 20.4, 13.2, 12.2, 12.7, 24.1, 24.2, 4.8: a returning player (Quest_1's first
@@ -117,6 +121,21 @@ namespace Welravia.Tests
             var go = WorldLevel.Field(path);
             Assert.True(go != null, path + " is not in the level");
             return go;
+        }
+
+        /// In a new game's first level, the user plays Quest_1's first two entries: Erik, then the stairs tile.
+        internal static void PlayQuest1ToEntry2()
+        {
+            TalkTo("Erik");
+            PlayTheStairsTile();
+        }
+
+        static void PlayTheStairsTile()
+        {
+            WalkTo(Field("EventTiles/Tile_FoyerStairs"));              // the tile starts its entry at once
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 5f), "the stairs tile started nothing");
+            Assert.True(ConversationTests.TapThroughConversation(), "the stairs conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "status: " + GameManager.GameStatus);
         }
 
         /// Walks to the character, taps its icon and plays the conversation through, until the game's status is then.
