@@ -1,9 +1,10 @@
-// Part of the scene table (Scenes.cs): the in-level UI on each level's GameUICanvas (the HUD with its pause and hint
-// buttons, the ads HUD, the hint board and the pause popup), and the tutorial, which loads its pages at the intro's
-// data load and opens from the settings as from the story, so it sits with the game-wide screens under IntroScene's
-// DontDestroyObject. Each view holds the children it finds by path under its uiContainer, hidden until the view shows
-// it; the buttons carry ButtonSoundActivator. The canvases fit the screen (AdaptiveCanvasScaleSetter), the level's is
-// drawn by the UI camera (UICameraAssignInLevelScene).
+// Part of the scene table (Scenes.cs): the in-level UI on each level's GameUICanvas (the ads HUD, the hint board and the
+// pause popup), and under IntroScene's DontDestroyObject, with the game-wide screens, the HUD with its pause and hint
+// buttons (it outlives levels: it hides itself on a level-to-level move and sets its hint button up at the intro's data
+// load) and the tutorial, which loads its pages at that load and opens from the settings as from the story. Each view
+// holds the children it finds by path under its uiContainer, hidden until the view shows it; the buttons carry
+// ButtonSoundActivator. The canvases fit the screen (AdaptiveCanvasScaleSetter), the level's is drawn by the UI camera
+// (UICameraAssignInLevelScene).
 using DoozyUI;
 using TMPro;
 using UnityEngine;
@@ -19,20 +20,6 @@ namespace Host
         {
             gameUI.AddComponent<AdaptiveCanvasScaleSetter>();
             gameUI.AddComponent<UICameraAssignInLevelScene>();
-
-            // The HUD: shown in Normal status, hidden by its animator in popups and events. The UI tutorial arrow points
-            // at the hint button and fades in whenever the HUD shows.
-            var hud = Scenes.Screen<GameHUDUIView>(gameUI, "GameHUDUI", out _);
-            hud.gameObject.AddComponent<Animator>();
-            var top = Scenes.Child(hud.uiContainer, "GameHUD/GroupTopUI");
-            hud.gameObject.AddComponent<AnimatorShowHide>().target = top.transform.parent.gameObject;
-            var hint = Scenes.SoundButton(top, "ButtonHint");
-            var pause = Scenes.SoundButton(top, "ButtonPause");
-            Scenes.Child<Image>(pause.gameObject, "ImageNotice");
-            Scenes.Child<TextMeshProUGUI>(pause.gameObject, "TextName");
-            var arrow = Scenes.Child<Image>(hint.gameObject, "TutorialArrow");
-            arrow.color = new Color(1, 1, 1, 0);
-            arrow.gameObject.AddComponent<TutorialArrowForUI>();
 
             // The ads HUD: its container is its button (it shows itself unless all-in-one is owned).
             var ads = Scenes.Screen<AdsHUDView>(gameUI, "AdsHUD", out _);
@@ -59,14 +46,27 @@ namespace Host
             Scenes.SoundButton(pauseUI.uiContainer, "ButtonClose");
         }
 
-        /// The tutorial pages (OpenTutorialCommand), under IntroScene's DontDestroyObject: a page circle and an image slot
-        /// per tutorial of the data, title, description, the page buttons and Close.
+        /// Under IntroScene's DontDestroyObject, each on a canvas of its own: the HUD and the tutorial pages.
         public static void BuildGameWide(GameObject dontDestroyObject)
         {
-            var canvas = Scenes.Child(dontDestroyObject, "TutorialCanvas");
-            canvas.AddComponent<Canvas>();
-            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
-            canvas.AddComponent<AdaptiveCanvasScaleSetter>();
+            var hudCanvas = GameWideCanvas(dontDestroyObject, "GameHUDCanvas");
+            // The HUD: shown in Normal status, hidden by its animator in popups and events. The UI tutorial arrow points
+            // at the hint button and fades in whenever the HUD shows.
+            var hud = Scenes.Screen<GameHUDUIView>(hudCanvas, "GameHUDUI", out _);
+            hud.gameObject.AddComponent<Animator>();
+            var top = Scenes.Child(hud.uiContainer, "GameHUD/GroupTopUI");
+            hud.gameObject.AddComponent<AnimatorShowHide>().target = top.transform.parent.gameObject;
+            var hint = Scenes.SoundButton(top, "ButtonHint");
+            var pause = Scenes.SoundButton(top, "ButtonPause");
+            Scenes.Child<Image>(pause.gameObject, "ImageNotice");
+            Scenes.Child<TextMeshProUGUI>(pause.gameObject, "TextName");
+            var arrow = Scenes.Child<Image>(hint.gameObject, "TutorialArrow");
+            arrow.color = new Color(1, 1, 1, 0);
+            arrow.gameObject.AddComponent<TutorialArrowForUI>();
+
+            // The tutorial pages (OpenTutorialCommand): a page circle and an image slot per tutorial of the data, title,
+            // description, the page buttons and Close.
+            var canvas = GameWideCanvas(dontDestroyObject, "TutorialCanvas");
             var tutorial = Scenes.Screen<TutorialUIView>(canvas, "TutorialUI", out _);
             var container = tutorial.uiContainer;
             for (int i = 1; i <= 3; i++)
@@ -77,6 +77,15 @@ namespace Host
             Scenes.Child<TextMeshProUGUI>(container, "PanelHeader/TextTitle");
             Scenes.Child<TextMeshProUGUI>(container, "TextDescription");
             foreach (var name in new[] { "ButtonClose", "ButtonLeftPage", "ButtonRightPage" }) Scenes.SoundButton(container, name);
+        }
+
+        static GameObject GameWideCanvas(GameObject parent, string name)
+        {
+            var canvas = Scenes.Child(parent, name);
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1280, 720);
+            canvas.AddComponent<AdaptiveCanvasScaleSetter>();
+            return canvas;
         }
 
         /// Stands in for the clips of a view's animator (the HUD's): the last trigger the view set, Show/ShowDirectly or

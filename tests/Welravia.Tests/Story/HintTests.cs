@@ -9,15 +9,16 @@ namespace Welravia.Tests
 {
     public class HintTests : LevelUITest
     {
-        // JOBS 17.5, 17.6: in a new game's first level the HUD's hint button asks for a modal with the GDE hint price and
-        // the currency bar. "Use" without enough gold asks for the shortage popup and takes nothing; with enough gold it
-        // takes the price, shows the board with the next entry's hint of the current quest, stores the quest as using a
-        // hint, disables the hint button and logs the hint use. The pause popup hides the board, Normal shows it again;
+        // JOBS 17.5, 17.6: in a new game's first level, once Quest_1's entry 2 is played, the HUD's hint button asks for a
+        // modal with the GDE hint price and the currency bar. "Use" without enough gold asks for the shortage popup and
+        // takes nothing; with enough gold it takes the price, shows the board with the next entry's (3) hint of the current
+        // quest, stores the quest as using a hint, disables the hint button and logs the hint use. The pause popup hides the board, Normal shows it again;
         // starting the quest over hides it and enables the hint button again.
         [Fact]
         public void BuyingAHintShowsTheNextEntrysHintAndShortageAsksForThePredefinedPopup()
         {
             PlayToLevel();
+            PlayThroughTests.PlayQuest1ToEntry2();
             var hint = View<HintUIView>();
             var board = Find<UIElement>(hint, "HintBoardShowHide");
             var hintButton = UnityEngine.GameObject.Find(Hud + "ButtonHint").GetComponent<Button>();
@@ -45,10 +46,10 @@ namespace Welravia.Tests
             Tap(use);
             Assert.Equal(10, EncryptedStorage.GetCurrency());
             Assert.True(board.gameObject.activeSelf && board.isVisible);
-            Assert.Equal("Erik waits in the foyer.", Find<TextMeshProUGUI>(hint, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").text);
+            Assert.Equal("Erik has something for you.", Find<TextMeshProUGUI>(hint, "HintBoardShowHide/HintBoardInOut/ImageBackground/TextHint").text);
             Assert.Equal("Quest_1", GDEDataManager.GetString(HintUIView.GDE_GAME_DATA_KEY, HintUIView.GDE_QUEST_MAIN_NAME_USING_HINT_FIELD, null));
             Assert.False(hintButton.interactable);
-            Assert.Equal("Quest_1_1", uses.Single().EventID);
+            Assert.Equal("Quest_1_3", uses.Single().EventID);
 
             Run(0.1f);
             Tap(Hud + "ButtonPause");

@@ -1,4 +1,5 @@
 using System.Linq;
+using Host;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,10 +8,10 @@ using Xunit;
 namespace Welravia.Tests
 {
     /// A new game entered as the player does (the main menu, then "tap to start" into Level_Hall1910), and the level's UI
-    /// found where the level's canvas holds it.
+    /// found where the scenes hold it.
     public abstract class LevelUITest : GameTest
     {
-        protected const string Hud = "_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
+        protected const string Hud = "DontDestroyObject/GameHUDCanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
 
         protected static T View<T>() where T : BaseUIView { return Object.FindObjectOfType<T>(); }
 
@@ -28,7 +29,8 @@ namespace Welravia.Tests
     {
         // JOBS 18.1: the HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
         // popup with a click sound (status Popup, the HUD hidden by its animator, taking no taps) and clears the dot;
-        // closing it shows the HUD again; the hint button asks for the hint popup.
+        // closing it shows the HUD again. The hint button is there only once Quest_1's entry 2 was done (not at a new
+        // game's start), and asks for the hint popup; it follows that entry after a restart and after Settings -> Reset.
         [Fact]
         public void HudButtonsOpenThePausePopupAndAskForTheHint()
         {
@@ -36,6 +38,7 @@ namespace Welravia.Tests
             var hud = View<GameHUDUIView>();
             var animator = hud.GetComponent<Animator>();
             Assert.True(hud.uiContainer.activeInHierarchy);
+            Assert.Null(GameObject.Find(Hud + "ButtonHint"));
             var notice = GameObject.Find(Hud + "ButtonPause/ImageNotice");
             Assert.Null(notice);                                       // switched off
             var hints = Record<ShowHintPopupUICommand>();
@@ -58,8 +61,22 @@ namespace Welravia.Tests
             Assert.True(animator.GetBool("ShowDirectly"));
             Run(0.1f);
 
+            PlayThroughTests.PlayQuest1ToEntry2();
             Tap(Hud + "ButtonHint");
             Assert.Single(hints);
+
+            Boot.Start(DataDir);                                          // a restart
+            PlayToMainMenu();
+            var hint = View<GameHUDUIView>().uiContainer.transform.Find("GameHUD/GroupTopUI/ButtonHint").gameObject;
+            Assert.True(hint.activeSelf);
+            TapToStart();                                                 // chapter 0's quests, with the menu bar's Settings
+            Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_0/UIContainer");
+            var settings = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/RightButtonGroup/ButtonSettings";
+            Assert.True(RunUntil(() => GameObject.Find(settings) != null, 2f), "no menu bar");
+            Tap(settings);
+            Tap("DontDestroyObject/Canvas/SettingsUI/UIContainer/PanelBackground/Contents/Center/LeftGroupButton/ButtonReset");
+            Tap("DontDestroyObject/PopupCanvas/BaseModalPopupUI/UIContainer/PnlPopupUI/BtnGroup/BtnButton1");
+            Assert.False(hint.activeSelf);
         }
 
         // JOBS 18.2: the Back key in a level opens the pause popup, showing the current quest's title and the level's name,

@@ -15,6 +15,7 @@ namespace Welravia.Tests
         public void HudTutorialArrowFadesInThenBobs()
         {
             PlayToLevel();
+            PlayThroughTests.PlayQuest1ToEntry2();                  // the hint button is there from then on
             var arrow = GameObject.Find(Hud + "ButtonHint/TutorialArrow");
             var image = arrow.GetComponent<Image>();
             var rect = (RectTransform)arrow.transform;
