@@ -26,17 +26,22 @@ namespace Host
             return keys.Exists(k => k.StartsWith(character + "_") && new GDEObjectStatusDataData(k).bodyType == bodyType);
         }
 
-        /// #1, group 0 (enabled by the minigame): the 30 s timer, Erik sent after the player, then it waits for the
-        /// minigame's result (MinigameState: a success counts the clear and sets the tree's "minigameResult"; a time-out
-        /// fails it).
+        /// #1, group 0 (enabled by the minigame): Erik at his start, the 30 s timer, Erik sent after the player, then it
+        /// waits for the minigame's result (MinigameState: a success counts the clear and sets the tree's "minigameResult";
+        /// a time-out fails it). A failed try is tried again: behind the game-over fade (MinigameUIView.CallbackBetweenFade)
+        /// the tree is enabled again.
         static void ErikChase(GameObject body)
         {
             var tree = Tree(body, "Runaway_1", 0);
             var player = Shared<SharedGameObject>(tree, "player");
+            var start = Shared<SharedVector3>(tree, "erikStart");
             tree.AddTask(new GetPlayerObject { result = player });
+            tree.AddTask(new GetIsoPosition { posType = ObjectType.Position, posName = "Position_Erik", result = start });
+            tree.AddTask(new SetIsoPosition { isoPos = start });
             tree.AddTask(new StartMinigameTimer { timeLimit = 30f, gameCategory = MinigameCategory.Runaway });
             tree.AddTask(new ChaseTarget { target = Shared<SharedGameObject>(tree, "player"), shouldUseAgent = true, minDistance = 0.5f, duration = 0f });
             tree.AddTask(new MinigameState { minigameResult = Shared<SharedBool>(tree, "minigameResult") });
+            tree.OnBehaviorEnd += b => { if (b.ExecutionStatus == TaskStatus.Failure) MinigameUIView.CallbackBetweenFade = b.EnableBehavior; };
         }
 
         static BehaviorTree Tree(GameObject owner, string name, int group)

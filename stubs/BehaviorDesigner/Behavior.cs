@@ -1,7 +1,8 @@
 // Stand-in for Behavior Designer's Behavior, BehaviorTree and ExternalBehavior (BehaviorDesigner.Runtime).
 // A tree here is a sequence of root tasks (AddTask / RootTasks are stand-in only), or those of its
-// ExternalBehavior (copied per tree). Run from the component's Update: each task gets OnAwake once, then in turn
-// OnStart, OnUpdate until it stops Running, OnEnd; a Failure ends the tree, the last Success completes it.
+// ExternalBehavior (copied per tree). Run from the component's Update: each task gets OnAwake when the tree is enabled
+// (again after it ended, not when a paused tree resumes), then in turn OnStart, OnUpdate until it stops Running,
+// OnEnd; a Failure ends the tree, the last Success completes it.
 // When the tree ends every task gets OnBehaviorComplete and OnBehaviorEnd is raised; restartWhenComplete starts
 // it again (OnBehaviorRestart) on the next frame.
 using System;
@@ -37,7 +38,7 @@ namespace BehaviorDesigner.Runtime
 
         ExternalBehavior external;
         List<Task> tasks;          // the tasks being run (own RootTasks or copies of the external's)
-        bool awakened, started, paused, restartPending;
+        bool started, paused, restartPending;
         int index;
         bool taskStarted;
         TaskStatus status = TaskStatus.Inactive;
@@ -51,7 +52,6 @@ namespace BehaviorDesigner.Runtime
                 if (running) DisableBehavior();
                 external = value;
                 tasks = null;
-                awakened = false;
                 if (value != null)
                     foreach (var pair in value.Variables)
                         if (!variables.ContainsKey(pair.Key)) variables[pair.Key] = CopyVariable(pair.Value);
@@ -59,7 +59,7 @@ namespace BehaviorDesigner.Runtime
             }
         }
 
-        public void AddTask(Task task) { RootTasks.Add(task); tasks = null; awakened = false; }
+        public void AddTask(Task task) { RootTasks.Add(task); tasks = null; }
 
         public TaskStatus ExecutionStatus { get { return status; } }
 
@@ -67,7 +67,7 @@ namespace BehaviorDesigner.Runtime
         void Awake()
         {
             tasks = null;
-            awakened = started = paused = restartPending = taskStarted = false;
+            started = paused = restartPending = taskStarted = false;
             index = 0;
             status = TaskStatus.Inactive;
             var own = new Dictionary<string, SharedVariable>();
@@ -106,11 +106,7 @@ namespace BehaviorDesigner.Runtime
             index = 0;
             taskStarted = false;
             restartPending = false;
-            if (!awakened)
-            {
-                awakened = true;
-                foreach (var t in tasks) t.OnAwake();
-            }
+            foreach (var t in tasks) t.OnAwake();
         }
 
         public void DisableBehavior() { DisableBehavior(false); }

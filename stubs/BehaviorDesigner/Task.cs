@@ -1,6 +1,7 @@
 // Stand-in for Behavior Designer's task classes (BehaviorDesigner.Runtime.Tasks): Task, Action, Conditional,
 // TaskStatus, HasReceivedEvent and the attributes the game puts on its tasks. A task runs inside a Behavior
-// (its Owner): OnAwake once, OnStart when it begins, OnUpdate each frame until it stops Running, then OnEnd.
+// (its Owner): OnAwake when the tree is enabled, OnStart when it begins, OnUpdate each frame until it stops
+// Running, then OnEnd.
 using System;
 using System.Collections;
 using UnityEngine;
