@@ -22,7 +22,7 @@ namespace Welravia
         protected override void OnActive()
         {
             base.OnActive();
-            this.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
+            this.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup, NextPopupType = BasePopupUI.PopupType });
 
             this.Publish(new UIDepthChangedEvent (UIDepthChangeType.Push, _uiDepthChangedAction));
         }

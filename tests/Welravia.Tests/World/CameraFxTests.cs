@@ -105,14 +105,19 @@ namespace Welravia.Tests
         [Fact]
         public void AFullScreenPopupHidesTheWorldUntilItCloses()
         {
+            PlayToLevel();
             var camera = Camera.main;
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup, NextPopupType = PopupType.OnScreen });
+            const string hud = "_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
+            Tap(hud + "ButtonPause");                                  // not a full-screen popup
+            Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
             Assert.Equal(1000f, camera.farClipPlane);
-            Publish(new GameStatusChangeToPrevStatusCommand { PrevPopupType = PopupType.OnScreen });
+            Tap("_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose");
 
-            Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup, NextPopupType = PopupType.NewScreen });
+            Run(0.1f);
+            Tap(hud + "ButtonHint");                                   // the hint popup, a NewScreen popup
+            Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
             Assert.Equal(0f, camera.farClipPlane);
-            Publish(new GameStatusChangeToPrevStatusCommand { PrevPopupType = PopupType.NewScreen });
+            Tap(Object.FindObjectOfType<BaseModalPopupUIView>().uiContainer.transform.Find("PnlPopupUI/BtnGroup/BtnButton2").gameObject);
             Assert.Equal(1000f, camera.farClipPlane);
 
             camera.transform.position = new Vector3(4, 5, -10);
