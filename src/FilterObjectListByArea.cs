@@ -29,7 +29,7 @@ public class FilterObjectListByArea : Action
             }
             else
             {
-                if(!filterArea.Value.Contains(iso.Position))
+                if(!filterArea.Value.Contains(new Vector2(iso.Position.x, iso.Position.z)))
                 {
                     objectList.Value.RemoveAt(i);
                     i--;

@@ -179,6 +179,17 @@ namespace Welravia.Tests
             Assert.Equal(children.Count - 2, count.Value);
         }
 
+        // JOBS 28.9: the area lies on the ground (iso x, z): Erik (3, 0, 3) and Raoul (5, 0, 5) are in it, the music box
+        // (-3, 0, 3) is not, the pause button has no IsoTransform.
+        [Fact]
+        public void AreaFilterKeepsTheObjectsStandingInTheArea()
+        {
+            var list = new SharedGameObjectList { Value = new List<GameObject> { Erik, MusicBox, Raoul, PauseButton } };
+            Tree(Erik, new FilterObjectListByArea { objectList = list, filterArea = new Rect(2, 2, 4, 4) });
+            Run(0.1f);
+            Assert.Equal(new[] { Erik, Raoul }, list.Value);
+        }
+
         // JOBS 28.11
         [Fact]
         public void QuestConditionalsFollowTheQuestLog()
