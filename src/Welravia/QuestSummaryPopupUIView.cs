@@ -117,8 +117,8 @@ namespace Welravia
             Publish(new HideCurrencyUICommand());
             Publish(new HideMenuBarCommand());
 
-            if ((EncryptedStorage.IsNCRMPurchased("com.example.game.allinonepackage") == false)
-                && (EncryptedStorage.IsNCRMPurchased("com.example.game.allinonepackagedc") == false))
+            if ((EncryptedStorage.IsNCRMPurchased("dorvivex.thephantomoftheopera.allinonepackage") == false)
+                && (EncryptedStorage.IsNCRMPurchased("dorvivex.thephantomoftheopera.allinonepackagedc") == false))
             {
                 Publish(new ClosePromotionUICommand());
             }
@@ -134,8 +134,8 @@ namespace Welravia
             Publish(new ShowCurrencyUICommand());
             Publish(new ShowMenuBarCommand() { ShouldShowDirectly = true, ShouldOutDirectly = true });
 
-            if ((EncryptedStorage.IsNCRMPurchased("com.example.game.allinonepackage") == false)
-                && (EncryptedStorage.IsNCRMPurchased("com.example.game.allinonepackagedc") == false))
+            if ((EncryptedStorage.IsNCRMPurchased("dorvivex.thephantomoftheopera.allinonepackage") == false)
+                && (EncryptedStorage.IsNCRMPurchased("dorvivex.thephantomoftheopera.allinonepackagedc") == false))
             {
                 // NOTE: It should be checked that whether IAPPromotionButton UI will be opened or not.
                 //       Unfortunately, This section does not includes that logic

@@ -55,6 +55,16 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
+        /// The modal popup's first button (Start, in the summary's warning).
+        const string WarningStart = "DontDestroyObject/PopupCanvas/BaseModalPopupUI/UIContainer/PnlPopupUI/BtnGroup/BtnButton1";
+
+        /// In chapter 0's quest selection the user taps Quest_1's node, the focused one: its summary opens.
+        static Transform TapQuestOneNode()
+        {
+            Tap("MainMenuScene/Canvas/QuestSelectionScreen_0/UIContainer/ScrollRect/Viewport/Content/Quest_1/UIContainer");
+            return Find<QuestSummaryPopupUIView>().uiContainer.transform;
+        }
+
         // JOBS 3.1
         [Fact]
         public void LaterMainMenuVisitsOpenTheQuestsOfTheCurrentChapterOrTheChapters()
@@ -78,13 +88,6 @@ namespace Welravia.Tests
             Assert.Single(quests);
             Assert.Equal(4, Assert.Single(chapters).FocusChapterNum);
             Assert.Equal(GameStatus.MainMenu, GameManager.GameStatus);
-        }
-
-        static void TapToStart()
-        {
-            var button = Find<TitleScreenView>().uiContainer.transform.Find("ButtonTapToStart").GetComponent<Button>();
-            Assert.True(RunUntil(() => button.gameObject.activeInHierarchy, 3f));
-            button.onClick.Invoke();
         }
 
         // JOBS 3.2
@@ -116,6 +119,7 @@ namespace Welravia.Tests
         public void StartingAQuestOverResetsItAndContinuingResumesWhereItWasLeft()
         {
             PlayToMainMenu();
+            ReenterMainMenu();                                               // the quests of chapter 0
             var transitions = Record<SceneTransitionCommand>();
             var questStarts = Record<QuestStartEvent>();
             QuestLog.SetQuestState("Quest_1", QuestState.Active);
@@ -123,7 +127,7 @@ namespace Welravia.Tests
             DialogueLua.SetQuestField("Quest_1", "LastSceneName", "Level_Front1910");
             DialogueLua.SetQuestField("Quest_1", "LastPlayerPosition", "(1.0, 2.0, 0.0)");
 
-            Publish(new StartQuestCommand { EventDetailInfo = new EventDetailInfo("Quest_1"), StartOver = false, LoadingType = LoadingType.Hint });
+            Tap(TapQuestOneNode().Find("ButtonContinue").gameObject);
             var resume = Assert.Single(transitions);
             Assert.Equal("MainMenuScene", resume.UnloadSceneName);
             Assert.Equal("Level_Front1910", resume.LoadSceneName);
@@ -141,7 +145,8 @@ namespace Welravia.Tests
 
             Transition("Level_Front1910", "MainMenuScene");
             Assert.True(RunUntil(Boot.IsMainMenuReached, 5f));
-            Publish(new StartQuestCommand { EventDetailInfo = new EventDetailInfo("Quest_1"), StartOver = true, LoadingType = LoadingType.BlackScreen });
+            Tap(TapQuestOneNode().Find("ButtonStartOver").gameObject);      // an entry done: Start in the warning
+            Tap(WarningStart);
             var fresh = transitions.Last();
             Assert.Equal("Level_Hall1910", fresh.LoadSceneName);                         // Entry_1_Level
             Assert.Null(((LevelSceneSettings)fresh.SceneSettings).playerPos);
@@ -190,7 +195,7 @@ namespace Welravia.Tests
             var ends = Record<EndingSceneEndEvent>();
             var transitions = Record<SceneTransitionCommand>();
             Run(3f);
-            Publish(new FinishEndingDirectionCommand());                       // any time (debug continue)
+            Tap(Find<DebugUIRootView>().transform.Find("BtnDebugContinue").gameObject);   // the debug continue, any time
             Assert.Equal(SoundLayer.Menu, Assert.Single(clears).SoundLayer);
             Assert.Single(ends);
             var t = Assert.Single(transitions);
@@ -202,7 +207,7 @@ namespace Welravia.Tests
             Transition("MainMenuScene", "EndingScene");                        // the close button, once the sequence is over
             var close = Find<EndingView>().transform.Find("ButtonClose").GetComponent<Button>();
             Assert.True(RunUntil(() => close.gameObject.activeSelf, 80f));
-            close.onClick.Invoke();
+            Tap(close.gameObject);
             Assert.False(close.gameObject.activeSelf);
             Assert.Equal(2, transitions.Count(c => c.UnloadSceneName == "EndingScene"));
             Assert.True(RunUntil(Boot.IsMainMenuReached, 5f));
@@ -231,11 +236,11 @@ namespace Welravia.Tests
             Assert.False(ChapterNode(5).GetComponent<Button>().interactable);   // chapters 5+ disabled
             Assert.Equal("", ChapterNode(5).Find("TextChapterProgress").GetComponent<TMPro.TextMeshProUGUI>().text);
 
-            ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // unfocused: focus it
+            Tap(ChapterNode(0).gameObject);                                  // unfocused: focus it
             Assert.True(ChapterNode(0).Find("Focused").gameObject.activeSelf);
             Assert.False(ChapterNode(4).Find("Focused").gameObject.activeSelf);
             Assert.Empty(quests);
-            ChapterNode(0).GetComponent<Button>().onClick.Invoke();          // focused: open its quests
+            Tap(ChapterNode(0).gameObject);                                  // focused: open its quests
             Assert.Equal(0, Assert.Single(quests).Chapter);
             Assert.False(screen.uiContainer.activeSelf);
         }
@@ -264,11 +269,11 @@ namespace Welravia.Tests
             Assert.Equal("33%", node.Find("QuestProgress/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.Equal("Quest_1", Assert.Single(focus).QuestMainName);    // the first node: no quest completed yet
 
-            node.GetComponent<Button>().onClick.Invoke();                    // the focused node: its summary
+            Tap(node.gameObject);                                            // the focused node: its summary
             Assert.Equal("Quest_1", Assert.Single(summaries).QuestMainName);
             hidden.Clear();                                                  // (the summary hides the bar too)
 
-            screen.uiContainer.transform.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+            Tap(screen.uiContainer.transform.Find("ButtonClose").gameObject);
             Assert.False(screen.uiContainer.activeSelf);
             Assert.Single(hidden);
             Assert.Equal(0, chapters.Last().FocusChapterNum);
@@ -279,39 +284,41 @@ namespace Welravia.Tests
         public void QuestSummaryOffersTheButtonsOfTheQuestsStateAndStartsOrResumesIt()
         {
             PlayToMainMenu();
+            EncryptedStorage.AddProductToPurchasedNCRMProductList("dorvivex.thephantomoftheopera.allinonepackage");
+            ReenterMainMenu();                                               // the quests of chapter 0, no promotion
             var starts = Record<StartQuestCommand>();
             var modals = Record<ShowModalPopupCommand>();
             var hidden = Record<HideMenuBarCommand>();
-            var popup = Find<QuestSummaryPopupUIView>().uiContainer.transform;
+            var popup = TapQuestOneNode();                                   // never played
             Func<string, bool> shown = name => popup.Find(name).gameObject.activeSelf;
 
-            Publish(new OpenQuestSummaryPopupUICommand { QuestMainName = "Quest_1" });   // never played
             Assert.True(popup.gameObject.activeSelf);
             Assert.Single(hidden);
             Assert.Equal("The Opera House", popup.Find("QuestTitle/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.Equal("Find out who haunts the opera house.", popup.Find("QuestDescription/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.True(shown("ButtonStart"));
             Assert.False(shown("ButtonStartOver") || shown("ButtonContinue") || shown("ButtonPurchase"));
-            popup.Find("ButtonStart").GetComponent<Button>().onClick.Invoke();          // nothing done yet: no warning
+            Tap(popup.Find("ButtonStart").gameObject);                                  // nothing done yet: no warning
             Assert.Empty(modals);
             Assert.True(Assert.Single(starts).StartOver);
             Assert.Equal(LoadingType.Hint, starts[0].LoadingType);
 
             starts.Clear();
-            popup.Find("ButtonClose").GetComponent<Button>().onClick.Invoke();
+            Tap(popup.Find("ButtonClose").gameObject);
+            Assert.False(Find<PromotionUIView>().uiContainer.activeSelf);               // the package's owner sees none
             QuestLog.SetQuestState("Quest_1", QuestState.Active);
             QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
-            Publish(new OpenQuestSummaryPopupUICommand { QuestMainName = "Quest_1" });   // under way
+            TapQuestOneNode();                                                           // under way
             Assert.Equal("33%(" + ResourceManager.GetLocalizedText("Local_Completion") + ")", popup.Find("QuestProgress/Text").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.False(shown("ButtonStart"));
             Assert.True(shown("ButtonStartOver") && shown("ButtonContinue"));
-            popup.Find("ButtonContinue").GetComponent<Button>().onClick.Invoke();
+            Tap(popup.Find("ButtonContinue").gameObject);
             Assert.False(Assert.Single(starts).StartOver);
-            popup.Find("ButtonStartOver").GetComponent<Button>().onClick.Invoke();       // an entry done: warn first
+            Tap(popup.Find("ButtonStartOver").gameObject);                               // an entry done: warn first
             Assert.Single(starts);
             Assert.Equal(ResourceManager.GetLocalizedText("Local_Warning"), Assert.Single(modals).Header);
-            modals[0].Button1Callback();
+            Tap(WarningStart);
             Assert.True(starts.Last().StartOver);
         }
     }
