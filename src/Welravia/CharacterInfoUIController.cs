@@ -156,6 +156,8 @@ namespace Welravia
 
                 characterInfoController.UnlockRelationInfo(matchedCharInfo, splitedRelationInfoKey[1], int.Parse(splitedRelationInfoKey[2]));
             }
+
+            Publish(new SetRelationArrowsCommand() { });
         }
 
         public override void ResetCharacterInfoItems(CharacterInfoUIViewModel charInfoUI)

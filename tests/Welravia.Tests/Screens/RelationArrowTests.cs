@@ -41,5 +41,22 @@ namespace Welravia.Tests
             arrow.gameObject.SetActive(true);                          // no flag: the line stays as it is
             Assert.Equal(line, renderer.Points);
         }
+
+        // JOBS 10.7: the line unlocked in play by Quest_1's entry 2 (Erik, then the stairs tile, in the first level) has
+        // its arrow on the character info screen opened from the pause popup's menu bar, with no load in between.
+        [Fact]
+        public void ALineUnlockedInPlayShowsItsArrow()
+        {
+            PlayToLevel();
+            PlayThroughTests.TalkTo("Erik");
+            PlayThroughTests.WalkTo(WorldLevel.Field("EventTiles/Tile_FoyerStairs"));
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 5f) && ConversationTests.TapThroughConversation(), "no stairs conversation");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "status: " + GameManager.GameStatus);
+            Tap("_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause");
+            Tap(MenuBar + "LeftButtonGroup/ButtonCharacterInfo");
+            var view = Object.FindObjectOfType<CharacterInfoUIView>();
+            Assert.True(view.uiContainer.activeInHierarchy);
+            Assert.True(Find<Transform>(view, "Arrows/Erik_Raoul").gameObject.activeSelf);
+        }
     }
 }

@@ -120,7 +120,7 @@ namespace Welravia.Tests
         }
 
         /// Walks to the character, taps its icon and plays the conversation through, until the game's status is then.
-        static void TalkTo(string character, GameStatus then = GameStatus.Normal)
+        internal static void TalkTo(string character, GameStatus then = GameStatus.Normal)
         {
             var npc = Field("Characters/" + character);
             WalkTo(npc);
@@ -130,7 +130,7 @@ namespace Welravia.Tests
         }
 
         /// The user taps the ground at the object (the touch input) and the player walks there.
-        static void WalkTo(GameObject target)
+        internal static void WalkTo(GameObject target)
         {
             WorldLevel.TapGround(target.transform.position);
             var agent = WorldLevel.Player.GetComponent<PolyNav.PolyNavAgent>();
