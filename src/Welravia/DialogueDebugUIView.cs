@@ -276,11 +276,11 @@ namespace Welravia
             }
 
             _textPlayerChar.text = System.Enum.GetNames(typeof(PlayableCharacter))[playerCharNum];
-            DialogueLua.SetActorField("Player", "PlayerCharacter", _textPlayerChar.text);
 
             var command = new SetPlayerCharacterCommand();
             command.PlayerCharacter = _textPlayerChar.text.ConvertStringToEnum<PlayableCharacter>();
             Publish(command);
+            DialogueLua.SetActorField("Player", "PlayerCharacter", _textPlayerChar.text);
         }
 
         private void OnRightPlayerCharBtnClicked()
@@ -295,11 +295,11 @@ namespace Welravia
             }
 
             _textPlayerChar.text = System.Enum.GetNames(typeof(PlayableCharacter))[playerCharNum];
-            DialogueLua.SetActorField("Player", "PlayerCharacter", _textPlayerChar.text);
 
             var command = new SetPlayerCharacterCommand();
             command.PlayerCharacter = _textPlayerChar.text.ConvertStringToEnum<PlayableCharacter>();
             Publish(command);
+            DialogueLua.SetActorField("Player", "PlayerCharacter", _textPlayerChar.text);
         }
 
         private void OnLeftCharBtnClicked()
@@ -308,7 +308,7 @@ namespace Welravia
             var charNum = (int)_textChar.text.ConvertStringToEnum<PlayableCharacter>();
 
             charNum--;
-            if (charNum < 0) {
+            if (charNum <= 0) {
                 charNum = System.Enum.GetNames(typeof(PlayableCharacter)).Length - 1;
             }
 
@@ -328,7 +328,7 @@ namespace Welravia
 
             charNum++;
             if (charNum >= System.Enum.GetNames(typeof(PlayableCharacter)).Length) {
-                charNum = 0;
+                charNum = 1;
             }
 
             _textChar.text = System.Enum.GetNames(typeof(PlayableCharacter))[charNum];

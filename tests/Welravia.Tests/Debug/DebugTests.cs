@@ -51,11 +51,11 @@ namespace Welravia.Tests
             Assert.False(root.DebugBtnContainer.activeSelf);
         }
 
-        // JOBS 23.2
+        // JOBS 23.2, 20.3
         [Fact]
         public void DialoguePanelEditsChapterCharactersAndEventStates()
         {
-            PlayToMainMenu();
+            PlayToLevel();
             var chapters = Record<ChangeChapterCommand>();
             var players = Record<SetPlayerCharacterCommand>();
             var changed = Record<DialogueDataChangedFromDebugEvent>();
@@ -70,11 +70,15 @@ namespace Welravia.Tests
             TypeInto(At(p + "PnlLastCompletedChapterByStoryOrder/InputLastCompletedChapterByStoryOrder"), "2");
             Assert.Equal(2, DialogueLua.GetVariable("LastCompletedChapterByStoryOrder").AsInt);
 
-            Tap(At(p + "PnlPlayerChar/BtnRight"));                             // Christine -> Raoul, then back (None skipped)
+            Tap(At(p + "PnlPlayerChar/BtnRight"));                             // Christine -> Raoul (swapped with the level's Raoul), then back (None skipped)
             Assert.Equal("Raoul", DialogueLua.GetActorField("Player", "PlayerCharacter").AsString);
+            Assert.Single(Object.FindObjectsOfType<BaseCharacterView>(), c => c.BaseCharacter.NameInGame == "Raoul");
             Tap(At(p + "PnlPlayerChar/BtnLeft"));
             Assert.Equal(new[] { PlayableCharacter.Raoul, PlayableCharacter.Christine }, players.Select(c => c.PlayerCharacter));
 
+            Tap(At(p + "PnlChar/BtnRight"));                                   // Christine -> Raoul and back, None skipped
+            Assert.Equal("Raoul", Text(p + "PnlChar/TextChar"));
+            Tap(At(p + "PnlChar/BtnLeft"));
             Tap(At(p + "PnlChar/BtnLeft"));                                    // the character edited: Raoul
             TypeInto(At(p + "PnlStatus/InputStatus"), "-4");                   // status clamped to 0
             Assert.Equal(0, DialogueLua.GetActorField("Raoul", "Status").AsInt);
