@@ -48,11 +48,8 @@ namespace Welravia.Tests
         public void ALineUnlockedInPlayShowsItsArrow()
         {
             PlayToLevel();
-            PlayThroughTests.TalkTo("Erik");
-            PlayThroughTests.WalkTo(WorldLevel.Field("EventTiles/Tile_FoyerStairs"));
-            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 5f) && ConversationTests.TapThroughConversation(), "no stairs conversation");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "status: " + GameManager.GameStatus);
-            Tap("_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause");
+            PlayThroughTests.PlayQuest1ToEntry2();
+            Tap(LevelUITest.Hud + "ButtonPause");
             Tap(MenuBar + "LeftButtonGroup/ButtonCharacterInfo");
             var view = Object.FindObjectOfType<CharacterInfoUIView>();
             Assert.True(view.uiContainer.activeInHierarchy);

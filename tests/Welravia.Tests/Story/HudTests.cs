@@ -11,7 +11,7 @@ namespace Welravia.Tests
     /// found where the scenes hold it.
     public abstract class LevelUITest : GameTest
     {
-        protected const string Hud = "DontDestroyObject/GameHUDCanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
+        internal const string Hud = "DontDestroyObject/GameHUDCanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
 
         protected static T View<T>() where T : BaseUIView { return Object.FindObjectOfType<T>(); }
 

@@ -106,8 +106,9 @@ namespace Welravia.Tests
         public void AFullScreenPopupHidesTheWorldUntilItCloses()
         {
             PlayToLevel();
+            PlayThroughTests.PlayQuest1ToEntry2();                   // the hint button shows from then on
             var camera = Camera.main;
-            const string hud = "_GameSceneRoot/GameUICanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/";
+            const string hud = LevelUITest.Hud;
             Tap(hud + "ButtonPause");                                  // not a full-screen popup
             Assert.Equal(GameStatus.Popup, GameManager.GameStatus);
             Assert.Equal(1000f, camera.farClipPlane);
