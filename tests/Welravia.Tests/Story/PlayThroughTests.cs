@@ -19,12 +19,12 @@ namespace Welravia.Tests
         // Raoul's direction between them; the finished quest, which ends chapter 0, shows chapter 1's card and sets
         // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused and the locked Quest_3
         // takes no tap. The level's objects are made as their views expect them: entering, playing and leaving it logs no
-        // exception.
+        // error or exception.
         [Fact]
         public void ANewGamePlaysQuest1ToTheNextChaptersCardAndTheMenuOffersQuest2()
         {
             var exceptions = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) exceptions.Add(text); };
             Application.logMessageReceived += onLog;
             PlayToMainMenu();
             TapToStart();
