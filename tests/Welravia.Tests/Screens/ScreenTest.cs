@@ -27,7 +27,7 @@ namespace Welravia.Tests
         }
 
         /// The menu bar's buttons ("LeftButtonGroup/ButtonAchievement", "RightButtonGroup/ButtonSettings", ...).
-        protected const string MenuBar = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/";
+        internal const string MenuBar = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/";
 
         /// The user, back in the main menu after playing Quest_1's first entry (chapter 0), taps "tap to start" (the
         /// chapters open on chapter 0) and chapter 0 (its quests open and show the menu bar).

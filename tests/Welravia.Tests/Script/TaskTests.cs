@@ -25,7 +25,7 @@ namespace Welravia.Tests
         static GameObject EventTile { get { return Field("EventTiles/Tile_FoyerStairs"); } }
 
         /// The HUD's pause button: a UI object, outside iso space and without a navigation agent.
-        static GameObject PauseButton { get { return GameObject.Find("DontDestroyObject/GameHUDCanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause"); } }
+        static GameObject PauseButton { get { return GameObject.Find(LevelUITest.Hud + "ButtonPause"); } }
 
         // JOBS 28.12
         [Fact]

@@ -75,7 +75,7 @@ namespace Welravia.Tests
             var filters = Record<SetUIColorFilterCommand>();
             var pauses = Record<ClosePauseUICommand>();
             var transitions = Record<SceneTransitionCommand>();
-            Tap("DontDestroyObject/GameHUDCanvas/GameHUDUI/UIContainer/GameHUD/GroupTopUI/ButtonPause");   // the pause popup shows the bar
+            Tap(LevelUITest.Hud + "ButtonPause");   // the pause popup shows the bar
             Tap(MenuBar + "RightButtonGroup/ButtonMainMenu");
             Assert.Empty(transitions);                                               // asks first
             Assert.Equal(ResourceManager.GetLocalizedText("Local_ToMainMenu"), Assert.Single(modals).Header);

@@ -71,7 +71,7 @@ namespace Welravia.Tests
             Assert.True(hint.activeSelf);
             TapToStart();                                                 // chapter 0's quests, with the menu bar's Settings
             Tap("MainMenuScene/Canvas/ChapterSelectionScreen/UIContainer/ScrollRect/Viewport/Content/ChapterNode_0/UIContainer");
-            var settings = "DontDestroyObject/Canvas/MenuBarUI/UIContainer/GroupBottomUI/BottomMenuInOut/ImageBackground/RightButtonGroup/ButtonSettings";
+            var settings = ScreenTest.MenuBar + "RightButtonGroup/ButtonSettings";
             Assert.True(RunUntil(() => GameObject.Find(settings) != null, 2f), "no menu bar");
             Tap(settings);
             Tap("DontDestroyObject/Canvas/SettingsUI/UIContainer/PanelBackground/Contents/Center/LeftGroupButton/ButtonReset");

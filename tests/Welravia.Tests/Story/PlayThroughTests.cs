@@ -23,8 +23,8 @@ namespace Welravia.Tests
         [Fact]
         public void ANewGamePlaysQuest1ToTheNextChaptersCardAndTheMenuOffersQuest2()
         {
-            var exceptions = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) exceptions.Add(text); };
+            var logged = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) logged.Add(text); };
             Application.logMessageReceived += onLog;
             PlayToMainMenu();
             TapToStart();
@@ -65,7 +65,7 @@ namespace Welravia.Tests
             Tap(node.gameObject);                                      // focused: its summary offers to start it
             Assert.True(RunUntil(() => SummaryButton("ButtonStart").activeInHierarchy, 3f), "Quest_2 is not offered");
             Application.logMessageReceived -= onLog;
-            Assert.Empty(exceptions);
+            Assert.Empty(logged);
         }
 
         // JOBS 3.2, 3.3, 3.4, 3.5, 3.6, 2.3, 20.4, 13.2, 12.2, 12.7, 24.1, 24.2, 4.8: a returning player (Quest_1's first
