@@ -193,6 +193,8 @@ namespace Host
                 scroll.viewport = (RectTransform)scroll.transform.Find("Viewport");
             }
             foreach (var group in container.GetComponentsInChildren<ToggleGroup>(true)) GroupToggles(group.transform);
+            // The view picks the quest itself and clears the panel where none can be picked (a locked quest stays off).
+            container.transform.Find(list + "/Viewport/Content").GetComponent<ToggleGroup>().allowSwitchOff = true;
         }
 
         // ---------------- helpers ----------------

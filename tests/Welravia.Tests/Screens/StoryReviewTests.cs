@@ -3,6 +3,7 @@ using GameDataEditor;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,11 +56,29 @@ namespace Welravia.Tests
 
         // JOBS 11.3: chapters up to the last completed one are offered (all after the true ending); the review opens on
         // the last completed entry and the arrows step through completed entries only; unvisited quests show "???";
-        // the currency bar hides while it is open.
+        // before any quest is played, chapter 0's locked quest leaves the panel clear and its arrows take no tap; the
+        // currency bar hides while it is open.
         [Fact]
         public void ReviewOffersReachedChaptersAndCompletedEntriesOnly()
         {
-            var view = OpenReview("1,3", "Quest_1_3");
+            var logged = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) logged.Add(text); };
+            Application.logMessageReceived += onLog;
+            ToQuestSelection();
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
+            Run(0.1f);
+            var view = Object.FindObjectOfType<StoryReviewUIView>();
+            Assert.False(Find<Toggle>(view, Body + "PanelQuestElementList/ScrollRect/Viewport/Content/Quest0").isOn);
+            Assert.False(Find<Transform>(view, Dialogue + "EntryIndicator").gameObject.activeInHierarchy);
+            Assert.Equal("", Text(view));
+            Assert.False(UserInput.Tap(Find<Transform>(view, Dialogue + "EntryIndicator/ButtonRight").gameObject));
+            Application.logMessageReceived -= onLog;
+            Assert.Empty(logged);
+            Input.PressKey(KeyCode.Escape);
+            Run(0.1f);
+
+            Progress("1,3", "Quest_1_3");
+            Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
             Assert.False(Object.FindObjectOfType<CurrencyUIView>().uiContainer.activeSelf);
             Assert.True(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter0").gameObject.activeSelf);
             Assert.False(Find<Transform>(view, "PanelContents/ToggleGroupChapter/Chapter1").gameObject.activeSelf);
