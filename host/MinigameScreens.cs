@@ -86,8 +86,8 @@ namespace Host
         /// The read-the-letter game: the start popup, the letter with its cursive words, the game panel (the cursor, the six
         /// keyword bars with their trigger boxes, the six keyword texts), the full text, the page and close buttons, and the
         /// optional letter lines 5 to 8. #1 is a four-line letter (lines 60, 20, -20, -60 px, each run to x 325 at 1.5x speed)
-        /// with two cursive words: on line 1 at x 0 and on line 2 at x 100, each 100 px wide. The container stays active at
-        /// load so the keyword bars are bound before the first letter is set (Show and Close toggle it afterwards).
+        /// with two cursive words: on line 1 at x 0 and on line 2 at x 100, each 100 px wide. The container starts active so
+        /// the keyword bars are bound before the first letter is set, then goes out of sight (HiddenScreenStart) until Show.
         static void ReadLetter(GameObject gameUI)
         {
             var go = Scenes.Child(gameUI, "ReadLetterMinigameUI");
@@ -129,6 +129,7 @@ namespace Host
 
             var view = go.AddComponent<ReadLetterMinigameUIView>();
             view.uiContainer = container;
+            go.AddComponent<HiddenScreenStart>().view = view;
             Scenes.SetField(view, "_KeywordBarCollectionParent", game.transform.Find("KeywordBars"));
             Scenes.SetField(view, "_fifthAndSixthLines", new[] { Scenes.Child(letter, "LetterImage/Line_5"), Scenes.Child(letter, "LetterImage/Line_6") });
             Scenes.SetField(view, "_seventhAndEighthLines", new[] { Scenes.Child(letter, "LetterImage/Line_7"), Scenes.Child(letter, "LetterImage/Line_8") });

@@ -201,6 +201,7 @@ namespace Welravia.Tests
             var successes = Record<MinigameSuccessEvent>();
             var finishes = Record<FinishMinigameCommand>();
             var sounds = Sounds();
+            Assert.False(ui.gameObject.activeInHierarchy);                                  // out of sight until it starts
             StartWith("Carlotta");                                                          // LetterMinigame(1)
             Assert.True(ui.Find("PnlStartPopup").gameObject.activeSelf);
             Assert.False(letter.gameObject.activeSelf);

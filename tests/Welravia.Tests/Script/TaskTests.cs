@@ -280,7 +280,11 @@ namespace Welravia.Tests
         [Fact]
         public void RectTransformTaskMovesToTheCursorXAndTargetY()
         {
-            // The read-the-letter minigame's cursor.
+            // The read-the-letter minigame's cursor, shown once Carlotta starts it and its start button is tapped (the
+            // cursor waits for the countdown).
+            TalkTo("Carlotta");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
+            Tap("_GameSceneRoot/GameUICanvas/ReadLetterMinigameUI/UIContainer/PnlStartPopup/ButtonStart");
             var ui = GameObject.Find("_GameSceneRoot/GameUICanvas/ReadLetterMinigameUI/UIContainer/PnlLetter/PnlGame/Cursor");
             var tree = Tree(ui, new SetRectTransformLocalPosition { targetPosition = new Vector3(1, 2, 3), cursorPositionX = 5f });
             Run(0.1f);
