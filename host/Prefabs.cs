@@ -36,10 +36,11 @@ namespace Host
             Resources.RegisterPrefab("DirectionFx/Fx_Loop", go => Particle(go, true));
             Resources.RegisterPrefab("DirectionFx/Fx_Once", go => { Particle(go, false); go.AddComponent<ParticleLooper>(); });
             Resources.RegisterPrefab("DirectionFx/Fx_OnceNoLooper", go => Particle(go, false));
-            foreach (var bodyType in BodyTypes()) Resources.RegisterPrefab(Bodies + bodyType, go => { BuildBody(go); MinigamePrefabs.AddRunawayTrees(go, bodyType); });
+            var gde = GdeItems();
+            foreach (var bodyType in BodyTypes(gde)) Resources.RegisterPrefab(Bodies + bodyType, go => { BuildBody(go); MinigamePrefabs.AddRunawayTrees(go, bodyType); });
             // The sprites of the sprite sheets the GDE Sprite records name (path + sheet name, sprite name; the base and each
             // language's pair): ResourceManager loads a sheet whole (Resources.LoadAll) and picks a sprite by name.
-            foreach (var sprite in GdeItems("Sprite"))
+            foreach (var sprite in OfSchema(gde, "Sprite"))
                 foreach (var language in new[] { "", "Kr", "Jp", "En", "Ge", "Fr" })
                     Resources.RegisterSubAsset((string)sprite["path"] + sprite["sheetName" + language], (string)sprite["spriteName" + language], typeof(Sprite));
             // One item per item actor of the dialogue database (MMTools.CreateItem loads "Prefabs/Items/<name>").
@@ -53,21 +54,26 @@ namespace Host
 
         static void Particle(GameObject go, bool loop) { var main = go.AddComponent<ParticleSystem>().main; main.loop = loop; }
 
-        /// The items of one schema in the GDE data file (Data/gde_data, as IntroSceneRootView reads it).
-        static IEnumerable<Dictionary<string, object>> GdeItems(string schema)
+        /// The items of the GDE data file (Data/gde_data, as IntroSceneRootView reads it), read once for all the prefabs.
+        static List<Dictionary<string, object>> GdeItems()
         {
             var data = Resources.Load<TextAsset>("Data/gde_data");
             var items = data == null ? null : MiniJson.Deserialize(data.text) as Dictionary<string, object>;
+            return (items ?? new Dictionary<string, object>()).Values.OfType<Dictionary<string, object>>().ToList();
+        }
+
+        /// The GDE items of one schema.
+        static IEnumerable<Dictionary<string, object>> OfSchema(List<Dictionary<string, object>> gde, string schema)
+        {
             object found;
-            return (items ?? new Dictionary<string, object>()).Values.OfType<Dictionary<string, object>>()
-                .Where(fields => fields.TryGetValue("_gdeSchema", out found) && (found as string) == schema);
+            return gde.Where(fields => fields.TryGetValue("_gdeSchema", out found) && (found as string) == schema);
         }
 
         /// The body types of the GDE data (ObjectStatusData bodyType).
-        static IEnumerable<string> BodyTypes()
+        static IEnumerable<string> BodyTypes(List<Dictionary<string, object>> gde)
         {
             object bodyType;
-            return GdeItems("ObjectStatusData").Select(f => f.TryGetValue("bodyType", out bodyType) ? bodyType as string : null).Where(b => !string.IsNullOrEmpty(b)).Distinct();
+            return OfSchema(gde, "ObjectStatusData").Select(f => f.TryGetValue("bodyType", out bodyType) ? bodyType as string : null).Where(b => !string.IsNullOrEmpty(b)).Distinct();
         }
 
         // The player: PlayerView (IsoTransform, PolyNavAgent, Rigidbody2D and Selector come with it) with its touch and
