@@ -44,6 +44,14 @@ namespace Welravia.Tests
 
         protected static void Publish<T>(T message) { uFrameKernel.EventAggregator.Publish(message); }
 
+        /// The errors and exceptions logged from its making until it is disposed.
+        protected sealed class LoggedErrors : List<string>, IDisposable
+        {
+            public LoggedErrors() { Application.logMessageReceived += OnLog; }
+            void OnLog(string text, string stack, LogType type) { if (type == LogType.Exception || type == LogType.Error) Add(text); }
+            public void Dispose() { Application.logMessageReceived -= OnLog; }
+        }
+
         /// Every message of type T published on the kernel's event aggregator from now on.
         protected static List<T> Record<T>()
         {

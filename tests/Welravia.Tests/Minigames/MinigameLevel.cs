@@ -25,6 +25,14 @@ namespace Welravia.Tests
             Tap(icon);
         }
 
+        /// The user talks to the character who starts the minigame, which then runs (Minigame status).
+        protected static void StartWith(string character)
+        {
+            TalkTo(character);
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
+            Engine.RunFrames(2);
+        }
+
         /// The user taps the dialogue's continue buttons until the conversation ends.
         protected static void TalkToTheEnd()
         {

@@ -16,14 +16,6 @@ namespace Welravia.Tests
     /// Buquet StoryTellerMinigame(1)), the screen gets taps, swipes, touches and drags, then the dialogue is continued.
     public class MinigameScreenTests : MinigameLevel
     {
-        /// The user talks to the character who starts the minigame.
-        void StartWith(string character)
-        {
-            TalkTo(character);
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
-            Engine.RunFrames(2);
-        }
-
         /// After the minigame: back in the conversation, continued to its end.
         void EndTheTalk()
         {

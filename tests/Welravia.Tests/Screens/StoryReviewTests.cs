@@ -61,9 +61,7 @@ namespace Welravia.Tests
         [Fact]
         public void ReviewOffersReachedChaptersAndCompletedEntriesOnly()
         {
-            var logged = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) logged.Add(text); };
-            Application.logMessageReceived += onLog;
+            using var logged = new LoggedErrors();
             ToQuestSelection();
             Tap(MenuBar + "LeftButtonGroup/ButtonStoryReview");
             Run(0.1f);
@@ -72,7 +70,6 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(view, Dialogue + "EntryIndicator").gameObject.activeInHierarchy);
             Assert.Equal("", Text(view));
             Assert.False(UserInput.Tap(Find<Transform>(view, Dialogue + "EntryIndicator/ButtonRight").gameObject));
-            Application.logMessageReceived -= onLog;
             Assert.Empty(logged);
             Input.PressKey(KeyCode.Escape);
             Run(0.1f);

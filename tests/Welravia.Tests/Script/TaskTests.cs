@@ -102,8 +102,7 @@ namespace Welravia.Tests
 
             // MinigameState ends Erik's run-away tree: running while the run-away #1 the Phantom starts is played, a
             // success once the player reaches its goal.
-            TalkTo("Phantom");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            StartWith("Phantom");
             var chase = Erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
             Run(0.5f);
             Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);
@@ -118,8 +117,7 @@ namespace Welravia.Tests
         [Fact]
         public void MinigameStateFailsTheTreeOnGameOver()
         {
-            TalkTo("Phantom");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            StartWith("Phantom");
             var chase = Erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
             Run(0.5f);
             Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);
@@ -282,8 +280,7 @@ namespace Welravia.Tests
         {
             // The read-the-letter minigame's cursor, shown once Carlotta starts it and its start button is tapped (the
             // cursor waits for the countdown).
-            TalkTo("Carlotta");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame started");
+            StartWith("Carlotta");
             Tap("_GameSceneRoot/GameUICanvas/ReadLetterMinigameUI/UIContainer/PnlStartPopup/ButtonStart");
             var ui = GameObject.Find("_GameSceneRoot/GameUICanvas/ReadLetterMinigameUI/UIContainer/PnlLetter/PnlGame/Cursor");
             var tree = Tree(ui, new SetRectTransformLocalPosition { targetPosition = new Vector3(1, 2, 3), cursorPositionX = 5f });

@@ -23,9 +23,7 @@ namespace Welravia.Tests
         [Fact]
         public void ANewGamePlaysQuest1ToTheNextChaptersCardAndTheMenuOffersQuest2()
         {
-            var logged = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception || type == LogType.Error) logged.Add(text); };
-            Application.logMessageReceived += onLog;
+            using var logged = new LoggedErrors();
             PlayToMainMenu();
             TapToStart();
             AssertLevelStarted("Hall1910");
@@ -64,7 +62,6 @@ namespace Welravia.Tests
             Assert.False(UserInput.Tap(node.parent.parent.Find("Quest_3/UIContainer").gameObject), "the locked Quest_3 took a tap");
             Tap(node.gameObject);                                      // focused: its summary offers to start it
             Assert.True(RunUntil(() => SummaryButton("ButtonStart").activeInHierarchy, 3f), "Quest_2 is not offered");
-            Application.logMessageReceived -= onLog;
             Assert.Empty(logged);
         }
 

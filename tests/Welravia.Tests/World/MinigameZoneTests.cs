@@ -21,11 +21,9 @@ namespace Welravia.Tests
             WalkTo(goal);                                            // in Normal status the zone does nothing
             Assert.Empty(successes);
 
-            TalkTo("Phantom");
-            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Minigame, 5f), "minigame");
+            StartWith("Phantom");
             var erik = MMTools.GetObject(ObjectType.Character, "Erik");
             var chase = erik.GetComponentsInChildren<BehaviorTree>().First(t => t.Group == 0);
-            Engine.RunFrames(2);
             Assert.Equal(TaskStatus.Running, chase.ExecutionStatus);                // Erik's chase, with its 30 s timer
             Assert.Equal(30f, Assert.Single(timers).Time);
             Assert.True(erik.GetComponent<PolyNav.PolyNavAgent>().hasPath);
