@@ -50,7 +50,7 @@ public class AwayFromTarget : Action
         {
             // The direction is fixed here at the start, so later movement by the target does not
             // steer the flight.
-            this._direction = (_thisIsoObj.Position - _targetIsoObj.Position).normalized * runDistance;
+            this._direction = (_thisIsoObj.Position - _targetIsoObj.Position).normalized;
         }
         // Example: a runDistance of 4 and a speed of 2 give a duration of 2 seconds.
         this._duration = this.runDistance / this.speed;
@@ -82,6 +82,10 @@ public class AwayFromTarget : Action
         if (this._oldTarget != null)
         {
             this._targetIsoObj = this._oldTarget.GetComponent<IsoTransform>();
+        }
+        else
+        {
+            this._targetIsoObj = null;
         }
     }
 }
