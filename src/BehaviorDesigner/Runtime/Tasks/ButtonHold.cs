@@ -28,7 +28,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     	public override void OnAwake ()
     	{
             button = buttonObject.Value.GetComponent<Button>();
-            if (!filledImage.IsNone)
+            if (!filledImage.IsNone && filledImage.Value != null)
             {
                 image = filledImage.Value.GetComponent<Image>();
             }
@@ -51,7 +51,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     		
         public override TaskStatus OnUpdate()
         {
-            if(buttonTouched && ! filledImage.IsNone)
+            if(buttonTouched)
             {
                 FillImage();
             }
@@ -62,7 +62,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         void FillImage()
         {
             passedTime += Time.deltaTime;
-            if (image.fillAmount >= 1f)
+            if (image == null || image.fillAmount >= 1f)
             {
                 return;
             }
@@ -77,12 +77,12 @@ namespace BehaviorDesigner.Runtime.Tasks
 
             buttonTouched = false;
             passedTime = 0f;
-            image.fillAmount = 0f;
+            if (image != null) image.fillAmount = 0f;
     	}
 
         public override void OnBehaviorComplete()
         {
-            image.fillAmount = 0f;
+            if (image != null) image.fillAmount = 0f;
             passedTime = 0f;
         }
     }
