@@ -30,7 +30,8 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
             base.OnAwake();
 
-            _filledImage = image.Value.GetComponent<Image>();
+            if (image.Value != null)
+                _filledImage = image.Value.GetComponent<Image>();
         }
 
         public override void OnStart()
@@ -39,6 +40,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             EasyTouch.On_OverUIElement += Swipe;
             EasyTouch.On_UIElementTouchUp += OnUIElementTouchUp;
             _isCorrect = false;
+            if (_filledImage == null) return;
 
             switch (goal.Value)
             {
@@ -65,6 +67,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         void OnUIElementTouchUp(Gesture gesture)
         {
+            if (_filledImage == null) return;
             if (_curFillAmount < _filledImage.fillAmount)
             {
                 _curFillAmount = _filledImage.fillAmount;
@@ -79,7 +82,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public void Swipe(Gesture gesture)
         {
-            if (_filledImage.fillAmount >= MAX_FILL_AMOUNT)
+            if (_filledImage != null && _filledImage.fillAmount >= MAX_FILL_AMOUNT)
             {
                 _isCorrect = true;
                 return;
@@ -91,6 +94,11 @@ namespace BehaviorDesigner.Runtime.Tasks
 
             if (gesture.actionTime < _maxActionTime && swipeLength >= _minSwipeLength && gesture.swipe.ToString().Contains(goal.Value))
             {
+                if (_filledImage == null)
+                {
+                    _isCorrect = true;
+                    return;
+                }
                 if (_filledImage.fillAmount < _curFillAmount + swipeLength / 800f)
                 {
                     _filledImage.fillAmount = _curFillAmount + swipeLength / 800f;
@@ -103,6 +111,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             _isCorrect = false;
             EasyTouch.On_OverUIElement -= Swipe;
             EasyTouch.On_UIElementTouchUp -= OnUIElementTouchUp;
+            if (_filledImage == null) return;
             _filledImage.fillMethod = Image.FillMethod.Vertical;
             _filledImage.fillOrigin = (int)Image.OriginVertical.Top;
         }
@@ -112,6 +121,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             _isCorrect = false;
             EasyTouch.On_OverUIElement -= Swipe;
             EasyTouch.On_UIElementTouchUp -= OnUIElementTouchUp;
+            if (_filledImage == null) return;
             _filledImage.fillMethod = Image.FillMethod.Vertical;
             _filledImage.fillOrigin = (int)Image.OriginVertical.Top;
         }
