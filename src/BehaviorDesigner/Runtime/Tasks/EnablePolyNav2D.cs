@@ -33,11 +33,11 @@ namespace BehaviorDesigner.Runtime.Tasks
                 }
             }
 
-            if (_polyCollider == null)
+            if (_polyCollider == null && target.Value.transform.parent != null)
             {
                 _polyCollider = target.Value.transform.parent.GetComponentInChildren<PolygonCollider2D>(); // collider has enabled before, then another check.
             }
-            if (_polyObstacle == null)
+            if (_polyObstacle == null && target.Value.transform.parent != null)
             {
                 _polyObstacle = target.Value.transform.parent.GetComponentInChildren<PolyNavObstacle>();
             }
