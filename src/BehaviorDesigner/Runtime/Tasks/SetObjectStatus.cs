@@ -32,7 +32,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             GameObject obj = MMTools.GetObject(MMTools.ConvertStringToEnum<ObjectType>(objectType.ToString()), objectName.Value);
             if (obj == null)
             {
-                Debug.LogWarning("Could not find obj : " + obj);
+                Debug.LogWarning("Could not find obj : " + objectName.Value);
             }
             else
             {
