@@ -16,7 +16,7 @@ public class ChangeMoveSpeed : Action {
 
     public override void OnStart()
     {
-        _agent = target.Value.GetComponentInParent<PolyNavAgent>();
+        _agent = target.Value != null ? target.Value.GetComponentInParent<PolyNavAgent>() : null;
     }
 
     public override TaskStatus OnUpdate()
