@@ -62,7 +62,7 @@ public class ChaseTarget : BehaviorDesigner.Runtime.Tasks.Action
 
         this._elapsedTime= 0;
 
-        if (this._agent != null && this.shouldUseAgent.Value)
+        if (this._agent != null && this.shouldUseAgent.Value && target.Value != null)
         {
             // The destination is the target's position at the start only, so a moving target is
             // not followed. The callback stops the agent whatever result it receives.
@@ -81,6 +81,10 @@ public class ChaseTarget : BehaviorDesigner.Runtime.Tasks.Action
         {
             this._targetIsoObj = this._oldTarget.GetComponentInParent<IsoTransform>();
         }
+        else
+        {
+            this._targetIsoObj = null;
+        }
     }
 
 
@@ -88,6 +92,11 @@ public class ChaseTarget : BehaviorDesigner.Runtime.Tasks.Action
     {
         if (this._agent != null && this.shouldUseAgent.Value)
         {
+            if (this._oldTarget == null)
+            {
+                return TaskStatus.Failure;
+            }
+
             this._elapsedTime += Time.deltaTime;
 
             // Succeeds once the duration has passed, even if the agent is still moving.
@@ -101,6 +110,11 @@ public class ChaseTarget : BehaviorDesigner.Runtime.Tasks.Action
 
         // Direction and distance are recomputed on every update, so the direct path follows a
         // moving target.
+        if (_targetIsoObj == null)
+        {
+            return TaskStatus.Failure;
+        }
+
         Vector3 direction = (_targetIsoObj.Position - _thisIsoObj.Position).normalized;
         float distance = Vector3.Distance(_targetIsoObj.Position, _thisIsoObj.Position);
 
