@@ -32,7 +32,7 @@ public class FadeInAll : Action
                 }
                 else
                 {
-                    StartCoroutine(animObj.FadeIn(1f));
+                    StartCoroutine(animObj.FadeIn(duration));
                 }
             }
             return TaskStatus.Success;
@@ -51,6 +51,13 @@ public class FadeInAll : Action
             }
 
             return TaskStatus.Running;
+        }
+        for (int i = 0; i < targetList.Value.Count; i++)
+        {
+            var render = targetList.Value[i].GetComponent<SpriteRenderer>();
+            _color = render.color;
+            _color.a = 1.0f;
+            render.color = _color;
         }
         return TaskStatus.Success;
     }
