@@ -93,11 +93,12 @@ public class LookAtCameraBehaviour : MonoBehaviour
 
     void Update()
     {
-        if (Camera.current == null)
+        Camera cam = Camera.main;
+        if (cam == null)
             return;
 
         // Uses the object's own height, so it turns only around Y toward the camera.
-        transform.LookAt(new Vector3(Camera.current.transform.position.x, transform.position.y, Camera.current.transform.position.z));
+        transform.LookAt(new Vector3(cam.transform.position.x, transform.position.y, cam.transform.position.z));
     }
 }
 
