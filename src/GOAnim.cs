@@ -22,7 +22,10 @@ public class GOAnim: MonoBehaviour
         {
             var step = Time.deltaTime / time;
             var distanceToGo = Vector3.Lerp( from, to, step ) - from;
-            obj.Position = obj.Position + distanceToGo;
+            if (distanceToGo.magnitude >= distance)
+                obj.Position = to;
+            else
+                obj.Position = obj.Position + distanceToGo;
             distance = distance - distanceToGo.magnitude;
             yield return null;
         }

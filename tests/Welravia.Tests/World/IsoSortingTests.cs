@@ -81,7 +81,7 @@ namespace Welravia.Tests
             Engine.RunSeconds(0.5f);
             Assert.InRange(iso.Position.x, -1.8f, -1.2f);     // halfway after half the time
             Engine.RunSeconds(1f);
-            Assert.InRange(iso.Position.x, -0.11f, 0.11f);
+            Assert.Equal(new Vector3(0, 0, 3), iso.Position);    // ends on the destination, not past it
 
             anim.StartCoroutine(anim.Jump(iso, new Vector3(0, 0, 5), 1f, 2f));
             Engine.RunFrames(15);                            // half way: the arc adds the full height
