@@ -23,6 +23,7 @@ public class GenerateGameObject : Action
         var iso = generatedObject.Value.GetComponent<IsoTransform>();
         if (iso == null)
         {
+            GameObject.Destroy(generatedObject.Value);
             generatedObject.Value = null;
             return TaskStatus.Failure;
         }
