@@ -15,6 +15,7 @@ public class GetObjectWithTag : Action
         var targetObjects = GameObject.FindGameObjectsWithTag(tag.Value);
         if (targetObjects.Length > 1)
         {
+            result.Value = null;
             for (int i = 0; i < targetObjects.Length; i++)
             {
                 if (targetObjects[i].name == name.Value)
@@ -32,7 +33,7 @@ public class GetObjectWithTag : Action
             return TaskStatus.Failure;
         }
 
-        if (result.IsNone)
+        if (result.IsNone || result.Value == null)
         {
             return TaskStatus.Failure;
         }
