@@ -58,6 +58,19 @@ public class GetRandomPosition : Action
                 {
                     return TaskStatus.Failure;
                 }
+                bool hasOther = false;
+                foreach (var p in positionList.Value)
+                {
+                    if (Vector3.Distance(p, _iso.Position) >= float.Epsilon)
+                    {
+                        hasOther = true;
+                        break;
+                    }
+                }
+                if (!hasOther)
+                {
+                    return TaskStatus.Failure;
+                }
                 do
                 {
                     var index = Mathf.RoundToInt(Random.Range(0,positionList.Value.Count));
@@ -107,7 +120,7 @@ public class GetRandomPosition : Action
         }
 
         targetPos.x += Random.value * variance;
-        targetPos.y += Random.value * variance;
+        targetPos.z += Random.value * variance;
 
         result.Value = targetPos;
 

@@ -150,14 +150,20 @@ namespace Welravia.Tests
         {
             var inBox = new SharedVector3();
             var atPoint = new SharedVector3();
+            var spread = new SharedVector3();
             var tree = Tree(Erik,
                 new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useBoundary, boundary = new Rect(2, 4, 1, 1), result = inBox },
-                new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useSpecificPosition, specificPosition = new Vector3(7, 0, 8), result = atPoint });
+                new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useSpecificPosition, specificPosition = new Vector3(7, 0, 8), result = atPoint },
+                new GetRandomPosition { basePosition = GetRandomPosition.BasePosition.useSpecificPosition, specificPosition = new Vector3(7, 0, 8), variance = 1f, result = spread });
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.InRange(inBox.Value.x, 2f, 3f);
             Assert.InRange(inBox.Value.z, 4f, 5f);
             Assert.Equal(new Vector3(7, 0, 8), atPoint.Value);
+            // A variance spreads the point on the ground (x, z), never into height.
+            Assert.Equal(0f, spread.Value.y);
+            Assert.InRange(spread.Value.x, 7f, 8f);
+            Assert.InRange(spread.Value.z, 8f, 9f);
         }
 
         // JOBS 28.9
