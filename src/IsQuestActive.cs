@@ -18,10 +18,10 @@ public class IsQuestActive : Conditional
         }
         if (QuestLog.GetQuestState(questName.Value) == QuestState.Active)
         {
-            result = true;
+            result.Value = true;
             return TaskStatus.Success;
         }
-        result = false;
+        result.Value = false;
         return TaskStatus.Failure;
     }
 }

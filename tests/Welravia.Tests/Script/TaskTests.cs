@@ -212,7 +212,22 @@ namespace Welravia.Tests
             Run(0.1f);
             Assert.Equal(TaskStatus.Success, active.ExecutionStatus);
             Assert.Equal(TaskStatus.Success, entryDone.ExecutionStatus);
+
+            // Each conditional also writes its answer into the variable that its tree links to the result.
+            foreach (var (conditional, answer) in new (BehaviorDesigner.Runtime.Tasks.Task, bool)[] {
+                (new IsQuestActive { questName = "Quest_1", result = LinkedResult() }, true),
+                (new IsQuestEntrySuccess { questName = "Quest_1", questEntry = 1, result = LinkedResult() }, true),
+                (new IsQuestEntryActive { questName = "Quest_1", questEntry = 2, result = LinkedResult() }, false),
+                (new IsQuestSuccess { questName = "Quest_1", result = LinkedResult() }, false) })
+            {
+                var linked = Tree(EventTile, conditional);
+                linked.SetVariable("result", new SharedBool { Value = !answer });
+                Run(0.1f);
+                Assert.Equal(answer, ((SharedBool)linked.GetVariable("result")).Value);
+            }
         }
+
+        static SharedBool LinkedResult() { return new SharedBool { Name = "result", IsShared = true }; }
 
         // JOBS 28.13
         [Fact]
