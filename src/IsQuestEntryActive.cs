@@ -19,10 +19,10 @@ public class IsQuestEntryActive : Conditional
         }
         if (QuestLog.GetQuestEntryState(questName.Value, questEntry.Value) == QuestState.Active)
         {
-            result = true;
+            result.Value = true;
             return TaskStatus.Success;
         }
-        result = false;
+        result.Value = false;
         return TaskStatus.Failure;
     }
 }
