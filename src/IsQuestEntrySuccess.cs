@@ -19,10 +19,10 @@ public class IsQuestEntrySuccess : Conditional
         }
         if (QuestLog.GetQuestEntryState(questName.Value, questEntry.Value) == QuestState.Success)
         {
-            result = true;
+            result.Value = true;
             return TaskStatus.Success;
         }
-        result = false;
+        result.Value = false;
         return TaskStatus.Failure;
     }
 }
