@@ -18,10 +18,10 @@ public class IsQuestSuccess : Conditional
         }
         if (QuestLog.GetQuestState(questName.Value) == QuestState.Success)
         {
-            result = true;
+            result.Value = true;
             return TaskStatus.Success;
         }
-        result = false;
+        result.Value = false;
         return TaskStatus.Failure;
     }
 }
