@@ -390,8 +390,8 @@ public class MMDialogueUI : PixelCrushers.DialogueSystem.TextMeshPro.TextMeshPro
     public override void OnContinue()
     {
         Debug.Log("[OnContinue]");
-        Debug.Log("curSequencer.isPlaying : " + _curSequencer.IsPlaying);
-        if (!_curSequencer.IsPlaying)
+        Debug.Log("curSequencer.isPlaying : " + (_curSequencer != null && _curSequencer.IsPlaying));
+        if (_curSequencer == null || !_curSequencer.IsPlaying)
         {
             base.OnContinue();
         }
@@ -399,7 +399,8 @@ public class MMDialogueUI : PixelCrushers.DialogueSystem.TextMeshPro.TextMeshPro
 
     public override void Close()
     {
-        _curSequencer.FinishedSequenceHandler -= OnFinishedSequenceHandler;
+        if (_curSequencer != null)
+            _curSequencer.FinishedSequenceHandler -= OnFinishedSequenceHandler;
         _curSequencer = null;
         base.Close();
     }
@@ -778,7 +779,7 @@ public class MMDialogueUI : PixelCrushers.DialogueSystem.TextMeshPro.TextMeshPro
             Time.timeScale = DialogueLua.GetVariable("DialogueTimeScale").AsFloat;
             _timeScaleText.text = "x" + Time.timeScale;
         }
-        else if (data.State == ConversationEventState.End)
+        else if (data.State == ConversationEventState.End || data.State == ConversationEventState.Cancel)
         {
             _timeScaleButton.gameObject.SetActive(false);
 

@@ -161,5 +161,22 @@ namespace Welravia.Tests
             Assert.Equal(3, DialogueLua.GetVariable("LastCompletedChapterByStoryOrder").AsInt);
             Assert.Equal(new[] { 3, 2 }, changed);
         }
+
+        // A conversation cancelled at x1.5 hides the speed button and puts the time scale back to 1.
+        [Fact]
+        public void ACancelledConversationPutsTheTimeScaleBack()
+        {
+            var button = UnityEngine.Object.FindObjectOfType<MMDialogueUI>().transform.Find("PanelDialogue/TimeScaleButton").gameObject;
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Tap(button);
+            Assert.Equal(1.5f, UnityEngine.Time.timeScale);
+
+            DialogueLua.SetVariable("IsConversationCanceled", true);
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 2f), "status: " + GameManager.GameStatus);
+            Assert.False(button.activeSelf);
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+        }
     }
 }
