@@ -123,6 +123,7 @@ public static class MMTools
 	public static string ReplaceFirstOccurrence (string Source, string Find, string Replace )
 	{
 	    int Place = Source.IndexOf(Find);
+	    if(Place < 0) return Source;
 		string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
 	    return result;
 	}
@@ -130,6 +131,7 @@ public static class MMTools
 	public static string ReplaceLastOccurrence (this string Source, string Find, string Replace )
 	{
 	    int Place = Source.LastIndexOf( Find );
+	    if(Place < 0) return Source;
 		string result = Source.Remove( Place, Find.Length ).Insert( Place, Replace );
 	    return result;
 	}
@@ -211,7 +213,7 @@ public static class MMTools
 
 	public static string ListBooleanToString(List<bool> boolList)
 	{
-		string result = boolList[0].ToString();
+		string result = boolList.Count > 0 ? boolList[0].ToString() : string.Empty;
 		
 		for(int i = 1; i < boolList.Count; i++)
 		{
