@@ -87,6 +87,7 @@ public class MoveFindingPathWithSpeed : Action {
 
         _agent.OnDestinationReached -= DestinationCallback;
         _agent.OnDestinationInvalid -= DestinationCallback;
+        _agent.maxSpeed = _oldSpeed;
     }
 
     public void DestinationCallback()

@@ -55,6 +55,16 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
             Assert.Equal(before, agent.position);
             Assert.Equal(speed, agent.maxSpeed);
+
+            // A move cut short (its tree ends before the agent arrives) gives the agent its speed back too.
+            Object.Destroy(tree);
+            Engine.Tick(1f / 30);
+            tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(5, 0, 5), speed = 6f });
+            Engine.RunFrames(3);
+            Assert.Equal(6f, agent.maxSpeed);
+            Object.Destroy(tree);
+            Engine.Tick(1f / 30);
+            Assert.Equal(speed, agent.maxSpeed);
         }
     }
 }
