@@ -31,6 +31,8 @@ public class MoveSequence : Action
     public override void OnStart()
     {
         base.OnStart();
+        StopAllCoroutines();
+        internalCount = 0;
     }
 
 
@@ -71,7 +73,10 @@ public class MoveSequence : Action
             // Interpolate distance
             var distanceToGo = Vector3.Lerp(from, to, step) - from;
             // refresh position and distance
-            obj.Position += distanceToGo;
+            if (distanceToGo.magnitude >= distance)
+                obj.Position = to;
+            else
+                obj.Position += distanceToGo;
             distance -= distanceToGo.magnitude;
             // Wait for next frame
             yield return null;
