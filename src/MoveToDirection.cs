@@ -43,6 +43,11 @@ public class MoveToDirection : Action {
             GetComponentsFromTarget();
         }
 
+        if (_isoObj == null)
+        {
+            return;
+        }
+
         _from = _isoObj.Position;
         _to = _from + direction.Value;
 
