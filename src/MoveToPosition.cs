@@ -36,6 +36,11 @@ public class MoveToPosition : Action {
             RefreshComponent();
         }
 
+        if (_isoObj == null)
+        {
+            return;
+        }
+
         _from = _isoObj.Position;
         _to = destination.Value;
 
