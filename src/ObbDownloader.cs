@@ -154,6 +154,7 @@ public class ObbDownloader : MonoBehaviour
                 Debug.Log("load obbfile completed.");
                 SceneManager.LoadScene(m_nextScene);
             }
+            www.Dispose();
         }
     }
 
