@@ -21,6 +21,9 @@ public class ParticleLooper : MonoBehaviour
 	public void Play()
 	{
 		if (_particle != null) {
+			if (loopCoroutine != null) {
+				StopCoroutine (loopCoroutine);
+			}
 			loopCoroutine = StartCoroutine (Loop ());
 		} else {
 			Debug.LogError ("no ParticleSystem component");
