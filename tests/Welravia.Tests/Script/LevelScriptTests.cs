@@ -177,5 +177,17 @@ namespace Welravia.Tests
             Run(0.1f);
             Assert.True(front.GetBool("SitEnd"));
         }
+
+        // ChangeCameraTarget(Item, Music_Box, true) puts the camera on the music box and ends, so a line holding it can
+        // be continued.
+        [Fact]
+        public void ChangeCameraTargetMovesTheCameraAndEnds()
+        {
+            var box = Field("Items/Music_Box").transform;
+            var seq = Play("ChangeCameraTarget(Item, Music_Box, true)");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Same(box, Camera.main.GetComponent<CameraMoveControllerVC>().Target);
+        }
     }
 }

@@ -41,6 +41,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         targetObject = target.transform,
         isDirect = isDirect,
       });
+      base.Stop();
     }
 
 
