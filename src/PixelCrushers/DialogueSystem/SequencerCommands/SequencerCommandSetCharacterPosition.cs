@@ -53,8 +53,16 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
       }
 
       // get obj position
-      BaseCharacterView baseCharView = characterObj.GetComponent<BaseCharacterView>();
+      BaseCharacterView baseCharView = characterObj.GetComponentInChildren<BaseCharacterView>();
       IsoTransform targetPosition = targetObj.GetComponent<IsoTransform>();
+
+      if(baseCharView == null || targetPosition == null)
+      {
+        Debug.LogError("component not exist : " + characterName + ", " + targetName);
+        base.Stop();
+        return;
+      }
+
       // set obj position
       baseCharView.SetPosition(targetPosition.Position);
 
