@@ -189,5 +189,15 @@ namespace Welravia.Tests
             Assert.False(seq.IsPlaying);
             Assert.Same(box, Camera.main.GetComponent<CameraMoveControllerVC>().Target);
         }
+
+        // MoveItem without its optional duration puts the item at the target at once.
+        [Fact]
+        public void MoveItemWithoutADurationPutsTheItemAtTheTarget()
+        {
+            var seq = Play("MoveItem(Music_Box, Position_Erik)");
+            Run(0.2f);
+            Assert.False(seq.IsPlaying);
+            Assert.Equal(new Vector3(3, 0, 3), Field("Items/Music_Box").GetComponent<IsoTransform>().Position);
+        }
     }
 }

@@ -228,6 +228,19 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             Debug.LogFormat("itemName : {0}, targetObjName : {1}", itemName, targetObjName);
             
             
+            if (itemGoObj == null)
+            {
+                Debug.LogError("item not exist : " + itemName);
+                Stop();
+                return;
+            }
+            if (targetGoObj == null)
+            {
+                Debug.LogError("target not exist : " + targetObjName);
+                Stop();
+                return;
+            }
+            
             // Set to target's position
             var itemIsoObj = itemGoObj.GetComponent<Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform>();
             if (itemIsoObj == null)
@@ -266,6 +279,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 curIsoPos.Position = isoPos;
                 yield return null;
             }
+            
+            curIsoPos.Position = newPos;
             
             Debug.Log("End MoveSequence");
             Stop();
