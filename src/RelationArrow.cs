@@ -66,6 +66,7 @@ public class RelationArrow : MonoBehaviour
     void PlayArrowAnim()
     {
         // clear all paths
+        DOTween.Kill(this);
         _myArrowRenderer.Points = new Vector2[0];
 
         DrawArrowPath(0);
@@ -123,7 +124,7 @@ public class RelationArrow : MonoBehaviour
             float duration = distance / speed * Time.smoothDeltaTime;
             Debug.LogFormat("distance : {0}, duration : {1}", distance, duration);
 
-            DOTween.To(() => _myArrowRenderer.Points[pathIdx], x => _myArrowRenderer.Points[pathIdx] = x, toPos, duration).OnUpdate(() =>
+            DOTween.To(() => _myArrowRenderer.Points[pathIdx], x => _myArrowRenderer.Points[pathIdx] = x, toPos, duration).SetTarget(this).OnUpdate(() =>
             {
                 // SetAllDirty redraws the line after each tweened write, and on completion the
                 // next segment starts, until pathIdx passes the last path.
