@@ -109,6 +109,7 @@ public class RunningFxController : MonoBehaviour
 	public void RunningFxOn(){
 		if (runningFxEnabled == false) {
 			_fx.gameObject.SetActive (true);
+			_prevPosition = transform.position;
 			runningFxEnabled = true;
 
 		}
