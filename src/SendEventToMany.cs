@@ -18,7 +18,7 @@ public class SendEventToMany : Action
         Debug.Log(eventName.Value);
         for (int i = 0; i < targets.Value.Count; ++i)
         {
-            if (targets.Value[i] == gameObject && includeSelf)
+            if (targets.Value[i] == gameObject && !includeSelf)
             {
                 continue;
             }

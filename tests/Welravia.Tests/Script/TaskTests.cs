@@ -405,5 +405,25 @@ namespace Welravia.Tests
             Assert.Equal(4, renderer.sortingOrder);
             Assert.Equal(TaskStatus.Failure, noLayer.ExecutionStatus);
         }
+
+        // A tree on Erik sends an event to Erik and Raoul; with includeSelf Erik's own tree gets it too, without it only
+        // Raoul's.
+        [Fact]
+        public void SendEventToManyIncludesTheSenderOnlyWhenAsked()
+        {
+            var targets = new SharedGameObjectList { Value = new List<GameObject> { Erik, Raoul } };
+            var erikWaits = Tree(Erik, new HasReceivedEvent { eventName = "Wave" });
+            var raoulWaits = Tree(Raoul, new HasReceivedEvent { eventName = "Wave" });
+            var erikSkips = Tree(Erik, new HasReceivedEvent { eventName = "Bow" });
+            var raoulBows = Tree(Raoul, new HasReceivedEvent { eventName = "Bow" });
+            Run(0.1f);
+            Tree(Erik, new SendEventToMany { targets = targets, eventName = "Wave", includeSelf = true });
+            Tree(Erik, new SendEventToMany { targets = targets, eventName = "Bow" });
+            Run(0.1f);
+            Assert.Equal(TaskStatus.Success, erikWaits.ExecutionStatus);
+            Assert.Equal(TaskStatus.Success, raoulWaits.ExecutionStatus);
+            Assert.NotEqual(TaskStatus.Success, erikSkips.ExecutionStatus);
+            Assert.Equal(TaskStatus.Success, raoulBows.ExecutionStatus);
+        }
     }
 }
