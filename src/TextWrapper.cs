@@ -76,6 +76,9 @@ public class TextWrapper
         t.fontSizeMin = resizeTextMinSize;
         t.fontSizeMax = resizeTextMaxSize;
         t.color = color;
+        t.fontStyle = fontStyle == FontStyle.BoldAndItalic ? FontStyles.Bold | FontStyles.Italic
+            : fontStyle == FontStyle.Bold ? FontStyles.Bold
+            : fontStyle == FontStyle.Italic ? FontStyles.Italic : FontStyles.Normal;
 
         // Only Wrap turns word wrapping on; Overflow leaves the TMP component's current wrapping
         // setting as it is.

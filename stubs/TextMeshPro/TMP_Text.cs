@@ -13,6 +13,8 @@ namespace TMPro
         BottomLeft = 1025, Bottom = 1026, BottomRight = 1028
     }
 
+    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2 }
+
     public class TMP_FontAsset : ScriptableObject { }
 
     public class TMP_TextInfo
@@ -34,6 +36,7 @@ namespace TMPro
         }
 
         public TMP_FontAsset font { get; set; }
+        public FontStyles fontStyle { get; set; }
         public virtual Material fontMaterial { get; set; }
         public float fontSize { get; set; } = 36f;
         public float fontSizeMin { get; set; } = 18f;

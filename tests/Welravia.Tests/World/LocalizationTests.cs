@@ -93,6 +93,7 @@ namespace Welravia.Tests
             var text = new GameObject("Old").AddComponent<Text>();
             text.text = "Hello";
             text.fontSize = 31;
+            text.fontStyle = FontStyle.BoldAndItalic;
             text.alignment = TextAnchor.MiddleRight;
             text.horizontalOverflow = HorizontalWrapMode.Wrap;
             text.resizeTextForBestFit = true;
@@ -107,6 +108,7 @@ namespace Welravia.Tests
 
             Assert.Equal("Hello", tmp.text);
             Assert.Equal(31f, tmp.fontSize);
+            Assert.Equal(FontStyles.Bold | FontStyles.Italic, tmp.fontStyle);
             Assert.Equal(TextAlignmentOptions.Right, tmp.alignment);
             Assert.True(tmp.enableWordWrapping);
             Assert.True(tmp.enableAutoSizing);
