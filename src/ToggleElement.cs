@@ -42,6 +42,11 @@ public class ToggleElement : MonoBehaviour
         SetBlockColor();
     }
 
+    private void OnEnable()
+    {
+        SetBlockColor();
+    }
+
     public void SetBlockColor()
     {
         Color color = isLocked == false ? Color.yellow : Color.gray;
