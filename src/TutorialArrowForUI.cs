@@ -57,6 +57,10 @@ public class TutorialArrowForUI : uFrame.Kernel.uFrameComponent
 
     void Reset()
     {
+        if (_img == null)
+        {
+            _img = GetComponent<Image>();
+        }
         _img.color = new Color(_img.color.r, _img.color.g, _img.color.b, 0);
         gameObject.SetActive(false);
     }
