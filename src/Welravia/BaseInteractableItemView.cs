@@ -36,7 +36,9 @@ namespace Welravia
             if (_overrideActorName == null) return;
 
             _overrideActorName.internalName = BaseInteractableItem.NameInUnity;
-            _overrideActorName.overrideName = DialogueManager.MasterDatabase.GetActor(BaseInteractableItem.NameInUnity).LocalizedName; // 여기선 외부명이 필요
+            var actor = DialogueManager.MasterDatabase.GetActor(BaseInteractableItem.NameInUnity);
+            if (actor != null)
+                _overrideActorName.overrideName = actor.LocalizedName; // 여기선 외부명이 필요
         }
 
         protected override void InitializeViewComponent()
