@@ -251,7 +251,10 @@ namespace Welravia
                 return;
             }
 
-            DialogueLua.SetVariable("PrevSceneName", _levelScene.Settings.prevSceneName);
+            if(_levelScene.Settings != null)
+            {
+                DialogueLua.SetVariable("PrevSceneName", _levelScene.Settings.prevSceneName);
+            }
             DialogueLua.SetVariable("CurSceneName", _levelScene.sceneName);
             DialogueLua.SetVariable("CurLevelName", _levelScene.levelName);
             DialogueLua.SetVariable("CurLevelGroupName", DialogueLua.GetLocationField(_levelScene.levelName, "LevelGroup").AsString);
@@ -314,6 +317,10 @@ namespace Welravia
                 else
                 {
                     Debug.LogError("Could not find valid entrance : " + entranceName, gameObject);
+                    if (trEntrances.childCount > 0)
+                    {
+                        trEntrance = trEntrances.GetChild(0);
+                    }
                 }
             }
             Debug.Log("entrance : " + trEntrance.name, gameObject);
