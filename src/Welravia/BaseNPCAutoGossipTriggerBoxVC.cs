@@ -62,7 +62,7 @@ namespace Welravia
                 return;
             }
 
-            if( MMTools.GameManager.GameStatus == GameStatus.Normal)
+            if( col.CompareTag("PlayerTriggerBox") && MMTools.GameManager.GameStatus == GameStatus.Normal)
             {
                 CheckAndShowName();
 
