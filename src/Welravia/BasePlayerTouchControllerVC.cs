@@ -81,6 +81,7 @@ namespace Welravia
 			}
 			else
 			{
+				_isTouchDownOverPickableLayer = false;
                 if (!BasePlayer.IsControllable) return;
 
                 var destinationWorldPos = Camera.main.ScreenToWorldPoint(gesture.position);
