@@ -49,7 +49,7 @@ namespace Welravia
 				_isPortalUsed = true;
 			}
 			
-			Debug.LogFormat(BasePortal.NameInUnity, "isPortalUsed : {0}, IsUnlocked : {1}", _isPortalUsed, BasePortal.IsUnlocked);
+			Debug.LogFormat("{0} isPortalUsed : {1}, IsUnlocked : {2}", BasePortal.NameInUnity, _isPortalUsed, BasePortal.IsUnlocked);
 		}
 
 		private void OnTriggerStay2D(Collider2D col)
