@@ -207,6 +207,11 @@ namespace Welravia
                 }
 
                 nextEntry = dialogueDatabase.GetDialogueEntry(nextEntry.outgoingLinks[0]);
+                if (nextEntry == null)
+                {
+                    entryDialogue.DialogueElementList.AddRange(dialogueElementList);
+                    break;
+                }
                 // Reaching a visited entry means the run since startEntry is a side branch that
                 // rejoins the story.
                 if (visitedEntryIDList.Contains(nextEntry.id))
