@@ -42,18 +42,21 @@ namespace Welravia
         public bool screenFilterGrayscale_active = false;
         [Range(0, 1)]
         public float screenFilterGrayscale_fade = 0;
+        Sequence screenFilterGrayscale_clearSequence;
 
         public Shader screenFilterFOW_shader;
         public Material screenFilterFOW_material;
         public bool screenFilterFOW_active = false;
         [Range(0, 1)]
         public float screenFilterFOW_size = 0;
+        Sequence screenFilterFOW_clearSequence;
 
         public Shader screenFilterSepia_shader;
         public Material screenFilterSepia_material;
         public bool screenFilterSepia_active = false;
         [Range(0, 1)]
         public float screenFilterSepia_fade = 0;
+        Sequence screenFilterSepia_clearSequence;
 
         public Shader screenFilterFlashback_shader;
         public Material screenFilterFlashback_material;
@@ -66,6 +69,7 @@ namespace Welravia
         public bool screenFilterHaze_active = false;
         [Range(0, 1)]
         public float screenFilterHaze_fade = 0;
+        Sequence screenFilterHaze_clearSequence;
 
         public Shader screenFilterBrokenGlass_shader;
         public Material screenFilterBrokenGlass_material;
@@ -74,6 +78,7 @@ namespace Welravia
         GameObject _rainFx;
         ParticleSystem _rainParticle;
         ParticleSystem.EmissionModule _rainParticleEmitModule;
+        Coroutine _rainEmitCoroutine;
 
         CameraManagerView _cameraManagerView;
 
@@ -242,11 +247,12 @@ namespace Welravia
             seq.Append(selectedFilterMaterial.DOFloat(color.a, ShaderoMaterialProperty_Fade, duration));
             if (endCallback != null)
             {
+                bool endCalled = false;
                 seq.OnKill(() => {
-                    endCallback(); 
+                    if (!endCalled) { endCalled = true; endCallback(); }
                 });
                 seq.OnComplete(()=> {
-                    endCallback();
+                    if (!endCalled) { endCalled = true; endCallback(); }
                 });
             }
             seq.Play();
@@ -270,11 +276,12 @@ namespace Welravia
             seq.AppendCallback(() => { SetColorFilterActive(type, false); });
             if (endCallback != null)
             {
+                bool endCalled = false;
                 seq.OnKill(() => {
-                    endCallback();
+                    if (!endCalled) { endCalled = true; endCallback(); }
                 });
                 seq.OnComplete(() => {
-                    endCallback();
+                    if (!endCalled) { endCalled = true; endCallback(); }
                 });
             }
             seq.Play();
@@ -358,6 +365,8 @@ namespace Welravia
 
         public void SetGrayscaleFilter(float duration = 0.3f, UnityEngine.Events.UnityAction endCallback = null)
         {
+            if (screenFilterGrayscale_clearSequence != null && screenFilterGrayscale_clearSequence.IsActive())
+                screenFilterGrayscale_clearSequence.Kill();
             var seq = DOTween.Sequence();
             seq.AppendCallback(() => { this.screenFilterGrayscale_active = true; });
             seq.Append(this.screenFilterGrayscale_material.DOFloat(1, "_Fade", duration));
@@ -372,14 +381,17 @@ namespace Welravia
             var seq = DOTween.Sequence();
             seq.Append(this.screenFilterGrayscale_material.DOFloat(0, "_Fade", duration))
                 .AppendCallback(() => { this.screenFilterGrayscale_active = false; });
+            screenFilterGrayscale_clearSequence = seq;
             if (endCallback != null)
-                seq.AppendCallback(()=> { endCallback(); });
+                seq.OnKill(()=> { endCallback(); });
 
             seq.Play();
         }
 
         public void SetFOWFilter(float size, float duration, UnityEngine.Events.UnityAction endCallback = null)
         {
+            if (screenFilterFOW_clearSequence != null && screenFilterFOW_clearSequence.IsActive())
+                screenFilterFOW_clearSequence.Kill();
             var seq = DOTween.Sequence();
             seq.AppendCallback(() => { this.screenFilterFOW_active = true; });
             seq.Append(this.screenFilterFOW_material.DOFloat(size * 2 - 1, "_Generate_Donut_Size_1", duration));
@@ -394,8 +406,9 @@ namespace Welravia
             var seq = DOTween.Sequence();
             seq.Append(this.screenFilterFOW_material.DOFloat(2f, "_Generate_Donut_Size_1", duration))
                 .AppendCallback(() => { this.screenFilterFOW_active = false; });
+            screenFilterFOW_clearSequence = seq;
             if (endCallback != null)
-                seq.AppendCallback(()=> { endCallback(); });
+                seq.OnKill(()=> { endCallback(); });
 
             seq.Play();
         }
@@ -446,6 +459,8 @@ namespace Welravia
 
         public void SetSepiaFilter(UnityEngine.Events.UnityAction endCallback = null)
         {
+            if (screenFilterSepia_clearSequence != null && screenFilterSepia_clearSequence.IsActive())
+                screenFilterSepia_clearSequence.Kill();
             var seq = DOTween.Sequence();
             seq.AppendCallback(() => {
                 this.screenFilterSepia_active = true;
@@ -463,14 +478,17 @@ namespace Welravia
             seq.AppendCallback(() => {
                 this.screenFilterSepia_active = false;
             });
+            screenFilterSepia_clearSequence = seq;
             if (endCallback != null)
-                seq.AppendCallback(()=> { endCallback(); });
+                seq.OnKill(()=> { endCallback(); });
 
             seq.Play();
         }
 
         public void SetHazeFilter(float duration = 2f, UnityEngine.Events.UnityAction endCallback = null)
         {
+            if (screenFilterHaze_clearSequence != null && screenFilterHaze_clearSequence.IsActive())
+                screenFilterHaze_clearSequence.Kill();
             var seq = DOTween.Sequence();
             seq.AppendCallback(() => {
                 this.screenFilterHaze_active = true;
@@ -489,8 +507,9 @@ namespace Welravia
             seq.AppendCallback(() => {
                 this.screenFilterHaze_active = false;
             });
+            screenFilterHaze_clearSequence = seq;
             if (endCallback != null)
-                seq.AppendCallback(()=> { endCallback(); });
+                seq.OnKill(()=> { endCallback(); });
 
             seq.Play();
         }
@@ -545,6 +564,8 @@ namespace Welravia
 
         public void ClearRainFx()
         {
+            if (this._rainEmitCoroutine != null)
+                StopCoroutine(this._rainEmitCoroutine);
             this._rainParticle = null;
             GameObject.Destroy(this._rainFx);
         }
@@ -556,7 +577,9 @@ namespace Welravia
                 return;
 
             int fromCount = (int)this._rainParticleEmitModule.rateOverTime.constant;
-            StartCoroutine(RainEmitControl(fromCount, emitCount, duration));
+            if (this._rainEmitCoroutine != null)
+                StopCoroutine(this._rainEmitCoroutine);
+            this._rainEmitCoroutine = StartCoroutine(RainEmitControl(fromCount, emitCount, duration));
         }
         IEnumerator RainEmitControl(int from, int to, float duration)
         {

@@ -243,5 +243,21 @@ namespace Welravia.Tests
             Play("Continue()");                 // past the last line
             Assert.True(RunUntil(() => !DialogueManager.IsConversationActive, 1f), "conversation did not end");
         }
+
+        // Grayscale set again while its clear still fades keeps the filter on, and the clear's command still ends.
+        [Fact]
+        public void GrayscaleSetWhileItsClearStillFadesKeepsTheFilterAndEndsTheClear()
+        {
+            Play("SetGrayscaleFilter(true, 0.2)");
+            Run(0.5f);
+            var clear = Play("SetGrayscaleFilter(false, 1)");
+            Run(0.3f);
+            var set = Play("SetGrayscaleFilter(true, 0.3)");
+            Run(2f);
+            Assert.False(set.IsPlaying);
+            Assert.False(clear.IsPlaying);
+            Assert.True(Fx.screenFilterGrayscale_active);
+            Assert.Equal(1f, Fx.screenFilterGrayscale_material.GetFloat("_Fade"));
+        }
     }
 }
