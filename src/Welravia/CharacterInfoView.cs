@@ -93,6 +93,7 @@ namespace Welravia
                 this.Publish(new OpenCharacterInfoPopupCommand() { CharacterName = CharacterInfo.Name });
 
                 _notice.SetActive(false);
+                _shouldShowNotice = false;
             }
             else
             {
