@@ -242,16 +242,19 @@ namespace Welravia
                 Button1Callback = () => { StopCoroutine(_connectCloudServiceCoroutine); }
             });
 
-            while (NPBinding.GameServices.LocalUser.IsAuthenticated == false)
+            while (NPBinding.GameServices.LocalUser.IsAuthenticated == false && Time.realtimeSinceStartup - startConnectionTime < _CONNECTION_TIME_OUT_SECOND)
             {
                 yield return null;
             }
 
-            CloudServiceUI.ExecuteSynchronise(Welravia.SyncMode.None);
-
-            while (CloudServiceUI.SyncResult == Welravia.SyncResult.None)
+            if (NPBinding.GameServices.LocalUser.IsAuthenticated == true)
             {
-                yield return null;
+                CloudServiceUI.ExecuteSynchronise(Welravia.SyncMode.None);
+
+                while (CloudServiceUI.SyncResult == Welravia.SyncResult.None && Time.realtimeSinceStartup - startConnectionTime < _CONNECTION_TIME_OUT_SECOND)
+                {
+                    yield return null;
+                }
             }
 
             if (CloudServiceUI.SyncResult == Welravia.SyncResult.Success)
