@@ -244,7 +244,10 @@ namespace Welravia
         {
             Debug.Log("OnInputCurChapterEndEdit:" + curChapterStr);
 
-            var curChapterNum = int.Parse(curChapterStr); 
+            int curChapterNum;
+            if (!int.TryParse(curChapterStr, out curChapterNum)) {
+                return;
+            }
 
             if (curChapterNum >= 5) {
                 curChapterNum = 5;
@@ -260,7 +263,10 @@ namespace Welravia
         {
             Debug.Log("OnInputLastCompletedChapterByStoryOrderEndEdit:" + lastCompletedChapterByStoryOrderStr);
 
-            var lastCompletedChapterByStoryOrderNum = int.Parse(lastCompletedChapterByStoryOrderStr);
+            int lastCompletedChapterByStoryOrderNum;
+            if (!int.TryParse(lastCompletedChapterByStoryOrderStr, out lastCompletedChapterByStoryOrderNum)) {
+                return;
+            }
             DialogueLua.SetVariable("LastCompletedChapterByStoryOrder", lastCompletedChapterByStoryOrderNum);
         }
 
@@ -344,7 +350,10 @@ namespace Welravia
         {
             Debug.Log("OnInputStatusEndEdit:" + statusNumStr);
 
-            var statusNum = int.Parse(statusNumStr);
+            int statusNum;
+            if (!int.TryParse(statusNumStr, out statusNum)) {
+                return;
+            }
             if (statusNum < 0) {
                 statusNum = 0;
             }
