@@ -127,7 +127,7 @@ namespace Welravia
                 var tempString = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
 
                 if (MMTools.IsNullOrEmptyOrNil(tempString))
-                    tempString = tempString + entryNum;
+                    tempString = entryNum.ToString();
                 else
                 {
                     var subString = tempString.Split(',');
@@ -184,7 +184,7 @@ namespace Welravia
         {
             var tempString = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
 
-            if (string.IsNullOrEmpty(tempString))
+            if (MMTools.IsNullOrEmptyOrNil(tempString))
                 return 0;
 
             var subString = tempString.Split(',');

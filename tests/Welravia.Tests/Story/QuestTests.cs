@@ -178,5 +178,17 @@ namespace Welravia.Tests
             Assert.False(button.activeSelf);
             Assert.Equal(1f, UnityEngine.Time.timeScale);
         }
+
+        // An entry completed while the quest's list is unset (a save from before the list existed) starts the list.
+        [Fact]
+        public void AnEntryCompletedWhileTheListIsUnsetStartsTheList()
+        {
+            Lua.Run("Item[\"Quest_1\"].EntryCompletedAtLeastOnceList = nil");
+            DialogueManager.PlaySequence("StartEvent(Quest/Erik)");
+            Assert.True(RunUntil(() => DialogueManager.IsConversationActive, 1f), "conversation did not start");
+            Assert.True(ConversationTests.TapThroughConversation(), "conversation did not end");
+            Run(0.5f);
+            Assert.Equal("1", DialogueLua.GetQuestField("Quest_1", "EntryCompletedAtLeastOnceList").AsString);
+        }
     }
 }
