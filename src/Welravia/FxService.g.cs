@@ -161,7 +161,7 @@ namespace Welravia
 
             var particleLooper = fxInstance.GetComponent<ParticleLooper>();
             var particleSystem = fxInstance.GetComponent<ParticleSystem>();
-            if (particleSystem.main.loop)
+            if (particleSystem != null && particleSystem.main.loop)
             {
 
             }
