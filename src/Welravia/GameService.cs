@@ -54,7 +54,7 @@ namespace Welravia
                     _normalStatusActionDict[NormalStatusActionType.Tutorial].Invoke();
                     _normalStatusActionDict.Remove(NormalStatusActionType.Tutorial);
                 }
-                else
+                else if (_normalStatusActionDict.ContainsKey(NormalStatusActionType.RateApp))
                 {
                     _normalStatusActionDict[NormalStatusActionType.RateApp].Invoke();
                     _normalStatusActionDict.Remove(NormalStatusActionType.RateApp);
@@ -79,7 +79,7 @@ namespace Welravia
                     _mainMenuStatusActionDict[MainMenuStatusActionType.IAPQuestOpen].Invoke();
                     _mainMenuStatusActionDict.Remove(MainMenuStatusActionType.IAPQuestOpen);
                 }
-                else
+                else if (_mainMenuStatusActionDict.ContainsKey(MainMenuStatusActionType.RateApp))
                 {
                     _mainMenuStatusActionDict[MainMenuStatusActionType.RateApp].Invoke();
                     _mainMenuStatusActionDict.Remove(MainMenuStatusActionType.RateApp);
