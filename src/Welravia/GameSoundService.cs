@@ -299,6 +299,7 @@ namespace Welravia
             if (!result)
             {
                 UnityEngine.Debug.LogError("no such channalName or parameter controlled by other side");
+                setVolumeEnd = true;
                 yield break;
             }
 
@@ -505,6 +506,11 @@ namespace Welravia
                 _envBGMPlayerCoroutine[i] = null;
             }
 
+            if (_envBGMPlayerCoroutine.Length < envBGMClipList.Count)
+            {
+                System.Array.Resize(ref _envBGMPlayerCoroutine, envBGMClipList.Count);
+            }
+
             for (var i = 0; i < envBGMClipList.Count; ++i)
             {
                 _envBGMPlayerCoroutine[i] = StartCoroutine(EnvBGMPlayer(envBGMClipList[i], envBGMInfoList[i]));
@@ -566,7 +572,7 @@ namespace Welravia
                 AudioClip clip = Resources.Load<AudioClip>(path);
                 if (clip != null)
                 {
-                    _sfxCacheDict.Add(data.soundName, clip);
+                    _sfxCacheDict.Add(soundName, clip);
                     return true;
                 }
                 UnityEngine.Debug.LogWarning("Sound load Error : fail to load AudioClip. soundName : " + soundName);
@@ -731,6 +737,10 @@ namespace Welravia
 
                 _envBgmLoading = true;
                 LoadEnvBgm(_envBGMFileDict[playPoint], clipList, infoList);
+            }
+            else
+            {
+                ClearEnvBGM(soundLayer);
             }
         }
 

@@ -161,5 +161,20 @@ namespace Welravia.Tests
             go.SendMessage("PlayEffectSound", "SecretDoorXylo");
             Assert.Equal("SecretDoorXylo", Source(2).playedClips.Last().name);
         }
+
+        // A play point without ambient clips, set on a layer whose point had some, stops the old ambient clips.
+        [Fact]
+        public void ANewPlayPointWithoutAmbientClipsStopsTheOldOnes()
+        {
+            Publish(new SetMusicCommand { PlayPoint = "NewGame", SoundLayer = SoundLayer.Menu, RefreshMusic = true, FadeInDuration = 0.2f, FadeOutDuration = 0.2f });
+            Run(4.5f);
+            Assert.Contains(Source(1).playedClips, c => c.name == "Env_Wind");
+            Publish(new SetMusicCommand { PlayPoint = "Ending", SoundLayer = SoundLayer.Menu, RefreshMusic = true, FadeInDuration = 0.2f, FadeOutDuration = 0.2f });
+            Run(1f);
+            Assert.Equal("BGM_Ending", Bgm);
+            var winds = Source(1).playedClips.Count(c => c.name == "Env_Wind");
+            Run(8f);
+            Assert.Equal(winds, Source(1).playedClips.Count(c => c.name == "Env_Wind"));
+        }
     }
 }
