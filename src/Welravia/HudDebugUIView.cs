@@ -52,18 +52,20 @@ namespace Welravia
 
         void OnTimeScaleInputFieldEndEdit (string value)
         {
-            // The text is parsed as a whole number, so typing 2 doubles game speed and 0 stops
+            // The text is parsed as a number, so typing 2 doubles game speed and 0 stops
             // scaled time.
-            UnityEngine.Time.timeScale = int.Parse(value);
+            float timeScale;
+            if (float.TryParse(value, out timeScale))
+                UnityEngine.Time.timeScale = timeScale;
         }
 
         System.Collections.IEnumerator ShowFPS ()
         {
-            float prevFPS = 0.0f;
+            float prevFPS = UnityEngine.Time.frameCount;
 
             while (true)
             {
-                yield return new UnityEngine.WaitForSeconds(1.0f);
+                yield return new UnityEngine.WaitForSecondsRealtime(1.0f);
 
                 // Shows the frames counted since the previous tick: for example, a frameCount of
                 // 600 and then 660 displays FPS : 60.0.
