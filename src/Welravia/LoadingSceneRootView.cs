@@ -36,7 +36,7 @@ namespace Welravia
 
             this.OnEvent<SceneLoaderEvent>()
                 .Where(a => a.State == SceneState.Unloaded)
-                .Subscribe(a => OnSceneInstantiating(a))
+                .Subscribe(a => OnSceneUnloaded(a))
                 .DisposeWith(this);
         }
 

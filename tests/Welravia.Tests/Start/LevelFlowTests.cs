@@ -88,6 +88,22 @@ namespace Welravia.Tests
             Assert.Equal("MainMenuScene", ends[0].NextLevel);
         }
 
+        // The loading bar is full once the loading scene unloads.
+        [Fact]
+        public void LoadingBarIsFullWhenTheLoadingSceneUnloads()
+        {
+            var starts = Record<LoadingStartEvent>();
+            Publish(new SceneTransitionCommand { UnloadSceneName = "MainMenuScene", LoadSceneName = "Level_Hall1910", LoadingType = LoadingType.Hint,
+                SceneSettings = new LevelSceneSettings { prevSceneName = "MainMenuScene", playerCharacter = PlayableCharacter.Christine } });
+            Assert.True(RunUntil(() => starts.Count > 0, 5f));
+            var bar = Find<LoadingSceneRootView>().transform.Find("PnlMessageLoading/LoadingBar").GetComponent<Slider>();
+            var atUnload = new System.Collections.Generic.List<float>();
+            UniRx.ObservableExtensions.Subscribe(uFrameKernel.EventAggregator.GetEvent<SceneLoaderEvent>(),
+                e => { if (e.State == SceneState.Unloaded && e.SceneRoot.Name == "LoadingScene") atUnload.Add(bar.value); });
+            Assert.True(RunUntil(() => !Boot.IsSceneLoaded("LoadingScene"), 10f));
+            Assert.Equal(new[] { 1f }, atUnload);
+        }
+
         // JOBS 2.5
         [Fact]
         public void ChapterCardShowsTheChapterThenReturnsToTheMainMenu()
