@@ -20,7 +20,7 @@ namespace Welravia
         {
             // The tag is read from the collider's parent, so the entering collider must sit under
             // a Player-tagged object.
-            if (!string.Equals("Player", coll.transform.parent.tag)) return;
+            if (coll.transform.parent == null || !string.Equals("Player", coll.transform.parent.tag)) return;
             if (MMTools.GameManager.GameStatus != GameStatus.Minigame) return;
             
             Debug.Log("Publish Minigame Result");
