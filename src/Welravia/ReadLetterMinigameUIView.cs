@@ -181,7 +181,7 @@ namespace Welravia
                 {
                     MinigameMessageKey = $"MinigameMsg_ReadLetter_{_minigameNumber}"
                 });
-            });
+            }).DisposeWith(this);
         }
 
         protected override void OnActive()

@@ -104,6 +104,19 @@ namespace Welravia.Tests
             Assert.Equal(new[] { 1f }, atUnload);
         }
 
+        // A left level's letter screen no longer answers: one letter fail, one minigame over.
+        [Fact]
+        public void ALetterFailIsReportedOnceAfterALevelWasLeft()
+        {
+            EnterLevel("Hall1910");
+            Transition("Level_Hall1910", "Level_Front1910", LoadingType.BlackScreen,
+                new LevelSceneSettings { prevSceneName = "Level_Hall1910", playerCharacter = PlayableCharacter.Christine });
+            Assert.True(RunUntil(() => GameManager.GameStatus == GameStatus.Normal, 5f), "level did not start");
+            var overs = Record<MinigameOverEvent>();
+            Publish(new ReadLetterFailEvent());
+            Assert.Single(overs);
+        }
+
         // JOBS 2.5
         [Fact]
         public void ChapterCardShowsTheChapterThenReturnsToTheMainMenu()
