@@ -6,6 +6,7 @@ using GameDataEditor;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using PixelCrushers.DialogueSystem;
 
 namespace Welravia
@@ -79,7 +80,7 @@ namespace Welravia
             {
                 relationInfo.IsUnlocked = false;
             }
-            else if (unlockTextString.Contains(stoneNum.ToString()))
+            else if (Regex.Split(unlockTextString, @"\D+").Contains(stoneNum.ToString()))
             {
                 relationInfo.IsUnlocked = true;
                 relationTarget.DidRelationUnlockedAtLeastOne = true;
@@ -200,6 +201,11 @@ namespace Welravia
 
         private void LocalizeDescriptions(RelationTargetViewModel relationTarget)
         {
+            if (relationTarget.RelationInfos.Count == 0)
+            {
+                return;
+            }
+
             List<string> localTextList = ResourceManager.GetLocalizedTextList(relationTarget.RelationInfos[0].GDEData.descriptionLocalListKey);
             if (localTextList == null)
             {
