@@ -72,7 +72,7 @@ namespace Welravia
                     {
                         _getButton.interactable = !EncryptedStorage.DidGetReward(_productID);
                         _got.gameObject.SetActive(EncryptedStorage.DidGetReward(_productID));
-                    });
+                    }).AddTo(go);
             }
 
             private void OnGetButtonClicked()

@@ -1,7 +1,10 @@
 // Stand-in for the DisposeWith extension uFrame adds to its UniRx: ties a subscription's life to a uFrame disposable
-// container (component, view model, controller, sequencer command), which disposes it when it ends.
+// container (component, view model, controller, sequencer command), which disposes it when it ends; and for UniRx's
+// AddTo, which ties it to a GameObject's destroy.
 using System;
 using uFrame.Kernel;
+using UniRx.Triggers;
+using UnityEngine;
 
 namespace UniRx
 {
@@ -10,6 +13,14 @@ namespace UniRx
         public static IDisposable DisposeWith(this IDisposable disposable, IDisposableContainer container)
         {
             container.Disposer.Add(disposable);
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        {
+            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
+            if (trigger == null) trigger = gameObject.AddComponent<ObservableDestroyTrigger>();
+            trigger.AddDisposableOnDestroy(disposable);
             return disposable;
         }
     }

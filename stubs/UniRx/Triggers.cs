@@ -1,5 +1,6 @@
 // Stand-in for UniRx.Triggers' pointer triggers: a component added on demand that turns the EventSystem's
-// OnPointerDown/OnPointerUp calls on its object into streams (OnPointerDownAsObservable / OnPointerUpAsObservable).
+// OnPointerDown/OnPointerUp calls on its object into streams (OnPointerDownAsObservable / OnPointerUpAsObservable);
+// the destroy trigger disposes what AddTo(gameObject) hands it when its object is destroyed.
 using System;
 using System.Reactive.Subjects;
 using UnityEngine;
@@ -21,6 +22,13 @@ namespace UniRx.Triggers
         void IPointerUpHandler.OnPointerUp(PointerEventData eventData) { if (onPointerUp != null) onPointerUp.OnNext(eventData); }
         public IObservable<PointerEventData> OnPointerUpAsObservable() { return onPointerUp ?? (onPointerUp = new Subject<PointerEventData>()); }
         void OnDestroy() { if (onPointerUp != null) onPointerUp.OnCompleted(); }
+    }
+
+    public class ObservableDestroyTrigger : MonoBehaviour
+    {
+        readonly CompositeDisposable disposablesOnDestroy = new CompositeDisposable();
+        public void AddDisposableOnDestroy(IDisposable disposable) { disposablesOnDestroy.Add(disposable); }
+        void OnDestroy() { disposablesOnDestroy.Dispose(); }
     }
 
     public static class ObservableTriggerExtensions
