@@ -18,7 +18,7 @@ namespace Welravia
 		private Image _triggerIconImage;
 
 		#region AWAKE / ON-ENABLE etc...
-		private void OnDestory()
+		private void OnDestroy()
 		{
             Debug.Log("[OnDestory]");
 			transform.DOKill();
