@@ -153,12 +153,14 @@ public class UICameraFxControllerVC : UICameraFxControllerVCBase
         _uiColorFilterFull_setSequence.Append(uiColorFilterFull_material.DOFloat(color.a, ShaderoMaterialProperty_Fade, duration));
         if (endCallback != null)
         {
+            bool ended = false;
             _uiColorFilterFull_setSequence.OnKill(() => 
             {
-                endCallback();
+                if (!ended) endCallback();
             });
             _uiColorFilterFull_setSequence.OnComplete(() => 
             {
+                ended = true;
                 endCallback();
             });
         }
@@ -177,12 +179,14 @@ public class UICameraFxControllerVC : UICameraFxControllerVCBase
         });
         if (endCallback != null)
         {
+            bool ended = false;
             _uiColorFilterFull_clearSequence.OnKill(() => 
             {
-                endCallback();
+                if (!ended) endCallback();
             });
             _uiColorFilterFull_clearSequence.OnComplete(() => 
             {
+                ended = true;
                 endCallback();
             });
         }
