@@ -47,8 +47,7 @@ public class ChangeSAutoActionState : BehaviorDesigner.Runtime.Tasks.Action
     {
         this._oldTarget = target.Value;
 
-        // With a null target the previous component stays cached, so OnUpdate still acts on that
-        // component.
+        this._autoAction = null;
         if (this._oldTarget != null)
         {
             this._autoAction = this._oldTarget.GetComponent<Anima2dCharacterAutoAction>();

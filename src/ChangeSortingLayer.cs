@@ -56,6 +56,7 @@ public class ChangeSortingLayer : BehaviorDesigner.Runtime.Tasks.Action
     {
         this._oldTarget = target.Value;
 
+        this._renderer = null;
         if (this._oldTarget != null)
         {
             this._renderer = this._oldTarget.GetComponent<SkinnedMeshRenderer>();

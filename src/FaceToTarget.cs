@@ -43,6 +43,7 @@ public class FaceToTarget : Action
 
     void GetComponentsFromTarget()
     {
+        _charAction = null;
         if (_oldTarget != null)
         {
             _charAction = _oldTarget.GetComponent<Anima2dCharacterAutoAction>();

@@ -49,6 +49,7 @@ public class GetPositionAwayFromPlayerAndObstacles : Action
     }
     void GetComponentsFromTarget()
     {
+        _playerIso = null;
         if (_oldTarget != null)
         {
             _playerIso = _oldTarget.GetComponent<IsoTransform>();

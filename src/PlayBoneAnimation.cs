@@ -45,6 +45,7 @@ public class PlayBoneAnimation : Action {
 
     void GetComponentsFromTarget()
     {
+        _anim = null;
         if (_oldTarget != null)
         {
             _anim = _oldTarget.GetComponent<Anima2dCharacterAutoAction>();

@@ -39,6 +39,7 @@ public class StopBoneAnimation : Action {
 
     void GetComponentsFromTarget()
     {
+        _anim = null;
         if (_oldTarget != null)
         {
             _anim = _oldTarget.GetComponent<Anima2dCharacterAutoAction>();

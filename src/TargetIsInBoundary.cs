@@ -48,6 +48,7 @@ public class TargetIsInBoundary: Conditional
     }
 
     private void GetComponentsFromTarget() {
+        _iso = null;
         if( _oldTarget != null ) {
             _iso = _oldTarget.GetComponent<IsoTransform>();
 

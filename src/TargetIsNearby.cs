@@ -68,6 +68,7 @@ public class TargetIsNearby: Conditional
 
     private void GetIsoFromTarget()
     {
+        _targetIso = null;
         if (_oldTarget != null)
         {
             _targetIso = _oldTarget.GetComponent<IsoTransform>();
