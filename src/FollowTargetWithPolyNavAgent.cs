@@ -69,7 +69,7 @@ public class FollowTargetWithPolyNavAgent : BehaviorDesigner.Runtime.Tasks.Actio
 
         this._elapsedTime = 0;
 
-        if (this._agent != null)
+        if (this._agent != null && target.Value != null)
         {
             // The destination is the target's position when the task starts; later movement by the
             // target is not tracked during this run. The callback stops the agent whatever result
@@ -100,6 +100,11 @@ public class FollowTargetWithPolyNavAgent : BehaviorDesigner.Runtime.Tasks.Actio
     {
         if (this._agent != null)
         {
+            if (this._oldTarget == null)
+            {
+                return TaskStatus.Failure;
+            }
+
             this._elapsedTime += Time.deltaTime;
 
             // Example: with a duration of 3, the task succeeds on the first update after three
