@@ -34,7 +34,7 @@ public class GetAvailablePositionNearby : Action
 
         Vector3 targetPos = Vector3.zero;
         targetPos.x = Random.Range(boundary.Value.xMin, boundary.Value.xMax);
-        targetPos.y = Random.Range(boundary.Value.yMin, boundary.Value.yMax);
+        targetPos.z = Random.Range(boundary.Value.yMin, boundary.Value.yMax);
         targetPos -= _iso.Position;
         float minValue = minDistance.Value / maxDistance.Value;
         var distance = Random.value * (1.0f - minValue) + minValue;

@@ -37,7 +37,7 @@ public class ObjectGenerator : Action
 
             Vector3 temp = Vector3.zero;
             temp.x = Random.Range(targetZone.Value.xMin, targetZone.Value.xMax);
-            temp.y = Random.Range(targetZone.Value.yMin, targetZone.Value.yMax);
+            temp.z = Random.Range(targetZone.Value.yMin, targetZone.Value.yMax);
             iso.Position = temp;
 
             generatedObjectList.Value.Add(obj);
