@@ -80,10 +80,10 @@ namespace Welravia
         {
             base.SubscribeEvent();
 
-            this.OnEvent<MinigameMessageCommand>().Subscribe(a => ShowMessage(a.Message, _defaultDuration));
-            this.OnEvent<SetMinigameTimerCommand>().Subscribe(a => StartMinigameTimer(a));
-            this.OnEvent<MinigameTimeupEvent>().Subscribe(_ => EndMinigameTimer());
-            this.OnEvent<FinishMinigameCommand>().Subscribe(_ => EndMinigameTimer(true));
+            this.OnEvent<MinigameMessageCommand>().Subscribe(a => ShowMessage(a.Message, _defaultDuration)).DisposeWith(this);
+            this.OnEvent<SetMinigameTimerCommand>().Subscribe(a => StartMinigameTimer(a)).DisposeWith(this);
+            this.OnEvent<MinigameTimeupEvent>().Subscribe(_ => EndMinigameTimer()).DisposeWith(this);
+            this.OnEvent<FinishMinigameCommand>().Subscribe(_ => EndMinigameTimer(true)).DisposeWith(this);
             
             this.OnEvent<PrepareMinigameCommand>().Subscribe(a => StartCoroutine(PrepareMiniGame(a))).DisposeWith(this);
             this.OnEvent<MinigameOverEvent>().Subscribe(a => StartCoroutine(PlayMinigameFail(a))).DisposeWith(this);

@@ -58,7 +58,7 @@ namespace Welravia
 			
 			this.OnEvent<StartMinigameCommand>()
 				.Where(a => a.MinigameCategory == MinigameCategory.Swipe)
-				.Subscribe(InitializeSwipe);
+				.Subscribe(InitializeSwipe).DisposeWith(this);
 		}
 
 		protected override void OnActive()
