@@ -44,7 +44,7 @@ namespace Welravia
                 {
                     charInfo.IsUnlocked = false;
                 }
-                else if(clearedFlag.Contains(splitedUnlockCondition[2]))
+                else if(clearedFlag.Split(',').Contains(splitedUnlockCondition[2]))
                 {
                     charInfo.IsUnlocked = true;
                 }
