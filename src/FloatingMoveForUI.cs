@@ -9,7 +9,6 @@ public class FloatingMoveForUI : MonoBehaviour
     private float angle;
     private float maxUpAndDown = 0.7f;
     private float speed = 200f;
-    private float toDegrees = 0.017453292f;
 
     private void Update()
     {
@@ -20,6 +19,6 @@ public class FloatingMoveForUI : MonoBehaviour
             this.angle -= 360f;
         }
 
-        (this.transform as RectTransform).anchoredPosition = new Vector2((this.transform as RectTransform).anchoredPosition.x, (this.transform as RectTransform).anchoredPosition.y + this.maxUpAndDown * Mathf.Sin(this.angle * this.toDegrees));
+        (this.transform as RectTransform).anchoredPosition = new Vector2((this.transform as RectTransform).anchoredPosition.x, (this.transform as RectTransform).anchoredPosition.y + this.maxUpAndDown * Mathf.Sin(this.angle * Mathf.Deg2Rad));
     }
 }

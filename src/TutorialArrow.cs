@@ -20,7 +20,6 @@ public class TutorialArrow : uFrame.Kernel.uFrameComponent
 
     float _maxUpAndDown = 0.003f;
     float _speed = 200f;
-    float _toDegrees = 0.017453292f;
 
     private void OnEnable()
     {
@@ -67,7 +66,7 @@ public class TutorialArrow : uFrame.Kernel.uFrameComponent
             // Each frame adds a sine-weighted step to the current height instead of setting an
             // absolute offset. At 200 per second the angle wraps every 1.8 seconds, so the steps
             // cancel out over one cycle.
-            transform.position = new Vector3(transform.position.x, transform.position.y + _maxUpAndDown * Mathf.Sin(_angle * _toDegrees), transform.position.z);
+            transform.position = new Vector3(transform.position.x, transform.position.y + _maxUpAndDown * Mathf.Sin(_angle * Mathf.Deg2Rad), transform.position.z);
         }
     }
 }

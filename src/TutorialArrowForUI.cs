@@ -16,7 +16,6 @@ public class TutorialArrowForUI : uFrame.Kernel.uFrameComponent
 
     float _maxUpAndDown = 0.7f;
     float _speed = 200f;
-    float _toDegrees = 0.017453292f;
 
     private void Awake ()
     {
@@ -51,7 +50,7 @@ public class TutorialArrowForUI : uFrame.Kernel.uFrameComponent
                 _angle -= 360;
             }
 
-            (transform as RectTransform).anchoredPosition = new Vector2 ((transform as RectTransform).anchoredPosition.x, (transform as RectTransform).anchoredPosition.y + _maxUpAndDown * Mathf.Sin(_angle * _toDegrees));
+            (transform as RectTransform).anchoredPosition = new Vector2 ((transform as RectTransform).anchoredPosition.x, (transform as RectTransform).anchoredPosition.y + _maxUpAndDown * Mathf.Sin(_angle * Mathf.Deg2Rad));
 		}
 	}
 
