@@ -14,7 +14,7 @@ public class CheckGameStatus : BDT.Conditional
 	public override BDT.TaskStatus OnUpdate()
 	{
 		// Zero is treated as no status selected.
-		if( (int)gameStatus == (int)0)
+		if( gameStatus == Welravia.GameStatus.None)
 		{
 			Debug.LogError("Plz select GameStatus that you want to check.");
 			return BDT.TaskStatus.Failure;

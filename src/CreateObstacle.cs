@@ -22,7 +22,7 @@ public class CreateObstacle : BehaviorDesigner.Runtime.Tasks.Action
             return TaskStatus.Failure;
         }
 
-        this._obstacle = GameObject.Instantiate(prefab) as GameObject;
+        this._obstacle = GameObject.Instantiate(prefab);
 
         if (this._obstacle == null)
         {

@@ -28,9 +28,9 @@ namespace Welravia
         {
             base.Awake();
             _hudButton = uiContainer.GetComponent<Button>();
-            _timeRemainingText = ((Transform)uiContainer.transform.Find("TextTime")).GetComponent<TMPro.TextMeshProUGUI>();
-            _costImage = ((Transform) uiContainer.transform.Find("ImageCost")).gameObject;
-            _costText = ((Transform)_costImage.transform.Find("Text")).GetComponent<TMPro.TextMeshProUGUI>();
+            _timeRemainingText = uiContainer.transform.Find("TextTime").GetComponent<TMPro.TextMeshProUGUI>();
+            _costImage = uiContainer.transform.Find("ImageCost").gameObject;
+            _costText = _costImage.transform.Find("Text").GetComponent<TMPro.TextMeshProUGUI>();
             uiContainer.gameObject.SetActive(false);
         }
 

@@ -16,7 +16,7 @@ namespace Welravia
 
 			Debug.Log("MessagePiece - ResetSystemMessagePiece");
 
-			((TMPro.TMP_Text)gameMessagePiece.TextMessage).text = string.Empty;
+			gameMessagePiece.TextMessage.text = string.Empty;
 			gameMessagePiece.MessageCanvasGroup.alpha = 1.0f;
 			gameMessagePiece.IsActive = false;
 		}

@@ -14,8 +14,7 @@ namespace Welravia
         public override void SetupObject(BaseObjectViewModel baseObject, GameObject go)
         {
             base.SetupObject(baseObject, go);
-            BaseObjectViewModel vm = baseObject as BaseObjectViewModel;
-            vm.ObjectType = ObjectType.Item;
+            baseObject.ObjectType = ObjectType.Item;
         }    
     }
 }

@@ -108,7 +108,7 @@ namespace Welravia
                 eventDetailInfo.Setup(itemList[i].Name);
                 progress += eventDetailInfo.GetProgressByCompletedEntryAtLeastOnceCount();
             }
-            return progress / (float)itemList.Count;
+            return progress / itemList.Count;
 
         }
 
