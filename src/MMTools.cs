@@ -124,16 +124,14 @@ public static class MMTools
 	{
 	    int Place = Source.IndexOf(Find);
 	    if(Place < 0) return Source;
-		string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-	    return result;
+		return Source.Remove(Place, Find.Length).Insert(Place, Replace);
 	}
 
 	public static string ReplaceLastOccurrence (this string Source, string Find, string Replace )
 	{
 	    int Place = Source.LastIndexOf( Find );
 	    if(Place < 0) return Source;
-		string result = Source.Remove( Place, Find.Length ).Insert( Place, Replace );
-	    return result;
+		return Source.Remove( Place, Find.Length ).Insert( Place, Replace );
 	}
 
 	public static T CopyComponent<T>(T original, GameObject destination) where T : Component

@@ -23,7 +23,6 @@ namespace Welravia
             base.SetupObject(baseObject, go);
             Debug.Log("SetupObject", go);
             BasePortalViewModel vm = baseObject as BasePortalViewModel;
-            Actor portalActor = DialogueManager.MasterDatabase.GetActor(vm.NameInUnity);
             vm.ObjectType = ObjectType.Portal;
             vm.Status = DialogueLua.GetActorField(vm.NameInUnity, "Status").AsInt;
             vm.IsUnlocked = DialogueLua.GetActorField(vm.NameInUnity, "IsUnlocked").AsBool;

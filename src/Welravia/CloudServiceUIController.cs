@@ -255,8 +255,7 @@ namespace Welravia
             var splitData2 = data2.Split('/').ToList();
             var union = splitData1.Union(splitData2).ToArray();
 
-            var result = String.Join("/", union);
-            return result;
+            return String.Join("/", union);
         }
     }
 }

@@ -159,8 +159,7 @@ namespace Welravia
                 return null;
             }
             
-            string result = DialogueLua.GetQuestField(questMainName, "Entry_" + nextEntryNum + "_Hint").AsString;
-            return result;
+            return DialogueLua.GetQuestField(questMainName, "Entry_" + nextEntryNum + "_Hint").AsString;
         }
 
         private void SetQuestMainNameUsingHint(string questMainName, bool shouldGDESave)

@@ -55,8 +55,7 @@ namespace UnityEngine
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && req != type && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
-            var c = Engine.NewComponent(type, this);
-            return c;
+            return Engine.NewComponent(type, this);
         }
 
         static bool Live(Component c) { return !c.destroyed; }

@@ -89,7 +89,6 @@ namespace BehaviorDesigner.Runtime.Tasks
             }
 
 
-            Vector2 directionNormalized = gesture.swipeVector.normalized;
             float swipeLength = (gesture.startPosition - gesture.position).magnitude;
 
             if (gesture.actionTime < _maxActionTime && swipeLength >= _minSwipeLength && gesture.swipe.ToString().Contains(goal.Value))
