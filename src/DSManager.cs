@@ -12,7 +12,7 @@ using UnityEngine;
 
 public static class DSManager
 {
-    private const int CHAPTER_COUNT = 5;
+    private const int CHAPTER_COUNT = MMDefine.MAX_CHAPTER;
     private const string CONVERSATION_DATABASE_NAME_PREFIX = "ConversationDatabase_Chapter";
 
     private static DialogueDatabase[] _dialogueConversationDatabases;

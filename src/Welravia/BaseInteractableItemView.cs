@@ -96,10 +96,10 @@ namespace Welravia
 
                 Debug.Log("before triggerBox2D.size : " + triggerBox2D.size,gameObject);
                 
-                float offsetY = boxCollider2D.size.y * 0.39999998f;
+                float offsetY = boxCollider2D.size.y * (1f - TRIGGER_BOX_SIZE_OFFSET_Y_DAMPING_PERCENT);
                 triggerBox2D.offset = new Vector2(_baseTriggerBoxVC.boxCollider2D.offset.x, _baseTriggerBoxVC.boxCollider2D.offset.y - offsetY/2);
                 
-                triggerBox2D.size = new Vector2(Mathf.Max(triggerBox2D.size.x *3,2f), Mathf.Max(triggerBox2D.size.y * ITEM_TRIGGER_BOX_SIZE_OFFSET_Y_DAMPING_PERCENT,TRIGGER_BOX_SIZE_Y_MIN));
+                triggerBox2D.size = new Vector2(Mathf.Max(triggerBox2D.size.x * ITEM_TRIGGER_BOX_SIZE_OFFSET_X_DAMPING_PERCENT, TRIGGER_BOX_SIZE_X_MIN), Mathf.Max(triggerBox2D.size.y * ITEM_TRIGGER_BOX_SIZE_OFFSET_Y_DAMPING_PERCENT,TRIGGER_BOX_SIZE_Y_MIN));
                 
                 Debug.Log("after triggerBox2D.size : " + triggerBox2D.size,gameObject);
 

@@ -154,11 +154,11 @@ namespace Welravia
                         _baseNPCTriggerBoxVC.boxCollider2D.offset = boxCollider2D.offset;
                         _baseNPCTriggerBoxVC.boxCollider2D.size = boxCollider2D.size;
 
-                        float offsetY = boxCollider2D.size.y * 0.39999998f;
+                        float offsetY = boxCollider2D.size.y * (1f - TRIGGER_BOX_SIZE_OFFSET_Y_DAMPING_PERCENT);
                         _baseNPCTriggerBoxVC.boxCollider2D.offset = new Vector2(_baseNPCTriggerBoxVC.boxCollider2D.offset.x,
                             _baseNPCTriggerBoxVC.boxCollider2D.offset.y - offsetY / 2);
 
-                        _baseNPCTriggerBoxVC.boxCollider2D.size = new Vector2(Mathf.Max(_baseNPCTriggerBoxVC.boxCollider2D.size.x * 1f, 2f),
+                        _baseNPCTriggerBoxVC.boxCollider2D.size = new Vector2(Mathf.Max(_baseNPCTriggerBoxVC.boxCollider2D.size.x * TRIGGER_BOX_SIZE_OFFSET_X_DAMPING_PERCENT, TRIGGER_BOX_SIZE_X_MIN),
                             Mathf.Max(_baseNPCTriggerBoxVC.boxCollider2D.size.y * TRIGGER_BOX_SIZE_OFFSET_Y_DAMPING_PERCENT, TRIGGER_BOX_SIZE_Y_MIN));
 
                         Destroy(boxCollider2D);

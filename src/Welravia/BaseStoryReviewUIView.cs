@@ -72,7 +72,7 @@ namespace Welravia
         {
             // Walks the first five databases in DSManager.dialogueConversationDatabases, so that
             // array must hold at least five.
-            for (int n = 0; n < 5; n++)
+            for (int n = 0; n < MMDefine.MAX_CHAPTER; n++)
             {
                 List<Conversation> conversationList = DSManager.dialogueConversationDatabases[n].conversations;
                 for (int i = 0; i < conversationList.Count; i++)

@@ -78,7 +78,7 @@ namespace Welravia
 
         private void Setup()
         {
-            if (_chapterNum >= 5)
+            if (_chapterNum >= MMDefine.MAX_CHAPTER_PLAYABLE)
             {
                 _chapterProgressText.text = string.Empty;
                 _chapterButton.interactable = false;

@@ -191,7 +191,7 @@ namespace Welravia
         {
             Debug.Log("[DebugUI - SetItem]");
 
-            for (int i = 0; i < 5; i++) {
+            for (int i = 0; i < MMDefine.MAX_ITEM; i++) {
                 Debug.Log("index : " + i);
                 Transform itemNum = pnlItemContainer.GetChild(i);
 

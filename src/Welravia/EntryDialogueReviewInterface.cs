@@ -48,7 +48,7 @@ namespace Welravia
             _entryIndicatorRightButton = _entryIndicator.Find("ButtonRight").GetComponent<Button>();
 
             var entryNodes = _entryIndicator.Find("EntryNodes");
-            _entryNodes = new Image[17]; //maximum size
+            _entryNodes = new Image[MMDefine.MAX_QUEST_ENTRY]; //maximum size
             for (int i = 0; i < entryNodes.childCount; i++)
             {
                 _entryNodes[i] = entryNodes.GetChild(i).GetComponent<Image>();

@@ -55,7 +55,7 @@ namespace Welravia
             else
             {
                 int chapter = PixelCrushers.DialogueSystem.DialogueLua.GetVariable("CurChapter").AsInt;
-                if (chapter >= 5)
+                if (chapter >= MMDefine.MAX_CHAPTER_PLAYABLE)
                 {
                     Publish(new OpenChapterSelectionScreenCommand() { FocusChapterNum = 4 });
                 }
