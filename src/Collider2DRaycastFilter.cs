@@ -21,12 +21,12 @@ public class Collider2DRaycastFilter : MonoBehaviour, ICanvasRaycastFilter {
         Vector3 worldPoint = Vector3.zero;
         // The screen point is first projected onto the rect's plane. If that fails the hit is
         // rejected; otherwise it counts only when the collider overlaps the world point.
-        bool b = RectTransformUtility.ScreenPointToWorldPointInRectangle(rectTransform, screenPos, eventCamera, out worldPoint);
-        if (b)
+        bool isValid = RectTransformUtility.ScreenPointToWorldPointInRectangle(rectTransform, screenPos, eventCamera, out worldPoint);
+        if (isValid)
         {
-            b = myCollider.OverlapPoint(worldPoint);
+            isValid = myCollider.OverlapPoint(worldPoint);
         }
 
-        return b;
+        return isValid;
     }
 }

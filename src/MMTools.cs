@@ -655,23 +655,23 @@ public static class MMTools
 		Debug.Log("[CompareVersion]");
 		Debug.LogFormat("v1 :{0}, v2 : {1}", version1, version2);
 
-	    string[] temp1 = version1.Split('.');
-	    string[] temp2 = version2.Split('.');
+	    string[] versionParts1 = version1.Split('.');
+	    string[] versionParts2 = version2.Split('.');
 
-		if(temp1.Length == 4 && temp2.Length == 4)
+		if(versionParts1.Length == 4 && versionParts2.Length == 4)
 		{
-			if(int.Parse(temp1[0]) > int.Parse(temp2[0])
-				|| (int.Parse(temp1[0]) == int.Parse(temp2[0]) && int.Parse(temp1[1]) > int.Parse(temp2[1]))
-				|| (int.Parse(temp1[0]) == int.Parse(temp2[0]) && int.Parse(temp1[1]) == int.Parse(temp2[1]) && int.Parse(temp1[2]) > int.Parse(temp2[2]))
-				|| (int.Parse(temp1[0]) == int.Parse(temp2[0]) && int.Parse(temp1[1]) == int.Parse(temp2[1]) && int.Parse(temp1[2]) == int.Parse(temp2[2]) && int.Parse(temp1[3]) > int.Parse(temp2[3])))
+			if(int.Parse(versionParts1[0]) > int.Parse(versionParts2[0])
+				|| (int.Parse(versionParts1[0]) == int.Parse(versionParts2[0]) && int.Parse(versionParts1[1]) > int.Parse(versionParts2[1]))
+				|| (int.Parse(versionParts1[0]) == int.Parse(versionParts2[0]) && int.Parse(versionParts1[1]) == int.Parse(versionParts2[1]) && int.Parse(versionParts1[2]) > int.Parse(versionParts2[2]))
+				|| (int.Parse(versionParts1[0]) == int.Parse(versionParts2[0]) && int.Parse(versionParts1[1]) == int.Parse(versionParts2[1]) && int.Parse(versionParts1[2]) == int.Parse(versionParts2[2]) && int.Parse(versionParts1[3]) > int.Parse(versionParts2[3])))
 			{
 			        return 1;
 			}
 
-			else if((int.Parse(temp1[0]) == int.Parse(temp2[0])
-				&& int.Parse(temp1[1]) == int.Parse(temp2[1])
-				&& int.Parse(temp1[2]) == int.Parse(temp2[2])
-				&& int.Parse(temp1[3]) == int.Parse(temp2[3])))
+			else if((int.Parse(versionParts1[0]) == int.Parse(versionParts2[0])
+				&& int.Parse(versionParts1[1]) == int.Parse(versionParts2[1])
+				&& int.Parse(versionParts1[2]) == int.Parse(versionParts2[2])
+				&& int.Parse(versionParts1[3]) == int.Parse(versionParts2[3])))
 			{
 			    return 0;
 			}
@@ -681,18 +681,18 @@ public static class MMTools
 			    return -1;
 			}
 		}
-		else if(temp1.Length >= 3 && temp2.Length >= 3)
+		else if(versionParts1.Length >= 3 && versionParts2.Length >= 3)
 		{
-			if(int.Parse(temp1[0]) > int.Parse(temp2[0])
-				|| (int.Parse(temp1[0]) == int.Parse(temp2[0]) && int.Parse(temp1[1]) > int.Parse(temp2[1]))
-				|| (int.Parse(temp1[0]) == int.Parse(temp2[0]) && int.Parse(temp1[1]) == int.Parse(temp2[1]) && int.Parse(temp1[2]) > int.Parse(temp2[2])))
+			if(int.Parse(versionParts1[0]) > int.Parse(versionParts2[0])
+				|| (int.Parse(versionParts1[0]) == int.Parse(versionParts2[0]) && int.Parse(versionParts1[1]) > int.Parse(versionParts2[1]))
+				|| (int.Parse(versionParts1[0]) == int.Parse(versionParts2[0]) && int.Parse(versionParts1[1]) == int.Parse(versionParts2[1]) && int.Parse(versionParts1[2]) > int.Parse(versionParts2[2])))
 			{
 			        return 1;
 			}
 
-			else if((int.Parse(temp1[0]) == int.Parse(temp2[0])
-				&& int.Parse(temp1[1]) == int.Parse(temp2[1])
-				&& int.Parse(temp1[2]) == int.Parse(temp2[2])))
+			else if((int.Parse(versionParts1[0]) == int.Parse(versionParts2[0])
+				&& int.Parse(versionParts1[1]) == int.Parse(versionParts2[1])
+				&& int.Parse(versionParts1[2]) == int.Parse(versionParts2[2])))
 			{
 			    return 0;
 			}

@@ -51,14 +51,14 @@ public class MoveFindingPath : Action {
             return  TaskStatus.Failure;
         }
 
-        Vector3 temp = destination.Value;
+        Vector3 goal = destination.Value;
         if(moveMethod == moveBy.UseDirection )
         {
-            temp += _targetIso.Position;
+            goal += _targetIso.Position;
         }
 
-        temp = temp.IsoToUnitySpace();
-        _agent.SetDestination(temp);
+        goal = goal.IsoToUnitySpace();
+        _agent.SetDestination(goal);
 
         return TaskStatus.Success;
     }

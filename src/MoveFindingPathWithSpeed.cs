@@ -53,15 +53,15 @@ public class MoveFindingPathWithSpeed : Action {
         _agent.OnDestinationReached += DestinationCallback;
         _agent.OnDestinationInvalid += DestinationCallback;
 
-        Vector3 temp = destination.Value;
+        Vector3 goal = destination.Value;
         if(moveMethod == moveBy.UseDirection )
         {
-            temp += _targetIso.Position;
+            goal += _targetIso.Position;
         }
-        temp = temp.IsoToUnitySpace();
+        goal = goal.IsoToUnitySpace();
         
         _moveComplete = false;
-        _agent.SetDestination(temp);
+        _agent.SetDestination(goal);
     }
 
     public override TaskStatus OnUpdate()

@@ -35,10 +35,10 @@ public class ObjectGenerator : Action
                 iso = obj.AddComponent<IsoTransform>();
             }
 
-            Vector3 temp = Vector3.zero;
-            temp.x = Random.Range(targetZone.Value.xMin, targetZone.Value.xMax);
-            temp.z = Random.Range(targetZone.Value.yMin, targetZone.Value.yMax);
-            iso.Position = temp;
+            Vector3 isoPosition = Vector3.zero;
+            isoPosition.x = Random.Range(targetZone.Value.xMin, targetZone.Value.xMax);
+            isoPosition.z = Random.Range(targetZone.Value.yMin, targetZone.Value.yMax);
+            iso.Position = isoPosition;
 
             generatedObjectList.Value.Add(obj);
         }

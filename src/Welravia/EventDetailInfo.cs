@@ -28,8 +28,8 @@ namespace Welravia
             this.MainName = subString[0] + "_" + EventNum;
             this.FullName = MainName + "_" + EntryNum;
 
-            var temp = DialogueLua.GetQuestField(MainName, "EventProgressType").AsString;
-            this.EventProgressType = MMTools.IsNullOrEmptyOrNil(temp) ? EventProgressType.Linear : MMTools.ConvertStringToEnum<EventProgressType>(temp);
+            var progressType = DialogueLua.GetQuestField(MainName, "EventProgressType").AsString;
+            this.EventProgressType = MMTools.IsNullOrEmptyOrNil(progressType) ? EventProgressType.Linear : MMTools.ConvertStringToEnum<EventProgressType>(progressType);
             this.EntrySize = QuestLog.GetQuestEntryCount(MainName);
         }
 
@@ -54,12 +54,12 @@ namespace Welravia
 
         public bool IsEntryCompletedAtLeastOnce(int entryNum)
         {
-            var tempString = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
+            var completedList = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
 
-            if (string.IsNullOrEmpty(tempString))
+            if (string.IsNullOrEmpty(completedList))
                 return false;
 
-            var subString = tempString.Split(',');
+            var subString = completedList.Split(',');
 
             return subString.Contains(entryNum.ToString());
         }
@@ -124,19 +124,19 @@ namespace Welravia
 
             if (questState == PixelCrushers.DialogueSystem.QuestState.Success)
             {
-                var tempString = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
+                var completedList = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
 
-                if (MMTools.IsNullOrEmptyOrNil(tempString))
-                    tempString = entryNum.ToString();
+                if (MMTools.IsNullOrEmptyOrNil(completedList))
+                    completedList = entryNum.ToString();
                 else
                 {
-                    var subString = tempString.Split(',');
+                    var subString = completedList.Split(',');
 
                     if (!subString.Contains(entryNum.ToString()))
-                        tempString = tempString + "," + entryNum;
+                        completedList = completedList + "," + entryNum;
                 }
 
-                DialogueLua.SetQuestField(MainName, "EntryCompletedAtLeastOnceList", tempString);
+                DialogueLua.SetQuestField(MainName, "EntryCompletedAtLeastOnceList", completedList);
             }
 
             if (applyToEventState)
@@ -182,12 +182,12 @@ namespace Welravia
 
         public int GetCompletedEntryAtLeastOnceCount()
         {
-            var tempString = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
+            var completedList = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
 
-            if (MMTools.IsNullOrEmptyOrNil(tempString))
+            if (MMTools.IsNullOrEmptyOrNil(completedList))
                 return 0;
 
-            var subString = tempString.Split(',');
+            var subString = completedList.Split(',');
 
             return subString.Length;
         }

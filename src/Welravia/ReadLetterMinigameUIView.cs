@@ -397,32 +397,32 @@ namespace Welravia
 
         private void ChangePrevPage()
         {
-            int temp = _fullText.pageToDisplay;
-            temp--;
+            int page = _fullText.pageToDisplay;
+            page--;
             
-            if(temp <= 1)
+            if(page <= 1)
             {
                 _prevPageButton.gameObject.SetActive(false);
-                temp = 1;
+                page = 1;
             }
             
             _nextPageButton.gameObject.SetActive(true);
-            _fullText.pageToDisplay = temp;
+            _fullText.pageToDisplay = page;
         }
 
         private void ChangeNextPage()
         {
-            int temp = _fullText.pageToDisplay;
-            temp++;
+            int page = _fullText.pageToDisplay;
+            page++;
             
-            if(temp >= _maxPage)
+            if(page >= _maxPage)
             {
                 _nextPageButton.gameObject.SetActive(false);
-                temp = _maxPage;
+                page = _maxPage;
             }
             
             _prevPageButton.gameObject.SetActive(true);
-            _fullText.pageToDisplay = temp;
+            _fullText.pageToDisplay = page;
         }
         #endregion Minigame
     }
