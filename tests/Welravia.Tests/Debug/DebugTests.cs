@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// The debug canvas the intro adds in a debug build and its panels (JOBS 23.x), reached by tapping its own buttons.
+    /// The debug canvas the intro adds in a debug build and its panels, reached by tapping its own buttons.
     public class DebugTests : GameTest
     {
         static DebugUIRootView Root()
@@ -36,7 +36,6 @@ namespace Welravia.Tests
             return panel + "DebugUI/UIContainer/";
         }
 
-        // JOBS 23.1
         [Fact]
         public void IntroAddsOnePersistentDebugCanvasWhoseButtonBarToggles()
         {
@@ -51,7 +50,6 @@ namespace Welravia.Tests
             Assert.False(root.DebugBtnContainer.activeSelf);
         }
 
-        // JOBS 23.2, 20.3
         [Fact]
         public void DialoguePanelEditsChapterCharactersAndEventStates()
         {
@@ -103,7 +101,6 @@ namespace Welravia.Tests
             Assert.Equal(2, refreshes.Count);
         }
 
-        // JOBS 23.3
         [Fact]
         public void SequenceConsolePlaysTheTypedSequence()
         {
@@ -114,7 +111,6 @@ namespace Welravia.Tests
             Assert.Equal(4, messages.Count);
         }
 
-        // JOBS 23.5
         [Fact]
         public void LevelSelectionOffersTheTopLevelLocationsAndJumpsToTheChosenLevel()
         {
@@ -138,7 +134,6 @@ namespace Welravia.Tests
                 "the chosen level started");
         }
 
-        // JOBS 23.7
         [Fact]
         public void DataPanelSavesAndResetsThenReloads()
         {
@@ -157,7 +152,6 @@ namespace Welravia.Tests
             Assert.False(At("DataDebugUI/UIContainer").activeSelf);
         }
 
-        // JOBS 23.8
         [Fact]
         public void ConvenienceCompletesEveryEventAndStoresTheEndingCount()
         {
@@ -177,7 +171,6 @@ namespace Welravia.Tests
             Assert.Equal(2, new GameDataEditor.GDEUserInfo_DeletableData(GameDataEditor.GDEItemKeys.UserInfo_Deletable_UserInfoDeletable).endingCount);
         }
 
-        // JOBS 23.9
         [Fact]
         public void DebugHudShowsStateAndVersionAndSetsTheTimeScale()
         {
@@ -193,7 +186,6 @@ namespace Welravia.Tests
             Time.timeScale = 1f;
         }
 
-        // JOBS 23.10
         [Fact]
         public void DebugContinueFinishesTheEndingOnlyInTheEndingScene()
         {

@@ -7,7 +7,7 @@ namespace Welravia.Tests
     {
         public DeveloperComponentTests() : base(false) { }
 
-        // JOBS 23.11: TestGump puts the left curtain one width left at Start, and its button tweens both curtains
+        // TestGump puts the left curtain one width left at Start, and its button tweens both curtains
         // half a screen apart over three seconds.
         [Fact]
         public void TestGumpOpensTheCurtains()

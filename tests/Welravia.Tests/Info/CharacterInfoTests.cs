@@ -48,7 +48,7 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-        // JOBS 10.1, 10.3, 10.5: the tiles are named from the start; a load with Quest_1 entries 1 and 2 completed unlocks
+        // The tiles are named from the start; a load with Quest_1 entries 1 and 2 completed unlocks
         // Erik and Raoul (Daroga stays locked: black minimap icon, a tap shows the "not unlocked" modal); Erik's line with
         // Raoul is unlocked but unverified, so it is orange under the quest header and raises the tile's notification dot,
         // while his unplayed line with Daroga shows "? ? ? ?"; a tap on Erik's tile opens his popup. A language change
@@ -88,9 +88,9 @@ namespace Welravia.Tests
             Assert.Contains("[de] Erik warns Raoul away from Christine.", raoul.LocalizedDescription);
         }
 
-        // JOBS 10.4: Erik's popup shows his full name (Phantom until Quest_16) and profile and lists only unlocked targets with an unlocked line
-        // (Raoul, with a dot; Daroga is hidden); selecting Raoul shows "Relation with Raoul" and the line, marks it
-        // verified (no more orange) and drops the dot; Revert returns to the profile.
+        // Erik's popup shows his full name (Phantom until Quest_16) and profile and lists only unlocked targets with an
+        // unlocked line (Raoul, with a dot; Daroga is hidden); selecting Raoul shows "Relation with Raoul" and the
+        // line, marks it verified (no more orange) and drops the dot; Revert returns to the profile.
         [Fact]
         public void PopupListsUnlockedTargetsAndSelectingOneVerifiesItsLines()
         {
@@ -120,7 +120,7 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(view, Desc + "TextHeader").gameObject.activeSelf);
         }
 
-        // JOBS 10.2, 10.6: with nothing played all are locked; the end of Quest_1 entry 2 unlocks Raoul (his unlock entry)
+        // With nothing played all are locked; the end of Quest_1 entry 2 unlocks Raoul (his unlock entry)
         // and Erik's line with Raoul, with a CharacterInfo toast and a dot for Erik; a data reset locks every character and
         // line again.
         [Fact]

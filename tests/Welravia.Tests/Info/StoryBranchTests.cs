@@ -48,7 +48,7 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => GameObject.Find(MenuBar) != null, 2f), "no menu bar after the conversation");
         }
 
-        // JOBS 11.2: the review of entry 1 holds the main answer but not the side branch; playing the conversation along
+        // The review of entry 1 holds the main answer but not the side branch; playing the conversation along
         // the main answer leaves it so; once the side branch is played through the dialogue UI its start sets GDE
         // AdditionalDialogue_101_7.isUnlocked and its line joins the archived text of entry 1.
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Welravia.Tests
 {
-    /// Level setup and start (JOBS 2.3, 2.4), reached as the player does: through the intro to the main menu, then a
+    /// Level setup and start, reached as the player does: through the intro to the main menu, then a
     /// new game from the title, or a scene transition as the game's commands publish it.
     public class LevelTests : GameTest
     {
@@ -24,7 +24,7 @@ namespace Welravia.Tests
 
         static Vector3 IsoPosition(string path) { return GameObject.Find(path).GetComponent<IsoTransform>().Position; }
 
-        // JOBS 2.3, 2.4: a new game's first level is set up (events, Lua vars, the player built from the Player prefab
+        // A new game's first level is set up (events, Lua vars, the player built from the Player prefab
         // at the level's entrance) and started once loading ends.
         [Fact]
         public void NewGameLevelSpawnsThePlayerAtTheEntranceAndStartsInNormalStatus()
@@ -67,7 +67,7 @@ namespace Welravia.Tests
             Assert.Equal(new[] { GameStatus.LevelLoaded, GameStatus.Normal }, statuses.Select(e => e.Status));
         }
 
-        // JOBS 2.3, 2.4: a level changed by the ChangeLevel sequence puts the pooled player back at the new level's
+        // A level changed by the ChangeLevel sequence puts the pooled player back at the new level's
         // entrance, plays the level's object settings whose condition holds (Front1910_1 creates Erik, Front1910_2's
         // false condition keeps his status), and is not the first level since play.
         [Fact]
@@ -96,7 +96,7 @@ namespace Welravia.Tests
             Assert.Equal(1, DialogueLua.GetActorField("Erik", "Status").AsInt);
         }
 
-        // JOBS 2.3: a saved iso position (a quest continued) places the player there instead of at the entrance.
+        // A saved iso position (a quest continued) places the player there instead of at the entrance.
         [Fact]
         public void SavedPositionPlacesThePlayer()
         {
@@ -111,7 +111,7 @@ namespace Welravia.Tests
             Assert.Equal(new Vector3(2, 3, 0), GameObject.Find(CharactersPath + "Player").GetComponent<PlayerView>().isoTransform.Position);
         }
 
-        // JOBS 2.3, 2.4: a conversation level spawns no player but still plays its settings (Stage_1 starts a
+        // A conversation level spawns no player but still plays its settings (Stage_1 starts a
         // conversation); as the conversation runs when loading ends, the level starts in Event status, not Normal.
         [Fact]
         public void ConversationLevelSpawnsNoPlayerAndStartsInEventStatusWhileItsConversationRuns()

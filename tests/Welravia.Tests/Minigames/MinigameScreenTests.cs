@@ -34,7 +34,6 @@ namespace Welravia.Tests
             return sounds;
         }
 
-        // JOBS 19.2
         [Fact]
         public void TapMinigameMovesTheButtonThroughItsPositionsThenFinishesAndRestoresTheStatus()
         {
@@ -76,7 +75,6 @@ namespace Welravia.Tests
             return new Gesture { swipe = direction, startPosition = Vector2.zero, position = new Vector2(length, 0), actionTime = time };
         }
 
-        // JOBS 19.3
         [Fact]
         public void SwipeMinigameFillsTheGaugeOnlyForTheRightQuickSwipeThenMovesOnAndFinishes()
         {
@@ -117,7 +115,6 @@ namespace Welravia.Tests
             EndTheTalk();
         }
 
-        // JOBS 19.5
         [Fact]
         public void SecretDoorPlaysTheSequenceReplaysItAfterAMistakeAndFinishesWhenRepeated()
         {
@@ -159,7 +156,6 @@ namespace Welravia.Tests
             EndTheTalk();
         }
 
-        // JOBS 22.2
         [Fact]
         public void GenerateFxToTargetAttachesTrackedFxAndRefusesAOneShotWithoutALooper()
         {
@@ -181,7 +177,6 @@ namespace Welravia.Tests
             Assert.Null(player.Find("Burst"));
         }
 
-        // JOBS 19.4
         [Fact]
         public void ReadLetterRevealsTouchedKeywordsFailsOnAMissedBarRetriesSlowerAndFinishesWithTheFullText()
         {
@@ -246,7 +241,6 @@ namespace Welravia.Tests
             EndTheTalk();
         }
 
-        // JOBS 19.6
         [Fact]
         public void StoryTellerSnapsCardsDroppedInOrderResetsAfterAWrongSlotAndFinishesWhenAllArePlaced()
         {

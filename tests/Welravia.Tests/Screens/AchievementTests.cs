@@ -23,7 +23,7 @@ namespace Welravia.Tests
             for (int i = 1; i <= 3; i++) QuestLog.SetQuestEntryState("Quest_1", i, QuestState.Success);
         }
 
-        // JOBS 7.1 (issue 6): the screen's view binds the view model its controller made; the data load runs the
+        // The screen's view binds the view model its controller made; the data load runs the
         // view's command through the controller (one item per GDE record), and a property change reaches the view.
         [Fact]
         public void ScreenBindsItsViewModelLoadsItemsAndRedrawsOnPropertyChange()
@@ -47,7 +47,7 @@ namespace Welravia.Tests
             Assert.False(view.AchievementUI.ShouldRefreshUI);
         }
 
-        // JOBS 7.2: a completed quest unlocks its single-quest item; an IAP event unlocks the IAP item; a "Multiple"
+        // A completed quest unlocks its single-quest item; an IAP event unlocks the IAP item; a "Multiple"
         // item needs every listed quest completed once; all unlocked sets the Lua flag and unlocks Illust_0.
         [Fact]
         public void CompletedQuestsUnlockItemsByTheirRule()
@@ -80,7 +80,7 @@ namespace Welravia.Tests
             Assert.Equal("Illust_0", Assert.Single(illusts).IllustID);
         }
 
-        // JOBS 7.3: opening shows the list (an item in every slot, currency bar hidden, badge on the unlocked unverified
+        // Opening shows the list (an item in every slot, currency bar hidden, badge on the unlocked unverified
         // item); reading an item verifies it; the toggle hides unlocked items; closing in the main menu shows the currency
         // bar again.
         [Fact]
@@ -121,7 +121,7 @@ namespace Welravia.Tests
             Assert.True(currency.activeSelf);
         }
 
-        // JOBS 7.4: a data reset locks every item again and redraws.
+        // A data reset locks every item again and redraws.
         [Fact]
         public void ResetLocksEveryItem()
         {

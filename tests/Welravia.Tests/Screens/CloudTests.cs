@@ -53,7 +53,7 @@ namespace Welravia.Tests
             TapModalButton1();                                        // "Close" shows the new summaries
         }
 
-        // JOBS 4.10: the screen starts in the "connection failed" layout with a Connecting modal; once the signed-in
+        // The screen starts in the "connection failed" layout with a Connecting modal; once the signed-in
         // player's store synchronises it shows the cloud and local summaries with Backup, Restore and Close.
         [Fact]
         public void OpeningConnectsAndShowsTheSaveSummaries()
@@ -69,7 +69,7 @@ namespace Welravia.Tests
             Assert.False(view.uiContainer.activeSelf);
         }
 
-        // JOBS 4.11: Backup, once confirmed, writes the save summary and the DS save, merges the purchase lists with the
+        // Backup, once confirmed, writes the save summary and the DS save, merges the purchase lists with the
         // cloud's and synchronises; the store's file keeps them and the screen shows the cloud's summary.
         [Fact]
         public void BackupWritesProgressAndMergesPurchases()
@@ -93,7 +93,7 @@ namespace Welravia.Tests
             Assert.DoesNotContain(Text(GDEItemKeys.LocalizedText_Local_CloudService_DataDontExist), Description);
         }
 
-        // JOBS 4.12: after Settings → Reset and a restart, Restore refuses a cloud save from a newer game version;
+        // After Settings → Reset and a restart, Restore refuses a cloud save from a newer game version;
         // otherwise, once confirmed, it merges the cloud's purchases, resets, brings back the cloud's DS save, reloads
         // everything and reports success.
         [Fact]
@@ -134,7 +134,7 @@ namespace Welravia.Tests
             Assert.Equal(Text(GDEItemKeys.LocalizedText_Local_SyncSuccessed), modals.Last().Description);
         }
 
-        // JOBS 4.13: deleting the cloud save (the view model's DeleteInCloud command: no button of the game calls it)
+        // Deleting the cloud save (the view model's DeleteInCloud command: no button of the game calls it)
         // removes every key and synchronises; a restart finds none.
         [Fact]
         public void DeleteRemovesEveryCloudKey()
@@ -150,7 +150,7 @@ namespace Welravia.Tests
             Assert.Null(Cloud.GetString(CloudServiceUIController.KEY_SAVE_TIME));
         }
 
-        // JOBS 4.14: when another device changes the purchase or reward lists, the cloud gets the union of its and
+        // When another device changes the purchase or reward lists, the cloud gets the union of its and
         // the local lists; a quota violation also shows a "Data Conflict" message.
         [Fact]
         public void ExternalChangesKeepTheUnionOfPurchases()

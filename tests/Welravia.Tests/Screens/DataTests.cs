@@ -15,7 +15,7 @@ namespace Welravia.Tests
         static GDEUserInfo_NonDeletableData UserInfo { get { return new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable); } }
         static GDEUserInfo_DeletableData DeletableInfo { get { return new GDEUserInfo_DeletableData(GDEItemKeys.UserInfo_Deletable_UserInfoDeletable); } }
 
-        // JOBS 4.1 / 4.2 (issue 7): the intro loads the GDE data file; a save writes GDE and the Dialogue System state,
+        // The intro loads the GDE data file; a save writes GDE and the Dialogue System state,
         // announced Ready before Completed, and both come back on a load and after a restart.
         [Fact]
         public void SaveAllThenLoadRestoresDialogueAndGdeStateAlsoAfterRestart()
@@ -45,7 +45,7 @@ namespace Welravia.Tests
             Assert.Equal(2, DeletableInfo.endingCount);
         }
 
-        // JOBS 4.3: a level start autosaves the Dialogue System state only after Quest_1 entry 1 was completed once,
+        // A level start autosaves the Dialogue System state only after Quest_1 entry 1 was completed once,
         // and only in the LevelLoaded/EventEnd statuses.
         [Fact]
         public void LevelStartAutosavesOnlyAfterTheFirstEntryAndInLevelStatuses()
@@ -69,7 +69,7 @@ namespace Welravia.Tests
             Assert.False(ObscuredPrefs.HasKey(DSKey));
         }
 
-        // JOBS 4.4: the Dialogue-System-only save and load.
+        // The Dialogue-System-only save and load.
         [Fact]
         public void SaveAndLoadDialogueStateOnly()
         {
@@ -81,7 +81,7 @@ namespace Welravia.Tests
             Assert.Equal(4, DialogueLua.GetVariable("CurChapter").AsInt);
         }
 
-        // JOBS 4.5 (issue 7): a reset clears progress (GDE deletable data, Dialogue System state and its save) but
+        // A reset clears progress (GDE deletable data, Dialogue System state and its save) but
         // keeps the device-level user info and the EncryptedStorage currency, whose changes are announced and persist.
         [Fact]
         public void ResetClearsProgressButKeepsUserInfoAndCurrency()
@@ -118,7 +118,7 @@ namespace Welravia.Tests
             Assert.Equal("fr", UserInfo.Language);
         }
 
-        // JOBS 4.6: a save inside a level records the current scene as the current quest's resume scene (the level
+        // A save inside a level records the current scene as the current quest's resume scene (the level
         // manager's half; the player's position and character need a player in the level).
         [Fact]
         public void SaveInsideALevelRecordsTheResumeScene()
@@ -131,7 +131,7 @@ namespace Welravia.Tests
             Assert.Equal("Level_Hall1910", DialogueLua.GetQuestField("Quest_1", "LastSceneName").AsString);
         }
 
-        // JOBS 4.7: GameStartEvent stamps the start time; a save inside a level adds the time played since then.
+        // GameStartEvent stamps the start time; a save inside a level adds the time played since then.
         [Fact]
         public void PlayingTimeGrowsOnlyWhenSavedInsideALevel()
         {
@@ -152,7 +152,7 @@ namespace Welravia.Tests
             Assert.True(DialogueLua.GetVariable("GameStartTime").AsFloat > start);
         }
 
-        // JOBS 4.8: each ending start counts one ending, saved at once; HaveSeenEndingMoreThan reads the count.
+        // Each ending start counts one ending, saved at once; HaveSeenEndingMoreThan reads the count.
         [Fact]
         public void EndingStartCountsEndingsAndSavesThem()
         {
@@ -166,7 +166,7 @@ namespace Welravia.Tests
             Assert.Equal(2, DeletableInfo.endingCount);
         }
 
-        // JOBS 4.9: a first start records the app version without patching; after an update the next load runs the
+        // A first start records the app version without patching; after an update the next load runs the
         // migrations newer than the previous version (2.1.1 resets the dialogue speed, 3.0.0 clears the GDE language).
         [Fact]
         public void UpdateFromAnOlderVersionRunsTheNewerMigrationsOnce()

@@ -29,7 +29,7 @@ namespace Welravia.Tests
         static string Name(IllustGalleryUIView view) { return Find<TextMeshProUGUI>(view, Slot + "PanelTitle/TextName").text; }
         static void Click(IllustGalleryUIView view, string path) { Tap(view, path); }
 
-        // JOBS 8.1: one item per GDE record with its types, purchase state and price; a purchased Gold item whose
+        // One item per GDE record with its types, purchase state and price; a purchased Gold item whose
         // condition holds is unlocked on load or on a storage refresh, not before its condition holds.
         [Fact]
         public void LoadBuildsItemsAndUnlocksPurchasedOnesWhoseConditionHolds()
@@ -52,7 +52,7 @@ namespace Welravia.Tests
             Assert.True(gold.GDEIllustData.isUnlocked);
         }
 
-        // JOBS 8.2: the gallery opens on the asked type with the currency bar; locked items show their lock, price or
+        // The gallery opens on the asked type with the currency bar; locked items show their lock, price or
         // "?"; paging wraps around.
         [Fact]
         public void BrowseByTypeAndPage()
@@ -78,7 +78,7 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(view, "PageCircle/Circle1").gameObject.activeSelf);
         }
 
-        // JOBS 8.3: an unlocked thumbnail opens full screen (currency bar hidden, UI depth pushed, its music on the
+        // An unlocked thumbnail opens full screen (currency bar hidden, UI depth pushed, its music on the
         // Entry layer), the close button appears after the fade; closing undoes it all.
         [Fact]
         public void ViewAnUnlockedIllustrationFullScreen()
@@ -106,7 +106,7 @@ namespace Welravia.Tests
             Assert.Equal(UIDepthChangeType.Pop, depth.Last().UIDepthChangeType);
         }
 
-        // JOBS 8.4: buying a Gold illustration asks with its price; without enough gold the shortage popup shows,
+        // Buying a Gold illustration asks with its price; without enough gold the shortage popup shows,
         // with enough the gold is paid and the item is purchased and unlocked.
         [Fact]
         public void BuyAnIllustrationWithGold()
@@ -132,7 +132,7 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(view, Slot + "PanelShopLock").gameObject.activeSelf);
         }
 
-        // JOBS 8.5: a locked item whose condition fails explains how to get it, by acquisition type.
+        // A locked item whose condition fails explains how to get it, by acquisition type.
         [Fact]
         public void LockedItemsExplainHowToGetThem()
         {
@@ -152,7 +152,7 @@ namespace Welravia.Tests
             Assert.Equal(3, modals.Count);
         }
 
-        // JOBS 8.6: UnlockIllustCommand unlocks (Story ones saved); a successful quest end unlocks the first free item
+        // UnlockIllustCommand unlocks (Story ones saved); a successful quest end unlocks the first free item
         // whose condition holds, or queues the new-illustration notice for its Gold item; the all-in-one package
         // marks every Gold item purchased and unlocks those whose condition holds.
         [Fact]
@@ -178,7 +178,7 @@ namespace Welravia.Tests
             Assert.True(Item(view, "Illust_1").GDEIllustData.isUnlocked);
         }
 
-        // JOBS 8.7: ShowIllust(id) in a dialogue shows the illustration at normal speed and holds the sequence until
+        // ShowIllust(id) in a dialogue shows the illustration at normal speed and holds the sequence until
         // the player closes it; then the image fades out and the dialogue speed (Lua DialogueTimeScale) returns.
         [Fact]
         public void DialogueSequenceShowsAnIllustrationUntilClosed()
@@ -202,7 +202,7 @@ namespace Welravia.Tests
             Assert.Equal(2f, Time.timeScale);
         }
 
-        // JOBS 8.8: a data reset locks every illustration again.
+        // A data reset locks every illustration again.
         [Fact]
         public void ResetLocksTheGallery()
         {

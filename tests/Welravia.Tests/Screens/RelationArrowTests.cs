@@ -10,7 +10,7 @@ namespace Welravia.Tests
     {
         static Vector2 TileAt(CharacterInfoUIView view, string name) { return ((RectTransform)Find<Transform>(view, "Characters/" + name)).anchoredPosition; }
 
-        // JOBS 10.7 (issue 18): a load that unlocks Erik's line with Raoul (SetRelationArrowsCommand) shows that arrow,
+        // A load that unlocks Erik's line with Raoul (SetRelationArrowsCommand) shows that arrow,
         // drawn at once, and no other; an arrow enabled with shouldPlayAnim grows one segment after another until it
         // reaches every point; each flag acts once.
         [Fact]
@@ -42,7 +42,7 @@ namespace Welravia.Tests
             Assert.Equal(line, renderer.Points);
         }
 
-        // JOBS 10.7: the line unlocked in play by Quest_1's entry 2 (Erik, then the stairs tile, in the first level) has
+        // The line unlocked in play by Quest_1's entry 2 (Erik, then the stairs tile, in the first level) has
         // its arrow on the character info screen opened from the pause popup's menu bar, with no load in between.
         [Fact]
         public void ALineUnlockedInPlayShowsItsArrow()

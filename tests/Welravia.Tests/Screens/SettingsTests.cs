@@ -20,7 +20,7 @@ namespace Welravia.Tests
 
         static float Mixer(SettingsUIView view, string param) { float v; Assert.True(view.mixer.GetFloat(param, out v)); return v; }
 
-        // JOBS 5.1: the settings command shows the popup with the version and localised labels and hides the currency
+        // The settings command shows the popup with the version and localised labels and hides the currency
         // bar; closing shows the currency bar again.
         [Fact]
         public void OpenShowsVersionAndLabelsAndCloseRestoresTheCurrencyBar()
@@ -38,7 +38,7 @@ namespace Welravia.Tests
             Assert.True(currency.activeSelf);
         }
 
-        // JOBS 5.2: volume v sets the mixer to -80 + 80 * v^(1/4) dB (clamped to 0..10) and is kept in GDE; the
+        // Volume v sets the mixer to -80 + 80 * v^(1/4) dB (clamped to 0..10) and is kept in GDE; the
         // enable toggles set 1 or 0 and lock the slider; a new settings screen seeds its sliders, and so the mixer, from GDE.
         [Fact]
         public void VolumeFollowsTheCurveIsStoredAndSeedsTheSliders()
@@ -75,7 +75,7 @@ namespace Welravia.Tests
             Assert.Equal(-80f, Mixer(view, "SFXSettingParam"), 3);         // a saved 0 mutes the mixer again
         }
 
-        // JOBS 5.3: policy and terms open the page of the current language; review opens the store page of the
+        // Policy and terms open the page of the current language; review opens the store page of the
         // platform and records that the player rated the app.
         [Fact]
         public void ExternalPagesFollowLanguageAndPlatform()
@@ -103,7 +103,7 @@ namespace Welravia.Tests
             finally { Application.platform = platform; }
         }
 
-        // JOBS 5.4: Reset asks first; confirming resets and reloads all data, then notifies that the reset is done.
+        // Reset asks first; confirming resets and reloads all data, then notifies that the reset is done.
         [Fact]
         public void ResetAsksThenResetsReloadsAndNotifies()
         {
@@ -128,7 +128,7 @@ namespace Welravia.Tests
             Assert.Equal(ResourceManager.GetLocalizedText(GDEItemKeys.LocalizedText_Local_SystemMessage_AllDataResetDone), note.Description);
         }
 
-        // JOBS 5.5: the Tutorial button opens the interaction tutorial's page.
+        // The Tutorial button opens the interaction tutorial's page.
         [Fact]
         public void TutorialButtonOpensTheInteractionTutorial()
         {
@@ -141,7 +141,7 @@ namespace Welravia.Tests
             Assert.Equal("Interaction", Find<TextMeshProUGUI>(tutorial, "PanelHeader/TextTitle").text);
         }
 
-        // JOBS 5.6: the language screen pre-selects the current language; another choice sets the language, stores
+        // The language screen pre-selects the current language; another choice sets the language, stores
         // it in GDE and announces it, and the open settings screen re-localises; the current one changes nothing.
         [Fact]
         public void ChoosingALanguageStoresAndAnnouncesIt()
@@ -174,7 +174,7 @@ namespace Welravia.Tests
     {
         public StartupLanguageTests() : base(false) { }
 
-        // JOBS 5.7 (issue 7): the first start takes the device language (unknown ones give English) and saves it;
+        // The first start takes the device language (unknown ones give English) and saves it;
         // later starts keep the saved one; a language stored in GDE wins; localized text follows the language.
         [Fact]
         public void StartupLanguageComesFromGdeThenSavedThenDevice()

@@ -15,7 +15,7 @@ namespace Welravia.Tests
         static AudioSource Source(int i) { return Sound.GetComponents<AudioSource>()[i]; }
         static string Bgm { get { return Source(0).isPlaying ? Source(0).clip.name : null; } }
 
-        // JOBS 6.1: the highest non-empty layer plays (Entry over Menu), looping, with its ambient clips repeating;
+        // The highest non-empty layer plays (Entry over Menu), looping, with its ambient clips repeating;
         // refresh cross-fades only when a layer changed; the end action runs once the music is set.
         [Fact]
         public void HighestLayerPlaysAndRefreshOnlyOnChange()
@@ -48,7 +48,7 @@ namespace Welravia.Tests
             Assert.Null(Bgm);
         }
 
-        // JOBS 6.2: a level start plays the level's music (GDE LevelMusicSetting whose condition holds) with a
+        // A level start plays the level's music (GDE LevelMusicSetting whose condition holds) with a
         // fade-in; leaving the level to the menu clears it; a quest end clears the Entry layer.
         [Fact]
         public void LevelStartAndEndSetAndClearTheLevelMusic()
@@ -74,7 +74,7 @@ namespace Welravia.Tests
             Assert.Null(Bgm);
         }
 
-        // JOBS 6.3: effect sounds play their GDE "SE_<name>" file on the direction or UI source; a UI sound that
+        // Effect sounds play their GDE "SE_<name>" file on the direction or UI source; a UI sound that
         // waits for completion is skipped while another UI sound still plays.
         [Fact]
         public void EffectSoundsPlayOnTheirSourceAndUiSoundsCanWait()
@@ -94,7 +94,7 @@ namespace Welravia.Tests
             Assert.Equal("PaperFlip_03", Source(3).playedClips.Last().name);
         }
 
-        // JOBS 6.4: a channel volume 0..10 maps to -80..0 dB at once, or smoothly over a duration.
+        // A channel volume 0..10 maps to -80..0 dB at once, or smoothly over a duration.
         [Fact]
         public void SetVolumeMapsToDecibelsAtOnceOrOverTime()
         {
@@ -113,7 +113,7 @@ namespace Welravia.Tests
             Assert.True(Sound.setVolumeEnd);
         }
 
-        // JOBS 6.5: the music ducks (OnUI snapshot) while any UI layer is open.
+        // The music ducks (OnUI snapshot) while any UI layer is open.
         [Fact]
         public void MusicDucksWhileUiLayersAreOpen()
         {
@@ -127,7 +127,7 @@ namespace Welravia.Tests
             Assert.Same(sound.defaultSnapshot, sound.mixer.currentSnapshot);
         }
 
-        // JOBS 6.6: a button's click sound plays on touch up after a touch down, not after the pointer left, and not
+        // A button's click sound plays on touch up after a touch down, not after the pointer left, and not
         // while the button is not interactable (the chapter nodes from 5 on).
         [Fact]
         public void ButtonClickSoundFollowsThePointerAndInteractability()
@@ -152,7 +152,7 @@ namespace Welravia.Tests
             Assert.Equal("button", Assert.Single(sounds).SoundName);
         }
 
-        // JOBS 6.7: an animation event's sound name becomes an effect sound.
+        // An animation event's sound name becomes an effect sound.
         [Fact]
         public void AnimationEventPlaysAnEffectSound()
         {

@@ -39,7 +39,7 @@ namespace Welravia.Tests
             DialogueLua.SetVariable("LastCompletedQuestFullName", lastEntry);
         }
 
-        // JOBS 11.1: the archive holds each numbered entry's main line, grouped by quest and chapter, with actor names
+        // The archive holds each numbered entry's main line, grouped by quest and chapter, with actor names
         // and narration (actor 999) told apart.
         [Fact]
         public void ArchiveHoldsEachEntrysLinesByQuestAndChapter()
@@ -54,7 +54,7 @@ namespace Welravia.Tests
             Assert.DoesNotContain("Farewell", text);
         }
 
-        // JOBS 11.3: chapters up to the last completed one are offered (all after the true ending); the review opens on
+        // Chapters up to the last completed one are offered (all after the true ending); the review opens on
         // the last completed entry and the arrows step through completed entries only; unvisited quests show "???";
         // before any quest is played, chapter 0's locked quest leaves the panel clear and its arrows take no tap; the
         // currency bar hides while it is open.

@@ -7,7 +7,6 @@ namespace Welravia.Tests
 {
     public class HelperTests : GameTest
     {
-        // JOBS 30.1
         [Fact]
         public void ResourceCacheKeepsAssetsByNameUntilTheirLifetimeIsCleared()
         {
@@ -29,7 +28,6 @@ namespace Welravia.Tests
             Assert.Equal(SceneTransitionType.Game, Assert.Single(cleared).sceneTransitionType);
         }
 
-        // JOBS 30.3
         [Fact]
         public void VersionCompareNilCheckAndCanvasFades()
         {
@@ -55,7 +53,6 @@ namespace Welravia.Tests
             Assert.Equal(0f, group.alpha, 2);
         }
 
-        // JOBS 30.4
         [Fact]
         public void EventDetailInfoParsesNamesAndKeepsTheEventStateInStep()
         {
@@ -78,7 +75,6 @@ namespace Welravia.Tests
             Assert.Equal(100f, info.GetProgressByCompletedEntry());
         }
 
-        // JOBS 30.5
         [Fact]
         public void PoolHandsOutReleasedObjectsFirstAndGrowsWhenEmpty()
         {
@@ -94,7 +90,6 @@ namespace Welravia.Tests
             Assert.Equal(0, pool.AvailableCount);
         }
 
-        // JOBS 30.6
         [Fact]
         public void TwinkleTextAppearsAfterTheDelay()
         {

@@ -28,7 +28,6 @@ namespace Welravia.Tests
 
         static Vector3 EntranceIso { get { return Field("Entrances/Entrance_Hall1910").GetComponent<IsoTransform>().Position; } }
 
-        // JOBS 29.1, 29.2, 30.2
         [Fact]
         public void AppearPlacesACharacterThatCanBeTurnedMovedAndDestroyed()
         {
@@ -59,7 +58,6 @@ namespace Welravia.Tests
             Assert.Null(Character("Daroga"));
         }
 
-        // JOBS 29.6
         [Fact]
         public void ZoomScalesTheLevelCameraByTheRatio()
         {
@@ -73,7 +71,6 @@ namespace Welravia.Tests
             Assert.Equal(size / 2, cam.orthographicSize, 3);
         }
 
-        // JOBS 29.14
         [Fact]
         public void ActivateBehaviorTreeEnablesTheTreesOfTheNamedObject()
         {
@@ -88,7 +85,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);
         }
 
-        // JOBS 28.17
         [Fact]
         public void PlayerControlTasksBlockAndFreeThePlayer()
         {
@@ -102,7 +98,6 @@ namespace Welravia.Tests
             Assert.False(MMTools.Player.BasePlayer.ForceBlockControl);
         }
 
-        // JOBS 29.15
         [Fact]
         public void ChangeLevelWaitsUntilTheNextLevelHasStarted()
         {
@@ -114,7 +109,7 @@ namespace Welravia.Tests
             Assert.False(SceneManager.GetSceneByName("Level_Hall1910").isLoaded);
         }
 
-        // JOBS 29.15: GoToMainMenu() wipes the progress and leaves the level it was played in for the main menu.
+        // GoToMainMenu() wipes the progress and leaves the level it was played in for the main menu.
         [Fact]
         public void GoToMainMenuWipesProgressAndReturnsToTheMainMenu()
         {
@@ -129,7 +124,7 @@ namespace Welravia.Tests
             Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestState("Quest_1"));
         }
 
-        // JOBS 4.7: each session's clock starts once the intro has loaded the data: a save in the level adds the time
+        // Each session's clock starts once the intro has loaded the data: a save in the level adds the time
         // played so far, and after a restart the next save adds the new session's time to the saved total.
         [Fact]
         public void PlayingTimeAddsUpAcrossARestart()
@@ -145,7 +140,7 @@ namespace Welravia.Tests
             Assert.InRange(PlayingTime - first, 1f, Time.realtimeSinceStartup);
         }
 
-        // JOBS 12.5: the save at a direction's end records the direction in progress, and the next start's load tracks it
+        // The save at a direction's end records the direction in progress, and the next start's load tracks it
         // again from its entry 0.
         [Fact]
         public void ADirectionInProgressIsTrackedAgainAfterARestart()
@@ -159,7 +154,6 @@ namespace Welravia.Tests
             Assert.Equal("Direction_1_0", MMTools.ConversationManager.DirectionManager.CurDirectionInfo.FullName);
         }
 
-        // JOBS 29.4
         [Fact]
         public void PlayAnimationSetsTheTriggerAndItsEndTriggerAfterTheRecoverTime()
         {

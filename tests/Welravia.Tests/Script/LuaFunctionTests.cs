@@ -8,7 +8,6 @@ namespace Welravia.Tests
     {
         static bool IsTrue(string lua) { return Lua.IsTrue(lua); }
 
-        // JOBS 27.1
         [Fact]
         public void ChapterQueriesReadTheChapterVariables()
         {
@@ -23,7 +22,6 @@ namespace Welravia.Tests
             Assert.True(IsTrue("ShouldChapterChange()"));
         }
 
-        // JOBS 27.2
         [Fact]
         public void EventQueriesReadQuestStatesAndCheckEventConditionGatesEntries()
         {
@@ -47,7 +45,6 @@ namespace Welravia.Tests
             Assert.False(IsTrue("CheckEventCondition(\"Quest_1_2\")"));
         }
 
-        // JOBS 27.3
         [Fact]
         public void SetEventDoneAndUnlockEventChangeTheQuest()
         {
@@ -60,7 +57,6 @@ namespace Welravia.Tests
             Assert.True(IsTrue("IsEventDone(\"Quest_1\")"));
         }
 
-        // JOBS 27.4, 23.2
         [Fact]
         public void ActorFunctionsSetTheActorFieldsOfAbsentObjects()
         {
@@ -78,7 +74,6 @@ namespace Welravia.Tests
             Assert.False(IsTrue("IsPlayerCharacter(\"Erik\")"));
         }
 
-        // JOBS 27.5
         [Fact]
         public void UnlockingMapAreasSetsTheLocationAndQueuesAToast()
         {
@@ -95,7 +90,6 @@ namespace Welravia.Tests
             Assert.Equal("1910", toasts[1].MessageInfo.Message);
         }
 
-        // JOBS 27.6
         [Fact]
         public void MetaQueriesReadEndingCountAndRating()
         {
@@ -109,7 +103,6 @@ namespace Welravia.Tests
             Assert.False(IsTrue("IsTestMode()"));
         }
 
-        // JOBS 27.7
         [Fact]
         public void UnlockIllustPublishesAndShowTutorialWaitsForNormalStatus()
         {

@@ -11,7 +11,6 @@ namespace Welravia.Tests
 
         static CameraFxControllerVC Fx { get { return Camera.main.GetComponent<CameraFxControllerVC>(); } }
 
-        // JOBS 29.13
         [Fact]
         public void MinigameCommandWaitsForTheFinishCommandBeforeTheNextCommandRuns()
         {
@@ -36,7 +35,7 @@ namespace Welravia.Tests
             Assert.Equal(3, starts[0].MinigameNumber);
         }
 
-        // JOBS 2.4: a new game's level start runs the sequence of each sequence trigger whose Lua condition holds: the
+        // A new game's level start runs the sequence of each sequence trigger whose Lua condition holds: the
         // foyer's opening turns the player to the stairs.
         [Fact]
         public void ANewGameLevelStartRunsItsSequenceTrigger()
@@ -46,7 +45,6 @@ namespace Welravia.Tests
             Assert.Equal(ObjectDirection.LeftUp, player.GetComponentInChildren<Anima2dCharacterAutoAction>().GetDirection());
         }
 
-        // JOBS 29.3
         [Fact]
         public void ObjectStatusAndPlayerCharacterChangeOnlyWhenDifferent()
         {
@@ -66,7 +64,6 @@ namespace Welravia.Tests
             Assert.Single(changes);
         }
 
-        // JOBS 29.5
         [Fact]
         public void FollowAndStopFollowPublishTheirCommands()
         {
@@ -79,7 +76,6 @@ namespace Welravia.Tests
             Assert.Single(stops);
         }
 
-        // JOBS 29.7
         [Fact]
         public void FadeOutAndScreenFiltersWaitForTheFilterAndClear()
         {
@@ -102,7 +98,6 @@ namespace Welravia.Tests
             Assert.False(Fx.colorFilterCorner_active);
         }
 
-        // JOBS 29.8
         [Fact]
         public void FilterCommandsSetAndClearTheirScreenFilters()
         {
@@ -117,7 +112,6 @@ namespace Welravia.Tests
             Assert.False(Fx.screenFilterGrayscale_active || Fx.screenFilterSepia_active || Fx.screenFilterFOW_active);
         }
 
-        // JOBS 29.10
         [Fact]
         public void EventMusicIsRememberedOnTheQuestAndClearedAgain()
         {
@@ -132,7 +126,6 @@ namespace Welravia.Tests
             Assert.True(string.IsNullOrEmpty(DialogueLua.GetQuestField("Quest_1", "LastEventMusicPlayPoint").AsString));
         }
 
-        // JOBS 29.11
         [Fact]
         public void SoundCommandsPublishTheirSoundCommands()
         {
@@ -147,7 +140,6 @@ namespace Welravia.Tests
             Assert.Equal(1f, volumes[0].Duration);
         }
 
-        // JOBS 29.14
         [Fact]
         public void StartConversationStartsOnlyAValidConversation()
         {
@@ -160,7 +152,6 @@ namespace Welravia.Tests
             Assert.True(DialogueManager.IsConversationActive);
         }
 
-        // JOBS 29.16
         [Fact]
         public void EndingGossipSetsTheLuaFlagAndRateAppWaitsForTheMainMenu()
         {
@@ -175,7 +166,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => modals.Count > 0, 3f));
         }
 
-        // JOBS 29.17
         [Fact]
         public void TestCommandQueuesFourMessagesInOrderAndTheTemplateStops()
         {
@@ -187,7 +177,6 @@ namespace Welravia.Tests
             Assert.All(messages, m => Assert.Equal(GameMessageType.Achievement, m.MessageInfo.MessageType));
         }
 
-        // JOBS 29.9
         [Fact]
         public void FxCommandsSpawnPlayStopAndClearANamedFx()
         {
@@ -208,7 +197,6 @@ namespace Welravia.Tests
             Assert.Null(GameObject.Find("FxRoot").transform.Find("Spark"));
         }
 
-        // JOBS 29.12
         [Fact]
         public void DialogueBoxCommandsPublishAndShowItemWaitsItsDuration()
         {
@@ -226,7 +214,6 @@ namespace Welravia.Tests
             Assert.False(seq.IsPlaying);
         }
 
-        // JOBS 29.12
         [Fact]
         public void ContinueAdvancesTheDialogueOnlyOnceTheLineSequenceIsDone()
         {

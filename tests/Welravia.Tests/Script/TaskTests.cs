@@ -27,7 +27,6 @@ namespace Welravia.Tests
         /// The HUD's pause button: a UI object, outside iso space and without a navigation agent.
         static GameObject PauseButton { get { return GameObject.Find(LevelUITest.Hud + "ButtonPause"); } }
 
-        // JOBS 28.12
         [Fact]
         public void SetFellowNameWritesTheCurrentQuestFieldAndFailsWithoutQuestOrName()
         {
@@ -50,7 +49,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, noQuest.ExecutionStatus);
         }
 
-        // JOBS 28.3
         [Fact]
         public void CameraFadeTasksStayRunningUntilTheFilterCallback()
         {
@@ -66,7 +64,6 @@ namespace Welravia.Tests
             Assert.False(fx.colorFilterFull_active);
         }
 
-        // JOBS 28.10
         [Fact]
         public void CheckGameStatusSucceedsOnlyOnTheCurrentStatus()
         {
@@ -81,7 +78,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, right.ExecutionStatus);
         }
 
-        // JOBS 28.1
         [Fact]
         public void MinigameTasksStartTheGameAndWaitForItsResult()
         {
@@ -113,7 +109,7 @@ namespace Welravia.Tests
             Assert.Single(clears);
         }
 
-        // JOBS 28.1: a run-away whose time runs out fails Erik's tree (its MinigameState takes the time-out's game over).
+        // A run-away whose time runs out fails Erik's tree (its MinigameState takes the time-out's game over).
         [Fact]
         public void MinigameStateFailsTheTreeOnGameOver()
         {
@@ -125,7 +121,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, chase.ExecutionStatus);
         }
 
-        // JOBS 28.7
         [Fact]
         public void IsoTasksTeleportThenLerpToTheDestination()
         {
@@ -144,7 +139,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, noIso.ExecutionStatus);
         }
 
-        // JOBS 28.8
         [Fact]
         public void RandomPositionStaysInsideTheBoundaryOrAtTheGivenPoint()
         {
@@ -166,7 +160,6 @@ namespace Welravia.Tests
             Assert.InRange(spread.Value.z, 8f, 9f);
         }
 
-        // JOBS 28.9
         [Fact]
         public void ChildTasksListTheChildrenAndCountTheActiveOnes()
         {
@@ -183,7 +176,7 @@ namespace Welravia.Tests
             Assert.Equal(children.Count - 2, count.Value);
         }
 
-        // JOBS 28.9: the area lies on the ground (iso x, z): Erik (3, 0, 3) and Raoul (5, 0, 5) are in it, the music box
+        // The area lies on the ground (iso x, z): Erik (3, 0, 3) and Raoul (5, 0, 5) are in it, the music box
         // (-3, 0, 3) is not, the pause button has no IsoTransform.
         [Fact]
         public void AreaFilterKeepsTheObjectsStandingInTheArea()
@@ -194,7 +187,6 @@ namespace Welravia.Tests
             Assert.Equal(new[] { Erik, Raoul }, list.Value);
         }
 
-        // JOBS 28.11
         [Fact]
         public void QuestConditionalsFollowTheQuestLog()
         {
@@ -229,7 +221,6 @@ namespace Welravia.Tests
 
         static SharedBool LinkedResult() { return new SharedBool { Name = "result", IsShared = true }; }
 
-        // JOBS 28.13
         [Fact]
         public void SetActiveAllHidesTheListAndDestroySelfRemovesTheObject()
         {
@@ -245,7 +236,6 @@ namespace Welravia.Tests
             Assert.True(doomed == null);
         }
 
-        // JOBS 28.14
         [Fact]
         public void SpriteTasksTintAndHideTheIcon()
         {
@@ -267,7 +257,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, bare.ExecutionStatus);
         }
 
-        // JOBS 28.16
         [Fact]
         public void TreesActivateChildTreesAndSendEventsToTheParent()
         {
@@ -295,7 +284,6 @@ namespace Welravia.Tests
             Assert.True(other != null);
         }
 
-        // JOBS 28.18
         [Fact]
         public void RectTransformTaskMovesToTheCursorXAndTargetY()
         {
@@ -310,7 +298,6 @@ namespace Welravia.Tests
             Assert.Equal(new Vector3(5, 2, 0), ui.transform.localPosition);
         }
 
-        // JOBS 28.2
         [Fact]
         public void ButtonHoldFillsWhileHeldAndSucceedsAfterTheTime()
         {
@@ -339,7 +326,6 @@ namespace Welravia.Tests
             finally { tree.DisableBehavior(); }   // ends the task's pointer streams before the objects go
         }
 
-        // JOBS 28.6
         [Fact]
         public void AgentTasksChangeSpeedAndSlowingDistanceAndFailWithoutAgent()
         {
@@ -354,7 +340,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, noAgent.ExecutionStatus);
         }
 
-        // JOBS 28.15
         [Fact]
         public void ChildParticleTasksPlayAndHideTheDirectChildren()
         {
@@ -377,7 +362,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Failure, none.ExecutionStatus);
         }
 
-        // JOBS 28.4
         [Fact]
         public void CharacterTasksFailOnAMissingCharacterOrUnsetInput()
         {
@@ -391,7 +375,6 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, set.ExecutionStatus);
         }
 
-        // JOBS 28.5
         [Fact]
         public void SortingLayerTaskSetsTheChildSkinnedRenderer()
         {

@@ -29,7 +29,6 @@ namespace Welravia.Tests
             }
         }
 
-        // JOBS 1.2
         [Fact]
         public void GameLoaderRegistersManagersAndTheNamedViewModelsInjectedByName()
         {
@@ -44,7 +43,6 @@ namespace Welravia.Tests
             Assert.NotNull(Resolve<ConversationManagerViewModel>("ConversationManager"));
         }
 
-        // JOBS 1.3
         [Fact]
         public void SceneTransitionLoadersRegisterLevelLoadingChapterAndEndingControllers()
         {
@@ -54,7 +52,6 @@ namespace Welravia.Tests
             Assert.NotNull(Resolve<LevelManagerViewModel>("LevelManager"));
         }
 
-        // JOBS 1.4
         [Fact]
         public void UiLoadersRegisterEveryScreenControllerAndTheCloudViewModel()
         {
@@ -71,7 +68,6 @@ namespace Welravia.Tests
             Assert.Contains(cloud, Resolve<CloudServiceUIController>().CloudServiceUIViewModels);   // initialised by its controller
         }
 
-        // JOBS 1.5
         [Fact]
         public void ObjectLoaderRegistersTheWorldObjectControllers()
         {
@@ -80,7 +76,6 @@ namespace Welravia.Tests
                 typeof(BaseNPCController), typeof(BasePlayerController), typeof(BaseObjectController));
         }
 
-        // JOBS 1.6
         [Fact]
         public void MainMenuAndIntroLoadersRegisterTheirScreens()
         {
@@ -91,7 +86,6 @@ namespace Welravia.Tests
             Assert.True(mainMenuRoot.IsFirstMainMenuSinceLogin);   // initialised by MainMenuRootController
         }
 
-        // JOBS 1.7
         [Fact]
         public void DebugLoaderRegistersTheDebugUi()
         {
@@ -101,7 +95,6 @@ namespace Welravia.Tests
             Assert.Equal(9, Resolve<ConvenienceDebugUIController>().BaseDebugUIViewModels.Count(vm => vm.Identifier.EndsWith("-test")));   // every panel but the root, in their base's "BaseDebugUI" manager
         }
 
-        // JOBS 1.9
         [Fact]
         public void GameStatusChangesPushAndPopTheStatusStack()
         {
@@ -145,7 +138,6 @@ namespace Welravia.Tests
             Publish(new AddActionToMainMenuStatusActionCommand { MainMenuStatusActionInfo = new MainMenuStatusActionInfo { MainMenuStatusActionType = type, Action = action } });
         }
 
-        // JOBS 1.10
         [Fact]
         public void DeferredActionsRunOneAtATimeInPriorityOrderWhenTheStatusHolds()
         {
@@ -184,7 +176,6 @@ namespace Welravia.Tests
             Assert.Equal(5, ran.Count);
         }
 
-        // JOBS 1.11
         [Fact]
         public void GameManagerCollectionsLoseRemovedObjectsAndClearAtLevelSetup()
         {

@@ -16,7 +16,6 @@ namespace Welravia.Tests
     {
         public LevelFlowTests() { PlayToMainMenu(); }
 
-        // JOBS 2.1
         [Fact]
         public void TransitionsNameTheirTypeFadeOutAndGoThroughTheLoadingScene()
         {
@@ -53,7 +52,6 @@ namespace Welravia.Tests
             Assert.Equal(SceneTransitionType.WorldToWorld, ends[0].SceneTransitionType);   // another level group
         }
 
-        // JOBS 2.2
         [Fact]
         public void LoadingSceneShowsAHintForAtLeastTwoAndAHalfSecondsOrABlackScreen()
         {
@@ -117,7 +115,6 @@ namespace Welravia.Tests
             Assert.Single(overs);
         }
 
-        // JOBS 2.5
         [Fact]
         public void ChapterCardShowsTheChapterThenReturnsToTheMainMenu()
         {

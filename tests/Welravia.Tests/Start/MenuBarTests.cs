@@ -10,7 +10,6 @@ namespace Welravia.Tests
     /// The menu bar (job 3.7), leaving a level through it (3.8) and the credits (3.9).
     public class MenuBarTests : ScreenTest
     {
-        // JOBS 3.7
         [Fact]
         public void MenuBarShowsWithItsBadgesOpensTheScreensAndSwapsItsButtonsInGame()
         {
@@ -64,7 +63,6 @@ namespace Welravia.Tests
             Assert.Null(GameObject.Find(MenuBar + "RightButtonGroup/ButtonSettings"));
         }
 
-        // JOBS 3.8
         [Fact]
         public void MainMenuButtonInALevelAsksThenLeavesForTheMainMenu()
         {
@@ -91,7 +89,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(Boot.IsMainMenuReached, 10f));
         }
 
-        // JOBS 3.9
         [Fact]
         public void CreditsShowTheVersionAndTheSupportSectionOnlyInKorean()
         {

@@ -11,7 +11,7 @@ namespace Welravia.Tests
     {
         public ObbTests() : base(boot: false) { }
 
-        // JOBS 1.1: the host's first scene holds the Android boot step; on a device where the expansion file is present
+        // The host's first scene holds the Android boot step; on a device where the expansion file is present
         // it opens IntroScene at once, and the intro's scene loads the kernel beside it.
         [Fact]
         public void TheBootPassesThroughObbDownloaderToTheIntro()

@@ -14,7 +14,7 @@ namespace Welravia.Tests
     /// The flow between scenes: intro, main menu, loading, levels, chapter card and ending.
     public class SceneFlowTests : StartTest
     {
-        // JOBS 1.8, 3.1 (issue 12: the boot reaches the main menu's title screen)
+        // The boot reaches the main menu's title screen
         [Fact]
         public void BootPlaysTheConsentChainAndOpensTheMainMenuTitle()
         {
@@ -65,7 +65,6 @@ namespace Welravia.Tests
             return Find<QuestSummaryPopupUIView>().uiContainer.transform;
         }
 
-        // JOBS 3.1
         [Fact]
         public void LaterMainMenuVisitsOpenTheQuestsOfTheCurrentChapterOrTheChapters()
         {
@@ -90,7 +89,6 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.MainMenu, GameManager.GameStatus);
         }
 
-        // JOBS 3.2
         [Fact]
         public void TapToStartBeginsANewGameOrOpensTheChaptersOnceQuestOneWasPlayed()
         {
@@ -114,7 +112,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => Boot.IsSceneLoaded("Level_Hall1910") && GameManager.GameStatus == GameStatus.Normal, 10f));
         }
 
-        // JOBS 3.6
         [Fact]
         public void StartingAQuestOverResetsItAndContinuingResumesWhereItWasLeft()
         {
@@ -158,7 +155,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => Boot.IsSceneLoaded("Level_Hall1910") && GameManager.GameStatus == GameStatus.Normal, 10f));
         }
 
-        // JOBS 24.1
         [Fact]
         public void EndingPlaysTheClosingSequenceThenOffersTheCloseButton()
         {
@@ -185,7 +181,6 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => close.activeSelf, 45f));   // ~67 s in all, with four credit members
         }
 
-        // JOBS 24.2
         [Fact]
         public void LeavingTheEndingStopsItsMusicAndReturnsToTheMainMenu()
         {
@@ -218,7 +213,6 @@ namespace Welravia.Tests
             return Find<ChapterSelectionScreenView>().uiContainer.transform.Find("ScrollRect/Viewport/Content/ChapterNode_" + n + "/UIContainer");
         }
 
-        // JOBS 3.3
         [Fact]
         public void ChapterSelectionFocusesANodeShowsProgressAndOpensTheChaptersQuests()
         {
@@ -250,7 +244,6 @@ namespace Welravia.Tests
             Assert.False(screen.uiContainer.activeSelf);
         }
 
-        // JOBS 3.4
         [Fact]
         public void QuestSelectionShowsTheChaptersQuestsFocusesOneAndOpensItsSummary()
         {
@@ -284,7 +277,6 @@ namespace Welravia.Tests
             Assert.Equal(0, chapters.Last().FocusChapterNum);
         }
 
-        // JOBS 3.5
         [Fact]
         public void QuestSummaryOffersTheButtonsOfTheQuestsStateAndStartsOrResumesIt()
         {

@@ -10,7 +10,7 @@ namespace Welravia.Tests
     {
         const string Pause = "_GameSceneRoot/GameUICanvas/PauseUI/UIContainer/ButtonClose";
 
-        // JOBS 16.2: in a level, without all-in-one the ads HUD shows "+reward"; in Normal status a watch less than 10
+        // In a level, without all-in-one the ads HUD shows "+reward"; in Normal status a watch less than 10
         // minutes ago shows the mm:ss cooldown with the button disabled, an older one the reward with the button enabled;
         // leaving Normal (the pause popup) stops the timer; buying all-in-one closes the HUD.
         [Fact]
@@ -53,7 +53,7 @@ namespace Welravia.Tests
             Run(0.2f);
         }
 
-        // JOBS 16.1: "watch" asks the ad service for an ad: a failed ad pays nothing and leaves the button free; an ad
+        // "watch" asks the ad service for an ad: a failed ad pays nothing and leaves the button free; an ad
         // played to the end pays the reward and starts the cooldown.
         [Fact]
         public void AnAdWatchedToTheEndPaysTheRewardAndAFailedOnePaysNothing()
@@ -78,7 +78,7 @@ namespace Welravia.Tests
             Assert.Matches("^(10:00|09:5[0-9])$", Find<TextMeshProUGUI>(hud, "TextTime").text);
         }
 
-        // JOBS 16.2: a player who owns all-in-one never sees the ads HUD.
+        // A player who owns all-in-one never sees the ads HUD.
         [Fact]
         public void AdsHudStaysClosedForAnAllInOneOwner()
         {

@@ -8,7 +8,7 @@ namespace Welravia.Tests
 {
     public class AnalyticsAndTutorialTests : LevelUITest
     {
-        // JOBS 16.3: quest end, hint use and purchase events are logged to Firebase under their names and parameters.
+        // Quest end, hint use and purchase events are logged to Firebase under their names and parameters.
         [Fact]
         public void AnalyticsEventsAreLoggedWithTheirParameters()
         {
@@ -25,7 +25,7 @@ namespace Welravia.Tests
             }, logged);
         }
 
-        // JOBS 17.3 (with 1.10): in a level, the dialogue's ShowTutorial("Move") queues the tutorial, which opens once the
+        // In a level, the dialogue's ShowTutorial("Move") queues the tutorial, which opens once the
         // game is back in Normal status (here: the pause popup opened and closed); a player who has seen the ending twice
         // gets no tutorial.
         [Fact]

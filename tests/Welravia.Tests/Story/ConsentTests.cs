@@ -37,7 +37,7 @@ namespace Welravia.Tests
             Object.FindObjectOfType<T>().uiContainer.transform.Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
-        // JOBS 16.4, 16.5: on first launch the privacy popup opens; Policy opens the policy page; Disagree stores false and
+        // On first launch the privacy popup opens; Policy opens the policy page; Disagree stores false and
         // shows it again after 0.5 s; Agree stores the agreement and (in English) leads to GDPR, whose Agree leads to the
         // trigger warning, whose Confirm leads to the guide, whose OK takes the intro to the main menu.
         [Fact]

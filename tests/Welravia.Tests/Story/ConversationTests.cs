@@ -11,7 +11,7 @@ namespace Welravia.Tests
 {
     public class ConversationTests : GameTest
     {
-        // JOBS 13.5 (issue 8), 13.6, 12.4: the shipped "Quest/Erik" conversation, played to its end by the player's taps, reaches
+        // The shipped "Quest/Erik" conversation, played to its end by the player's taps, reaches
         // ConversationCallback's end handling: Start, then CompleteEvent, End, Save and PostEnd in order; the quest
         // entry is not the last, so the status goes EventEnd -> Normal and the "just completed" field is cleared. PostEnd
         // clears the stored conversation info while the unfinished quest stays tracked (entry number back to 0).
@@ -40,7 +40,7 @@ namespace Welravia.Tests
             Assert.Equal("Quest_1_0", MMTools.ConversationManager.QuestManager.CurQuestInfo.FullName);
         }
 
-        // JOBS 13.1, 13.3: an event conversation whose only entry fails its Lua condition (CheckEventCondition: another
+        // An event conversation whose only entry fails its Lua condition (CheckEventCondition: another
         // quest is current) is not offered and nothing starts; a plain Action conversation is offered from its first entry
         // after START and starts without an event type and without changing the game status.
         [Fact]
@@ -63,7 +63,7 @@ namespace Welravia.Tests
             Assert.Equal(status, GameManager.GameStatus);
         }
 
-        // JOBS 13.7: the NPC line shows in the NPC panel with the speaker's name and portrait (Erik_1's GDE portrait sprite);
+        // The NPC line shows in the NPC panel with the speaker's name and portrait (Erik_1's GDE portrait sprite);
         // a tap before the line's sequence has finished does nothing; once it has, the skip icon shows and a tap moves on to
         // the player's line, shown in the PC panel under the player character's name.
         [Fact]
@@ -98,7 +98,7 @@ namespace Welravia.Tests
             Assert.Equal("Christine", pc.portraitName.text);
         }
 
-        // JOBS 13.3, 13.7: the player's choice after Erik's greeting shows in the dialogue UI's response menu, one button a
+        // The player's choice after Erik's greeting shows in the dialogue UI's response menu, one button a
         // response with its menu text (the spare buttons hidden); tapping "Who are you?" hides the menu, the player says
         // it and the conversation goes on to Erik's answer.
         [Fact]
@@ -126,7 +126,7 @@ namespace Welravia.Tests
             Assert.True(RunUntil(() => npc.line.text == "The angel of music.", 3f), "answer not shown");
         }
 
-        // JOBS 13.8: during a conversation the speed button shows and cycles x1 -> x1.5 -> x2 -> x1 (Lua DialogueTimeScale
+        // During a conversation the speed button shows and cycles x1 -> x1.5 -> x2 -> x1 (Lua DialogueTimeScale
         // and Time.timeScale); when the conversation ends it hides and the time scale is back to 1.
         [Fact]
         public void SpeedButtonCyclesTheTimeScaleDuringAConversation()
@@ -154,7 +154,7 @@ namespace Welravia.Tests
             Assert.Equal(1.5f, DialogueLua.GetVariable("DialogueTimeScale").AsFloat);
         }
 
-        // JOBS 13.4: a gossip bark shows its lines over the speaker (the player of a new game's level) in the order of the
+        // A gossip bark shows its lines over the speaker (the player of a new game's level) in the order of the
         // caller's bark history, in Normal status only.
         [Fact]
         public void GossipBarksInOrderOnlyInNormalStatus()

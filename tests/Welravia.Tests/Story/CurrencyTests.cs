@@ -7,7 +7,7 @@ namespace Welravia.Tests
 {
     public class CurrencyTests : ScreenTest
     {
-        // JOBS 15.8: the currency bar shows in the quest selection and hides on command and in Normal; a change counts up
+        // The currency bar shows in the quest selection and hides on command and in Normal; a change counts up
         // frame by frame (accelerating steps) to the new amount, and down again, with the coin sound; a tap opens the shop.
         [Fact]
         public void CurrencyBarCountsToTheNewAmountAndATapOpensTheShop()

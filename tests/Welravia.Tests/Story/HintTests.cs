@@ -9,7 +9,7 @@ namespace Welravia.Tests
 {
     public class HintTests : LevelUITest
     {
-        // JOBS 17.5, 17.6: in a new game's first level, once Quest_1's entry 2 is played, the HUD's hint button asks for a
+        // In a new game's first level, once Quest_1's entry 2 is played, the HUD's hint button asks for a
         // modal with the GDE hint price and the currency bar. "Use" without enough gold asks for the shortage popup and
         // takes nothing; with enough gold it takes the price, shows the board with the next entry's (3) hint of the current
         // quest, stores the quest as using a hint, disables the hint button and logs the hint use. The pause popup hides the board, Normal shows it again;

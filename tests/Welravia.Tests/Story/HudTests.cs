@@ -27,7 +27,7 @@ namespace Welravia.Tests
 
     public class HudTests : LevelUITest
     {
-        // JOBS 18.1: the HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
+        // The HUD shows in Normal; a notice lights the pause button's dot; the pause button opens the pause
         // popup with a click sound (status Popup, the HUD hidden by its animator, taking no taps) and clears the dot;
         // closing it shows the HUD again. The hint button is there only once Quest_1's entry 2 was done (not at a new
         // game's start), and asks for the hint popup; it follows that entry after a restart and after Settings -> Reset.
@@ -79,7 +79,7 @@ namespace Welravia.Tests
             Assert.False(hint.activeSelf);
         }
 
-        // JOBS 18.2: the Back key in a level opens the pause popup, showing the current quest's title and the level's name,
+        // The Back key in a level opens the pause popup, showing the current quest's title and the level's name,
         // with the menu bar shown directly.
         [Fact]
         public void BackKeyOpensThePausePopupWithTheQuestAndLevel()

@@ -26,7 +26,7 @@ namespace Welravia.Tests
             return Object.FindObjectOfType<IAPShopUIView>().uiContainer;
         }
 
-        // JOBS 14.9, 15.5: a "checking connection" modal, closed once the page answers; then the shop opens.
+        // A "checking connection" modal, closed once the page answers; then the shop opens.
         [Fact]
         public void TheShopOpensAfterTheCheck()
         {
@@ -36,7 +36,7 @@ namespace Welravia.Tests
             Assert.True(shop.activeSelf);
         }
 
-        // JOBS 14.9: with the address pointing nowhere the check shows the "connection failed" popup and the shop stays
+        // With the address pointing nowhere the check shows the "connection failed" popup and the shop stays
         // closed.
         [Fact]
         public void NoAnswerShowsTheFailurePopup()

@@ -14,7 +14,7 @@ namespace Welravia.Tests
     /// host's levels (the ground tapped through the touch input), nothing published or run by hand.
     public class PlayThroughTests : GameTest
     {
-        // JOBS 3.2, 3.6, 2.3, 2.4, 20.1, 20.4, 13.1, 13.2, 13.7, 12.1, 12.2, 20.8, 12.5, 12.7, 2.5, 3.1, 3.4: a new game
+        // A new game
         // lands in Hall1910, where Erik offers Quest_1; its entries are played (Erik, the stairs tile, Erik again) with
         // Raoul's direction between them; the finished quest, which ends chapter 0, shows chapter 1's card and sets
         // CurChapter 1; the menu then shows chapter 1's quests, where Quest_2 is unlocked and focused and the locked Quest_3
@@ -65,7 +65,7 @@ namespace Welravia.Tests
             Assert.Empty(logged);
         }
 
-        // JOBS 3.2, 3.3, 3.4, 3.5, 3.6, 2.3, 20.4, 13.2, 12.2, 12.7, 24.1, 24.2, 4.8: a returning player (Quest_1's first
+        // A returning player (Quest_1's first
         // entry once done) taps to start, picks chapter 4 and its quest Quest_63, starts it from the summary, talks to
         // Daroga, whom Hall1910 holds for this quest, and the finished ending quest plays the ending, whose close button
         // leads back to the main menu.

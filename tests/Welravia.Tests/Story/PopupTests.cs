@@ -22,7 +22,7 @@ namespace Welravia.Tests
             Run(0.1f);
         }
 
-        // JOBS 14.4, 14.5, 14.7, 14.8: in the main menu the Back key opens the scene's modal popup as the quit popup: its
+        // In the main menu the Back key opens the scene's modal popup as the quit popup: its
         // header, description and two buttons (no third); the status turns Popup and a UI depth is pushed; a button tap
         // plays the click sound. "Close" closes it (status and depth back), Back closes it too, and its first button quits.
         [Fact]
@@ -58,7 +58,7 @@ namespace Welravia.Tests
                 UIDepthChangeType.Push, UIDepthChangeType.Pop }, depth.Select(d => d.UIDepthChangeType));
         }
 
-        // JOBS 29.16, 1.10, 14.4: a ShowRateAppPopup() sequence queues the rate-app popup for the next MainMenu status:
+        // A ShowRateAppPopup() sequence queues the rate-app popup for the next MainMenu status:
         // in the main menu it shows once the quit popup (Back) is closed; "review" closes it and records the rating (GDE
         // didRateApp).
         [Fact]
@@ -79,7 +79,7 @@ namespace Welravia.Tests
             Assert.True(new GDEUserInfo_NonDeletableData(GDEItemKeys.UserInfo_NonDeletable_UserInfoNonDeletable).didRateApp);
         }
 
-        // JOBS 14.4, 3.5: in the main menu, the quest summary's "start over" of a quest in progress asks first in the
+        // In the main menu, the quest summary's "start over" of a quest in progress asks first in the
         // modal popup (a warning); its "start" closes it and starts the quest over.
         [Fact]
         public void StartOverAsksInTheModalPopupFirst()
@@ -119,7 +119,7 @@ namespace Welravia.Tests
             }, 5f), next + " did not show");
         }
 
-        // JOBS 14.3: a system message writes its text into the scene's system-message popup and shows it; a new one
+        // A system message writes its text into the scene's system-message popup and shows it; a new one
         // replaces it.
         [Fact]
         public void SystemMessageShowsItsText()
@@ -135,7 +135,7 @@ namespace Welravia.Tests
             Assert.Equal("Loaded.", text.text);
         }
 
-        // JOBS 14.1, 14.2 (issue 18): the Test() sequence queues four game messages; the scene's game-message UI shows them
+        // The Test() sequence queues four game messages; the scene's game-message UI shows them
         // one after another, each in a message piece that then fades out and is reset (emptied, alpha back, hidden).
         [Fact]
         public void GameMessagesShowOneAfterAnotherAndGo()
@@ -156,7 +156,7 @@ namespace Welravia.Tests
             Assert.All(pieces, p => Assert.Equal(1f, p.GameMessagePiece.MessageCanvasGroup.alpha));
         }
 
-        // JOBS 14.8: in a level (Normal status) with no popup open, the Home key opens the pause popup, not the quit popup.
+        // In a level (Normal status) with no popup open, the Home key opens the pause popup, not the quit popup.
         [Fact]
         public void HomeKeyInALevelOpensThePause()
         {

@@ -17,7 +17,7 @@ namespace Welravia.Tests
 
         static QuestManagerViewModel Quests { get { return MMTools.ConversationManager.QuestManager; } }
 
-        // JOBS 12.1, 12.3: starting the event conversation marks Quest_1 entry 1 (and the quest) Active and tracks it;
+        // Starting the event conversation marks Quest_1 entry 1 (and the quest) Active and tracks it;
         // a dialogue that sets IsConversationCanceled ends in Cancel instead of CompleteEvent, puts both back to
         // Unassigned, drops the tracking, clears the flag and returns to Normal.
         [Fact]
@@ -43,7 +43,7 @@ namespace Welravia.Tests
             Assert.False(DialogueLua.GetVariable("IsConversationCanceled").AsBool);
         }
 
-        // JOBS 12.2, 12.4 (PostEnd), 12.7: completing the last open entry of Quest_1 makes the quest Success, records it
+        // Completing the last open entry of Quest_1 makes the quest Success, records it
         // as last completed (also by story order), logs the quest end, drops the tracking, and - as the GDE chapter
         // direction condition of the next chapter holds (Quest_1 ends chapter 0) - changes the chapter to 1 and goes to the
         // ChapterScene with that record.
@@ -80,7 +80,7 @@ namespace Welravia.Tests
             Assert.Equal("ChapterDirection_1", ((ChapterSceneSettings)toChapter.SceneSettings).gdeChapterDirectionData.Key);
         }
 
-        // JOBS 12.2, 12.7: a completed quest that ends no chapter (Quest_2, chapter 1 goes on with Quest_3) unlocks the
+        // A completed quest that ends no chapter (Quest_2, chapter 1 goes on with Quest_3) unlocks the
         // quests of its UnlockEventList and goes to the main menu (1.5 s fade) with no chapter change.
         [Fact]
         public void CompletingAQuestThatEndsNoChapterUnlocksTheNextAndGoesToTheMainMenu()
@@ -104,7 +104,7 @@ namespace Welravia.Tests
             Assert.Equal(1.5f, toMenu.FadeOutDuration);
         }
 
-        // JOBS 12.4: a refresh tracks the given quest only while it is Active (from entry 0); a data reset drops it.
+        // A refresh tracks the given quest only while it is Active (from entry 0); a data reset drops it.
         [Fact]
         public void RefreshTracksOnlyAnActiveQuestAndResetDropsIt()
         {
@@ -119,7 +119,7 @@ namespace Welravia.Tests
             Assert.Null(Quests.CurQuestInfo);
         }
 
-        // JOBS 12.5: the direction conversation marks Direction_1 entry 1 Active and tracks it; completing it records it as
+        // The direction conversation marks Direction_1 entry 1 Active and tracks it; completing it records it as
         // the last completed direction and the entry Success; the unfinished direction stays tracked from entry 0 and the
         // game is back in Normal. A load of saved data re-tracks the saved direction while it is Active.
         [Fact]
@@ -147,7 +147,7 @@ namespace Welravia.Tests
             Assert.Equal("Direction_1_0", directions.CurDirectionInfo.FullName);
         }
 
-        // JOBS 12.6: a chapter change sets CurChapter, raises the story-order chapter only upwards, and announces it.
+        // A chapter change sets CurChapter, raises the story-order chapter only upwards, and announces it.
         [Fact]
         public void ChapterChangeSetsTheChapterAndRaisesTheStoryOrderOnlyUpwards()
         {

@@ -38,7 +38,7 @@ namespace Welravia.Tests
             return Shop;
         }
 
-        // JOBS 15.5, 14.9, 14.6, 15.1, 15.2, 15.3 (issue 11): the menu bar's shop opens after the internet check's modal has
+        // The menu bar's shop opens after the internet check's modal has
         // closed, with the currency packs' store prices and the ad reward; a package's tap opens the package popup with
         // only that package, priced against its "origin" price. Its Purchase (and a currency pack's) is answered unpaid
         // (payment declined) by the billing service: nothing is granted or recorded. Close closes the popup, then the shop.
@@ -85,7 +85,7 @@ namespace Welravia.Tests
             Assert.False(shop.uiContainer.activeSelf);
         }
 
-        // JOBS 15.4: restoring purchases does nothing off Apple platforms; on iOS the store's restore runs and its success
+        // Restoring purchases does nothing off Apple platforms; on iOS the store's restore runs and its success
         // is reported in a modal.
         [Fact]
         public void RestorePurchasesRunsOnlyOnApplePlatformsAndReportsTheResult()
@@ -105,7 +105,7 @@ namespace Welravia.Tests
             Assert.Equal(new[] { succeeded }, popups);
         }
 
-        // JOBS 15.6, 15.5: the quest selection opens the promotion banner with the all-in-one countdown (24 h from its first
+        // The quest selection opens the promotion banner with the all-in-one countdown (24 h from its first
         // showing); a tap on the banner opens the shop, whose discounted all-in-one package opens with the same countdown;
         // once it is bought the banner closes and the package's countdown stops; once the window has passed the banner
         // button hides.
@@ -136,7 +136,7 @@ namespace Welravia.Tests
             Assert.False(Find<Transform>(banner, "Root/ButtonBanner").gameObject.activeSelf);
         }
 
-        // JOBS 15.3: a bundle granted through PurchasedProduct (the patch path) records the bundle, unlocks its chapters'
+        // A bundle granted through PurchasedProduct (the patch path) records the bundle, unlocks its chapters'
         // quests and illustration (not the next chapter's), and the shop and its open package popup show it purchased.
         [Fact]
         public void GrantedBundleUnlocksItsChaptersAndMarksThePackagePurchased()

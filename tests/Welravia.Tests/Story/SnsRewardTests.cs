@@ -7,7 +7,7 @@ namespace Welravia.Tests
 {
     public class SnsRewardTests : ScreenTest
     {
-        // JOBS 15.7: the shop's SNS button opens the SNS popup (after its internet check), which shows each reward; "Get"
+        // The shop's SNS button opens the SNS popup (after its internet check), which shows each reward; "Get"
         // opens the page and grants the GDE reward once (the button turns to "got"; a second tap grants nothing); a reward got
         // elsewhere shows as got after EncryptedStorageRefreshedEvent; "close" closes the popup.
         [Fact]

@@ -9,7 +9,7 @@ namespace Welravia.Tests
 {
     public class TutorialTests : LevelUITest
     {
-        // JOBS 17.4 (UI arrow): the arrow at the HUD's hint button fades in over 1.5 s when the HUD shows, without moving;
+        // The arrow at the HUD's hint button fades in over 1.5 s when the HUD shows, without moving;
         // once opaque it bobs up and down.
         [Fact]
         public void HudTutorialArrowFadesInThenBobs()
@@ -28,7 +28,7 @@ namespace Welravia.Tests
             Assert.True(heights.Max() - heights.Min() > 1f, "arrow does not bob");
         }
 
-        // JOBS 17.1, 17.2: at the boot's data load one page per GDE Tutorial is made, unlocked by its Lua condition (Move:
+        // At the boot's data load one page per GDE Tutorial is made, unlocked by its Lua condition (Move:
         // true, Talk and Interaction: false). Opening a category unlocks and shows that page with its texts and images; the page buttons
         // show only once more than one page is unlocked; paging wraps around; Close hides the tutorial.
         [Fact]

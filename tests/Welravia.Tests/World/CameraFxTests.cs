@@ -11,7 +11,6 @@ namespace Welravia.Tests
 
         static CameraFxControllerVC Fx { get { return Object.FindObjectOfType<CameraFxControllerVC>(); } }
 
-        // JOBS 21.6
         [Fact]
         public void ColorFilterTweensToTheColourAlphaThenClearsAndAKilledTweenStillCallsBack()
         {
@@ -43,7 +42,6 @@ namespace Welravia.Tests
             Assert.Equal(0f, fx.colorFilterTop_material.GetFloat(FadeProp));
         }
 
-        // JOBS 21.7
         [Fact]
         public void ScreenFiltersFadeInAndOutAndTheMainMenuClearsThemAll()
         {
@@ -74,7 +72,6 @@ namespace Welravia.Tests
             Assert.Equal(2f, fx.screenFilterFOW_material.GetFloat("_Generate_Donut_Size_1"));
         }
 
-        // JOBS 21.9
         [Fact]
         public void UIFadeTweensToBlackRunsItsCallbackOnceAndClearsBack()
         {
@@ -101,7 +98,6 @@ namespace Welravia.Tests
             Assert.Equal(0f, ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade));
         }
 
-        // JOBS 21.10
         [Fact]
         public void AFullScreenPopupHidesTheWorldUntilItCloses()
         {
@@ -126,7 +122,6 @@ namespace Welravia.Tests
             Assert.Equal(new Vector3(0, 0, -10), camera.transform.position);
         }
 
-        // JOBS 21.8
         [Fact]
         public void RainIsAttachedToTheCameraItsEmissionEasedToACountAndItIsCleared()
         {

@@ -28,7 +28,6 @@ namespace Welravia.Tests
             Assert.True(Mathf.Abs(p.x - x) < precision && Mathf.Abs(p.y - y) < precision, "camera at " + p + ", expected (" + x + ", " + y + ")");
         }
 
-        // JOBS 21.1
         [Fact]
         public void CameraFollowsThePlayerWithTheOffsetInsideTheBoundaryUntilTheLevelEnds()
         {
@@ -56,7 +55,6 @@ namespace Welravia.Tests
             AssertCameraAt(13.6f, 6.4f);
         }
 
-        // JOBS 21.2
         [Fact]
         public void ZoomTweensTheSizeFromTheDefaultAndAZoomOnAPointStopsTracking()
         {
@@ -75,7 +73,6 @@ namespace Welravia.Tests
             AssertCameraAt(3f, 1f);
         }
 
-        // JOBS 21.3
         [Fact]
         public void ShakeMovesTheCameraAroundAndBackThenCallsBack()
         {
@@ -91,7 +88,6 @@ namespace Welravia.Tests
             AssertCameraAt(start.x, start.y, 0.01f);
         }
 
-        // JOBS 21.4
         [Fact]
         public void MoveCameraPansToAClampedPointAndTheRoundTripComesBackAndResumesTracking()
         {
@@ -122,7 +118,6 @@ namespace Welravia.Tests
             Assert.True(trackingAtEnd);
         }
 
-        // JOBS 21.5
         [Fact]
         public void OffsetTargetAndTrackingCanBeChanged()
         {

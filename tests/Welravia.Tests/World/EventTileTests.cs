@@ -6,7 +6,6 @@ namespace Welravia.Tests
 {
     public class EventTileTests : WorldLevel
     {
-        // JOBS 20.8
         [Fact]
         public void SteppingOnATileWithAValidEventStartsItAtOnceButOnlyInNormalStatus()
         {

@@ -17,7 +17,6 @@ namespace Welravia.Tests
             Engine.RunFrames(2);
         }
 
-        // JOBS 22.1
         [Fact]
         public void GenerateFxPlacesANamedInstanceUnderTheFxRootAtTheIsoPosition()
         {
@@ -29,7 +28,6 @@ namespace Welravia.Tests
             Assert.True(FxRoot.Find("Sparkle_2").gameObject.activeSelf);
         }
 
-        // JOBS 22.3
         [Fact]
         public void ControlFxPlaysAndStopsTheFxOfThatNameOnly()
         {
@@ -44,7 +42,6 @@ namespace Welravia.Tests
             Assert.False(glow.activeSelf);
         }
 
-        // JOBS 22.4
         [Fact]
         public void ClearFxAndLevelEndDestroyEveryTrackedFx()
         {
@@ -70,7 +67,6 @@ namespace Welravia.Tests
     {
         public FxHelperTests() : base(false) { }
 
-        // JOBS 22.5
         [Fact]
         public void WheelTurnsOnlyWhileMovingOnXYAndParticleObjectsGoWhenTheirParticlesDie()
         {

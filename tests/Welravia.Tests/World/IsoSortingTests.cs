@@ -20,7 +20,6 @@ namespace Welravia.Tests
             Engine.RunFrames(1);
         }
 
-        // JOBS 25.1
         [Fact]
         public void SizeSortingGivesTheFrontmostTheLowestDepthAndResortsAfterAMoveOrRemoval()
         {
@@ -44,7 +43,6 @@ namespace Welravia.Tests
             Assert.Equal(300f, player.Depth);
         }
 
-        // JOBS 25.2
         [Fact]
         public void TopologicalSortingWritesDecreasingDepthsFromTheBackAndKeepsWorkingAfterARemoval()
         {
@@ -67,7 +65,6 @@ namespace Welravia.Tests
             Assert.Equal(300f, entrance.Depth);
         }
 
-        // JOBS 25.3
         [Fact]
         public void GOAnimMovesAndJumpsAnIsoObjectOverTimeThroughCoroutines()
         {

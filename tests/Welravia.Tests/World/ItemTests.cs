@@ -6,7 +6,6 @@ namespace Welravia.Tests
 {
     public class ItemTests : WorldLevel
     {
-        // JOBS 20.6
         [Fact]
         public void NearAnItemItsIconShowsAndATapMakesThePlayerTalkAboutIt()
         {

@@ -25,7 +25,6 @@ namespace Welravia.Tests
             return go;
         }
 
-        // JOBS 26.1
         [Fact]
         public void LocalizedTextFollowsTheCurrentLanguageAndAnUnknownCodeGivesNull()
         {
@@ -37,7 +36,6 @@ namespace Welravia.Tests
             Assert.Null(ResourceManager.GetLocalizedText("Local_Cancel"));
         }
 
-        // JOBS 26.2
         [Fact]
         public void TextLocalizerSetsTheLabelOnAwakeAndAgainWithItsStyleWhenTheLanguageChanges()
         {
@@ -66,7 +64,6 @@ namespace Welravia.Tests
             Assert.Equal("[fr] Data Reset", label.text);
         }
 
-        // JOBS 26.3
         [Fact]
         public void TextLocalizerByPlatformUsesTheFirstEntryForThisPlatform()
         {
@@ -86,7 +83,6 @@ namespace Welravia.Tests
             Assert.Equal("[jp] Cancel", label.text);
         }
 
-        // JOBS 26.5
         [Fact]
         public void TextWrapperCopiesALegacyTextOntoATextMeshProLabel()
         {
@@ -118,7 +114,6 @@ namespace Welravia.Tests
             Assert.Equal(new Vector2(300, 80), tmp.rectTransform.sizeDelta);
         }
 
-        // JOBS 26.4
         [Fact]
         public void AnOpenScreenReReadsItsLabelsWhenTheLanguageChanges()
         {

@@ -6,7 +6,7 @@ namespace Welravia.Tests
 {
     public class MinigameOverlayTests : MinigameLevel
     {
-        // JOBS 19.1, 19.7: the run-away the Phantom starts in a new game shows its timer, which blinks from 10 s and times
+        // The run-away the Phantom starts in a new game shows its timer, which blinks from 10 s and times
         // out into the fail fade; behind it the next try starts (Erik back at his start, the timer again), won at the goal.
         [Fact]
         public void TheRunawayTimerCountsDownBlinksAndTimesOutIntoTheFailFadeAndTheNextTry()

@@ -10,7 +10,6 @@ namespace Welravia.Tests
     /// Field/Minigames ends it.
     public class MinigameZoneTests : MinigameLevel
     {
-        // JOBS 19.7, 19.8
         [Fact]
         public void TheRunawayStartedByThePhantomIsWonByWalkingIntoItsGoalZone()
         {

@@ -18,7 +18,7 @@ namespace Welravia.Tests
                 "agent at " + agent.position + ", goal " + unity);
         }
 
-        // JOBS 28.6 (MoveFindingPath / MoveFindingPathWithSpeed: a PolyNav agent walks the character to the iso point)
+        // MoveFindingPath / MoveFindingPathWithSpeed: a PolyNav agent walks the character to the iso point
         [Fact]
         public void PathFindingTasksWalkTheCharacterToTheIsoDestination()
         {

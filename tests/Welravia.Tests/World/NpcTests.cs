@@ -17,7 +17,6 @@ namespace Welravia.Tests
 
         Canvas Icon { get { return erik.transform.Find("TriggerIcon").GetComponent<Canvas>(); } }
 
-        // JOBS 20.4
         [Fact]
         public void NearAnNpcWithAConversationTheIconShowsAndATapStartsIt()
         {
@@ -46,7 +45,6 @@ namespace Welravia.Tests
             Assert.False(Icon.enabled);
         }
 
-        // JOBS 20.5
         [Fact]
         public void TheNameTagShowsWhileThePlayerIsNearInNormalStatus()
         {
@@ -65,7 +63,6 @@ namespace Welravia.Tests
             Assert.False(name.enabled);                            // only in Normal status
         }
 
-        // JOBS 20.10
         [Fact]
         public void ANewStatusIsWrittenToLuaAndSwapsTheBodyWhenItsBodyTypeDiffers()
         {

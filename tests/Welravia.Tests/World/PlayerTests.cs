@@ -24,7 +24,6 @@ namespace Welravia.Tests
 
         static Vector2 Pos(GameObject go) { return go.transform.position; }
 
-        // JOBS 20.1
         [Fact]
         public void TappingTheGroundWalksThePlayerThereUnlessTheTapIsTooCloseOrOnUI()
         {
@@ -42,7 +41,6 @@ namespace Welravia.Tests
             Assert.True(Vector2.Distance(Pos(player), goal) <= agent.stoppingDistance + 0.01f, "player at " + Pos(player));
         }
 
-        // JOBS 20.2
         [Fact]
         public void EventAndPopupStatusBlockThePlayerAndStopItsWalkNormalAndMinigameFreeIt()
         {
@@ -70,7 +68,6 @@ namespace Welravia.Tests
             Assert.False(basePlayer.IsControllable);
         }
 
-        // JOBS 20.3
         [Fact]
         public void SwitchingToACharacterInTheLevelSwapsBodiesAndPlacesAndTellsTheGame()
         {
@@ -87,7 +84,6 @@ namespace Welravia.Tests
             Assert.Equal("Raoul", player.GetComponent<BasePlayerView>().BasePlayer.NameInGame);
         }
 
-        // JOBS 20.11
         [Fact]
         public void CharactersWalkAtTheirActorSpeedArePlacedStoppedAndFollowOthers()
         {
@@ -125,7 +121,6 @@ namespace Welravia.Tests
             Assert.Equal(stopped, Pos(erik));
         }
 
-        // JOBS 20.12
         [Fact]
         public void AtLevelEndTheCharactersGoBackToThePoolAndLeaveTheCollection()
         {
@@ -142,7 +137,6 @@ namespace Welravia.Tests
             Assert.False(raoul != null && raoul.activeInHierarchy);
         }
 
-        // JOBS 20.13
         [Fact]
         public void TheBodyAnimatesWalkingTurnsTowardItsMotionAndTimesActionAnimations()
         {
@@ -186,7 +180,6 @@ namespace Welravia.Tests
             Assert.True(bowed);
         }
 
-        // JOBS 20.7
         [Fact]
         public void TheThinkIconShowsInNormalStatusAndAGossipLineIsUsedOnlyOnceALevel()
         {

@@ -7,7 +7,6 @@ namespace Welravia.Tests
 {
     public class PortalTests : WorldLevel
     {
-        // JOBS 20.9
         [Fact]
         public void AnUnlockedInnerPortalShowsItselfAndTakesThePlayerToTheNextLevel()
         {

@@ -7,7 +7,6 @@ namespace Welravia.Tests
     /// Nothing in the game's code turns them on (its animations would), so the test calls the controller's switches.
     public class RunningFxTests : WorldLevel
     {
-        // JOBS 20.14
         [Fact]
         public void DustTrailPlaysAgainstTheMotionOnlyWhileMovingAndTheBuffBurstHidesAfterItsDuration()
         {

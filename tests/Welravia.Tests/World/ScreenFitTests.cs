@@ -26,7 +26,7 @@ namespace Welravia.Tests
 
         static CanvasScaler Scaler(string path) { return GameObject.Find(path).GetComponent<CanvasScaler>(); }
 
-        // JOBS 21.11: on a screen wider than 2:1 the cameras are pillar-boxed to 2:1 with one black background camera
+        // On a screen wider than 2:1 the cameras are pillar-boxed to 2:1 with one black background camera
         // behind them; the level's canvas, drawn by the UI camera on the UI layer, matches the screen's height.
         [Fact]
         public void WideScreenIsPillarBoxedAndTheLevelCanvasMatchesHeight()
@@ -46,7 +46,7 @@ namespace Welravia.Tests
             Assert.Equal("UI", canvas.GetComponent<Canvas>().sortingLayerName);
         }
 
-        // JOBS 21.11: a screen narrower than the canvases' 16:9 keeps the whole viewport and matches width.
+        // A screen narrower than the canvases' 16:9 keeps the whole viewport and matches width.
         [Fact]
         public void NarrowScreenKeepsTheViewportAndCanvasesMatchWidth()
         {

@@ -6,7 +6,7 @@ namespace Welravia.Tests
 {
     public class UIBehaviourTests : GameTest
     {
-        // JOBS 30.6: the title's "tap to start" label (TwinkleText) is hidden when its button shows and appears 1.3 s later.
+        // The title's "tap to start" label (TwinkleText) is hidden when its button shows and appears 1.3 s later.
         [Fact]
         public void TapToStartLabelAppearsAfterItsButtonShows()
         {
