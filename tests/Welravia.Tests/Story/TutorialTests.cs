@@ -24,7 +24,7 @@ namespace Welravia.Tests
 
             Assert.True(RunUntil(() => image.color.a >= 1f, 2f), "arrow does not fade in");
             var heights = new List<float>();
-            for (int i = 0; i < 60; i++) { Run(1f / 30); heights.Add(rect.anchoredPosition.y); }
+            for (int i = 0; i < 60; i++) { Run(Host.Boot.FrameTime); heights.Add(rect.anchoredPosition.y); }
             Assert.True(heights.Max() - heights.Min() > 1f, "arrow does not bob");
         }
 

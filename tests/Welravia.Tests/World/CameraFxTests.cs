@@ -126,7 +126,7 @@ namespace Welravia.Tests
         public void RainIsAttachedToTheCameraItsEmissionEasedToACountAndItIsCleared()
         {
             DialogueManager.PlaySequence("CreateRainFx()");
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             var rain = Camera.main.transform.Find("FieldFx_Rain_TinStory(Clone)/Rain") ?? FindRain();
             Assert.NotNull(rain);
             var emission = rain.GetComponent<ParticleSystem>().emission;

@@ -80,7 +80,7 @@ namespace Welravia.Tests
             var start = camera.transform.position;
             bool done = false, moved = false;
             Publish(new ShakeCameraCommand(new Vector2(0.5f, 0.5f), 10f, 0.6f, () => done = true));
-            for (int i = 0; i < 15; i++) { Engine.Tick(1f / 30); moved |= camera.transform.position != start; }
+            for (int i = 0; i < 15; i++) { Engine.Tick(Host.Boot.FrameTime); moved |= camera.transform.position != start; }
             Assert.True(moved);
             Assert.False(done);
             Run(0.3f);

@@ -58,7 +58,7 @@ namespace Welravia.Tests
             Assert.Equal(LevelEndReadyEventState.Start, ends[0].State);
             Assert.Equal(1, FxRoot.childCount);
             Assert.True(RunUntil(() => ends.Exists(e => e.State == LevelEndReadyEventState.End), 5f), "no level end");
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(0, FxRoot.childCount);
         }
     }
@@ -72,15 +72,15 @@ namespace Welravia.Tests
         {
             var wheel = new GameObject("Wheel").AddComponent<WheelRotate>();
             wheel.rotateSpeed = 10f;
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(Quaternion.identity, wheel.transform.rotation);
             wheel.transform.position = new Vector3(1, 0, 0);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             var turned = wheel.transform.rotation;
             Assert.NotEqual(Quaternion.identity, turned);
             Assert.True(wheel.transform.eulerAngles.z > 180f, "clockwise: " + wheel.transform.eulerAngles.z);
             wheel.transform.position = new Vector3(1, 0, 5);  // z only
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(turned, wheel.transform.rotation);
 
             var spinner = new GameObject("Spinner").AddComponent<RotateBehaviour>();

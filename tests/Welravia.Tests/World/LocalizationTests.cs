@@ -58,7 +58,7 @@ namespace Welravia.Tests
             Assert.Equal(40f, label.fontSize);
 
             Object.Destroy(localizer);                       // the subscription goes with the component
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Localization.Language = "de";
             Publish(new LanguageChangedEvent { Language = "de" });
             Assert.Equal("[fr] Data Reset", label.text);

@@ -27,7 +27,7 @@ namespace Welravia.Tests
             Assert.Same(Field("PolyNav2D").GetComponent<PolyNav2D>(), agent.map);
             var speed = agent.maxSpeed;
             var tree = Tree(go, new MoveFindingPath { destination = new Vector3(5, 0, 1) });
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(TaskStatus.Success, tree.ExecutionStatus);   // sets the goal and succeeds at once
             Assert.True(agent.hasPath);
             Engine.RunSeconds(3f);
@@ -36,9 +36,9 @@ namespace Welravia.Tests
 
             // With speed: runs until the agent arrives, at the given speed, then restores the agent's speed.
             Object.Destroy(tree);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(1, 0, 5), speed = 6f });
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(TaskStatus.Running, tree.ExecutionStatus);
             Assert.Equal(6f, agent.maxSpeed);
             Engine.RunSeconds(3f);
@@ -48,7 +48,7 @@ namespace Welravia.Tests
 
             // A goal off the level's floor ends the move at once, speed restored, the character stays.
             Object.Destroy(tree);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             var before = agent.position;
             tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(40, 0, 0), speed = 6f });
             Engine.RunFrames(2);
@@ -58,12 +58,12 @@ namespace Welravia.Tests
 
             // A move cut short (its tree ends before the agent arrives) gives the agent its speed back too.
             Object.Destroy(tree);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             tree = Tree(go, new MoveFindingPathWithSpeed { destination = new Vector3(5, 0, 5), speed = 6f });
             Engine.RunFrames(3);
             Assert.Equal(6f, agent.maxSpeed);
             Object.Destroy(tree);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.Equal(speed, agent.maxSpeed);
         }
     }

@@ -48,7 +48,7 @@ namespace Welravia.Tests
             Assert.True(basePlayer.IsControllable);
             Assert.False(Camera.main.GetComponent<AudioListener>().enabled);   // the player hears instead
             TapGround(Pos(player) + new Vector2(3, 0));
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
             Assert.False(basePlayer.IsControllable);
             Assert.False(agent.hasPath);
@@ -131,7 +131,7 @@ namespace Welravia.Tests
             Assert.Equal(ObjectType.Character, raoul.GetComponent<BaseCharacterView>().BaseCharacter.ObjectType);
 
             Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End, LevelScene = Object.FindObjectOfType<LevelScene>() });
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.DoesNotContain(raoul, characters);
             Assert.DoesNotContain(player, characters);
             Assert.False(raoul != null && raoul.activeInHierarchy);
@@ -165,7 +165,7 @@ namespace Welravia.Tests
 
             bool waved = false;
             auto.PlayAnimation("Wave", 1f, () => waved = true);
-            Engine.Tick(1f / 30);
+            Engine.Tick(Host.Boot.FrameTime);
             Assert.True(front.GetBool("Wave"));
             Run(0.5f);
             Assert.False(waved);
