@@ -247,12 +247,8 @@ namespace Welravia
             seq.Append(selectedFilterMaterial.DOFloat(color.a, ShaderoMaterialProperty_Fade, duration));
             if (endCallback != null)
             {
-                bool endCalled = false;
                 seq.OnKill(() => {
-                    if (!endCalled) { endCalled = true; endCallback(); }
-                });
-                seq.OnComplete(()=> {
-                    if (!endCalled) { endCalled = true; endCallback(); }
+                    endCallback(); 
                 });
             }
             seq.Play();
@@ -276,12 +272,8 @@ namespace Welravia
             seq.AppendCallback(() => { SetColorFilterActive(type, false); });
             if (endCallback != null)
             {
-                bool endCalled = false;
                 seq.OnKill(() => {
-                    if (!endCalled) { endCalled = true; endCallback(); }
-                });
-                seq.OnComplete(() => {
-                    if (!endCalled) { endCalled = true; endCallback(); }
+                    endCallback();
                 });
             }
             seq.Play();

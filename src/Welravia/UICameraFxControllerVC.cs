@@ -153,14 +153,8 @@ public class UICameraFxControllerVC : UICameraFxControllerVCBase
         _uiColorFilterFull_setSequence.Append(uiColorFilterFull_material.DOFloat(color.a, ShaderoMaterialProperty_Fade, duration));
         if (endCallback != null)
         {
-            bool ended = false;
             _uiColorFilterFull_setSequence.OnKill(() => 
             {
-                if (!ended) endCallback();
-            });
-            _uiColorFilterFull_setSequence.OnComplete(() => 
-            {
-                ended = true;
                 endCallback();
             });
         }
@@ -179,14 +173,8 @@ public class UICameraFxControllerVC : UICameraFxControllerVCBase
         });
         if (endCallback != null)
         {
-            bool ended = false;
             _uiColorFilterFull_clearSequence.OnKill(() => 
             {
-                if (!ended) endCallback();
-            });
-            _uiColorFilterFull_clearSequence.OnComplete(() => 
-            {
-                ended = true;
                 endCallback();
             });
         }

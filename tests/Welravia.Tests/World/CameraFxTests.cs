@@ -15,7 +15,7 @@ namespace Welravia.Tests
         public void ColorFilterTweensToTheColourAlphaThenClearsAndAKilledTweenStillCallsBack()
         {
             var fx = Fx;
-            // The callback is hooked to both OnComplete and OnKill (a completed tween is also killed), so count calls.
+            // A completed tween is also killed; the callback still runs once.
             int done = 0;
             var tint = new Color(1, 0, 0, 0.5f);
             Publish(new SetColorFilterCommand { Type = ColorFilterType.Corner, Color = tint, Duration = 1f, EndCallback = () => done++ });
@@ -23,7 +23,7 @@ namespace Welravia.Tests
             Assert.True(fx.colorFilterCorner_active);
             Assert.Equal(0, done);
             Run(0.6f);
-            Assert.True(done > 0);
+            Assert.Equal(1, done);
             Assert.Equal(0.5f, fx.colorFilterCorner_material.GetFloat(FadeProp), 3);
             Assert.Equal(tint, fx.colorFilterCorner_material.GetColor(ColorProp));
             Assert.False(fx.colorFilterFull_active);          // other types untouched
@@ -37,7 +37,7 @@ namespace Welravia.Tests
             Assert.Equal(0, cleared);
             Run(0.7f);
             Assert.Equal(1, killed);
-            Assert.True(cleared > 0);
+            Assert.Equal(1, cleared);
             Assert.False(fx.colorFilterTop_active);
             Assert.Equal(0f, fx.colorFilterTop_material.GetFloat(FadeProp));
         }
@@ -83,7 +83,7 @@ namespace Welravia.Tests
             Assert.Equal(0, done);
             Assert.InRange(ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade), 0.2f, 0.8f);
             Run(0.6f);
-            Assert.True(done > 0);                           // on complete (and again on the auto-kill)
+            Assert.Equal(1, done);
             Assert.Equal(1f, ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade));
             Assert.Equal(Color.black, ui.uiColorFilterFull_material.GetColor(UICameraFxControllerVC.ShaderoMaterialProperty_Color));
 
@@ -93,7 +93,7 @@ namespace Welravia.Tests
             Assert.Equal(0, cleared);
             Assert.True(ui.uiColorFilterFull_active);
             Run(0.5f);
-            Assert.True(cleared > 0);
+            Assert.Equal(1, cleared);
             Assert.False(ui.uiColorFilterFull_active);
             Assert.Equal(0f, ui.uiColorFilterFull_material.GetFloat(UICameraFxControllerVC.ShaderoMaterialProperty_Fade));
         }
