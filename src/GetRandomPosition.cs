@@ -58,16 +58,7 @@ public class GetRandomPosition : Action
                 {
                     return TaskStatus.Failure;
                 }
-                bool hasOther = false;
-                foreach (var p in positionList.Value)
-                {
-                    if (Vector3.Distance(p, _iso.Position) >= float.Epsilon)
-                    {
-                        hasOther = true;
-                        break;
-                    }
-                }
-                if (!hasOther)
+                if (!positionList.Value.Exists(p => Vector3.Distance(p, _iso.Position) >= float.Epsilon))
                 {
                     return TaskStatus.Failure;
                 }
