@@ -33,11 +33,6 @@ namespace Welravia
                     .Where(a => a.State == SceneState.Instantiating)
                     .Subscribe(a => OnSceneInstantiating(a))
                     .DisposeWith(this);
-
-            this.OnEvent<SceneLoaderEvent>()
-                .Where(a => a.State == SceneState.Unloaded)
-                .Subscribe(a => OnSceneUnloaded(a))
-                .DisposeWith(this);
         }
 
         protected override void SetLoadingUI(LoadingType loadingType)
