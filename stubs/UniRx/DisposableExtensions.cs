@@ -18,9 +18,7 @@ namespace UniRx
 
         public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
         {
-            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
-            if (trigger == null) trigger = gameObject.AddComponent<ObservableDestroyTrigger>();
-            trigger.AddDisposableOnDestroy(disposable);
+            ObservableTriggerExtensions.GetOrAdd<ObservableDestroyTrigger>(gameObject).AddDisposableOnDestroy(disposable);
             return disposable;
         }
     }

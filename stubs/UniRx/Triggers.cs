@@ -33,7 +33,7 @@ namespace UniRx.Triggers
 
     public static class ObservableTriggerExtensions
     {
-        static T GetOrAdd<T>(GameObject go) where T : Component
+        internal static T GetOrAdd<T>(GameObject go) where T : Component
         {
             var c = go.GetComponent<T>();
             return c != null ? c : go.AddComponent<T>();
