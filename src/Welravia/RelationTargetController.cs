@@ -6,7 +6,6 @@ using GameDataEditor;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using PixelCrushers.DialogueSystem;
 
 namespace Welravia
@@ -80,7 +79,7 @@ namespace Welravia
             {
                 relationInfo.IsUnlocked = false;
             }
-            else if (Regex.Split(unlockTextString, @"\D+").Contains(stoneNum.ToString()))
+            else if (unlockTextString.Split(',').Contains(stoneNum.ToString()))
             {
                 relationInfo.IsUnlocked = true;
                 relationTarget.DidRelationUnlockedAtLeastOne = true;
