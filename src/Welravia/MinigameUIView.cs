@@ -101,6 +101,7 @@ namespace Welravia
         {
             Debug.Log("StartMinigame");
             _isMinigameFailed = false;
+            _goalMaxCount = cmd.Goal;
             MinigameCategory category = cmd.MinigameCategory;
             switch (category)
             {

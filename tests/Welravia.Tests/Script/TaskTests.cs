@@ -95,6 +95,12 @@ namespace Welravia.Tests
             Assert.Equal(MinigameCategory.Runaway, start.MinigameCategory);
             Assert.Equal(0, goal.Value);   // zeroed when the behaviour completes
             Assert.Equal(GameStatus.Normal, GameManager.GameStatus);   // number 0 starts no run-away
+            var screen = Object.FindObjectOfType<MinigameUIView>();                 // its goal counts up to the start's goal
+            MinigameUIView.CallbackBetweenFade = () => { };
+            screen.GoalCountUp(4);
+            Assert.NotNull(MinigameUIView.CallbackBetweenFade);
+            screen.GoalCountUp();
+            Assert.Null(MinigameUIView.CallbackBetweenFade);                        // cleared by the success
 
             // MinigameState ends Erik's run-away tree: running while the run-away #1 the Phantom starts is played, a
             // success once the player reaches its goal.
